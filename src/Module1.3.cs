@@ -1,0 +1,873 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using System.Collections.Generic;
+using Agilent.CTD.Utility;
+using Agilent.CTD.Calibration;
+using Agilent.CTD.Calibration.Solutions;
+using Agilent.CTD.Calibration.ConnectionList;
+
+internal partial class Module1
+{
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool ComputeCalibrationSequence(NativeErrorCorrectionManager* pThis, int bufferID)
+    {
+        // Exceptions must not cross back into native code. Every failure ends here, and the caller
+        // gets false.
+        try
+        {
+            // The native pointer is treated as a GC root that holds the managed manager. The same
+            // lookup is repeated in the catch block to reach its error reporter.
+            return ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ComputeCalibrationSequence(bufferID);
+
+        }
+        catch (Exception ex)
+        {
+
+            // ErrorCondition exceptions are assumed to be recorded already by the engine. Only
+            // other exception types are added to the error log, so nothing is logged twice.
+            if (typeof(ErrorCondition).IsAssignableFrom(ex.GetType()))
+                ;// we just let it ride at this point, and we are finished!
+            else
+            {
+                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.ComputeCalibrationSequence"));
+            }
+
+            // False tells the native caller only that the call failed. The details are in
+            // ErrorReporter.Errors.
+            return (bool)(false);
+        }
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool ComputeErrorTerms(NativeErrorCorrectionManager* pThis, int bufferID)
+    {
+        try
+        {
+            return ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ComputeErrorTerms(bufferID);
+        }
+        catch (Exception ex)
+        {
+
+            if (typeof(ErrorCondition).IsAssignableFrom(ex.GetType()))
+                ;// we just let it ride at this point, and we are finished!
+            else
+            {
+                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.ComputeErrorTerms"));
+            }
+
+            return (bool)(false);
+        }
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool GetRawData(NativeErrorCorrectionManager* pThis, int numPoints, NativeComplex* v0, NativeComplex* v1, NativeComplex* v2, NativeComplex* v3, NativeComplex* w0, NativeComplex* w1, NativeComplex* w2, NativeComplex* w3, double* f, NativeComplex* uncalAData, NativeComplex* uncalBData, NativeComplex* uncalCData)
+    {
+        // Construct the input array ot Complex
+        Complex[][] rawW, rawV;
+        // The engine fills these through ref parameters. They start as null, so only its output
+        // decides their shape.
+        Array uncalA, uncalB, uncalC;
+
+        uncalC = null;
+        uncalB = null;
+        uncalA = null;
+        rawV = new Complex[4][];
+        rawW = new Complex[4][];
+        double[] _f = new double[4];
+
+        // The four native complex buffers are read as flat doubles, with the real and imaginary
+        // parts interleaved. Each one must hold at least 2 * numPoints doubles, because nothing
+        // here checks the length.
+        double*[] vSources = { (double*)v0, (double*)v1, (double*)v2, (double*)v3 };
+        double*[] wSources = { (double*)w0, (double*)w1, (double*)w2, (double*)w3 };
+        // Exactly four channels are always read from v, w and f. The caller must supply all four
+        // of each, even if fewer are in use.
+        for (int channel = 0; channel < 4; channel++)
+        {
+            rawV[channel] = new Complex[numPoints];
+            rawW[channel] = new Complex[numPoints];
+            // Only the first four entries of f are read, one per channel. They are copied so that
+            // the engine gets a managed array.
+            _f[channel] = f[channel];
+            double* vSource = vSources[channel];
+            double* wSource = wSources[channel];
+            // Point j takes its real part from double 2j and its imaginary part from 2j+1. For
+            // example, with numPoints = 201 the last point reads doubles 400 and 401.
+            for (int j = 0; j < numPoints; j++)
+            {
+                rawV[channel][j].Real = vSource[2 * j];
+                rawV[channel][j].Imaginary = vSource[2 * j + 1];
+                rawW[channel][j].Real = wSource[2 * j];
+                rawW[channel][j].Imaginary = wSource[2 * j + 1];
+            }
+        }
+
+        // A new engine object is created on every call, so no state carries over between calls. On
+        // a false return the output buffers are left untouched.
+        if (!new TwochannelLSB().uncalData(rawV, rawW, _f, ref uncalA, ref uncalB, ref uncalC))
+        {
+            return false;
+        }
+
+        // Each output buffer must also hold 2 * numPoints doubles. The engine's arrays are assumed
+        // to have at least numPoints rows.
+        double* outA = (double*)uncalAData;
+        double* outB = (double*)uncalBData;
+        double* outC = (double*)uncalCData;
+        // The engine returns each output as a two-dimensional array with the point index first and
+        // the real or imaginary part second. Part 0 is written to even slots and part 1 to odd
+        // slots, which rebuilds the native interleaved layout. For example, point 3 goes to slots
+        // 6 and 7.
+        for (int part = 0; part < 2; part++)
+        {
+            for (int i = 0; i < numPoints; i++)
+            {
+                outA[2 * i + part] = (double)uncalA.GetValue(i, part);
+                outB[2 * i + part] = (double)uncalB.GetValue(i, part);
+                outC[2 * i + part] = (double)uncalC.GetValue(i, part);
+            }
+        }
+
+        return true;
+
+    }
+
+    internal static unsafe int GetConnectionListSize(NativeErrorCorrectionManager* pThis)
+    {
+        try
+        {
+            return ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).GetConnectionListSize();
+
+        }
+        catch (Exception ex)
+        {
+
+            if (typeof(ErrorCondition).IsAssignableFrom(ex.GetType()))
+                ;// we just let it ride at this point, and we are finished!
+            else
+            {
+                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetConnectionListSize"));
+            }
+
+            // Zero on failure cannot be told apart from an empty connection list. Callers must
+            // check the error log to tell the two cases apart.
+            return (int)(0);
+        }
+    }
+
+    internal static unsafe void FinalizeNativeObject(CallbackHolder* pThis)
+    {
+        // The callback holder is released through its base type, so the shared release logic
+        // handles it.
+        ReleaseNativeObject((CallbackHolderBase*)pThis);
+    }
+
+    internal static unsafe void FinalizeNativeObject(ProgressCallbackHolder* pThis)
+    {
+        // This holder keeps its GC handle slot 4 bytes past its start. Only that slot is freed,
+        // and the native memory itself is left to its owner.
+        FreeGcHandle((GcHandleSlot*)((byte*)pThis + 4));
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool InitializeCalibration(NativeErrorCorrectionManager* pThis, int bufferID, StringPtrPtr* connectionNames, CalibrationParameters_t* calParams)
+    {
+        try
+        {
+            // Both native inputs are converted before the manager is called. A fault in either
+            // conversion is caught below, and the calibration is not initialised.
+            var connectionList = AccessStringList(connectionNames);
+            var calIfo = CalInfoInAccessor(calParams);
+
+            return ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).InitializeCalibration(bufferID, connectionList, calIfo);
+
+        }
+        catch (Exception ex)
+        {
+
+            if (typeof(ErrorCondition).IsAssignableFrom(ex.GetType()))
+                ;// we just let it ride at this point, and we are finished!
+            else
+            {
+                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.InitializeCalibration"));
+            }
+
+            return (bool)(false);
+        }
+    }
+
+    internal static unsafe void InitializeCallback(NativeErrorCorrectionManager* pThis, ProgressCallbackInterface_t* cbackInfo)
+    {
+        // A null callback pointer is ignored, and the manager's current callback stays in place.
+        if (cbackInfo != null)
+        {
+            try
+            {
+                // The managed progress handler is reached through the root stored 4 bytes into the
+                // native callback struct. This is the same offset the progress holder finalizer
+                // frees.
+                ProgressHandler target = (ProgressHandler)GetManagedObject((GcRoot*)((byte*)cbackInfo + 4));
+                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).InitializeCallback(target);
+            }
+            catch (Exception ex)
+            {
+
+                if (typeof(ErrorCondition).IsAssignableFrom(ex.GetType()))
+                    ;// we just let it ride at this point, and we are finished!
+                else
+                {
+                    ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.InitializeCallback"));
+                }
+
+
+            }
+
+        }
+    }
+
+    internal static unsafe void ResetConnectionMeasurements(NativeErrorCorrectionManager* pThis, int index)
+    {
+        try
+        {
+            ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ResetConnectionMeasurements(index);
+        }
+        catch (Exception ex)//Unexpected exception
+        { 
+            if (typeof(ErrorCondition).IsAssignableFrom(ex.GetType()))
+                ;// we just let it ride at this point, and we are finished!
+            else
+            {
+                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.ResetConnectionMeasurements"));
+            }
+        }
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool SetMeasurementsComplete(NativeErrorCorrectionManager* pThis, int index)
+    {
+        try
+        {
+            return ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).SetMeasurementsComplete(index);
+
+        }
+        catch (Exception ex)
+        {
+
+            if (typeof(ErrorCondition).IsAssignableFrom(ex.GetType()))
+                ;// we just let it ride at this point, and we are finished!
+            else
+            {
+                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.SetMeasurementsComplete"));
+            }
+
+            return (bool)(false);
+        }
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool IsConnectionMultistate(NativeErrorCorrectionManager* pThis, int index)
+    {
+        try
+        {
+            return ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).IsConnectionMultistate(index);
+
+        }
+        catch (Exception ex)
+        {
+            if (typeof(ErrorCondition).IsAssignableFrom(ex.GetType()))
+                ;// we just let it ride at this point, and we are finished!
+            else
+            {
+                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.IsConnectionMultistate"));
+            }
+
+            return (bool)(false);
+        }
+    }
+
+    internal static unsafe int GetMinNumberOfTriggersRequiredForConnection(NativeErrorCorrectionManager* pThis, int index)
+    {
+        try
+        {
+            return ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).GetMinNumberOfTriggersRequiredForConnection(index);
+        }
+        catch (Exception ex)
+        {
+
+            if (typeof(ErrorCondition).IsAssignableFrom(ex.GetType()))
+                ;// we just let it ride at this point, and we are finished!
+            else
+            {
+                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetMinNumberOfTriggersRequiredForConnection"));
+            }
+
+            // Zero is returned on failure, the same value as a connection that needs no triggers.
+            return 0;
+        }
+    }
+
+    internal static unsafe int GetNumberOfTriggersCompletedForConnection(NativeErrorCorrectionManager* pThis, int index)
+    {
+        try
+        {
+           
+            return ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).GetNumberOfTriggersCompletedForConnection(index);
+  
+        }
+        catch (Exception ex)
+        {
+
+            if (typeof(ErrorCondition).IsAssignableFrom(ex.GetType()))
+                ;// we just let it ride at this point, and we are finished!
+            else
+            {
+                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetNumberOfTriggersCompletedForConnection"));
+            }
+
+            // Zero is returned on failure, the same value as a connection with no triggers
+            // completed.
+            return 0;
+        }
+    }
+
+    internal static unsafe void OnePortCalStrategyPriority__Setter(NativeErrorCorrectionManager* pThis, StringPtrPtr* __value)
+    {
+        try
+        {
+            ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).OnePortCalStrategyPriority = new List<string>(AccessStringList(__value));
+
+
+        }
+        catch (Exception ex)
+        {
+
+            if (typeof(ErrorCondition).IsAssignableFrom(ex.GetType()))
+                ;// we just let it ride at this point, and we are finished!
+            else
+            {
+                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.OnePortCalStrategyPriority.set"));
+            }
+
+        }
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool IsInitConnectionsWithPreMeasureEnabled(NativeErrorCorrectionManager* pThis)
+    {
+        try
+        {
+            return ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).InitConnectionsWithPreMeasure;
+        }
+        catch (Exception ex)
+        {
+
+            if (typeof(ErrorCondition).IsAssignableFrom(ex.GetType()))
+                ;// we just let it ride at this point, and we are finished!
+            else
+            {
+                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.InitConnectionsWithPreMeasure.get"));
+            }
+            // False is also what a disabled setting returns, so a failure looks the same as a
+            // disabled setting.
+            return (bool)(false);
+        }
+    }
+
+    internal static unsafe void EnableInitConnectionsWithPreMeasure(NativeErrorCorrectionManager* pThis, [MarshalAs(UnmanagedType.U1)] bool __value)
+    {
+        try
+        {
+
+            ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).InitConnectionsWithPreMeasure = __value;
+        }
+        catch (Exception ex)
+        {
+
+            if (typeof(ErrorCondition).IsAssignableFrom(ex.GetType()))
+                ;// we just let it ride at this point, and we are finished!
+            else
+            {
+                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.InitConnectionsWithPreMeasure.set"));
+            }
+
+        }
+    }
+
+    /// <summary>
+    /// This holder owns no managed handle, so there is nothing to release.
+    /// </summary>
+    internal static unsafe void FinalizeNativeObject(SystemAccessor* pThis)
+    {
+    }
+
+    internal static unsafe void FinalizeNativeObject(ConnectionPtr* pThis)
+    {
+        // The connection pointer is released through its base type, just as the other holders are.
+        ReleaseNativeObject((ConnectionPtrBase*)pThis);
+    }
+
+    internal static unsafe void VnaSystem__Setter(NativeErrorCorrectionManager* pThis, ConnectionPtr* __value)
+    {
+
+        try
+        {
+            // The connection is looked up before the manager is touched. If that lookup fails,
+            // VnaSystem keeps its previous value.
+            Connection vnaSystem = (Connection)GetManagedObject((GcRoot*)__value);
+            ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).VnaSystem = vnaSystem;
+
+        }
+        catch (Exception ex)
+        {
+
+            if (typeof(ErrorCondition).IsAssignableFrom(ex.GetType()))
+                ;// we just let it ride at this point, and we are finished!
+            else
+            {
+                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.VnaSystem.set"));
+            }
+
+        }
+    }
+
+    internal static unsafe void ErrorReporter__Setter(NativeErrorCorrectionManager* pThis, iDisplayErrorInfo_t* __value)
+    {
+        try
+        {
+            // The reporter is resolved first. If this fails, the catch logs through the old
+            // reporter that is still in place.
+            Agilent.CTD.Calibration.ReportError reporter = (Agilent.CTD.Calibration.ReportError)GetManagedObject((GcRoot*)__value);
+            ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter = reporter;
+
+
+
+        }
+        catch (Exception ex)
+        {
+
+            if (typeof(ErrorCondition).IsAssignableFrom(ex.GetType()))
+                ;// we just let it ride at this point, and we are finished!
+            else
+            {
+                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.ErrorReporter.set"));
+            }
+
+        }
+    }
+
+    internal static unsafe int DeltaAverageFactor__Getter(NativeErrorCorrectionManager* pThis)
+    {
+        try
+        {
+            return ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).DeltaAverageFactor;
+
+        }
+        catch (Exception ex)
+        {
+            if (typeof(ErrorCondition).IsAssignableFrom(ex.GetType()))
+                ;// we just let it ride at this point, and we are finished!
+            else
+            {
+                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.DeltaAverageFactor.get"));
+            }
+
+            // Zero is returned on failure, a value that can also be a real factor.
+            return 0;
+        }
+    }
+
+    internal static unsafe void DeltaAverageFactor__Setter(NativeErrorCorrectionManager* pThis, int __value)
+    {
+        try
+        {
+
+            ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).DeltaAverageFactor = __value;
+
+        }
+        catch (Exception ex)
+        {
+
+            if (typeof(ErrorCondition).IsAssignableFrom(ex.GetType()))
+                ;// we just let it ride at this point, and we are finished!
+            else
+            {
+                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.DeltaAverageFactor.set"));
+            }
+
+        }
+    }
+
+    internal static unsafe void TwoPortCalStrategyPriority__Setter(NativeErrorCorrectionManager* pThis, StringPtrPtr* __value)
+    {
+        try
+        {
+            ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).TwoPortCalStrategyPriority = new List<string>(AccessStringList(__value));
+        }
+        catch (Exception ex)
+        {
+
+            if (typeof(ErrorCondition).IsAssignableFrom(ex.GetType()))
+                ;// we just let it ride at this point, and we are finished!
+            else
+            {
+                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.TwoPortCalStrategyPriority.set"));
+            }
+
+        }
+    }
+
+    internal static unsafe void TwoPortECalStrategyPriority__Setter(NativeErrorCorrectionManager* pThis, StringPtrPtr* __value)
+    {
+        try
+        {
+
+            ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).TwoPortECalStrategyPriority = new List<string>(AccessStringList(__value));
+        }
+        catch (Exception ex)
+        {
+
+            if (typeof(ErrorCondition).IsAssignableFrom(ex.GetType()))
+                ;// we just let it ride at this point, and we are finished!
+            else
+            {
+                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.TwoPortECalStrategyPriority.set"));
+            }
+ 
+        }
+    }
+
+    internal static unsafe void TwoPortCalsDualReflectometerOnly__Setter(NativeErrorCorrectionManager* pThis, DevicePortConfigSetPtr* __value)
+    {
+        try
+        {
+            ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).TwoPortCalsDualReflectometerOnly = new Set<string>(AccessDevicePortConfigSet(__value));
+        }
+        catch (Exception ex)
+        {
+            if (typeof(ErrorCondition).IsAssignableFrom(ex.GetType()))
+                ;// we just let it ride at this point, and we are finished!
+            else
+            {
+                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.TwoPortCalsDualReflectometerOnly.set"));
+            }
+
+        }
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool SetConnectionPreMeasureState(NativeErrorCorrectionManager* pThis, int index, [MarshalAs(UnmanagedType.U1)] bool state)
+    {
+        try
+        {
+            // The bool is marshalled as a single byte, the same as the return values of the other
+            // bool exports.
+            return ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).SetConnectionPreMeasureState(index, state);
+           
+        }
+        catch (Exception ex)
+        {
+
+            if (typeof(ErrorCondition).IsAssignableFrom(ex.GetType()))
+                ;// we just let it ride at this point, and we are finished!
+            else
+            {
+                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.SetConnectionPreMeasureState"));
+            }
+
+            return (bool)(false);
+        }
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool SetStandardOrientationFromConnection(NativeErrorCorrectionManager* pThis, int index)
+    {
+        try
+        {
+            return ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).SetStandardOrientationFromConnection(index);
+        }
+        catch (Exception ex)
+        {
+
+            if (typeof(ErrorCondition).IsAssignableFrom(ex.GetType()))
+                ;// we just let it ride at this point, and we are finished!
+            else
+            {
+                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.SetStandardOrientationFromConnection"));
+            }
+
+            return (bool)(false);
+        }
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool SetMeasurementTriggersComplete(NativeErrorCorrectionManager* pThis, int index)
+    {
+        try
+        {
+            return ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).SetMeasurementTriggersComplete(index);
+        }
+        catch (Exception ex)
+        {
+
+            if (typeof(ErrorCondition).IsAssignableFrom(ex.GetType()))
+                ;// we just let it ride at this point, and we are finished!
+            else
+            {
+                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.SetMeasurementTriggersComplete"));
+            }
+
+            return (bool)(false);
+        }
+    }
+
+    internal static unsafe void InitializeTestsetInterface(NativeErrorCorrectionManager* pThis, TestsetCallbackInterface* tsIntrf)
+    {
+        try
+        {
+            TestsetInterface target;
+            // A null test-set pointer is passed on as null, so the manager is given no test-set
+            // interface. A non-null pointer is wrapped with false as the second argument.
+            if (tsIntrf != null)
+            {
+                target = new TestsetInterface(tsIntrf, false);
+            }
+            else
+            {
+                 target = null;
+            }
+            ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).InitializeTestsetInterface(target);
+        }
+        catch (Exception ex)
+        {
+
+            if (typeof(ErrorCondition).IsAssignableFrom(ex.GetType()))
+                ;// we just let it ride at this point, and we are finished!
+            else
+            {
+                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.InitializeTestsetInterface"));
+            }
+        }
+    }
+
+    internal static unsafe void ComputeSwitchMatchCorrection(NativeErrorCorrectionManager* pThis, int cal1, int cal2, int vnaPort, int switchPort, int testsetPort)
+    {
+        try
+        {
+            ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ComputeSwitchMatchCorrection(cal1, cal2, vnaPort, switchPort, testsetPort);
+        }
+        catch (Exception ex)
+        {
+
+            if (typeof(ErrorCondition).IsAssignableFrom(ex.GetType()))
+                ;// we just let it ride at this point, and we are finished!
+            else
+            {
+                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.ComputeSwitchMatchCorrection"));
+            }
+        }
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool AppendConnection(NativeErrorCorrectionManager* pThis, NativeErrorCorrectionManager* manager, int ItsOwnNextPort, [MarshalAs(UnmanagedType.U1)] bool makeCopy)
+    {
+        try
+        {
+            // The other manager comes from a second native object. The makeCopy argument is passed
+            // through unchanged.
+            ErrorCorrectionManager other = (ErrorCorrectionManager)GetManagedObject((GcRoot*)manager);
+            return ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).AppendConnection(other, ItsOwnNextPort, makeCopy);
+
+        }
+        catch (Exception ex)
+        {
+
+            if (typeof(ErrorCondition).IsAssignableFrom(ex.GetType()))
+                ;// we just let it ride at this point, and we are finished!
+            else
+            {
+                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.AppendConnection"));
+            }
+
+            return (bool)(false);
+        }
+    }
+
+    internal static unsafe void AppendConnectionList(NativeErrorCorrectionManager* pThis, NativeErrorCorrectionManager* manager, [MarshalAs(UnmanagedType.U1)] bool makeCopy)
+    {
+        try
+        {
+            // The source manager is resolved from its own native root, and makeCopy is passed
+            // through unchanged.
+            ErrorCorrectionManager other = (ErrorCorrectionManager)GetManagedObject((GcRoot*)manager);
+            ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).AppendConnectionList(other, makeCopy);
+        }
+        catch (Exception ex)
+        {
+
+            if (typeof(ErrorCondition).IsAssignableFrom(ex.GetType()))
+                ;// we just let it ride at this point, and we are finished!
+            else
+            {
+                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.AppendConnectionList"));
+            }
+
+
+        }
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool IsSwitchCorrectionAvailable(NativeErrorCorrectionManager* pThis, int vna, int sw, int ts)
+    {
+        try
+        {
+            return ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).IsSwitchCorrectionAvailable(vna, sw, ts);
+        }
+       
+        catch (Exception ex)
+        {
+
+            if (typeof(ErrorCondition).IsAssignableFrom(ex.GetType()))
+                ;// we just let it ride at this point, and we are finished!
+            else
+            {
+                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.IsSwitchCorrectionAvailable"));
+            }
+
+            // False on failure reads the same as correction not being available.
+            return (bool)(false);
+        }
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool GetValidatedListOfCalMethods(NativeErrorCorrectionManager* pThis, CalibrationParameters_t* calParams, StringPtrPtr* connections, int descriptiveName, StringPtrPtr* returnedList)
+    {
+        // This is declared outside the try block so the manager can fill it through ref. The
+        // result is copied to the native list only after a call that does not throw.
+        string[] split = null;
+        try
+        {
+            bool result = ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).GetValidatedListOfCalMethods(CalInfoInAccessor(calParams), AccessStringList(connections), descriptiveName, ref split);
+            // The native list is written before the result is returned. If the call throws,
+            // returnedList is left untouched.
+            AccessStringList(split, returnedList);
+            return result;
+        }
+        catch (Exception ex)
+        {
+            if (typeof(ErrorCondition).IsAssignableFrom(ex.GetType()))
+                ;// we just let it ride at this point, and we are finished!
+            else
+            {
+                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetValidatedListOfCalMethods"));
+            }
+            return (bool)(false);
+        }
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool GetValidatedListOfCalMethods(NativeErrorCorrectionManager* pThis, CalibrationParameters_t* calParams, StringPtrPtr* connections, ConnectionPtr* start, int pathLength, [MarshalAs(UnmanagedType.U1)] bool makeCopy, StringPtrPtr* returnedList)
+    {
+        string[] split = null;
+        try
+        {
+            // The start connection is taken from its own native root and passed to the manager
+            // together with the path length and the copy flag.
+            Connection startConnection = (Connection)GetManagedObject((GcRoot*)start);
+            bool result = ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).GetValidatedListOfCalMethods(CalInfoInAccessor(calParams), AccessStringList(connections), startConnection, pathLength, makeCopy, ref split);
+            // The native list is written only when the manager call completes without throwing.
+            AccessStringList(split, returnedList);
+            return result;
+        }
+        catch (Exception ex)
+        {
+            if (typeof(ErrorCondition).IsAssignableFrom(ex.GetType()))
+                ;// we just let it ride at this point, and we are finished!
+            else
+            {
+                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetValidatedListOfCalMethods"));
+            }
+            return (bool)(false);
+        }
+    }
+
+    internal static unsafe void FinalizeNativeObject(NativeErrorCorrectionManager.PriorityListAccess* pThis)
+    {
+        // The priority list accessor keeps its GC handle slot 8 bytes past its start. This offset
+        // must follow any change to the native struct layout.
+        FreeGcHandle((GcHandleSlot*)((byte*)pThis + 8));
+
+    }
+
+    internal static unsafe void FinalizeNativeObject(TestsetCallbackHolder* pThis)
+    {
+        // The test-set callback holder is released through its base type.
+        ReleaseNativeObject((TestsetCallbackHolderBase*)pThis);
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool RemoveCalStrategies(NativeErrorCorrectionManager* pThis, int numberOfConnections)
+    {
+        try
+        {
+            return ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).RemoveCalStrategies(numberOfConnections);
+        }
+        catch (Exception ex)
+        {
+
+            if (typeof(ErrorCondition).IsAssignableFrom(ex.GetType()))
+                ;// we just let it ride at this point, and we are finished!
+            else
+            {
+                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.RemoveCalStrategies"));
+            }
+
+            // False covers both a refusal by the manager and an exception thrown by it.
+            return (bool)(false);
+        }
+    }
+
+    internal static unsafe void RemoveAllCalStrategies(NativeErrorCorrectionManager* pThis)
+    {
+        try
+        {
+            ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).RemoveAllCalStrategies();
+        }
+        catch (Exception ex)
+        {
+
+            if (typeof(ErrorCondition).IsAssignableFrom(ex.GetType()))
+                ;// we just let it ride at this point, and we are finished!
+            else
+            {
+                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.RemoveAllCalStrategies"));
+            }
+        }
+    }
+
+    internal static unsafe void GetAdapterRemovalBaseConnections(NativeErrorCorrectionManager* pThis, StringPtrPtr* baseConnectionNames, CalibrationParameters_t* calParams, int descriptiveName, ConnectionPtr* firstOut, ConnectionPtr* secondOut)
+    {
+        // Both outputs start as null, so the manager may leave either one unset.
+        Connection first = null;
+        Connection second = null;
+        try
+        {
+           ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).GetAdapterRemovalBaseConnections(AccessStringList(baseConnectionNames), CalInfoInAccessor(calParams), descriptiveName, ref first, ref second);
+
+            // The outputs are stored only after the manager returns. On an exception, neither
+            // native root is changed.
+            SetManagedObject((GcRoot*)firstOut, first);
+            SetManagedObject((GcRoot*)secondOut, second);
+        }
+        catch (Exception ex)
+        {
+
+            if (typeof(ErrorCondition).IsAssignableFrom(ex.GetType()))
+                ;// we just let it ride at this point, and we are finished!
+            else
+            {
+                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetAdapterRemovalBaseConnections"));
+            }
+        }
+    }
+}

@@ -1,0 +1,659 @@
+using System;
+using System.Diagnostics;
+using System.Runtime.CompilerServices;
+using System.Runtime.ConstrainedExecution;
+using System.Runtime.InteropServices;
+using System.Security;
+using System.Security.Permissions;
+using Agilent.CTD.Calibration;
+
+internal partial class Module1
+{
+	/// <summary>
+	/// Fixed-address statics keep one stable address, so native code can hold pointers to them.
+	/// </summary>
+	[FixedAddressValueType]
+	internal static int c4;
+
+	[FixedAddressValueType]
+	internal static ik.State c7;
+
+	[FixedAddressValueType]
+	internal static bool c9;
+
+	[FixedAddressValueType]
+	internal static ik.State dc;
+
+	[FixedAddressValueType]
+	internal static int de;
+
+	[FixedAddressValueType]
+	internal static ik.State dh;
+
+	[FixedAddressValueType]
+	internal static ik.State dl;
+
+	[FixedAddressValueType]
+	internal static uint dy;
+
+	[FixedAddressValueType]
+	internal static unsafe delegate*<void>* dz;
+
+	[FixedAddressValueType]
+	internal static unsafe delegate*<void>* d1;
+
+	[FixedAddressValueType]
+	internal static unsafe void* d4;
+
+	[FixedAddressValueType]
+	internal static int d5;
+
+	/// <summary>
+	/// Encoded pointers must be decoded with DecodePointer before they are called or compared.
+	/// </summary>
+	[DllImport("KERNEL32.dll", EntryPoint = "DecodePointer")]
+	[SuppressUnmanagedCodeSecurity]
+	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
+	[SecurityCritical]
+	public static extern unsafe void* DecodePointer(void* p0);
+
+	[DllImport("MSVCR100.dll", EntryPoint = "_encoded_null", CallingConvention = CallingConvention.Cdecl)]
+	[SuppressUnmanagedCodeSecurity]
+	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
+	[SecurityCritical]
+	public static extern unsafe void* _encoded_null();
+
+	[DllImport("KERNEL32.dll", EntryPoint = "EncodePointer")]
+	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
+	[SecurityCritical]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe void* EncodePointer(void* p0);
+
+	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe i* b(i* p0, char* p1);
+
+	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe aa* i();
+
+	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe z* a(z* p0, aa* p1);
+
+	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe char* b(z* p0);
+
+	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void rd(z* p0);
+
+	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void ok(i* p0);
+
+	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe ae* a(ae* p0, ae* p1);
+
+	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void* a(uint p0);
+
+	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void* d(void* p0);
+
+	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe sbyte* a(ai* p0, ah* p1);
+
+	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void c(void* p0);
+
+	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static extern unsafe bool a(z* p0);
+
+	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void* a(void* p0, void* p1, uint p2);
+
+	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void b(sbyte* p0);
+
+	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void a(sbyte* p0);
+
+	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int a(i* p0, char* p1);
+
+	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe ae* a(ae* p0, sbyte** p1);
+
+	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void c(bw* p0);
+
+	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe bw* b(bw* p0);
+
+	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void a(bw* p0);
+
+	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void a(bw* p0, bw* p1);
+
+	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void a(void* p0, cp* p1);
+
+	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void h();
+
+	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe i* nq(i* p0);
+
+	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe cq* a(cq* p0, int p1);
+
+	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void a(cq* p0);
+
+	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe i* b(i* p0, i* p1);
+
+	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe i* a(i* p0, i* p1);
+
+	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void a(void* p0, int p1);
+
+	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern int g();
+
+	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int b(void* p0);
+
+	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int a(void* p0, void* p1);
+
+	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int a(void* p0, void* p1, int p2, void* p3);
+
+	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void a(void* p0);
+
+	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void a(ae* p0);
+
+	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void rf(z* p0);
+
+	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe i* rg(i* p0, char* p1);
+
+	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int b(cr* p0, uint p1, void* p2);
+
+	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern int f();
+
+	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe cr* e();
+
+	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int a(cr* p0, uint p1, void* p2);
+
+	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void* d();
+
+	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void a(int p0);
+
+	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void c();
+
+	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void re(uint p0);
+
+	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void b();
+
+	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int a(iq* p0);
+
+	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void a();
+
+	/// <summary>
+	/// The handle of a g sits 4 bytes in, after a 4-byte leading field; Destroy(g*) and Assign(g*,
+	/// g*) rely on that same offset.
+	/// </summary>
+	internal static unsafe void Destroy(g* @is)
+	{
+		// Frees only the embedded handle; the managed object is released once no other reference
+		// holds it.
+		f* ptr = (f*)((nint)@is + 4);
+		FreeHandle((j*)ptr);
+	}
+
+	/// <summary>
+	/// The slot starts as an empty handle. SetTarget or CopyFrom must run before GetTarget gives
+	/// anything other than null.
+	/// </summary>
+	internal static unsafe f* Construct(f* @is)
+	{
+		AllocHandle((j*)@is);
+		return @is;
+	}
+
+	internal static unsafe void Destroy(f* @is)
+	{
+		FreeHandle((j*)@is);
+	}
+
+	/// <summary>
+	/// Copies in order of preference. First, a public constructor that takes the target's own type
+	/// makes a new object. Next, ICloneable.Clone is used. Last, the same object reference is
+	/// shared between both handles.
+	/// </summary>
+	internal static unsafe void CopyFrom(f* @is, f* on)
+	{
+		// Any exception from the copy-constructor lookup or call is swallowed so the clone and
+		// share fallbacks still run.
+		object[] or = default(object[]);
+		try
+		{
+			Type type = GetTarget((j*)on).GetType();
+			Type[] array = new Type[1] { type };
+			System.Reflection.ConstructorInfo constructor = type.GetConstructor(array);
+			if (constructor != null)
+			{
+				or = new object[1] { GetTarget((j*)on) };
+				SetTarget((j*)@is, constructor.Invoke(or));
+				return;
+			}
+		}
+		catch (Exception)
+		{
+		}
+		try
+		{
+			// Only InvalidCastException leads to sharing; an exception thrown inside Clone reaches
+			// the caller.
+			ICloneable cloneable = (ICloneable)GetTarget((j*)on);
+			SetTarget((j*)@is, cloneable.Clone());
+		}
+		catch (InvalidCastException)
+		{
+			CopyTarget((j*)@is, (j*)on);
+		}
+	}
+
+	/// <summary>
+	/// Self-assignment returns early so the target is not rebuilt from itself.
+	/// </summary>
+	internal static unsafe f* Assign(f* @is, f* on)
+	{
+		if ((nint)on == (nint)@is)
+		{
+			return @is;
+		}
+		CopyFrom(@is, on);
+		return @is;
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static unsafe bool AreEqual(f* @is, f* on)
+	{
+		object or = GetTarget((j*)on);
+		return GetTarget((j*)@is).Equals(or);
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static unsafe bool IsNull(f* @is)
+	{
+		return GetTarget((j*)@is) == null;
+	}
+
+	/// <summary>
+	/// Works like Assign(f*, f*), but on the handle 4 bytes into each g. A null source gives a null
+	/// handle pointer, which CopyFrom then reads.
+	/// </summary>
+	internal static unsafe g* Assign(g* @is, g* on)
+	{
+		if ((nint)on == (nint)@is)
+		{
+			return @is;
+		}
+		// For example, a g at 0x1000 has its handle slot at 0x1004.
+		g* ptr = ((on != null) ? ((g*)((nint)on + 4)) : null);
+		f* ptr2 = (f*)((nint)@is + 4);
+		// When both embedded handle addresses match, the objects are the same and the copy is
+		// skipped.
+		if ((nint)ptr != (nint)ptr2)
+		{
+			CopyFrom(ptr2, (f*)ptr);
+		}
+		return @is;
+	}
+
+	/// <summary>
+	/// Same layout and rules as the g overload: the handle sits at offset 4.
+	/// </summary>
+	internal static unsafe h* Assign(h* @is, h* on)
+	{
+		if ((nint)on == (nint)@is)
+		{
+			return @is;
+		}
+		h* ptr = ((on != null) ? ((h*)((nint)on + 4)) : null);
+		f* ptr2 = (f*)((nint)@is + 4);
+		if ((nint)ptr != (nint)ptr2)
+		{
+			CopyFrom(ptr2, (f*)ptr);
+		}
+		return @is;
+	}
+
+	internal static void Collect()
+	{
+		GC.Collect();
+	}
+
+	internal static void Collect(int @is)
+	{
+		GC.Collect(@is);
+	}
+
+	internal static void WaitForPendingFinalizers()
+	{
+		GC.WaitForPendingFinalizers();
+	}
+
+	/// <summary>
+	/// The handle is stored in a 4-byte int, so the native layout keeps one 32-bit slot per handle.
+	/// </summary>
+	[SecuritySafeCritical]
+	[DebuggerStepThrough]
+	internal static unsafe j* AllocHandle(j* @is)
+	{
+		*(int*)@is = (int)((nint)GCHandle.Alloc(null)).ToPointer();
+		return @is;
+	}
+
+	[DebuggerStepThrough]
+	[SecurityCritical]
+	internal static unsafe void FreeHandle(j* @is)
+	{
+		// Rebuilds the GCHandle from the stored int. The slot must hold a live handle from
+		// AllocHandle or one of the Construct overloads.
+		nint intPtr = new nint(*(int*)@is);
+		GCHandle gCHandle = (GCHandle)intPtr;
+		// The slot is zeroed after Free so that a later read finds 0 rather than a released handle
+		// value.
+		gCHandle.Free();
+		*(int*)@is = 0;
+	}
+
+	[DebuggerStepThrough]
+	[SecurityCritical]
+	internal static unsafe j* SetTarget(j* @is, object on)
+	{
+		// Replacing Target keeps the same handle value, so native copies of the slot still point
+		// to the new object.
+		nint intPtr = new nint(*(int*)@is);
+		GCHandle gCHandle = (GCHandle)intPtr;
+		gCHandle.Target = on;
+		return @is;
+	}
+
+	/// <summary>
+	/// Both handles end up referring to one object; later changes through either are seen by both.
+	/// </summary>
+	internal static unsafe j* CopyTarget(j* @is, j* on)
+	{
+		object or = GetTarget(on);
+		nint intPtr = new nint(*(int*)@is);
+		GCHandle gCHandle = (GCHandle)intPtr;
+		gCHandle.Target = or;
+		return @is;
+	}
+
+	[SecuritySafeCritical]
+	internal static unsafe object GetTarget(j* @is)
+	{
+		// Returns null for a handle allocated empty and not yet set.
+		nint intPtr = new nint(*(int*)@is);
+		GCHandle gCHandle = (GCHandle)intPtr;
+		return gCHandle.Target;
+	}
+
+	/// <summary>
+	/// Lays out two doubles, the first at offset 0 and the second at offset 8, for 16 bytes in all.
+	/// </summary>
+	internal static unsafe an* Construct(an* @is, double* on, double* or)
+	{
+		*(double*)@is = *on;
+		*(double*)((nint)@is + 8) = *or;
+		return @is;
+	}
+
+	/// <summary>
+	/// Allocates a strong handle, so the manager stays alive while the native side holds this slot.
+	/// Free it with FreeHandle.
+	/// </summary>
+	internal static unsafe ap* Construct(ap* @is, wd on)
+	{
+		*(int*)@is = (int)((nint)GCHandle.Alloc(on)).ToPointer();
+		return @is;
+	}
+
+	internal static unsafe wd GetManager(ap* @is)
+	{
+		return (wd)GetTarget((j*)@is);
+	}
+
+	/// <summary>
+	/// Strong handle on the reporter delegate, which keeps it from being collected while native
+	/// code holds it.
+	/// </summary>
+	internal static unsafe aq* Construct(aq* @is, ReportError on)
+	{
+		*(int*)@is = (int)((nint)GCHandle.Alloc(on)).ToPointer();
+		return @is;
+	}
+
+	internal static unsafe ReportError GetReporter(aq* @is)
+	{
+		return (ReportError)GetTarget((j*)@is);
+	}
+
+	internal static unsafe void Destroy(aw* @is)
+	{
+	}
+
+	internal static unsafe void Destroy(ay* @is)
+	{
+	}
+
+	internal static unsafe void Destroy(a0* @is)
+	{
+		a((a1*)@is);
+	}
+
+	/// <summary>
+	/// aq holds its handle at offset 0, so the f handle release applies directly.
+	/// </summary>
+	internal static unsafe void Destroy(aq* @is)
+	{
+		Destroy((f*)@is);
+	}
+
+	/// <summary>
+	/// Each wrapper below catches every exception and returns a status instead, so no managed
+	/// exception crosses into native callers.
+	/// </summary>
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static unsafe bool SetErrorReporter(ap* @is, aq* on)
+	{
+		try
+		{
+			ReportError reportError = (ReportError)GetTarget((j*)on);
+			((wd)GetTarget((j*)@is)).d(reportError);
+			return true;
+		}
+		catch (Exception ex2)
+		{
+			// An ErrorCondition is not reported again here. Any other exception is reported
+			// through the manager as ERROR_RUNTIME, with a source naming the property and
+			// accessor.
+			if (!typeof(ErrorCondition).IsAssignableFrom(ex2.GetType()))
+			{
+				((wd)GetTarget((j*)@is)).i().a()
+					.a(new ErrorCondition("Unexpected error: " + ex2.Message, ErrorEnumeration.ERROR_RUNTIME, "CalKitManager.ErrorReporter.set"));
+			}
+			// A false return means the setter failed; the new reporter may not be set.
+			return false;
+		}
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static unsafe bool GetErrorsReportShorthandConnectorGenders(ap* @is)
+	{
+		try
+		{
+			return ((wd)GetTarget((j*)@is)).j();
+		}
+		catch (Exception ex2)
+		{
+			if (!typeof(ErrorCondition).IsAssignableFrom(ex2.GetType()))
+			{
+				((wd)GetTarget((j*)@is)).i().a()
+					.a(new ErrorCondition("Unexpected error: " + ex2.Message, ErrorEnumeration.ERROR_RUNTIME, "CalKitManager.ErrorsReportShorthandConnectorGenders.get"));
+			}
+			// False is returned on failure, whatever the actual setting was.
+			return false;
+		}
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static unsafe bool SetErrorsReportShorthandConnectorGenders(ap* @is, [MarshalAs(UnmanagedType.U1)] bool on)
+	{
+		try
+		{
+			((wd)GetTarget((j*)@is)).d(on);
+			return true;
+		}
+		catch (Exception ex2)
+		{
+			if (!typeof(ErrorCondition).IsAssignableFrom(ex2.GetType()))
+			{
+				((wd)GetTarget((j*)@is)).i().a()
+					.a(new ErrorCondition("Unexpected error: " + ex2.Message, ErrorEnumeration.ERROR_RUNTIME, "CalKitManager.ErrorsReportShorthandConnectorGenders.set"));
+			}
+			// A false return means the value was not applied.
+			return false;
+		}
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static unsafe bool GetAllowXMLSaveOfECalKits(ap* @is)
+	{
+		try
+		{
+			return ((wd)GetTarget((j*)@is)).k();
+		}
+		catch (Exception ex2)
+		{
+			if (!typeof(ErrorCondition).IsAssignableFrom(ex2.GetType()))
+			{
+				((wd)GetTarget((j*)@is)).i().a()
+					.a(new ErrorCondition("Unexpected error: " + ex2.Message, ErrorEnumeration.ERROR_RUNTIME, "CalKitManager.AllowXMLSaveOfECalKits.get"));
+			}
+			// False is returned on failure, whatever the actual setting was.
+			return false;
+		}
+	}
+}
