@@ -1,4 +1,23 @@
-using Agilent.CYVOTOR.Calibration;
+using CalKitManagerRef = ap;
+using CalKitManagerClass = Agilent.CTD.Calibration.wd;
+using ManagedRoot = j;
+using ContainerBase = bw;
+using IteratorBase = ck;
+using NativeString = i;
+using StringData = i;
+using StringVector = at;
+using DoubleVector = au;
+using IntVector = az;
+using DoubleMatrix = ax;
+using DoublePair = an;
+using IteratorTag = am;
+using StringAllocator = bk;
+using DoubleAllocator = bm;
+using IntAllocator = b7;
+using DoubleVectorAllocator = b6;
+using StringVectorIterator = bc;
+using IntIterator = br;
+using Agilent.CTD.Calibration;
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.InteropServices;
@@ -19,7 +38,7 @@ internal partial class Module1
 		bool result;
 		try
 		{
-			((CalKitManagerClass)GetManagedTarget((ManagedRoot*)manager)).AllowXMLSaveOfECalKits = value;
+			((CalKitManagerClass)GetTarget((ManagedRoot*)manager)).AllowXMLSaveOfECalKits = value;
 			return true;
 		}
 		catch (Exception ex)
@@ -28,7 +47,7 @@ internal partial class Module1
 			// exceptions are wrapped and raised. In both cases the caller gets false.
 			if (!(ex is ErrorCondition))
 			{
-				((CalKitManagerClass)GetManagedTarget((ManagedRoot*)manager)).LogError().NotifyUIEvent().raise(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.UnexpectedError, "CalKitManager.AllowXMLSaveOfECalKits.set"));
+				((CalKitManagerClass)GetTarget((ManagedRoot*)manager)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "CalKitManager.AllowXMLSaveOfECalKits.set"));
 			}
 			result = false;
 		}
@@ -44,7 +63,7 @@ internal partial class Module1
 			if (instancePtr == null)
 			{
 				// Four bytes are allocated to hold a single handle to the managed singleton.
-				CalKitManagerRef* memory = (CalKitManagerRef*)AllocateMemory(4u);
+				CalKitManagerRef* memory = (CalKitManagerRef*)a(4u);
 				CalKitManagerRef* created;
 				bool success = false;
 				try
@@ -53,7 +72,7 @@ internal partial class Module1
 					// calls will retry.
 					if (memory != null)
 					{
-						created = ConstructManagerRef(memory, CalKitManagerClass.GetInstance());
+						created = Construct(memory, CalKitManagerClass.GetInstance());
 					}
 					else
 					{
@@ -67,7 +86,7 @@ internal partial class Module1
 					// pointer then stays null and the next call tries again.
 					if (!success)
 					{
-						FreeMemory((void*)memory);
+						c((void*)memory);
 					}
 				}
 				instancePtr = created;
@@ -89,7 +108,7 @@ internal partial class Module1
 		*(int*)((byte*)target + 4) = 0;
 		// The two words are cleared first so that AdoptIterator starts from an unlinked iterator.
 		// Only then is the position copied.
-		AdoptIterator((IteratorBase*)target, (IteratorBase*)source);
+		a((IteratorBase*)target, (IteratorBase*)source);
 		*(int*)((byte*)target + 8) = *(int*)((byte*)source + 8);
 		return target;
 	}
@@ -103,7 +122,7 @@ internal partial class Module1
 		int result;
 		try
 		{
-			return ((CalKitManagerClass)GetManagedTarget((ManagedRoot*)manager)).MaximumIDNumberForStandards;
+			return ((CalKitManagerClass)GetTarget((ManagedRoot*)manager)).MaximumIDNumberForStandards;
 		}
 		catch (Exception ex)
 		{
@@ -111,7 +130,7 @@ internal partial class Module1
 			// logged. Callers cannot tell a failure apart from a stored 0.
 			if (!(ex is ErrorCondition))
 			{
-				((CalKitManagerClass)GetManagedTarget((ManagedRoot*)manager)).LogError().NotifyUIEvent().raise(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.UnexpectedError, "CalKitManager.MaximumIDNumberForStandards.get"));
+				((CalKitManagerClass)GetTarget((ManagedRoot*)manager)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "CalKitManager.MaximumIDNumberForStandards.get"));
 			}
 			result = 0;
 		}
@@ -124,7 +143,7 @@ internal partial class Module1
 		bool result;
 		try
 		{
-			((CalKitManagerClass)GetManagedTarget((ManagedRoot*)manager)).MaximumIDNumberForStandards = num;
+			((CalKitManagerClass)GetTarget((ManagedRoot*)manager)).MaximumIDNumberForStandards = num;
 			return true;
 		}
 		catch (Exception ex)
@@ -133,8 +152,8 @@ internal partial class Module1
 			{
 				// The context string names the property and accessor so the logged error shows
 				// which setter failed.
-				ErrorCondition errorCondition = new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.UnexpectedError, "CalKitManager.MaximumIDNumberForStandards.set");
-				((CalKitManagerClass)GetManagedTarget((ManagedRoot*)manager)).LogError().NotifyUIEvent().raise(errorCondition);
+				ErrorCondition errorCondition = new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "CalKitManager.MaximumIDNumberForStandards.set");
+				((CalKitManagerClass)GetTarget((ManagedRoot*)manager)).ErrorReporter.Errors.AddError(errorCondition);
 			}
 			result = false;
 		}
@@ -146,7 +165,7 @@ internal partial class Module1
 	{
 		*(int*)target = 0;
 		*(int*)((byte*)target + 4) = 0;
-		AdoptIterator((IteratorBase*)target, (IteratorBase*)source);
+		a((IteratorBase*)target, (IteratorBase*)source);
 		*(int*)((byte*)target + 8) = *(int*)((byte*)source + 8);
 		return target;
 	}
@@ -160,7 +179,7 @@ internal partial class Module1
 	{
 		*(int*)target = 0;
 		*(int*)((byte*)target + 4) = 0;
-		AdoptIterator((IteratorBase*)target, (IteratorBase*)source);
+		a((IteratorBase*)target, (IteratorBase*)source);
 		*(int*)((byte*)target + 8) = *(int*)((byte*)source + 8);
 		return target;
 	}
@@ -175,7 +194,7 @@ internal partial class Module1
 		bool flag;
 		try
 		{
-			return ((CalKitManagerClass)GetManagedTarget((ManagedRoot*)manager)).CalKitsKeyedWithVersionNumber;
+			return ((CalKitManagerClass)GetTarget((ManagedRoot*)manager)).CalKitsKeyedWithVersionNumber;
 		}
 		catch (Exception ex)
 		{
@@ -183,7 +202,7 @@ internal partial class Module1
 			// false value.
 			if (!(ex is ErrorCondition))
 			{
-				((CalKitManagerClass)GetManagedTarget((ManagedRoot*)manager)).LogError().NotifyUIEvent().raise(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.UnexpectedError, "CalKitManager.CalKitsKeyedWithVersionNumber.get"));
+				((CalKitManagerClass)GetTarget((ManagedRoot*)manager)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "CalKitManager.CalKitsKeyedWithVersionNumber.get"));
 			}
 			flag = false;
 		}
@@ -196,14 +215,14 @@ internal partial class Module1
 		bool flag;
 		try
 		{
-			((CalKitManagerClass)GetManagedTarget((ManagedRoot*)manager)).CalKitsKeyedWithVersionNumber = on;
+			((CalKitManagerClass)GetTarget((ManagedRoot*)manager)).CalKitsKeyedWithVersionNumber = on;
 			return true;
 		}
 		catch (Exception ex)
 		{
 			if (!(ex is ErrorCondition))
 			{
-				((CalKitManagerClass)GetManagedTarget((ManagedRoot*)manager)).LogError().NotifyUIEvent().raise(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.UnexpectedError, "CalKitManager.CalKitsKeyedWithVersionNumber.set"));
+				((CalKitManagerClass)GetTarget((ManagedRoot*)manager)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "CalKitManager.CalKitsKeyedWithVersionNumber.set"));
 			}
 			flag = false;
 		}
@@ -235,7 +254,7 @@ internal partial class Module1
 			// The target's own buffer is freed first. Then the debug proxy and the three pointers
 			// are taken from source, and source is zeroed, so only one container ever owns the
 			// buffer.
-			SwapContainerProxy((ContainerBase*)target, (ContainerBase*)source);
+			a((ContainerBase*)target, (ContainerBase*)source);
 			*(int*)((byte*)target + 4) = *(int*)((byte*)source + 4);
 			*(int*)((byte*)target + 8) = *(int*)((byte*)source + 8);
 			*(int*)((byte*)target + 12) = *(int*)((byte*)source + 12);
@@ -273,7 +292,7 @@ internal partial class Module1
 			{
 				if (target != null)
 				{
-					CopyConstruct(target, element);
+					b(target, element);
 				}
 				success = true;
 			}
@@ -283,7 +302,7 @@ internal partial class Module1
 				// advanced over a half-built string.
 				if (!success)
 				{
-					FreePlacement((void*)target, (void*)target);
+					b((void*)target, (void*)target);
 				}
 			}
 			*(int*)((byte*)vector + 8) = *(int*)((byte*)vector + 8) + 4;
@@ -300,7 +319,7 @@ internal partial class Module1
 			{
 				if (target != null)
 				{
-					CopyConstruct(target, value);
+					b(target, value);
 				}
 				success = true;
 			}
@@ -308,7 +327,7 @@ internal partial class Module1
 			{
 				if (!success)
 				{
-					FreePlacement((void*)target, (void*)target);
+					b((void*)target, (void*)target);
 				}
 			}
 			*(int*)((byte*)vector + 8) = *(int*)((byte*)vector + 8) + 4;
@@ -368,7 +387,7 @@ internal partial class Module1
 		if (target != source)
 		{
 			Tidy(target);
-			SwapContainerProxy((ContainerBase*)target, (ContainerBase*)source);
+			a((ContainerBase*)target, (ContainerBase*)source);
 			*(int*)((byte*)target + 4) = *(int*)((byte*)source + 4);
 			*(int*)((byte*)target + 8) = *(int*)((byte*)source + 8);
 			*(int*)((byte*)target + 12) = *(int*)((byte*)source + 12);
@@ -531,7 +550,7 @@ internal partial class Module1
 	{
 		// Assigning over a live iterator relinks it to the source's container before the position
 		// is copied.
-		AdoptIterator((IteratorBase*)target, (IteratorBase*)source);
+		a((IteratorBase*)target, (IteratorBase*)source);
 		*(int*)((byte*)target + 8) = *(int*)((byte*)source + 8);
 		return target;
 	}
@@ -551,17 +570,17 @@ internal partial class Module1
 		// are reset.
 		if (*(int*)((byte*)vector + 4) != 0)
 		{
-			OrphanAll((ContainerBase*)vector);
+			a((ContainerBase*)vector);
 			NativeString* last = (NativeString*)*(int*)((byte*)vector + 8);
 			NativeString* item = (NativeString*)*(int*)((byte*)vector + 4);
 			while (item != last)
 			{
 				// Each string is destroyed before the block is freed. Strings here are 4 bytes
 				// apart.
-				DestroyString(item);
+				ok(item);
 				item = (NativeString*)((byte*)item + 4);
 			}
-			FreeMemory((void*)*(int*)((byte*)vector + 4));
+			c((void*)*(int*)((byte*)vector + 4));
 		}
 		*(int*)((byte*)vector + 4) = 0;
 		*(int*)((byte*)vector + 8) = 0;
@@ -595,13 +614,13 @@ internal partial class Module1
 			{
 				// Iterators on the old buffer are orphaned before it is freed, so checked
 				// iterators detect that they are stale instead of reading freed memory.
-				OrphanAll((ContainerBase*)target);
-				FreeMemory((void*)*(int*)((byte*)target + 4));
+				a((ContainerBase*)target);
+				c((void*)*(int*)((byte*)target + 4));
 			}
 			*(int*)((byte*)target + 4) = 0;
 			*(int*)((byte*)target + 8) = 0;
 			*(int*)((byte*)target + 12) = 0;
-			SwapContainerProxy((ContainerBase*)target, (ContainerBase*)source);
+			a((ContainerBase*)target, (ContainerBase*)source);
 			*(int*)((byte*)target + 4) = *(int*)((byte*)source + 4);
 			*(int*)((byte*)target + 8) = *(int*)((byte*)source + 8);
 			*(int*)((byte*)target + 12) = *(int*)((byte*)source + 12);
@@ -657,8 +676,8 @@ internal partial class Module1
 	{
 		if (*(int*)((byte*)vector + 4) != 0)
 		{
-			OrphanAll((ContainerBase*)vector);
-			FreeMemory((void*)*(int*)((byte*)vector + 4));
+			a((ContainerBase*)vector);
+			c((void*)*(int*)((byte*)vector + 4));
 		}
 		*(int*)((byte*)vector + 4) = 0;
 		*(int*)((byte*)vector + 8) = 0;
@@ -687,7 +706,7 @@ internal partial class Module1
 	{
 		if (*(int*)((byte*)matrix + 4) != 0)
 		{
-			OrphanAll((ContainerBase*)matrix);
+			a((ContainerBase*)matrix);
 			DoubleVector* last = (DoubleVector*)*(int*)((byte*)matrix + 8);
 			DoubleVector* row = (DoubleVector*)*(int*)((byte*)matrix + 4);
 			while (row != last)
@@ -697,7 +716,7 @@ internal partial class Module1
 				DestroyVector(row);
 				row = (DoubleVector*)((byte*)row + 20);
 			}
-			FreeMemory((void*)*(int*)((byte*)matrix + 4));
+			c((void*)*(int*)((byte*)matrix + 4));
 		}
 		*(int*)((byte*)matrix + 4) = 0;
 		*(int*)((byte*)matrix + 8) = 0;
@@ -710,13 +729,13 @@ internal partial class Module1
 		{
 			if (*(int*)((byte*)target + 4) != 0)
 			{
-				OrphanAll((ContainerBase*)target);
-				FreeMemory((void*)*(int*)((byte*)target + 4));
+				a((ContainerBase*)target);
+				c((void*)*(int*)((byte*)target + 4));
 			}
 			*(int*)((byte*)target + 4) = 0;
 			*(int*)((byte*)target + 8) = 0;
 			*(int*)((byte*)target + 12) = 0;
-			SwapContainerProxy((ContainerBase*)target, (ContainerBase*)source);
+			a((ContainerBase*)target, (ContainerBase*)source);
 			*(int*)((byte*)target + 4) = *(int*)((byte*)source + 4);
 			*(int*)((byte*)target + 8) = *(int*)((byte*)source + 8);
 			*(int*)((byte*)target + 12) = *(int*)((byte*)source + 12);
@@ -748,8 +767,8 @@ internal partial class Module1
 	{
 		if (*(int*)((byte*)vector + 4) != 0)
 		{
-			OrphanAll((ContainerBase*)vector);
-			FreeMemory((void*)*(int*)((byte*)vector + 4));
+			a((ContainerBase*)vector);
+			c((void*)*(int*)((byte*)vector + 4));
 		}
 		*(int*)((byte*)vector + 4) = 0;
 		*(int*)((byte*)vector + 8) = 0;
@@ -802,7 +821,7 @@ internal partial class Module1
 	{
 		// Strings are ordered by a plain comparison of the left string against the right string's
 		// buffer.
-		return Compare(left, GetBuffer((StringData*)right)) < 0;
+		return a(left, GetBuffer((StringData*)right)) < 0;
 	}
 
 	internal unsafe static StringSetBase.Node* GetNode(StringSetConstIterator* iterator)
@@ -823,12 +842,12 @@ internal partial class Module1
 	{
 		if (*(int*)((byte*)vector + 4) != 0)
 		{
-			OrphanAll((ContainerBase*)vector);
+			a((ContainerBase*)vector);
 			IteratorTag tag = default(IteratorTag);
 			// The entries are torn down through the allocator stored at offset 16 before their
 			// shared block is freed.
 			DestroyRange((StringSetEntry*)*(int*)((byte*)vector + 4), (StringSetEntry*)*(int*)((byte*)vector + 8), (StringSetEntryAllocator*)((byte*)vector + 16), tag);
-			FreeMemory((void*)*(int*)((byte*)vector + 4));
+			c((void*)*(int*)((byte*)vector + 4));
 		}
 		*(int*)((byte*)vector + 4) = 0;
 		*(int*)((byte*)vector + 8) = 0;
@@ -853,7 +872,7 @@ internal partial class Module1
 
 	internal unsafe static void Deallocate(StringAllocator* allocator, NativeString* memory, uint count)
 	{
-		FreeMemory((void*)memory);
+		c((void*)memory);
 	}
 
 	internal unsafe static uint CalculateGrowth(EntryVector* vector, uint requested)
@@ -867,17 +886,17 @@ internal partial class Module1
 
 	internal unsafe static void Deallocate(DoubleAllocator* allocator, double* memory, uint count)
 	{
-		FreeMemory((void*)memory);
+		c((void*)memory);
 	}
 
 	internal unsafe static void Deallocate(DoubleVectorAllocator* allocator, DoubleVector* memory, uint count)
 	{
-		FreeMemory((void*)memory);
+		c((void*)memory);
 	}
 
 	internal unsafe static void Deallocate(IntAllocator* allocator, int* memory, uint count)
 	{
-		FreeMemory((void*)memory);
+		c((void*)memory);
 	}
 
 	internal unsafe static StringSetBase.Node** Left(StringSetBase.Node* node)
@@ -897,7 +916,7 @@ internal partial class Module1
 
 	internal unsafe static void Deallocate(StringSetNodeAllocator* allocator, StringSetBase.Node* memory, uint count)
 	{
-		FreeMemory((void*)memory);
+		c((void*)memory);
 	}
 
 	internal unsafe static uint CalculateGrowth(ByteVectorList* list, uint requested)
@@ -925,7 +944,7 @@ internal partial class Module1
 
 	internal unsafe static void Deallocate(StringSetEntryAllocator* allocator, StringSetEntry* memory, uint count)
 	{
-		FreeMemory((void*)memory);
+		c((void*)memory);
 	}
 
 	internal unsafe static StringTreeIterator* End(StringTree* tree, StringTreeIterator* result)
@@ -939,7 +958,7 @@ internal partial class Module1
 
 	internal unsafe static void Deallocate(StringTreeNodeAllocator* allocator, StringTreeBase.Node* memory, uint count)
 	{
-		FreeMemory((void*)memory);
+		c((void*)memory);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -961,17 +980,17 @@ internal partial class Module1
 
 	internal unsafe static void Deallocate(EntryAllocator* allocator, Entry* memory, uint count)
 	{
-		FreeMemory((void*)memory);
+		c((void*)memory);
 	}
 
 	internal unsafe static void Deallocate(ByteAllocator* allocator, byte* memory, uint count)
 	{
-		FreeMemory((void*)memory);
+		c((void*)memory);
 	}
 
 	internal unsafe static void Deallocate(ByteVectorAllocator* allocator, ByteVector* memory, uint count)
 	{
-		FreeMemory((void*)memory);
+		c((void*)memory);
 	}
 
 	internal unsafe static StringTreeBase.Node** Root(StringTree* tree)
@@ -1038,8 +1057,8 @@ internal partial class Module1
 		{
 			EraseSubtree(tree, (StringTreeBase.Node*)*(int*)((byte*)next + 8));
 			next = (StringTreeBase.Node*)*(int*)next;
-			DestroyString((NativeString*)((byte*)node + 12));
-			FreeMemory((void*)node);
+			ok((NativeString*)((byte*)node + 12));
+			c((void*)node);
 			node = next;
 		}
 	}
@@ -1083,7 +1102,7 @@ internal partial class Module1
 		{
 			if (target != null)
 			{
-				CopyConstruct(target, source);
+				b(target, source);
 			}
 			success = true;
 		}
@@ -1093,7 +1112,7 @@ internal partial class Module1
 			{
 				// If the copy throws, the placement slot is released. A null target is passed
 				// through without being constructed.
-				FreePlacement((void*)memory, (void*)target);
+				b((void*)memory, (void*)target);
 			}
 		}
 	}

@@ -1,3 +1,17 @@
+using NativeErrorCorrectionManager = @do;
+using GcRoot = j;
+using GcHandleSlot = j;
+using StringPtrPtr = at;
+using NativeComplex = an;
+using ConnectionPtr = dd;
+using ConnectionPtrBase = f;
+using iDisplayErrorInfo_t = aq;
+using ProgressCallbackInterface_t = cv;
+using CallbackHolderBase = cv;
+using TestsetCallbackInterface = cz;
+using TestsetCallbackHolder = cz;
+using TestsetCallbackHolderBase = cz;
+using DevicePortConfigSetPtr = StringTree;
 using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
@@ -18,7 +32,7 @@ internal partial class Module1
         {
             // The native pointer is treated as a GC root that holds the managed manager. The same
             // lookup is repeated in the catch block to reach its error reporter.
-            return ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ComputeCalibrationSequence(bufferID);
+            return ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ComputeCalibrationSequence(bufferID);
 
         }
         catch (Exception ex)
@@ -30,7 +44,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.ComputeCalibrationSequence"));
+                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.ComputeCalibrationSequence"));
             }
 
             // False tells the native caller only that the call failed. The details are in
@@ -44,7 +58,7 @@ internal partial class Module1
     {
         try
         {
-            return ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ComputeErrorTerms(bufferID);
+            return ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ComputeErrorTerms(bufferID);
         }
         catch (Exception ex)
         {
@@ -53,7 +67,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.ComputeErrorTerms"));
+                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.ComputeErrorTerms"));
             }
 
             return (bool)(false);
@@ -137,7 +151,7 @@ internal partial class Module1
     {
         try
         {
-            return ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).GetConnectionListSize();
+            return ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).GetConnectionListSize();
 
         }
         catch (Exception ex)
@@ -147,7 +161,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetConnectionListSize"));
+                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetConnectionListSize"));
             }
 
             // Zero on failure cannot be told apart from an empty connection list. Callers must
@@ -167,7 +181,7 @@ internal partial class Module1
     {
         // This holder keeps its GC handle slot 4 bytes past its start. Only that slot is freed,
         // and the native memory itself is left to its owner.
-        FreeGcHandle((GcHandleSlot*)((byte*)pThis + 4));
+        FreeHandle((GcHandleSlot*)((byte*)pThis + 4));
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -177,10 +191,10 @@ internal partial class Module1
         {
             // Both native inputs are converted before the manager is called. A fault in either
             // conversion is caught below, and the calibration is not initialised.
-            var connectionList = AccessStringList(connectionNames);
+            var connectionList = ToManagedArray(connectionNames);
             var calIfo = CalInfoInAccessor(calParams);
 
-            return ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).InitializeCalibration(bufferID, connectionList, calIfo);
+            return ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).InitializeCalibration(bufferID, connectionList, calIfo);
 
         }
         catch (Exception ex)
@@ -190,7 +204,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.InitializeCalibration"));
+                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.InitializeCalibration"));
             }
 
             return (bool)(false);
@@ -207,8 +221,8 @@ internal partial class Module1
                 // The managed progress handler is reached through the root stored 4 bytes into the
                 // native callback struct. This is the same offset the progress holder finalizer
                 // frees.
-                ProgressHandler target = (ProgressHandler)GetManagedObject((GcRoot*)((byte*)cbackInfo + 4));
-                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).InitializeCallback(target);
+                ProgressHandler target = (ProgressHandler)GetTarget((GcRoot*)((byte*)cbackInfo + 4));
+                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).InitializeCallback(target);
             }
             catch (Exception ex)
             {
@@ -217,7 +231,7 @@ internal partial class Module1
                     ;// we just let it ride at this point, and we are finished!
                 else
                 {
-                    ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.InitializeCallback"));
+                    ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.InitializeCallback"));
                 }
 
 
@@ -230,7 +244,7 @@ internal partial class Module1
     {
         try
         {
-            ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ResetConnectionMeasurements(index);
+            ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ResetConnectionMeasurements(index);
         }
         catch (Exception ex)//Unexpected exception
         { 
@@ -238,7 +252,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.ResetConnectionMeasurements"));
+                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.ResetConnectionMeasurements"));
             }
         }
     }
@@ -248,7 +262,7 @@ internal partial class Module1
     {
         try
         {
-            return ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).SetMeasurementsComplete(index);
+            return ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).SetMeasurementsComplete(index);
 
         }
         catch (Exception ex)
@@ -258,7 +272,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.SetMeasurementsComplete"));
+                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.SetMeasurementsComplete"));
             }
 
             return (bool)(false);
@@ -270,7 +284,7 @@ internal partial class Module1
     {
         try
         {
-            return ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).IsConnectionMultistate(index);
+            return ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).IsConnectionMultistate(index);
 
         }
         catch (Exception ex)
@@ -279,7 +293,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.IsConnectionMultistate"));
+                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.IsConnectionMultistate"));
             }
 
             return (bool)(false);
@@ -290,7 +304,7 @@ internal partial class Module1
     {
         try
         {
-            return ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).GetMinNumberOfTriggersRequiredForConnection(index);
+            return ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).GetMinNumberOfTriggersRequiredForConnection(index);
         }
         catch (Exception ex)
         {
@@ -299,7 +313,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetMinNumberOfTriggersRequiredForConnection"));
+                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetMinNumberOfTriggersRequiredForConnection"));
             }
 
             // Zero is returned on failure, the same value as a connection that needs no triggers.
@@ -312,7 +326,7 @@ internal partial class Module1
         try
         {
            
-            return ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).GetNumberOfTriggersCompletedForConnection(index);
+            return ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).GetNumberOfTriggersCompletedForConnection(index);
   
         }
         catch (Exception ex)
@@ -322,7 +336,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetNumberOfTriggersCompletedForConnection"));
+                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetNumberOfTriggersCompletedForConnection"));
             }
 
             // Zero is returned on failure, the same value as a connection with no triggers
@@ -335,7 +349,7 @@ internal partial class Module1
     {
         try
         {
-            ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).OnePortCalStrategyPriority = new List<string>(AccessStringList(__value));
+            ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).OnePortCalStrategyPriority = new List<string>(ToManagedArray(__value));
 
 
         }
@@ -346,7 +360,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.OnePortCalStrategyPriority.set"));
+                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.OnePortCalStrategyPriority.set"));
             }
 
         }
@@ -357,7 +371,7 @@ internal partial class Module1
     {
         try
         {
-            return ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).InitConnectionsWithPreMeasure;
+            return ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).InitConnectionsWithPreMeasure;
         }
         catch (Exception ex)
         {
@@ -366,7 +380,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.InitConnectionsWithPreMeasure.get"));
+                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.InitConnectionsWithPreMeasure.get"));
             }
             // False is also what a disabled setting returns, so a failure looks the same as a
             // disabled setting.
@@ -379,7 +393,7 @@ internal partial class Module1
         try
         {
 
-            ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).InitConnectionsWithPreMeasure = __value;
+            ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).InitConnectionsWithPreMeasure = __value;
         }
         catch (Exception ex)
         {
@@ -388,7 +402,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.InitConnectionsWithPreMeasure.set"));
+                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.InitConnectionsWithPreMeasure.set"));
             }
 
         }
@@ -414,8 +428,8 @@ internal partial class Module1
         {
             // The connection is looked up before the manager is touched. If that lookup fails,
             // VnaSystem keeps its previous value.
-            Connection vnaSystem = (Connection)GetManagedObject((GcRoot*)__value);
-            ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).VnaSystem = vnaSystem;
+            Connection vnaSystem = (Connection)GetTarget((GcRoot*)__value);
+            ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).VnaSystem = vnaSystem;
 
         }
         catch (Exception ex)
@@ -425,7 +439,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.VnaSystem.set"));
+                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.VnaSystem.set"));
             }
 
         }
@@ -437,8 +451,8 @@ internal partial class Module1
         {
             // The reporter is resolved first. If this fails, the catch logs through the old
             // reporter that is still in place.
-            Agilent.CTD.Calibration.ReportError reporter = (Agilent.CTD.Calibration.ReportError)GetManagedObject((GcRoot*)__value);
-            ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter = reporter;
+            Agilent.CTD.Calibration.ReportError reporter = (Agilent.CTD.Calibration.ReportError)GetTarget((GcRoot*)__value);
+            ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter = reporter;
 
 
 
@@ -450,7 +464,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.ErrorReporter.set"));
+                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.ErrorReporter.set"));
             }
 
         }
@@ -460,7 +474,7 @@ internal partial class Module1
     {
         try
         {
-            return ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).DeltaAverageFactor;
+            return ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).DeltaAverageFactor;
 
         }
         catch (Exception ex)
@@ -469,7 +483,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.DeltaAverageFactor.get"));
+                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.DeltaAverageFactor.get"));
             }
 
             // Zero is returned on failure, a value that can also be a real factor.
@@ -482,7 +496,7 @@ internal partial class Module1
         try
         {
 
-            ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).DeltaAverageFactor = __value;
+            ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).DeltaAverageFactor = __value;
 
         }
         catch (Exception ex)
@@ -492,7 +506,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.DeltaAverageFactor.set"));
+                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.DeltaAverageFactor.set"));
             }
 
         }
@@ -502,7 +516,7 @@ internal partial class Module1
     {
         try
         {
-            ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).TwoPortCalStrategyPriority = new List<string>(AccessStringList(__value));
+            ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).TwoPortCalStrategyPriority = new List<string>(ToManagedArray(__value));
         }
         catch (Exception ex)
         {
@@ -511,7 +525,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.TwoPortCalStrategyPriority.set"));
+                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.TwoPortCalStrategyPriority.set"));
             }
 
         }
@@ -522,7 +536,7 @@ internal partial class Module1
         try
         {
 
-            ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).TwoPortECalStrategyPriority = new List<string>(AccessStringList(__value));
+            ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).TwoPortECalStrategyPriority = new List<string>(ToManagedArray(__value));
         }
         catch (Exception ex)
         {
@@ -531,7 +545,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.TwoPortECalStrategyPriority.set"));
+                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.TwoPortECalStrategyPriority.set"));
             }
  
         }
@@ -541,7 +555,7 @@ internal partial class Module1
     {
         try
         {
-            ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).TwoPortCalsDualReflectometerOnly = new Set<string>(AccessDevicePortConfigSet(__value));
+            ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).TwoPortCalsDualReflectometerOnly = new Set<string>(AccessDevicePortConfigSet(__value));
         }
         catch (Exception ex)
         {
@@ -549,7 +563,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.TwoPortCalsDualReflectometerOnly.set"));
+                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.TwoPortCalsDualReflectometerOnly.set"));
             }
 
         }
@@ -562,7 +576,7 @@ internal partial class Module1
         {
             // The bool is marshalled as a single byte, the same as the return values of the other
             // bool exports.
-            return ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).SetConnectionPreMeasureState(index, state);
+            return ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).SetConnectionPreMeasureState(index, state);
            
         }
         catch (Exception ex)
@@ -572,7 +586,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.SetConnectionPreMeasureState"));
+                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.SetConnectionPreMeasureState"));
             }
 
             return (bool)(false);
@@ -584,7 +598,7 @@ internal partial class Module1
     {
         try
         {
-            return ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).SetStandardOrientationFromConnection(index);
+            return ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).SetStandardOrientationFromConnection(index);
         }
         catch (Exception ex)
         {
@@ -593,7 +607,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.SetStandardOrientationFromConnection"));
+                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.SetStandardOrientationFromConnection"));
             }
 
             return (bool)(false);
@@ -605,7 +619,7 @@ internal partial class Module1
     {
         try
         {
-            return ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).SetMeasurementTriggersComplete(index);
+            return ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).SetMeasurementTriggersComplete(index);
         }
         catch (Exception ex)
         {
@@ -614,7 +628,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.SetMeasurementTriggersComplete"));
+                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.SetMeasurementTriggersComplete"));
             }
 
             return (bool)(false);
@@ -636,7 +650,7 @@ internal partial class Module1
             {
                  target = null;
             }
-            ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).InitializeTestsetInterface(target);
+            ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).InitializeTestsetInterface(target);
         }
         catch (Exception ex)
         {
@@ -645,7 +659,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.InitializeTestsetInterface"));
+                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.InitializeTestsetInterface"));
             }
         }
     }
@@ -654,7 +668,7 @@ internal partial class Module1
     {
         try
         {
-            ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ComputeSwitchMatchCorrection(cal1, cal2, vnaPort, switchPort, testsetPort);
+            ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ComputeSwitchMatchCorrection(cal1, cal2, vnaPort, switchPort, testsetPort);
         }
         catch (Exception ex)
         {
@@ -663,7 +677,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.ComputeSwitchMatchCorrection"));
+                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.ComputeSwitchMatchCorrection"));
             }
         }
     }
@@ -675,8 +689,8 @@ internal partial class Module1
         {
             // The other manager comes from a second native object. The makeCopy argument is passed
             // through unchanged.
-            ErrorCorrectionManager other = (ErrorCorrectionManager)GetManagedObject((GcRoot*)manager);
-            return ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).AppendConnection(other, ItsOwnNextPort, makeCopy);
+            ErrorCorrectionManager other = (ErrorCorrectionManager)GetTarget((GcRoot*)manager);
+            return ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).AppendConnection(other, ItsOwnNextPort, makeCopy);
 
         }
         catch (Exception ex)
@@ -686,7 +700,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.AppendConnection"));
+                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.AppendConnection"));
             }
 
             return (bool)(false);
@@ -699,8 +713,8 @@ internal partial class Module1
         {
             // The source manager is resolved from its own native root, and makeCopy is passed
             // through unchanged.
-            ErrorCorrectionManager other = (ErrorCorrectionManager)GetManagedObject((GcRoot*)manager);
-            ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).AppendConnectionList(other, makeCopy);
+            ErrorCorrectionManager other = (ErrorCorrectionManager)GetTarget((GcRoot*)manager);
+            ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).AppendConnectionList(other, makeCopy);
         }
         catch (Exception ex)
         {
@@ -709,7 +723,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.AppendConnectionList"));
+                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.AppendConnectionList"));
             }
 
 
@@ -721,7 +735,7 @@ internal partial class Module1
     {
         try
         {
-            return ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).IsSwitchCorrectionAvailable(vna, sw, ts);
+            return ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).IsSwitchCorrectionAvailable(vna, sw, ts);
         }
        
         catch (Exception ex)
@@ -731,7 +745,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.IsSwitchCorrectionAvailable"));
+                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.IsSwitchCorrectionAvailable"));
             }
 
             // False on failure reads the same as correction not being available.
@@ -747,10 +761,10 @@ internal partial class Module1
         string[] split = null;
         try
         {
-            bool result = ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).GetValidatedListOfCalMethods(CalInfoInAccessor(calParams), AccessStringList(connections), descriptiveName, ref split);
+            bool result = ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).GetValidatedListOfCalMethods(CalInfoInAccessor(calParams), ToManagedArray(connections), descriptiveName, ref split);
             // The native list is written before the result is returned. If the call throws,
             // returnedList is left untouched.
-            AccessStringList(split, returnedList);
+            a(split, returnedList);
             return result;
         }
         catch (Exception ex)
@@ -759,7 +773,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetValidatedListOfCalMethods"));
+                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetValidatedListOfCalMethods"));
             }
             return (bool)(false);
         }
@@ -773,10 +787,10 @@ internal partial class Module1
         {
             // The start connection is taken from its own native root and passed to the manager
             // together with the path length and the copy flag.
-            Connection startConnection = (Connection)GetManagedObject((GcRoot*)start);
-            bool result = ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).GetValidatedListOfCalMethods(CalInfoInAccessor(calParams), AccessStringList(connections), startConnection, pathLength, makeCopy, ref split);
+            Connection startConnection = (Connection)GetTarget((GcRoot*)start);
+            bool result = ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).GetValidatedListOfCalMethods(CalInfoInAccessor(calParams), ToManagedArray(connections), startConnection, pathLength, makeCopy, ref split);
             // The native list is written only when the manager call completes without throwing.
-            AccessStringList(split, returnedList);
+            a(split, returnedList);
             return result;
         }
         catch (Exception ex)
@@ -785,7 +799,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetValidatedListOfCalMethods"));
+                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetValidatedListOfCalMethods"));
             }
             return (bool)(false);
         }
@@ -795,7 +809,7 @@ internal partial class Module1
     {
         // The priority list accessor keeps its GC handle slot 8 bytes past its start. This offset
         // must follow any change to the native struct layout.
-        FreeGcHandle((GcHandleSlot*)((byte*)pThis + 8));
+        FreeHandle((GcHandleSlot*)((byte*)pThis + 8));
 
     }
 
@@ -810,7 +824,7 @@ internal partial class Module1
     {
         try
         {
-            return ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).RemoveCalStrategies(numberOfConnections);
+            return ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).RemoveCalStrategies(numberOfConnections);
         }
         catch (Exception ex)
         {
@@ -819,7 +833,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.RemoveCalStrategies"));
+                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.RemoveCalStrategies"));
             }
 
             // False covers both a refusal by the manager and an exception thrown by it.
@@ -831,7 +845,7 @@ internal partial class Module1
     {
         try
         {
-            ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).RemoveAllCalStrategies();
+            ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).RemoveAllCalStrategies();
         }
         catch (Exception ex)
         {
@@ -840,7 +854,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.RemoveAllCalStrategies"));
+                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.RemoveAllCalStrategies"));
             }
         }
     }
@@ -852,12 +866,12 @@ internal partial class Module1
         Connection second = null;
         try
         {
-           ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).GetAdapterRemovalBaseConnections(AccessStringList(baseConnectionNames), CalInfoInAccessor(calParams), descriptiveName, ref first, ref second);
+           ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).GetAdapterRemovalBaseConnections(ToManagedArray(baseConnectionNames), CalInfoInAccessor(calParams), descriptiveName, ref first, ref second);
 
             // The outputs are stored only after the manager returns. On an exception, neither
             // native root is changed.
-            SetManagedObject((GcRoot*)firstOut, first);
-            SetManagedObject((GcRoot*)secondOut, second);
+            SetTarget((GcRoot*)firstOut, first);
+            SetTarget((GcRoot*)secondOut, second);
         }
         catch (Exception ex)
         {
@@ -866,7 +880,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetManagedObject((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetAdapterRemovalBaseConnections"));
+                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetAdapterRemovalBaseConnections"));
             }
         }
     }

@@ -1,3 +1,4 @@
+using xb = Agilent.CTD.Calibration.ErrorCorrectionManager;
 using System;
 using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
@@ -6,7 +7,7 @@ using System.Reflection;
 internal partial class Module1 {
 unsafe internal static void a(@do* self, int index) {
 try {
-((xb) lf((j*)self)).al(index);
+((xb) GetTarget((j*)self)).al(index);
 }
 catch (System.Exception ex) {
 {
@@ -14,7 +15,7 @@ catch (System.Exception ex) {
 // exception is logged as Unhandled and tagged with the member name, and is not rethrown to the
 // native caller.
 if (!(typeof(Agilent.CTD.Calibration.ErrorCondition)).IsAssignableFrom(ex.GetType())) {
-((xb) lf((j*)self)).y().a().a(new Agilent.CTD.Calibration.ErrorCondition(("Unexpected error: " + ex.Message), Agilent.CTD.Calibration.ErrorEnumeration.Unhandled, "ErrorCorrectionManager.RemoveCalStandardSelections"));
+((xb) GetTarget((j*)self)).ErrorReporter.Errors.AddError(new Agilent.CTD.Calibration.ErrorCondition(("Unexpected error: " + ex.Message), Agilent.CTD.Calibration.ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.RemoveCalStandardSelections"));
 }
 }
 }
@@ -33,18 +34,18 @@ return self;
 unsafe internal static d5* op(@do* self) {
 try {
 // A null managed object maps to a null pointer, so no COM reference is created.
-if (((xb) lf((j*)self)).ak() == null) {
+if (((xb) GetTarget((j*)self)).ak() == null) {
 return null;
 }
 // GetIUnknownForObject returns an interface pointer that has already been AddRef'd. The native
 // caller takes ownership of that reference.
-IntPtr unknown = Marshal.GetIUnknownForObject(((xb) lf((j*)self)).ak());
+IntPtr unknown = Marshal.GetIUnknownForObject(((xb) GetTarget((j*)self)).ak());
 return (d5*)unknown.ToPointer();
 }
 catch (System.Exception ex) {
 {
 if (!(typeof(Agilent.CTD.Calibration.ErrorCondition)).IsAssignableFrom(ex.GetType())) {
-((xb) lf((j*)self)).y().a().a(new Agilent.CTD.Calibration.ErrorCondition(("Unexpected error: " + ex.Message), Agilent.CTD.Calibration.ErrorEnumeration.Unhandled, "ErrorCorrectionManager.MMS4LibObject.get"));
+((xb) GetTarget((j*)self)).ErrorReporter.Errors.AddError(new Agilent.CTD.Calibration.ErrorCondition(("Unexpected error: " + ex.Message), Agilent.CTD.Calibration.ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.MMS4LibObject.get"));
 }
 }
 }
@@ -53,15 +54,15 @@ return null;
 }
 unsafe internal static void a(@do* self, d5* value) {
 try {
-((xb) lf((j*)self)).q(null);
+((xb) GetTarget((j*)self)).q(null);
 if (value != null) {
-((xb) lf((j*)self)).q(Marshal.GetObjectForIUnknown((IntPtr)value));
+((xb) GetTarget((j*)self)).q(Marshal.GetObjectForIUnknown((IntPtr)value));
 }
 }
 catch (System.Exception ex) {
 {
 if (!(typeof(Agilent.CTD.Calibration.ErrorCondition)).IsAssignableFrom(ex.GetType())) {
-((xb) lf((j*)self)).y().a().a(new Agilent.CTD.Calibration.ErrorCondition(("Unexpected error: " + ex.Message), Agilent.CTD.Calibration.ErrorEnumeration.Unhandled, "ErrorCorrectionManager.MMS4LibObject.set"));
+((xb) GetTarget((j*)self)).ErrorReporter.Errors.AddError(new Agilent.CTD.Calibration.ErrorCondition(("Unexpected error: " + ex.Message), Agilent.CTD.Calibration.ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.MMS4LibObject.set"));
 }
 }
 }
@@ -70,17 +71,17 @@ if (!(typeof(Agilent.CTD.Calibration.ErrorCondition)).IsAssignableFrom(ex.GetTyp
 /// There is no try block here, so any exception from r propagates to the caller.
 /// </summary>
 unsafe internal static void c(@do* self, [MarshalAs(UnmanagedType.U1)] bool value) {
-((xb) lf((j*)self)).r(value);
+((xb) GetTarget((j*)self)).r(value);
 }
 [return: MarshalAs(UnmanagedType.U1)]
 unsafe internal static bool b(@do* self) {
 try {
-return ((xb) lf((j*)self)).aj();
+return ((xb) GetTarget((j*)self)).aj();
 }
 catch (System.Exception ex) {
 {
 if (!(typeof(Agilent.CTD.Calibration.ErrorCondition)).IsAssignableFrom(ex.GetType())) {
-((xb) lf((j*)self)).y().a().a(new Agilent.CTD.Calibration.ErrorCondition(("Unexpected error: " + ex.Message), Agilent.CTD.Calibration.ErrorEnumeration.Unhandled, "ErrorCorrectionManager.UsingUncertainties.get"));
+((xb) GetTarget((j*)self)).ErrorReporter.Errors.AddError(new Agilent.CTD.Calibration.ErrorCondition(("Unexpected error: " + ex.Message), Agilent.CTD.Calibration.ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.UsingUncertainties.get"));
 }
 }
 }
@@ -91,17 +92,17 @@ return false;
 /// There is no try block here, so any exception from s propagates to the caller.
 /// </summary>
 unsafe internal static void b(@do* self, [MarshalAs(UnmanagedType.U1)] bool value) {
-((xb) lf((j*)self)).s(value);
+((xb) GetTarget((j*)self)).s(value);
 }
 [return: MarshalAs(UnmanagedType.U1)]
 unsafe internal static bool a(@do* self) {
 try {
-return ((xb) lf((j*)self)).af();
+return ((xb) GetTarget((j*)self)).af();
 }
 catch (System.Exception ex) {
 {
 if (!(typeof(Agilent.CTD.Calibration.ErrorCondition)).IsAssignableFrom(ex.GetType())) {
-((xb) lf((j*)self)).y().a().a(new Agilent.CTD.Calibration.ErrorCondition(("Unexpected error: " + ex.Message), Agilent.CTD.Calibration.ErrorEnumeration.Unhandled, "ErrorCorrectionManager.GetIncludeSingleEndedMeas.get"));
+((xb) GetTarget((j*)self)).ErrorReporter.Errors.AddError(new Agilent.CTD.Calibration.ErrorCondition(("Unexpected error: " + ex.Message), Agilent.CTD.Calibration.ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetIncludeSingleEndedMeas.get"));
 }
 }
 }
@@ -109,12 +110,12 @@ return false;
 }
 unsafe internal static void a(@do* self, [MarshalAs(UnmanagedType.U1)] bool value) {
 try {
-((xb) lf((j*)self)).t(value);
+((xb) GetTarget((j*)self)).t(value);
 }
 catch (System.Exception ex) {
 {
 if (!(typeof(Agilent.CTD.Calibration.ErrorCondition)).IsAssignableFrom(ex.GetType())) {
-((xb) lf((j*)self)).y().a().a(new Agilent.CTD.Calibration.ErrorCondition(("Unexpected error: " + ex.Message), Agilent.CTD.Calibration.ErrorEnumeration.Unhandled, "ErrorCorrectionManager.ReleaseMMS4LibCalibratorAfterCal.set"));
+((xb) GetTarget((j*)self)).ErrorReporter.Errors.AddError(new Agilent.CTD.Calibration.ErrorCondition(("Unexpected error: " + ex.Message), Agilent.CTD.Calibration.ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.ReleaseMMS4LibCalibratorAfterCal.set"));
 }
 }
 }
@@ -122,12 +123,12 @@ if (!(typeof(Agilent.CTD.Calibration.ErrorCondition)).IsAssignableFrom(ex.GetTyp
 [return: MarshalAs(UnmanagedType.U1)]
 unsafe internal static bool pe(@do* self) {
 try {
-return ((xb) lf((j*)self)).al();
+return ((xb) GetTarget((j*)self)).al();
 }
 catch (System.Exception ex) {
 {
 if (!(typeof(Agilent.CTD.Calibration.ErrorCondition)).IsAssignableFrom(ex.GetType())) {
-((xb) lf((j*)self)).y().a().a(new Agilent.CTD.Calibration.ErrorCondition(("Unexpected error: " + ex.Message), Agilent.CTD.Calibration.ErrorEnumeration.Unhandled, "ErrorCorrectionManager.ReleaseMMS4LibCalibratorAfterCal.get"));
+((xb) GetTarget((j*)self)).ErrorReporter.Errors.AddError(new Agilent.CTD.Calibration.ErrorCondition(("Unexpected error: " + ex.Message), Agilent.CTD.Calibration.ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.ReleaseMMS4LibCalibratorAfterCal.get"));
 }
 }
 }
@@ -136,12 +137,12 @@ return false;
 [return: MarshalAs(UnmanagedType.U1)]
 unsafe internal static bool pf(@do* self) {
 try {
-return ((xb) lf((j*)self)).ae();
+return ((xb) GetTarget((j*)self)).ae();
 }
 catch (System.Exception ex) {
 {
 if (!(typeof(Agilent.CTD.Calibration.ErrorCondition)).IsAssignableFrom(ex.GetType())) {
-((xb) lf((j*)self)).y().a().a(new Agilent.CTD.Calibration.ErrorCondition(("Unexpected error: " + ex.Message), Agilent.CTD.Calibration.ErrorEnumeration.Unhandled, "ErrorCorrectionManager.UpdateConnectionListStandardsFromCalKits"));
+((xb) GetTarget((j*)self)).ErrorReporter.Errors.AddError(new Agilent.CTD.Calibration.ErrorCondition(("Unexpected error: " + ex.Message), Agilent.CTD.Calibration.ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.UpdateConnectionListStandardsFromCalKits"));
 }
 }
 }
@@ -153,14 +154,14 @@ try {
 // z0 is passed by ref, so it is initialised first. If q throws, *result is never written and the
 // method returns false.
 double z0 = 0;
-bool found = ((xb) lf((j*)self)).q(first, second, ref z0);
+bool found = ((xb) GetTarget((j*)self)).q(first, second, ref z0);
 *result = z0;
 return found;
 }
 catch (System.Exception ex) {
 {
 if (!(typeof(Agilent.CTD.Calibration.ErrorCondition)).IsAssignableFrom(ex.GetType())) {
-((xb) lf((j*)self)).y().a().a(new Agilent.CTD.Calibration.ErrorCondition(("Unexpected error: " + ex.Message), Agilent.CTD.Calibration.ErrorEnumeration.Unhandled, "ErrorCorrectionManager.GetPortZ0"));
+((xb) GetTarget((j*)self)).ErrorReporter.Errors.AddError(new Agilent.CTD.Calibration.ErrorCondition(("Unexpected error: " + ex.Message), Agilent.CTD.Calibration.ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetPortZ0"));
 }
 }
 }

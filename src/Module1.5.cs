@@ -807,7 +807,7 @@ internal partial class Module1
                 break;
             }
             at* ptr = (at*)(offset + first);
-            array[(int)index] = mt(ptr);
+            array[(int)index] = ToManagedArray(ptr);
             index++;
             offset += 20;
             // Size is re-read after each conversion, and the loop stops at whichever limit is
@@ -834,7 +834,7 @@ internal partial class Module1
 
     internal unsafe static x4 a(gz* self)
     {
-        return (x4)lf((j*)self);
+        return (x4)GetTarget((j*)self);
     }
 
     /// <summary>
@@ -885,7 +885,7 @@ internal partial class Module1
     {
         try
         {
-            ((x4)lf((j*)self)).b();
+            ((x4)GetTarget((j*)self)).b();
         }
         catch (Exception)
         {
@@ -898,7 +898,7 @@ internal partial class Module1
         {
             return self;
         }
-        a((f*)self, (f*)other);
+        Assign((f*)self, (f*)other);
         return self;
     }
 
@@ -914,8 +914,8 @@ internal partial class Module1
 
     internal unsafe static void a(aq* self, ao* error)
     {
-        ErrorCondition value = (ErrorCondition)lf((j*)((nint)error + 4));
-        ((ReportError)lf((j*)self)).a().a(value);
+        ErrorCondition value = (ErrorCondition)GetTarget((j*)((nint)error + 4));
+        ((ReportError)GetTarget((j*)self)).Errors.AddError(value);
     }
 
     /// <summary>
@@ -927,7 +927,7 @@ internal partial class Module1
         uint index;
         int count;
         int first;
-        LimitedQueue<ErrorCondition> limitedQueue = ((ReportError)lf((j*)self)).a();
+        LimitedQueue<ErrorCondition> limitedQueue = ((ReportError)GetTarget((j*)self)).Errors;
         ((Queue<ErrorCondition>)limitedQueue).Clear();
         ao* entry;
         uint requested = (uint)(*(int*)((nint)errors + 8) - *(int*)((nint)errors + 4) >> 3);
@@ -953,7 +953,7 @@ internal partial class Module1
                 break;
             }
             entry = (ao*)((int)(index * 8u) + first);
-            limitedQueue.a((ErrorCondition)lf((j*)((nint)entry + 4)));
+            limitedQueue.AddError((ErrorCondition)GetTarget((j*)((nint)entry + 4)));
             index++;
             // Begin and end are re-read each pass, so a change in size during enqueue ends the
             // loop.
@@ -982,7 +982,7 @@ internal partial class Module1
             {
                 do
                 {
-                    a((f*)((nint)current + 4));
+                    Destroy((f*)((nint)current + 4));
                     current = (ao*)((nint)current + 8);
                 }
                 while (current != end);
@@ -1000,7 +1000,7 @@ internal partial class Module1
         {
             do
             {
-                a((f*)((nint)first + 4));
+                Destroy((f*)((nint)first + 4));
                 first = (ao*)((nint)first + 8);
             }
             while (first != last);
@@ -1151,12 +1151,12 @@ internal partial class Module1
 
     internal unsafe static void om(ao* self)
     {
-        a((f*)((nint)self + 4));
+        Destroy((f*)((nint)self + 4));
     }
 
     internal unsafe static void a(g2* allocator, ao* item)
     {
-        a((f*)((nint)item + 4));
+        Destroy((f*)((nint)item + 4));
     }
 
     /// <summary>
@@ -1190,13 +1190,13 @@ internal partial class Module1
     /// </summary>
     internal unsafe static void b(ar* self, ar* other)
     {
-        if (lf((j*)other) == null)
+        if (GetTarget((j*)other) == null)
         {
-            a((j*)self, (object)null);
+            SetTarget((j*)self, (object)null);
             return;
         }
-        zf segment = (zf)lf((j*)other);
-        a((j*)self, (object)segment.j());
+        zf segment = (zf)GetTarget((j*)other);
+        SetTarget((j*)self, (object)segment.j());
     }
 
     internal unsafe static ar* a(ar* self, ar* other)
@@ -1206,34 +1206,34 @@ internal partial class Module1
         {
             return self;
         }
-        if (lf((j*)other) == null)
+        if (GetTarget((j*)other) == null)
         {
-            a((j*)self, (object)null);
+            SetTarget((j*)self, (object)null);
             return self;
         }
-        zf segment = (zf)lf((j*)other);
-        a((j*)self, (object)segment.j());
+        zf segment = (zf)GetTarget((j*)other);
+        SetTarget((j*)self, (object)segment.j());
         return self;
     }
 
     internal unsafe static ar.EMSegmentType d(ar* self)
     {
-        return ((zf)lf((j*)self)).e();
+        return ((zf)GetTarget((j*)self)).e();
     }
 
     internal unsafe static int c(ar* self)
     {
-        return ((zf)lf((j*)self)).f();
+        return ((zf)GetTarget((j*)self)).f();
     }
 
     internal unsafe static double b(ar* self)
     {
-        return ((zf)lf((j*)self)).g();
+        return ((zf)GetTarget((j*)self)).g();
     }
 
     internal unsafe static double a(ar* self)
     {
-        return ((zf)lf((j*)self)).h();
+        return ((zf)GetTarget((j*)self)).h();
     }
 
     /// <summary>
@@ -1243,14 +1243,14 @@ internal partial class Module1
     {
         double secondValue = default(double);
         double firstValue = default(double);
-        ((zf)lf((j*)self)).e(ref firstValue, ref secondValue);
+        ((zf)GetTarget((j*)self)).e(ref firstValue, ref secondValue);
         *firstOut = firstValue;
         *secondOut = secondValue;
     }
 
     internal unsafe static double a(ar* self, int index)
     {
-        return ((zf)lf((j*)self)).e(index);
+        return ((zf)GetTarget((j*)self)).e(index);
     }
 
     /// <summary>
@@ -1259,20 +1259,20 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool qv(ar* self, ar* other)
     {
-        zf segment = (zf)lf((j*)other);
-        return ((zf)lf((j*)self)).f(segment);
+        zf segment = (zf)GetTarget((j*)other);
+        return ((zf)GetTarget((j*)self)).f(segment);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool a(ar* self, ar* other, double tolerance)
     {
-        zf segment = (zf)lf((j*)other);
-        return ((zf)lf((j*)self)).e(segment, tolerance);
+        zf segment = (zf)GetTarget((j*)other);
+        return ((zf)GetTarget((j*)self)).e(segment, tolerance);
     }
 
     internal unsafe static void qx(ar* self)
     {
-        a((f*)self);
+        Destroy((f*)self);
     }
 
     internal unsafe static @as* a(@as* self)
@@ -1284,7 +1284,7 @@ internal partial class Module1
 
     internal unsafe static @as* b(@as* self, ar* segment)
     {
-        IntPtr value = (nint)GCHandle.Alloc(new zg((zf)lf((j*)segment)));
+        IntPtr value = (nint)GCHandle.Alloc(new zg((zf)GetTarget((j*)segment)));
         *(int*)self = (int)value.ToPointer();
         return self;
     }
@@ -1295,13 +1295,13 @@ internal partial class Module1
     /// </summary>
     internal unsafe static void b(@as* self, @as* other)
     {
-        if (lf((j*)other) == null)
+        if (GetTarget((j*)other) == null)
         {
-            a((j*)self, (object)null);
+            SetTarget((j*)self, (object)null);
             return;
         }
-        zg segmentList = (zg)lf((j*)other);
-        a((j*)self, (object)segmentList.k());
+        zg segmentList = (zg)GetTarget((j*)other);
+        SetTarget((j*)self, (object)segmentList.k());
     }
 
     internal unsafe static @as* a(@as* self, @as* other)
@@ -1310,48 +1310,48 @@ internal partial class Module1
         {
             return self;
         }
-        if (lf((j*)other) == null)
+        if (GetTarget((j*)other) == null)
         {
-            a((j*)self, (object)null);
+            SetTarget((j*)self, (object)null);
             return self;
         }
-        zg segmentList = (zg)lf((j*)other);
-        a((j*)self, (object)segmentList.k());
+        zg segmentList = (zg)GetTarget((j*)other);
+        SetTarget((j*)self, (object)segmentList.k());
         return self;
     }
 
     internal unsafe static int c(@as* self)
     {
-        return ((zg)lf((j*)self)).i();
+        return ((zg)GetTarget((j*)self)).i();
     }
 
     internal unsafe static int nz(@as* self)
     {
-        return ((zg)lf((j*)self)).j();
+        return ((zg)GetTarget((j*)self)).j();
     }
 
     internal unsafe static void a(@as* self, ar* segment)
     {
-        zf value = (zf)lf((j*)segment);
-        ((zg)lf((j*)self)).g(value);
+        zf value = (zf)GetTarget((j*)segment);
+        ((zg)GetTarget((j*)self)).g(value);
     }
 
     internal unsafe static void a(@as* self, int index)
     {
-        ((zg)lf((j*)self)).h(index);
+        ((zg)GetTarget((j*)self)).h(index);
     }
 
     internal unsafe static void a(@as* self, int index, ar* segment)
     {
-        zf value = (zf)lf((j*)segment);
-        ((zg)lf((j*)self)).h(index, value);
+        zf value = (zf)GetTarget((j*)segment);
+        ((zg)GetTarget((j*)self)).h(index, value);
     }
 
     internal unsafe static void a(@as* self, double* firstOut, double* secondOut)
     {
         double secondValue = default(double);
         double firstValue = default(double);
-        ((zg)lf((j*)self)).g(ref firstValue, ref secondValue);
+        ((zg)GetTarget((j*)self)).g(ref firstValue, ref secondValue);
         *firstOut = firstValue;
         *secondOut = secondValue;
     }
@@ -1364,8 +1364,8 @@ internal partial class Module1
     {
         bool result;
         bool flag = false;
-        zg segmentList = (zg)lf((j*)other);
-        result = ((zg)lf((j*)self)).g(segmentList, tolerance, ref flag);
+        zg segmentList = (zg)GetTarget((j*)other);
+        result = ((zg)GetTarget((j*)self)).g(segmentList, tolerance, ref flag);
         *flagOut = flag;
         return result;
     }
@@ -1373,26 +1373,26 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool ra(@as* self, @as* other)
     {
-        zg segmentList = (zg)lf((j*)other);
-        return ((zg)lf((j*)self)).h(segmentList);
+        zg segmentList = (zg)GetTarget((j*)other);
+        return ((zg)GetTarget((j*)self)).h(segmentList);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool a(@as* self, @as* other, double tolerance)
     {
-        zg segmentList = (zg)lf((j*)other);
-        return ((zg)lf((j*)self)).g(segmentList, tolerance);
+        zg segmentList = (zg)GetTarget((j*)other);
+        return ((zg)GetTarget((j*)self)).g(segmentList, tolerance);
     }
 
     internal unsafe static double rb(@as* self, int index)
     {
-        return ((zg)lf((j*)self)).j(index);
+        return ((zg)GetTarget((j*)self)).j(index);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool qy(@as* self)
     {
-        return ((zg)lf((j*)self)).o();
+        return ((zg)GetTarget((j*)self)).o();
     }
 
     /// <summary>

@@ -1,5 +1,6 @@
-namespace VNACalibrationCPP
-{
+using xb = Agilent.CTD.Calibration.ErrorCorrectionManager;
+using ConnectionList = Agilent.CTD.Calibration.ConnectionList;
+using CalStandard = Agilent.CTD.Calibration.CalStandard;
     using System;
     using System.Collections.Generic;
     using System.Runtime.InteropServices;
@@ -434,7 +435,7 @@ namespace VNACalibrationCPP
         }
 
         internal unsafe static void b(@as* instance) {
-            a((f*) instance);
+            Destroy((f*) instance);
         }
 
         /// <summary>
@@ -452,7 +453,7 @@ namespace VNACalibrationCPP
             else {
                 handle = null;
             }
-            a((f*) ((byte*) target + 4), (f*) handle);
+            Assign((f*) ((byte*) target + 4), (f*) handle);
             return target;
         }
 
@@ -530,7 +531,7 @@ namespace VNACalibrationCPP
         }
 
         internal unsafe static void a(cv* instance) {
-            a((f*) ((byte*) instance + 4));
+            Destroy((f*) ((byte*) instance + 4));
         }
 
         internal unsafe static cz* a(cz* target, cz* source) {
@@ -640,15 +641,15 @@ namespace VNACalibrationCPP
         }
 
         internal unsafe static void oe(c7* instance, at* names) {
-            ((wh) lf((j*) instance)).a(mt(names));
+            ((wh) GetTarget((j*) instance)).a(ToManagedArray(names));
         }
 
         internal unsafe static void og(c7* instance, at* names) {
-            ((wh) lf((j*) instance)).e(mt(names));
+            ((wh) GetTarget((j*) instance)).e(ToManagedArray(names));
         }
 
         internal unsafe static void oi(c7* instance, at* names) {
-            ((wh) lf((j*) instance)).f(mt(names));
+            ((wh) GetTarget((j*) instance)).f(ToManagedArray(names));
         }
 
         /// <summary>
@@ -738,7 +739,7 @@ namespace VNACalibrationCPP
         /// Gets the managed Connection back from the GCHandle stored in the first word.
         /// </summary>
         internal unsafe static ConnectionList.Connection a(dd* instance) {
-            return (ConnectionList.Connection) lf((j*) instance);
+            return (ConnectionList.Connection) GetTarget((j*) instance);
         }
 
         /// <summary>
@@ -748,7 +749,7 @@ namespace VNACalibrationCPP
             if (source == target) {
                 return target;
             }
-            a((f*) target, (f*) source);
+            Assign((f*) target, (f*) source);
             return target;
         }
 
@@ -763,7 +764,7 @@ namespace VNACalibrationCPP
         }
 
         internal unsafe static void a(dd* instance, at* names) {
-            ((CalStandard.CompositeDevice) lf((j*) instance)).o(mt(names));
+            ((CalStandard.CompositeDevice) GetTarget((j*) instance)).o(ToManagedArray(names));
         }
 
         /// <summary>
@@ -772,11 +773,11 @@ namespace VNACalibrationCPP
         /// </summary>
         [return: MarshalAs(UnmanagedType.U1)]
         internal unsafe static bool a(dd* instance, int firstIndex, int secondIndex, bool* result) {
-            CalStandard.Connector target = ((CalStandard.CompositeDevice) lf((j*) instance)).o(firstIndex);
+            CalStandard.Connector target = ((CalStandard.CompositeDevice) GetTarget((j*) instance)).o(firstIndex);
             if (target == null) {
                 return false;
             }
-            CalStandard.Connector connector2 = ((CalStandard.CompositeDevice) lf((j*) instance)).o(secondIndex);
+            CalStandard.Connector connector2 = ((CalStandard.CompositeDevice) GetTarget((j*) instance)).o(secondIndex);
             if (connector2 == null) {
                 return false;
             }
@@ -818,14 +819,14 @@ namespace VNACalibrationCPP
         /// </summary>
         internal unsafe static void a(de* instance) {
             try {
-                ((w5) lf((j*) instance)).c();
+                ((w5) GetTarget((j*) instance)).c();
             }
             catch (Exception) {
             }
         }
 
         internal unsafe static void a(df* instance) {
-            a((f*) instance);
+            Destroy((f*) instance);
         }
 
         /// <summary>
@@ -925,24 +926,24 @@ namespace VNACalibrationCPP
             if (source == target) {
                 return target;
             }
-            a((g*) target, (g*) source);
+            Assign((g*) target, (g*) source);
             return target;
         }
 
         internal unsafe static ao.EMErrorEnumeration a(ao* instance) {
-            return ((ErrorCondition) lf((j*) ((byte*) instance + 4))).a();
+            return ((ErrorCondition) GetTarget((j*) ((byte*) instance + 4))).a();
         }
 
         internal unsafe static void a(ao* instance, ao.EMErrorEnumeration value) {
-            ((ErrorCondition) lf((j*) ((byte*) instance + 4))).a(value);
+            ((ErrorCondition) GetTarget((j*) ((byte*) instance + 4))).a(value);
         }
 
         internal unsafe static xb d(@do* instance) {
-            return (xb) lf((j*) instance);
+            return (xb) GetTarget((j*) instance);
         }
 
         internal unsafe static xb c(@do* instance) {
-            return (xb) lf((j*) instance);
+            return (xb) GetTarget((j*) instance);
         }
 
         /// <summary>
@@ -958,7 +959,7 @@ namespace VNACalibrationCPP
             if (source == target) {
                 return target;
             }
-            a((f*) target, (f*) source);
+            Assign((f*) target, (f*) source);
             return target;
         }
 
@@ -974,13 +975,13 @@ namespace VNACalibrationCPP
         [return: MarshalAs(UnmanagedType.U1)]
         internal unsafe static bool i(@do* manager) {
             try {
-                return ((xb) lf((j*) manager)).q();
+                return ((xb) GetTarget((j*) manager)).q();
             }
             catch (Exception exception) {
                 // An ErrorCondition is treated as already reported and is not logged again. Other
                 // exceptions are wrapped as an Error and logged before returning false.
                 if (!typeof(ErrorCondition).IsAssignableFrom(exception.GetType())) {
-                    ((xb) lf((j*) manager)).y().a().a(new ErrorCondition("Unexpected error: " + exception.Message, ErrorEnumeration.Error, "ErrorCorrectionManager.AreMeasurementsComplete"));
+                    ((xb) GetTarget((j*) manager)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + exception.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.AreMeasurementsComplete"));
                 }
                 return false;
             }
@@ -992,11 +993,11 @@ namespace VNACalibrationCPP
         [return: MarshalAs(UnmanagedType.U1)]
         internal unsafe static bool m(@do* manager, int index) {
             try {
-                return ((xb) lf((j*) manager)).q(index);
+                return ((xb) GetTarget((j*) manager)).q(index);
             }
             catch (Exception exception) {
                 if (!typeof(ErrorCondition).IsAssignableFrom(exception.GetType())) {
-                    ((xb) lf((j*) manager)).y().a().a(new ErrorCondition("Unexpected error: " + exception.Message, ErrorEnumeration.Error, "ErrorCorrectionManager.AreMeasurementsComplete"));
+                    ((xb) GetTarget((j*) manager)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + exception.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.AreMeasurementsComplete"));
                 }
                 return false;
             }
@@ -1009,14 +1010,13 @@ namespace VNACalibrationCPP
         [return: MarshalAs(UnmanagedType.U1)]
         internal unsafe static bool h(@do* manager) {
             try {
-                return ((xb) lf((j*) manager)).r();
+                return ((xb) GetTarget((j*) manager)).r();
             }
             catch (Exception exception) {
                 if (!typeof(ErrorCondition).IsAssignableFrom(exception.GetType())) {
-                    ((xb) lf((j*) manager)).y().a().a(new ErrorCondition("Unexpected error: " + exception.Message, ErrorEnumeration.Error, "ErrorCorrectionManager.ClearConnList"));
+                    ((xb) GetTarget((j*) manager)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + exception.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.ClearConnList"));
                 }
                 return false;
             }
         }
     }
-}
