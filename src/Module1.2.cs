@@ -443,7 +443,7 @@ internal partial class Module1
 		// formed.
 		if (index >= (uint)(*(int*)((byte*)vector + 8) - (int)first))
 		{
-			ThrowOutOfRange();
+			h();
 		}
 		return (byte*)(first + index);
 	}
@@ -453,7 +453,7 @@ internal partial class Module1
 		uint first = (uint)*(int*)((byte*)vector + 4);
 		if (index >= (uint)(*(int*)((byte*)vector + 8) - (int)first))
 		{
-			ThrowOutOfRange();
+			h();
 		}
 		return (byte*)(first + index);
 	}
@@ -497,7 +497,7 @@ internal partial class Module1
 		// 20-byte element size.
 		if (index >= (uint)((*(int*)((byte*)list + 8) - first) / 20))
 		{
-			ThrowOutOfRange();
+			h();
 		}
 		// The element is found at first + index * 20, so index 2 lies 40 bytes past first.
 		return (ByteVector*)((int)(index * 20u) + first);
@@ -713,7 +713,7 @@ internal partial class Module1
 			{
 				// Each 20-byte row owns its own buffer, so every row is destroyed before the outer
 				// block is freed.
-				DestroyVector(row);
+				Tidy(row);
 				row = (DoubleVector*)((byte*)row + 20);
 			}
 			c((void*)*(int*)((byte*)matrix + 4));
@@ -975,7 +975,7 @@ internal partial class Module1
 
 	internal unsafe static void Destroy(ContainerHolder* holder)
 	{
-		DestroyContainerBase((ContainerBase*)holder);
+		c((ContainerBase*)holder);
 	}
 
 	internal unsafe static void Deallocate(EntryAllocator* allocator, Entry* memory, uint count)
@@ -1125,7 +1125,7 @@ internal partial class Module1
 		{
 			// Strings are built in order into raw memory. The returned pointer is one past the
 			// last string built.
-			ConstructElement(target, current);
+			b(target, current);
 			target = (NativeString*)((byte*)target + 4);
 			current = (NativeString*)((byte*)current + 4);
 		}

@@ -10,7 +10,6 @@ using ProgressCallbackInterface_t = cv;
 using CallbackHolderBase = cv;
 using TestsetCallbackInterface = cz;
 using TestsetCallbackHolder = cz;
-using TestsetCallbackHolderBase = cz;
 using DevicePortConfigSetPtr = StringTree;
 using System;
 using System.Runtime.CompilerServices;
@@ -174,7 +173,7 @@ internal partial class Module1
     {
         // The callback holder is released through its base type, so the shared release logic
         // handles it.
-        ReleaseNativeObject((CallbackHolderBase*)pThis);
+        a((CallbackHolderBase*)pThis);
     }
 
     internal static unsafe void FinalizeNativeObject(ProgressCallbackHolder* pThis)
@@ -418,7 +417,7 @@ internal partial class Module1
     internal static unsafe void FinalizeNativeObject(ConnectionPtr* pThis)
     {
         // The connection pointer is released through its base type, just as the other holders are.
-        ReleaseNativeObject((ConnectionPtrBase*)pThis);
+        Destroy((ConnectionPtrBase*)pThis);
     }
 
     internal static unsafe void VnaSystem__Setter(NativeErrorCorrectionManager* pThis, ConnectionPtr* __value)
@@ -816,7 +815,7 @@ internal partial class Module1
     internal static unsafe void FinalizeNativeObject(TestsetCallbackHolder* pThis)
     {
         // The test-set callback holder is released through its base type.
-        ReleaseNativeObject((TestsetCallbackHolderBase*)pThis);
+        a((CallbackHolderBase*)pThis);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]

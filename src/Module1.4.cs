@@ -202,7 +202,7 @@ i* otherBegin = *(i**)((IntPtr)other + 4);
 // 2 gives otherBegin+8.
 i* middle = (i*)(oldSize * 4 + (int)otherBegin);
 a(otherBegin, middle, first);
-*(i**)((IntPtr)self + 8) = a(self, middle, *(i**)((IntPtr)other + 8), *(i**)((IntPtr)self + 8));
+*(i**)((IntPtr)self + 8) = UninitializedCopy(self, middle, *(i**)((IntPtr)other + 8), *(i**)((IntPtr)self + 8));
 }
 else {
 if (first != null) {
@@ -215,7 +215,7 @@ c(*(void**)((IntPtr)self + 4));
 uint count = (uint)((*(int*)((IntPtr)other + 8) - *(int*)((IntPtr)other + 4)) >> 2);
 // Elements are copied only when c reports that the new storage was obtained.
 if (c(self, count)) {
-*(i**)((IntPtr)self + 8) = a(self, *(i**)((IntPtr)other + 4), *(i**)((IntPtr)other + 8), *(i**)((IntPtr)self + 4));
+*(i**)((IntPtr)self + 8) = UninitializedCopy(self, *(i**)((IntPtr)other + 4), *(i**)((IntPtr)other + 8), *(i**)((IntPtr)self + 4));
 }
 }
 }

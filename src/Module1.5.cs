@@ -40,9 +40,9 @@ internal partial class Module1
                     h();
                     return;
                 }
-                // Each new slot is sized to its row's length only; the strings themselves are not
-                // written here.
-                mz(offset + first, (uint)rows[(int)index].Length);
+                // Each new slot takes its row's strings; a null row leaves it as created by the
+                // resize.
+                a(rows[(int)index], (at*)(offset + first));
                 index++;
                 offset += 20;
                 if (index >= length)
@@ -151,7 +151,7 @@ internal partial class Module1
                     if (*(int*)((nint)dest + 4) != 0)
                     {
                         a((bw*)dest);
-                        c(*(int*)((nint)dest + 4));
+                        c((void*)*(int*)((nint)dest + 4));
                     }
                     *(int*)((nint)dest + 4) = 0;
                     *(int*)((nint)dest + 8) = 0;
@@ -308,7 +308,7 @@ internal partial class Module1
                     if (*(int*)((nint)dest + 4) != 0)
                     {
                         a((bw*)dest);
-                        c(*(int*)((nint)dest + 4));
+                        c((void*)*(int*)((nint)dest + 4));
                     }
                     *(int*)((nint)dest + 4) = 0;
                     *(int*)((nint)dest + 8) = 0;
@@ -388,8 +388,8 @@ internal partial class Module1
             a((bw*)self);
             am tag;
             tag = default(am);
-            a(*(int*)((nint)self + 4), *(int*)((nint)self + 8), (fj*)((nint)self + 16), tag);
-            c(*(int*)((nint)self + 4));
+            a((da*)*(int*)((nint)self + 4), (da*)*(int*)((nint)self + 8), (fj*)((nint)self + 16), tag);
+            c((void*)*(int*)((nint)self + 4));
         }
         *(int*)((nint)self + 4) = 0;
         *(int*)((nint)self + 8) = 0;
@@ -673,7 +673,7 @@ internal partial class Module1
                 flag = true;
                 return;
             }
-            a(place, value);
+            nx(place, value);
             flag = true;
             return;
         }
@@ -699,8 +699,8 @@ internal partial class Module1
             a((bw*)self);
             am tag;
             tag = default(am);
-            a(*(int*)((nint)self + 4), *(int*)((nint)self + 8), (di*)((nint)self + 16), tag);
-            c(*(int*)((nint)self + 4));
+            a((a6*)*(int*)((nint)self + 4), (a6*)*(int*)((nint)self + 8), (di*)((nint)self + 16), tag);
+            c((void*)*(int*)((nint)self + 4));
         }
         *(int*)((nint)self + 4) = 0;
         *(int*)((nint)self + 8) = 0;
@@ -987,7 +987,7 @@ internal partial class Module1
                 }
                 while (current != end);
             }
-            c(*(int*)((nint)self + 4));
+            c((void*)*(int*)((nint)self + 4));
         }
         *(int*)((nint)self + 4) = 0;
         *(int*)((nint)self + 8) = 0;
@@ -1430,7 +1430,7 @@ internal partial class Module1
         *(int*)((nint)self + 4) = (int)value;
         if (*(int*)self != 0)
         {
-            b(value, 1u, 0);
+            b(value, 1u, null);
         }
         return self;
     }
@@ -1443,7 +1443,7 @@ internal partial class Module1
     {
         if (*(int*)self != 0)
         {
-            b(*(int*)((nint)self + 4), 0u, 0);
+            b((cr*)*(int*)((nint)self + 4), 0u, null);
         }
     }
 }

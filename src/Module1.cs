@@ -459,7 +459,7 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	internal static unsafe j* AllocHandle(j* @is)
 	{
-		*(int*)@is = (int)((nint)GCHandle.Alloc(null)).ToPointer();
+		*(int*)@is = (int)((IntPtr)GCHandle.Alloc(null)).ToPointer();
 		return @is;
 	}
 
@@ -469,7 +469,7 @@ internal partial class Module1
 	{
 		// Rebuilds the GCHandle from the stored int. The slot must hold a live handle from
 		// AllocHandle or one of the Construct overloads.
-		nint intPtr = new nint(*(int*)@is);
+		IntPtr intPtr = new IntPtr(*(int*)@is);
 		GCHandle gCHandle = (GCHandle)intPtr;
 		// The slot is zeroed after Free so that a later read finds 0 rather than a released handle
 		// value.
@@ -483,7 +483,7 @@ internal partial class Module1
 	{
 		// Replacing Target keeps the same handle value, so native copies of the slot still point
 		// to the new object.
-		nint intPtr = new nint(*(int*)@is);
+		IntPtr intPtr = new IntPtr(*(int*)@is);
 		GCHandle gCHandle = (GCHandle)intPtr;
 		gCHandle.Target = on;
 		return @is;
@@ -495,7 +495,7 @@ internal partial class Module1
 	internal static unsafe j* CopyTarget(j* @is, j* on)
 	{
 		object or = GetTarget(on);
-		nint intPtr = new nint(*(int*)@is);
+		IntPtr intPtr = new IntPtr(*(int*)@is);
 		GCHandle gCHandle = (GCHandle)intPtr;
 		gCHandle.Target = or;
 		return @is;
@@ -505,7 +505,7 @@ internal partial class Module1
 	internal static unsafe object GetTarget(j* @is)
 	{
 		// Returns null for a handle allocated empty and not yet set.
-		nint intPtr = new nint(*(int*)@is);
+		IntPtr intPtr = new IntPtr(*(int*)@is);
 		GCHandle gCHandle = (GCHandle)intPtr;
 		return gCHandle.Target;
 	}
@@ -526,7 +526,7 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe ap* Construct(ap* @is, wd on)
 	{
-		*(int*)@is = (int)((nint)GCHandle.Alloc(on)).ToPointer();
+		*(int*)@is = (int)((IntPtr)GCHandle.Alloc(on)).ToPointer();
 		return @is;
 	}
 
@@ -541,7 +541,7 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe aq* Construct(aq* @is, ReportError on)
 	{
-		*(int*)@is = (int)((nint)GCHandle.Alloc(on)).ToPointer();
+		*(int*)@is = (int)((IntPtr)GCHandle.Alloc(on)).ToPointer();
 		return @is;
 	}
 

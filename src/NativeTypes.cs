@@ -3,6 +3,13 @@
 // declares fields of its own.
 
 internal struct a0 { }
+internal struct a1 { }
+internal struct cc { }
+internal struct ce { }
+internal struct d0 { }
+internal struct e4 { }
+internal struct fj { }
+internal struct fx { }
 internal struct a2 { }
 internal struct a4 { }
 internal struct a5 { }

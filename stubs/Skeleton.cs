@@ -6,3 +6,5 @@ namespace CalStandard { public class CompositeDevice {} public class Connector {
 namespace Solutions { public class TwochannelLSB {} }
 }
 namespace Agilent.CTD.Utility { public class LimitedQueue<T> : System.Collections.Generic.Queue<T> {} public struct Complex {} public class Set<T> {} }
+namespace Agilent.CTD.Calibration { internal class CalInfo { internal CalInfo(int a, int b) {} } }
+internal class TestsetInterface { internal unsafe TestsetInterface(cz* p, bool b) {} }

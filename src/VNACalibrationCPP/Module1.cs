@@ -260,7 +260,7 @@ using CalStandard = Agilent.CTD.Calibration.CalStandard;
         }
 
         internal unsafe static void a(bu* allocator, be* value) {
-            b((bj*) value);
+            DestroyTree((StringTree*) value);
         }
 
         /// <summary>
@@ -591,7 +591,7 @@ using CalStandard = Agilent.CTD.Calibration.CalStandard;
                 av* last = (av*) *((int*) ((byte*) vector + 8));
                 av* current = (av*) *((int*) ((byte*) vector + 4));
                 while (current != last) {
-                    b(current);
+                    mh(current);
                     current = (av*) ((byte*) current + 20);
                 }
                 c((void*) *((int*) ((byte*) vector + 4)));
