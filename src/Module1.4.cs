@@ -172,8 +172,8 @@ unsafe internal static at* nw(at* self, at* other) {
 // themselves.
 if ((IntPtr)self != (IntPtr)other) {
 a((bw*)self);
-i* otherLast = *(i**)((IntPtr)other + 8);
-i* otherFirst = *(i**)((IntPtr)other + 4);
+i* otherLast = ((i*)*(int*)((IntPtr)other + 8));
+i* otherFirst = ((i*)*(int*)((IntPtr)other + 4));
 // Vector layout is 4 first, 8 last, 12 end of capacity. Element count is the byte span divided by
 // 4, so 16 bytes means 4 elements.
 int newSize = ((int)otherLast - (int)otherFirst) >> 2;
@@ -181,8 +181,8 @@ if (newSize == 0) {
 b(self);
 }
 else {
-i* last = *(i**)((IntPtr)self + 8);
-i* first = *(i**)((IntPtr)self + 4);
+i* last = ((i*)*(int*)((IntPtr)self + 8));
+i* first = ((i*)*(int*)((IntPtr)self + 4));
 int oldSize = ((int)last - (int)first) >> 2;
 // There are three cases. If the new size is at most the old size, assign over the existing
 // elements and destroy the surplus tail. If it fits the capacity, assign over the oldSize live
@@ -190,19 +190,19 @@ int oldSize = ((int)last - (int)first) >> 2;
 // reallocate.
 if ((uint)newSize <= (uint)oldSize) {
 i* newLast = a(otherFirst, otherLast, first);
-i* end = *(i**)((IntPtr)self + 8);
+i* end = ((i*)*(int*)((IntPtr)self + 8));
 for (i* item = newLast; item != end; item = (i*)((IntPtr)item + 4)) {
 ok(item);
 }
 *(int*)((IntPtr)self + 8) = ((*(int*)((IntPtr)other + 8) - *(int*)((IntPtr)other + 4)) >> 2) * 4 + *(int*)((IntPtr)self + 4);
 }
 else if ((uint)newSize <= (uint)((*(int*)((IntPtr)self + 12) - (int)first) >> 2)) {
-i* otherBegin = *(i**)((IntPtr)other + 4);
+i* otherBegin = ((i*)*(int*)((IntPtr)other + 4));
 // middle is the source element that pairs with the first unconstructed slot. For example, oldSize
 // 2 gives otherBegin+8.
 i* middle = (i*)(oldSize * 4 + (int)otherBegin);
 a(otherBegin, middle, first);
-*(i**)((IntPtr)self + 8) = UninitializedCopy(self, middle, *(i**)((IntPtr)other + 8), *(i**)((IntPtr)self + 8));
+*(int*)((IntPtr)self + 8) = (int)(UninitializedCopy(self, middle, ((i*)*(int*)((IntPtr)other + 8)), ((i*)*(int*)((IntPtr)self + 8))));
 }
 else {
 if (first != null) {
@@ -210,12 +210,12 @@ for (i* item = first; item != last; item = (i*)((IntPtr)item + 4)) {
 ok(item);
 }
 // The old block is released only after every element in it has been destroyed.
-c(*(void**)((IntPtr)self + 4));
+c(((void*)*(int*)((IntPtr)self + 4)));
 }
 uint count = (uint)((*(int*)((IntPtr)other + 8) - *(int*)((IntPtr)other + 4)) >> 2);
 // Elements are copied only when c reports that the new storage was obtained.
 if (c(self, count)) {
-*(i**)((IntPtr)self + 8) = UninitializedCopy(self, *(i**)((IntPtr)other + 4), *(i**)((IntPtr)other + 8), *(i**)((IntPtr)self + 4));
+*(int*)((IntPtr)self + 8) = (int)(UninitializedCopy(self, ((i*)*(int*)((IntPtr)other + 4)), ((i*)*(int*)((IntPtr)other + 8)), ((i*)*(int*)((IntPtr)self + 4))));
 }
 }
 }
@@ -248,7 +248,7 @@ b(self, 1u);
 }
 // The source is recomputed from the possibly new first pointer after growth.
 @do.b* source = (@do.b*)(index * 80 + *(int*)((IntPtr)self + 4));
-@do.b* slot = *(@do.b**)((IntPtr)self + 8);
+@do.b* slot = ((@do.b*)*(int*)((IntPtr)self + 8));
 bool constructed = false;
 try {
 // A null slot gets no construction, but last is still advanced by one element.
@@ -273,7 +273,7 @@ else {
 if ((int)end == *(int*)((IntPtr)self + 12)) {
 b(self, 1u);
 }
-@do.b* slot = *(@do.b**)((IntPtr)self + 8);
+@do.b* slot = ((@do.b*)*(int*)((IntPtr)self + 8));
 bool constructed = false;
 try {
 if (slot == null) {
@@ -295,8 +295,8 @@ b((void*)slot, (void*)slot);
 unsafe internal static d7* a(d7* self, d7* other) {
 if ((IntPtr)self != (IntPtr)other) {
 a((bw*)self);
-@do.b* otherLast = *(@do.b**)((IntPtr)other + 8);
-@do.b* otherFirst = *(@do.b**)((IntPtr)other + 4);
+@do.b* otherLast = ((@do.b*)*(int*)((IntPtr)other + 8));
+@do.b* otherFirst = ((@do.b*)*(int*)((IntPtr)other + 4));
 // Same algorithm as the 4-byte vector, but d7 holds 80-byte @do.b elements. A span of 240 bytes is
 // 3 elements.
 int newSize = ((int)otherLast - (int)otherFirst) / 80;
@@ -304,33 +304,33 @@ if (newSize == 0) {
 b(self);
 }
 else {
-@do.b* last = *(@do.b**)((IntPtr)self + 8);
-@do.b* first = *(@do.b**)((IntPtr)self + 4);
+@do.b* last = ((@do.b*)*(int*)((IntPtr)self + 8));
+@do.b* first = ((@do.b*)*(int*)((IntPtr)self + 4));
 int oldSize = ((int)last - (int)first) / 80;
 if ((uint)newSize <= (uint)oldSize) {
 @do.b* newLast = b(otherFirst, otherLast, first);
-@do.b* end = *(@do.b**)((IntPtr)self + 8);
+@do.b* end = ((@do.b*)*(int*)((IntPtr)self + 8));
 for (@do.b* item = newLast; item != end; item = (@do.b*)((IntPtr)item + 80)) {
 a(item);
 }
 *(int*)((IntPtr)self + 8) = (*(int*)((IntPtr)other + 8) - *(int*)((IntPtr)other + 4)) / 80 * 80 + *(int*)((IntPtr)self + 4);
 }
 else if ((uint)newSize <= (uint)((*(int*)((IntPtr)self + 12) - (int)first) / 80)) {
-@do.b* otherBegin = *(@do.b**)((IntPtr)other + 4);
+@do.b* otherBegin = ((@do.b*)*(int*)((IntPtr)other + 4));
 @do.b* middle = (@do.b*)(oldSize * 80 + (int)otherBegin);
 b(otherBegin, middle, first);
-*(@do.b**)((IntPtr)self + 8) = b(self, middle, *(@do.b**)((IntPtr)other + 8), *(@do.b**)((IntPtr)self + 8));
+*(int*)((IntPtr)self + 8) = (int)(b(self, middle, ((@do.b*)*(int*)((IntPtr)other + 8)), ((@do.b*)*(int*)((IntPtr)self + 8))));
 }
 else {
 if (first != null) {
 for (@do.b* item = first; item != last; item = (@do.b*)((IntPtr)item + 80)) {
 a(item);
 }
-c(*(void**)((IntPtr)self + 4));
+c(((void*)*(int*)((IntPtr)self + 4)));
 }
 uint count = (uint)((*(int*)((IntPtr)other + 8) - *(int*)((IntPtr)other + 4)) / 80);
 if (c(self, count)) {
-*(@do.b**)((IntPtr)self + 8) = b(self, *(@do.b**)((IntPtr)other + 4), *(@do.b**)((IntPtr)other + 8), *(@do.b**)((IntPtr)self + 4));
+*(int*)((IntPtr)self + 8) = (int)(b(self, ((@do.b*)*(int*)((IntPtr)other + 4)), ((@do.b*)*(int*)((IntPtr)other + 8)), ((@do.b*)*(int*)((IntPtr)self + 4))));
 }
 }
 }
@@ -378,7 +378,7 @@ if ((int)end == *(int*)((IntPtr)self + 12)) {
 e(self, 1u);
 }
 au* source = (au*)(index * 20 + *(int*)((IntPtr)self + 4));
-au* slot = *(au**)((IntPtr)self + 8);
+au* slot = ((au*)*(int*)((IntPtr)self + 8));
 bool constructed = false;
 try {
 if (slot == null) {
@@ -400,7 +400,7 @@ else {
 if ((int)end == *(int*)((IntPtr)self + 12)) {
 e(self, 1u);
 }
-au* slot = *(au**)((IntPtr)self + 8);
+au* slot = ((au*)*(int*)((IntPtr)self + 8));
 bool constructed = false;
 try {
 if (slot == null) {
@@ -443,7 +443,7 @@ if ((int)end == *(int*)((IntPtr)self + 12)) {
 a(self, 1u);
 }
 av* source = (av*)(index * 20 + *(int*)((IntPtr)self + 4));
-av* slot = *(av**)((IntPtr)self + 8);
+av* slot = ((av*)*(int*)((IntPtr)self + 8));
 bool constructed = false;
 try {
 if (slot == null) {
@@ -465,7 +465,7 @@ else {
 if ((int)end == *(int*)((IntPtr)self + 12)) {
 a(self, 1u);
 }
-av* slot = *(av**)((IntPtr)self + 8);
+av* slot = ((av*)*(int*)((IntPtr)self + 8));
 bool constructed = false;
 try {
 if (slot == null) {
@@ -532,16 +532,16 @@ return self;
 /// offset 8 holds the first element pointer. The a overload builds the same iterator at last.
 /// </summary>
 unsafe internal static dv* b(du* self, dv* result) {
-az* first = *(az**)((IntPtr)self + 4);
+az* first = ((az*)*(int*)((IntPtr)self + 4));
 *(int*)((IntPtr)result + 4) = 0;
-*(az**)((IntPtr)result + 8) = first;
+*(int*)((IntPtr)result + 8) = (int)first;
 *(int*)result = *(int*)self;
 return result;
 }
 unsafe internal static dv* a(du* self, dv* result) {
-az* last = *(az**)((IntPtr)self + 8);
+az* last = ((az*)*(int*)((IntPtr)self + 8));
 *(int*)((IntPtr)result + 4) = 0;
-*(az**)((IntPtr)result + 8) = last;
+*(int*)((IntPtr)result + 8) = (int)last;
 *(int*)result = *(int*)self;
 return result;
 }
@@ -574,7 +574,7 @@ if ((int)end == *(int*)((IntPtr)self + 12)) {
 a(self, 1u);
 }
 da* source = (da*)(index * 24 + *(int*)((IntPtr)self + 4));
-da* slot = *(da**)((IntPtr)self + 8);
+da* slot = ((da*)*(int*)((IntPtr)self + 8));
 bool constructed = false;
 try {
 if (slot == null) {
@@ -596,7 +596,7 @@ else {
 if ((int)end == *(int*)((IntPtr)self + 12)) {
 a(self, 1u);
 }
-da* slot = *(da**)((IntPtr)self + 8);
+da* slot = ((da*)*(int*)((IntPtr)self + 8));
 bool constructed = false;
 try {
 if (slot == null) {
@@ -616,23 +616,23 @@ b((void*)slot, (void*)slot);
 }
 }
 unsafe internal static a5* a(bh* self, a5* result) {
-b0.a* last = *(b0.a**)((IntPtr)self + 8);
+b0.a* last = ((b0.a*)*(int*)((IntPtr)self + 8));
 *(int*)((IntPtr)result + 4) = 0;
-*(b0.a**)((IntPtr)result + 8) = last;
+*(int*)((IntPtr)result + 8) = (int)last;
 *(int*)result = *(int*)self;
 return result;
 }
 unsafe internal static dz* b(dy* self, dz* result) {
-d0* first = *(d0**)((IntPtr)self + 4);
+d0* first = ((d0*)*(int*)((IntPtr)self + 4));
 *(int*)((IntPtr)result + 4) = 0;
-*(d0**)((IntPtr)result + 8) = first;
+*(int*)((IntPtr)result + 8) = (int)first;
 *(int*)result = *(int*)self;
 return result;
 }
 unsafe internal static dz* a(dy* self, dz* result) {
-d0* last = *(d0**)((IntPtr)self + 8);
+d0* last = ((d0*)*(int*)((IntPtr)self + 8));
 *(int*)((IntPtr)result + 4) = 0;
-*(d0**)((IntPtr)result + 8) = last;
+*(int*)((IntPtr)result + 8) = (int)last;
 *(int*)result = *(int*)self;
 return result;
 }
@@ -641,16 +641,16 @@ unsafe internal static bool b(dz* self, dz* other) {
 return !a(self, other);
 }
 unsafe internal static d2* b(d1* self, d2* result) {
-@do.a* first = *(@do.a**)((IntPtr)self + 4);
+@do.a* first = ((@do.a*)*(int*)((IntPtr)self + 4));
 *(int*)((IntPtr)result + 4) = 0;
-*(@do.a**)((IntPtr)result + 8) = first;
+*(int*)((IntPtr)result + 8) = (int)first;
 *(int*)result = *(int*)self;
 return result;
 }
 unsafe internal static d2* a(d1* self, d2* result) {
-@do.a* last = *(@do.a**)((IntPtr)self + 8);
+@do.a* last = ((@do.a*)*(int*)((IntPtr)self + 8));
 *(int*)((IntPtr)result + 4) = 0;
-*(@do.a**)((IntPtr)result + 8) = last;
+*(int*)((IntPtr)result + 8) = (int)last;
 *(int*)result = *(int*)self;
 return result;
 }
@@ -667,9 +667,9 @@ if ((IntPtr)self != (IntPtr)other) {
 a((ed*)self);
 a((bw*)self, (bw*)other);
 uint count;
-f3.a* first = *(f3.a**)((IntPtr)self + 8);
+f3.a* first = ((f3.a*)*(int*)((IntPtr)self + 8));
 *(int*)((IntPtr)self + 8) = *(int*)((IntPtr)other + 8);
-*(f3.a**)((IntPtr)other + 8) = first;
+*(int*)((IntPtr)other + 8) = (int)first;
 count = (uint)(*(int*)((IntPtr)self + 12));
 *(int*)((IntPtr)self + 12) = *(int*)((IntPtr)other + 12);
 *(int*)((IntPtr)other + 12) = (int)count;
@@ -686,7 +686,7 @@ if ((int)end == *(int*)((IntPtr)self + 12)) {
 a(self, 1u);
 }
 @do.c* source = (@do.c*)(index * 360 + *(int*)((IntPtr)self + 4));
-@do.c* slot = *(@do.c**)((IntPtr)self + 8);
+@do.c* slot = ((@do.c*)*(int*)((IntPtr)self + 8));
 bool constructed = false;
 try {
 if (slot == null) {
@@ -708,7 +708,7 @@ else {
 if ((int)end == *(int*)((IntPtr)self + 12)) {
 a(self, 1u);
 }
-@do.c* slot = *(@do.c**)((IntPtr)self + 8);
+@do.c* slot = ((@do.c*)*(int*)((IntPtr)self + 8));
 bool constructed = false;
 try {
 if (slot == null) {
@@ -771,16 +771,16 @@ a((ck*)self, (ck*)other);
 return self;
 }
 unsafe internal static ef* b(d7* self, ef* result) {
-@do.b* first = *(@do.b**)((IntPtr)self + 4);
+@do.b* first = ((@do.b*)*(int*)((IntPtr)self + 4));
 *(int*)((IntPtr)result + 4) = 0;
-*(@do.b**)((IntPtr)result + 8) = first;
+*(int*)((IntPtr)result + 8) = (int)first;
 *(int*)result = *(int*)self;
 return result;
 }
 unsafe internal static ef* a(d7* self, ef* result) {
-@do.b* last = *(@do.b**)((IntPtr)self + 8);
+@do.b* last = ((@do.b*)*(int*)((IntPtr)self + 8));
 *(int*)((IntPtr)result + 4) = 0;
-*(@do.b**)((IntPtr)result + 8) = last;
+*(int*)((IntPtr)result + 8) = (int)last;
 *(int*)result = *(int*)self;
 return result;
 }
@@ -792,11 +792,11 @@ return result;
 unsafe internal static void a(d7* self) {
 if (*(int*)((IntPtr)self + 4) != 0) {
 a((bw*)self);
-@do.b* last = *(@do.b**)((IntPtr)self + 8);
-for (@do.b* item = *(@do.b**)((IntPtr)self + 4); item != last; item = (@do.b*)((IntPtr)item + 80)) {
+@do.b* last = ((@do.b*)*(int*)((IntPtr)self + 8));
+for (@do.b* item = ((@do.b*)*(int*)((IntPtr)self + 4)); item != last; item = (@do.b*)((IntPtr)item + 80)) {
 a(item);
 }
-c(*(void**)((IntPtr)self + 4));
+c(((void*)*(int*)((IntPtr)self + 4)));
 }
 *(int*)((IntPtr)self + 4) = 0;
 *(int*)((IntPtr)self + 8) = 0;
@@ -809,16 +809,16 @@ unsafe internal static void a(ee* self, @do.b* block, uint count) {
 c((void*)block);
 }
 unsafe internal static eh* b(d8* self, eh* result) {
-ax* first = *(ax**)((IntPtr)self + 4);
+ax* first = ((ax*)*(int*)((IntPtr)self + 4));
 *(int*)((IntPtr)result + 4) = 0;
-*(ax**)((IntPtr)result + 8) = first;
+*(int*)((IntPtr)result + 8) = (int)first;
 *(int*)result = *(int*)self;
 return result;
 }
 unsafe internal static eh* a(d8* self, eh* result) {
-ax* last = *(ax**)((IntPtr)self + 8);
+ax* last = ((ax*)*(int*)((IntPtr)self + 8));
 *(int*)((IntPtr)result + 4) = 0;
-*(ax**)((IntPtr)result + 8) = last;
+*(int*)((IntPtr)result + 8) = (int)last;
 *(int*)result = *(int*)self;
 return result;
 }
@@ -828,8 +828,8 @@ a((bw*)self);
 am tag = new am();
 // Elements are destroyed as one range, using the helper at offset 16 and an am tag, before the
 // block is freed.
-a(*(ax**)((IntPtr)self + 4), *(ax**)((IntPtr)self + 8), (eg*)((IntPtr)self + 16), tag);
-c(*(void**)((IntPtr)self + 4));
+a(((ax*)*(int*)((IntPtr)self + 4)), ((ax*)*(int*)((IntPtr)self + 8)), (eg*)((IntPtr)self + 16), tag);
+c(((void*)*(int*)((IntPtr)self + 4)));
 }
 *(int*)((IntPtr)self + 4) = 0;
 *(int*)((IntPtr)self + 8) = 0;

@@ -12,6 +12,19 @@ internal partial class Module1
 {
 	internal static unsafe ap* instancePtr;
 
+	/// <summary>
+	/// Node links are 32-bit words: they are read and written as such, never as native pointers.
+	/// </summary>
+	internal static unsafe T* Read<T>(T** link) where T : unmanaged
+	{
+		return (T*)*(int*)link;
+	}
+
+	internal static unsafe void Write<T>(T** link, T* node) where T : unmanaged
+	{
+		*(int*)link = (int)node;
+	}
+
 	internal static unsafe c7* a3;
 
 	internal static unsafe de* a4;
@@ -296,7 +309,7 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe i* UninitializedCopy(i* first, i* last, i* destination, bk* allocator, int unused, am tag)
 	{
-		for (; first != last; first++, destination++)
+		for (; first != last; first = (i*)((byte*)first + 4), destination = (i*)((byte*)destination + 4))
 		{
 			Construct(allocator, destination, first);
 		}
@@ -308,7 +321,7 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe i* a(i* first, i* last, i* destination)
 	{
-		for (; first != last; first++, destination++)
+		for (; first != last; first = (i*)((byte*)first + 4), destination = (i*)((byte*)destination + 4))
 		{
 			a(destination, first);
 		}
@@ -517,25 +530,25 @@ internal partial class Module1
 	{
 		List<string> result = new List<string>();
 		StringTreeBase.Node* head = (StringTreeBase.Node*)*(int*)((byte*)set + 8);
-		StringTreeBase.Node* node = *Left(head);
+		StringTreeBase.Node* node = Read(Left(head));
 		while (node != head && *IsNil(node) == 0)
 		{
 			result.Add(new string(GetBuffer(Value(node))));
-			if (*IsNil(*Right(node)) == 0)
+			if (*IsNil(Read(Right(node))) == 0)
 			{
-				node = *Right(node);
-				while (*IsNil(*Left(node)) == 0)
+				node = Read(Right(node));
+				while (*IsNil(Read(Left(node))) == 0)
 				{
-					node = *Left(node);
+					node = Read(Left(node));
 				}
 			}
 			else
 			{
-				StringTreeBase.Node* parent = *Parent(node);
-				while (*IsNil(parent) == 0 && node == *Right(parent))
+				StringTreeBase.Node* parent = Read(Parent(node));
+				while (*IsNil(parent) == 0 && node == Read(Right(parent)))
 				{
 					node = parent;
-					parent = *Parent(node);
+					parent = Read(Parent(node));
 				}
 				node = parent;
 			}
@@ -550,17 +563,17 @@ internal partial class Module1
 	{
 		StringTreeBase.Node* head = (StringTreeBase.Node*)*(int*)((byte*)tree + 8);
 		StringTreeBase.Node* result = head;
-		StringTreeBase.Node* node = *Parent(head);
+		StringTreeBase.Node* node = Read(Parent(head));
 		while (*IsNil(node) == 0)
 		{
 			if (a(Value(node), GetBuffer(key)) < 0)
 			{
-				node = *Right(node);
+				node = Read(Right(node));
 			}
 			else
 			{
 				result = node;
-				node = *Left(node);
+				node = Read(Left(node));
 			}
 		}
 		return result;
@@ -585,17 +598,17 @@ internal partial class Module1
 	{
 		f3.a* head = (f3.a*)*(int*)((byte*)tree + 8);
 		f3.a* result = head;
-		f3.a* node = *(f3.a**)((byte*)head + 4);
+		f3.a* node = ((f3.a*)*(int*)((byte*)head + 4));
 		while (node != head && node != null)
 		{
 			if (*(int*)((byte*)node + 12) < *key)
 			{
-				node = *(f3.a**)((byte*)node + 8);
+				node = ((f3.a*)*(int*)((byte*)node + 8));
 			}
 			else
 			{
 				result = node;
-				node = *(f3.a**)node;
+				node = ((f3.a*)*(int*)node);
 			}
 		}
 		return result;
@@ -618,7 +631,7 @@ internal partial class Module1
 		StringTreeBase.Node* head = (StringTreeBase.Node*)*(int*)((byte*)tree + 8);
 		if (head != null)
 		{
-			EraseSubtree(tree, *Root(tree));
+			EraseSubtree(tree, Read(Root(tree)));
 			c((void*)head);
 		}
 		*(int*)((byte*)tree + 8) = 0;
@@ -634,29 +647,29 @@ internal partial class Module1
 		*(int*)target = 0;
 		b((bw*)target);
 		StringTreeBase.Node* head = (StringTreeBase.Node*)a(20u);
-		*Left(head) = head;
-		*Parent(head) = head;
-		*Right(head) = head;
+		Write(Left(head), head);
+		Write(Parent(head), head);
+		Write(Right(head), head);
 		*Color(head) = 1;
 		*IsNil(head) = 1;
 		*(int*)((byte*)target + 8) = (int)head;
 		StringTreeBase.Node* sourceHead = (StringTreeBase.Node*)*(int*)((byte*)source + 8);
-		StringTreeBase.Node* root = CopySubtree(*Parent(sourceHead), head, head);
-		*Parent(head) = root;
+		StringTreeBase.Node* root = CopySubtree(Read(Parent(sourceHead)), head, head);
+		Write(Parent(head), root);
 		if (root != head)
 		{
 			StringTreeBase.Node* node = root;
-			while (*IsNil(*Left(node)) == 0)
+			while (*IsNil(Read(Left(node))) == 0)
 			{
-				node = *Left(node);
+				node = Read(Left(node));
 			}
-			*Left(head) = node;
+			Write(Left(head), node);
 			node = root;
-			while (*IsNil(*Right(node)) == 0)
+			while (*IsNil(Read(Right(node))) == 0)
 			{
-				node = *Right(node);
+				node = Read(Right(node));
 			}
-			*Right(head) = node;
+			Write(Right(head), node);
 		}
 		*(int*)((byte*)target + 12) = *(int*)((byte*)source + 12);
 	}
@@ -670,9 +683,9 @@ internal partial class Module1
 		StringTreeBase.Node* copy = (StringTreeBase.Node*)a(20u);
 		b(Value(copy), Value(node));
 		*Color(copy) = *Color(node);
-		*Parent(copy) = parent;
-		*Left(copy) = CopySubtree(*Left(node), copy, head);
-		*Right(copy) = CopySubtree(*Right(node), copy, head);
+		Write(Parent(copy), parent);
+		Write(Left(copy), CopySubtree(Read(Left(node)), copy, head));
+		Write(Right(copy), CopySubtree(Read(Right(node)), copy, head));
 		return copy;
 	}
 
@@ -689,7 +702,7 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void b(at* vector)
 	{
-		for (i* item = *(i**)((byte*)vector + 4); item != *(i**)((byte*)vector + 8); item++)
+		for (i* item = ((i*)*(int*)((byte*)vector + 4)); item != ((i*)*(int*)((byte*)vector + 8)); item = (i*)((byte*)item + 4))
 		{
 			ok(item);
 		}
@@ -698,7 +711,7 @@ internal partial class Module1
 
 	internal static unsafe void b(d7* vector)
 	{
-		for (byte* item = *(byte**)((byte*)vector + 4); item != *(byte**)((byte*)vector + 8); item += 80)
+		for (byte* item = ((byte*)*(int*)((byte*)vector + 4)); item != ((byte*)*(int*)((byte*)vector + 8)); item += 80)
 		{
 			a((@do.b*)item);
 		}
@@ -801,7 +814,7 @@ internal partial class Module1
 
 	internal static unsafe void a(du* vector)
 	{
-		for (byte* item = *(byte**)((byte*)vector + 4); item != *(byte**)((byte*)vector + 8); item += 20)
+		for (byte* item = ((byte*)*(int*)((byte*)vector + 4)); item != ((byte*)*(int*)((byte*)vector + 8)); item += 20)
 		{
 			Tidy((az*)item);
 		}
@@ -813,10 +826,10 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void a(ed* tree)
 	{
-		byte* head = *(byte**)((byte*)tree + 8);
+		byte* head = ((byte*)*(int*)((byte*)tree + 8));
 		if (head != null)
 		{
-			EraseInts(*(byte**)(head + 4));
+			EraseInts(((byte*)*(int*)(head + 4)));
 			*(int*)(head + 4) = (int)head;
 			*(int*)head = (int)head;
 			*(int*)(head + 8) = (int)head;
@@ -828,8 +841,8 @@ internal partial class Module1
 	{
 		if (node != null && node[17] == 0)
 		{
-			EraseInts(*(byte**)(node + 8));
-			EraseInts(*(byte**)node);
+			EraseInts(((byte*)*(int*)(node + 8)));
+			EraseInts(((byte*)*(int*)node));
 			c((void*)node);
 		}
 	}
@@ -837,7 +850,7 @@ internal partial class Module1
 	internal static unsafe void c(ed* tree)
 	{
 		a(tree);
-		c(*(void**)((byte*)tree + 8));
+		c(((void*)*(int*)((byte*)tree + 8)));
 		*(int*)((byte*)tree + 8) = 0;
 	}
 
@@ -851,19 +864,19 @@ internal partial class Module1
 		head[17] = 1;
 		*(int*)target = 0;
 		*(int*)((byte*)target + 8) = (int)head;
-		byte* sourceHead = *(byte**)((byte*)source + 8);
-		byte* root = CopyInts(*(byte**)(sourceHead + 4), head, head);
+		byte* sourceHead = ((byte*)*(int*)((byte*)source + 8));
+		byte* root = CopyInts(((byte*)*(int*)(sourceHead + 4)), head, head);
 		*(int*)(head + 4) = (int)root;
 		byte* node = root;
-		while (node != head && *(byte**)node != head)
+		while (node != head && ((byte*)*(int*)node) != head)
 		{
-			node = *(byte**)node;
+			node = ((byte*)*(int*)node);
 		}
 		*(int*)head = (int)node;
 		node = root;
-		while (node != head && *(byte**)(node + 8) != head)
+		while (node != head && ((byte*)*(int*)(node + 8)) != head)
 		{
-			node = *(byte**)(node + 8);
+			node = ((byte*)*(int*)(node + 8));
 		}
 		*(int*)(head + 8) = (int)node;
 		*(int*)((byte*)target + 12) = *(int*)((byte*)source + 12);
@@ -878,8 +891,8 @@ internal partial class Module1
 		byte* copy = (byte*)a(20u);
 		a((void*)copy, (void*)node, 20u);
 		*(int*)(copy + 4) = (int)parent;
-		*(int*)copy = (int)CopyInts(*(byte**)node, copy, head);
-		*(int*)(copy + 8) = (int)CopyInts(*(byte**)(node + 8), copy, head);
+		*(int*)copy = (int)CopyInts(((byte*)*(int*)node), copy, head);
+		*(int*)(copy + 8) = (int)CopyInts(((byte*)*(int*)(node + 8)), copy, head);
 		return copy;
 	}
 
@@ -889,10 +902,10 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void b(gs* tree)
 	{
-		gv.a* head = *(gv.a**)((byte*)tree + 8);
+		gv.a* head = ((gv.a*)*(int*)((byte*)tree + 8));
 		if (head != null)
 		{
-			EraseValues(*e(head));
+			EraseValues(Read(e(head)));
 			c((void*)head);
 		}
 		*(int*)((byte*)tree + 8) = 0;
@@ -904,8 +917,8 @@ internal partial class Module1
 	{
 		if (*h(node) == 0)
 		{
-			EraseValues(*d(node));
-			EraseValues(*f(node));
+			EraseValues(Read(d(node)));
+			EraseValues(Read(f(node)));
 			qq(g(node));
 			c((void*)node);
 		}
@@ -1022,14 +1035,14 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void c(eb* vector)
 	{
-		for (byte* item = *(byte**)((byte*)vector + 4); item != *(byte**)((byte*)vector + 8); item += 20)
+		for (byte* item = ((byte*)*(int*)((byte*)vector + 4)); item != ((byte*)*(int*)((byte*)vector + 8)); item += 20)
 		{
 			c((c8*)item);
 		}
 		if (*(int*)((byte*)vector + 4) != 0)
 		{
 			a((bw*)vector);
-			c(*(void**)((byte*)vector + 4));
+			c(((void*)*(int*)((byte*)vector + 4)));
 		}
 		*(int*)((byte*)vector + 4) = 0;
 		*(int*)((byte*)vector + 8) = 0;

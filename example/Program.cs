@@ -1,0 +1,295 @@
+using System;
+using System.Linq;
+using System.Runtime.InteropServices;
+using Agilent.CTD.Calibration;
+using Agilent.CTD.Calibration.ConnectionList;
+
+/// <summary>
+/// Does the native caller's part for each job of the bridge and prints what came back.
+/// </summary>
+internal static unsafe class Program
+{
+	private static int Main()
+	{
+		CalKitManager();
+		ErrorReporting();
+		CalibrationFlow();
+		ManagerSettings();
+		CalMethodsAndEditing();
+		RawData();
+		Segments();
+		Connections();
+		Services();
+		Vectors();
+		Slots();
+		return 0;
+	}
+
+	private static void CalKitManager()
+	{
+		Console.WriteLine("== shared cal-kit manager");
+		ap* manager = Module1.GetManagerInstance();
+		Console.WriteLine("same pointer twice: " + (manager == Module1.GetManagerInstance()));
+		aq* reporter = Module1.lg(NativeCaller.Alloc<aq>(4u));
+		Console.WriteLine("reporter set: " + Module1.SetErrorReporter(manager, reporter));
+		foreach (bool value in new[] { true, false })
+		{
+			Module1.SetErrorsReportShorthandConnectorGenders(manager, value);
+			Module1.set_AllowXMLSaveOfECalKits_CalKitManager_bool(manager, value);
+			Module1.set_CalKitsKeyedWithVersionNumber_CalKitManager_bool(manager, value);
+			Module1.set_MaximumIDNumberForStandards_CalKitManager_int(manager, value ? 40 : 60);
+			Console.WriteLine("genders {0}, XML save {1}, keyed by version {2}, max ID {3}",
+				Module1.GetErrorsReportShorthandConnectorGenders(manager), Module1.GetAllowXMLSaveOfECalKits(manager),
+				Module1.get_CalKitsKeyedWithVersionNumber_CalKitManager_bool(manager),
+				Module1.get_MaximumIDNumberForStandards_CalKitManager_int(manager));
+		}
+	}
+
+	private static void ErrorReporting()
+	{
+		Console.WriteLine("== error reporting");
+		aq* reporter = Module1.lg(NativeCaller.Alloc<aq>(4u));
+		ReportError report = Module1.GetReporter(reporter);
+		ao* error = NativeCaller.Error("first error");
+		Module1.a(reporter, error);
+		Console.WriteLine("after one error: " + report.Errors.Count);
+		report.Errors.a(2);
+		Module1.qs(reporter, NativeCaller.Errors("one", "two", "three"));
+		Console.WriteLine("after replacing from three: [{0}], limit {1}",
+			string.Join(", ", report.Errors.Select(e => e.Message)), report.Errors.a());
+		Console.WriteLine("enumeration: " + Module1.a(error));
+		Module1.a(error, ao.EMErrorEnumeration.Warning);
+		Console.WriteLine("enumeration after setting Warning: " + Module1.a(error));
+	}
+
+	private static @do* NewManager(params string[] names)
+	{
+		@do* manager = Module1.j(NativeCaller.Alloc<@do>(4u));
+		CalibrationParameters_t* parameters = NativeCaller.Alloc<CalibrationParameters_t>(8u);
+		parameters->NumberOfPorts = 2;
+		parameters->NumberOfPoints = 201;
+		Module1.InitializeCalibration(manager, 1, NativeCaller.Strings(names), parameters);
+		return manager;
+	}
+
+	private static void CalibrationFlow()
+	{
+		Console.WriteLine("== calibration flow");
+		@do* manager = NewManager("Open", "Short", "Load");
+		Console.WriteLine("sequence: " + Module1.ComputeCalibrationSequence(manager, 1));
+		int size = Module1.GetConnectionListSize(manager);
+		Console.WriteLine("list size: " + size);
+		for (int index = 0; index < size; index++)
+		{
+			Module1.SetConnectionPreMeasureState(manager, index, true);
+			Module1.SetStandardOrientationFromConnection(manager, index);
+			while (Module1.GetNumberOfTriggersCompletedForConnection(manager, index) < Module1.GetMinNumberOfTriggersRequiredForConnection(manager, index))
+			{
+				Module1.SetMeasurementTriggersComplete(manager, index);
+			}
+			Console.WriteLine("connection {0}: multistate {1}, complete {2}, all complete {3}", index,
+				Module1.IsConnectionMultistate(manager, index), Module1.SetMeasurementsComplete(manager, index), Module1.i(manager));
+		}
+		Console.WriteLine("error terms: " + Module1.ComputeErrorTerms(manager, 1));
+		Module1.ResetConnectionMeasurements(manager, 0);
+		Console.WriteLine("connection 0 complete after reset: " + Module1.m(manager, 0));
+		Console.WriteLine("index 7 complete: {0}, logged: {1}", Module1.m(manager, 7), Module1.c(manager).ErrorReporter.Errors.Last().Message);
+		Console.WriteLine("cleared: {0}, size {1}", Module1.h(manager), Module1.GetConnectionListSize(manager));
+	}
+
+	private static void ManagerSettings()
+	{
+		Console.WriteLine("== manager settings and hand-overs");
+		@do* manager = NewManager("Port 1", "Port 2");
+		ErrorCorrectionManager engine = Module1.c(manager);
+		foreach (bool value in new[] { true, false })
+		{
+			Module1.EnableInitConnectionsWithPreMeasure(manager, value);
+			Module1.DeltaAverageFactor__Setter(manager, value ? 4 : 8);
+			Module1.c(manager, value);
+			Module1.b(manager, value);
+			Module1.a(manager, value);
+			Console.WriteLine("pre-measure {0}, delta average {1}, uncertainties {2}, single-ended {3}, release {4}",
+				Module1.IsInitConnectionsWithPreMeasureEnabled(manager), Module1.DeltaAverageFactor__Getter(manager),
+				Module1.b(manager), Module1.a(manager), Module1.pe(manager));
+		}
+		Module1.OnePortCalStrategyPriority__Setter(manager, NativeCaller.Strings("OSL", "QSOLT"));
+		Module1.TwoPortCalStrategyPriority__Setter(manager, NativeCaller.Strings("TRL", "SOLT"));
+		Module1.TwoPortECalStrategyPriority__Setter(manager, NativeCaller.Strings("Multistate SOLR"));
+		Module1.TwoPortCalsDualReflectometerOnly__Setter(manager, NativeCaller.Set("TRL", "SOLR"));
+		Console.WriteLine("priorities: [{0}] [{1}] [{2}], dual reflectometer only: [{3}]",
+			string.Join(", ", engine.OnePortCalStrategyPriority), string.Join(", ", engine.TwoPortCalStrategyPriority),
+			string.Join(", ", engine.TwoPortECalStrategyPriority), string.Join(", ", engine.TwoPortCalsDualReflectometerOnly));
+		Connection vna = new Connection { Name = "VNA" };
+		Module1.VnaSystem__Setter(manager, NativeCaller.Slot<dd>(vna));
+		Module1.VnaSystem__Setter(manager, NativeCaller.Slot<dd>("not a connection"));
+		Console.WriteLine("VNA system: {0}, logged: {1}", engine.VnaSystem.Name, engine.ErrorReporter.Errors.Last().Source);
+		aq* reporter = Module1.lg(NativeCaller.Alloc<aq>(4u));
+		Module1.ErrorReporter__Setter(manager, reporter);
+		Module1.m(manager, 9);
+		Console.WriteLine("new reporter got: " + Module1.GetReporter(reporter).Errors.Last().Message);
+		ProgressHandler progress = new ProgressHandler();
+		Module1.InitializeCallback(manager, NativeCaller.Holder<cv>(progress));
+		cz* testset = NativeCaller.Alloc<cz>(8u);
+		Module1.InitializeTestsetInterface(manager, testset);
+		Console.WriteLine("progress handed over: {0}, test set wraps the pointer: {1}", engine.ProgressHandler == progress,
+			engine.TestsetInterface.Callbacks == (IntPtr)testset);
+		Module1.InitializeTestsetInterface(manager, null);
+		Console.WriteLine("null test set: " + (engine.TestsetInterface == null));
+		object library = new object();
+		Module1.a(manager, (d5*)Marshal.GetIUnknownForObject(library));
+		d5* back = Module1.op(manager);
+		Console.WriteLine("COM object back: " + (Marshal.GetObjectForIUnknown((IntPtr)back) == library));
+		Module1.a(manager, (d5*)null);
+		Console.WriteLine("COM object after null: " + (Module1.op(manager) == null));
+		double z0;
+		Console.WriteLine("port Z0 found: {0}, {1}", Module1.a(manager, 1, 2, &z0), z0);
+	}
+
+	private static void CalMethodsAndEditing()
+	{
+		Console.WriteLine("== cal methods and connection-list editing");
+		@do* manager = NewManager("Port 1", "Port 2");
+		CalibrationParameters_t* parameters = NativeCaller.Alloc<CalibrationParameters_t>(8u);
+		parameters->NumberOfPorts = 2;
+		at* methods = NativeCaller.Vector<at>();
+		Module1.GetValidatedListOfCalMethods(manager, parameters, NativeCaller.Strings("Port 1", "Port 2"), 1, methods);
+		Console.WriteLine("cal methods: " + string.Join("; ", Module1.ToManagedArray(methods)));
+		@do* other = NewManager("Thru", "Adapter");
+		Module1.AppendConnectionList(manager, other, true);
+		Console.WriteLine("size after appending a list of 2: " + Module1.GetConnectionListSize(manager));
+		Module1.AppendConnection(manager, other, 0, false);
+		Console.WriteLine("size after appending one: " + Module1.GetConnectionListSize(manager));
+		Console.WriteLine("strategies removed: " + Module1.RemoveCalStrategies(manager, 1));
+		Module1.RemoveAllCalStrategies(manager);
+		dd* first = NativeCaller.Slot<dd>(null);
+		dd* second = NativeCaller.Slot<dd>(null);
+		Module1.GetAdapterRemovalBaseConnections(manager, NativeCaller.Strings("Port 1", "Thru"), parameters, 0, first, second);
+		Console.WriteLine("adapter removal bases: {0}, {1}", Module1.a(first).Name, Module1.a(second).Name);
+		Console.WriteLine("switch correction before: " + Module1.IsSwitchCorrectionAvailable(manager, 1, 2, 3));
+		Module1.ComputeSwitchMatchCorrection(manager, 0, 1, 1, 2, 3);
+		Console.WriteLine("switch correction after: " + Module1.IsSwitchCorrectionAvailable(manager, 1, 2, 3));
+	}
+
+	private static void RawData()
+	{
+		Console.WriteLine("== raw data");
+		double*[] channels = new double*[8];
+		for (int channel = 0; channel < 8; channel++)
+		{
+			channels[channel] = NativeCaller.Alloc<double>(48u);
+			for (int slot = 0; slot < 6; slot++)
+			{
+				channels[channel][slot] = channel + 1 + slot / 10.0;
+			}
+		}
+		double* f = NativeCaller.Alloc<double>(32u);
+		for (int channel = 0; channel < 4; channel++)
+		{
+			f[channel] = 1e9 * (channel + 1);
+		}
+		double*[] outputs = { NativeCaller.Alloc<double>(48u), NativeCaller.Alloc<double>(48u), NativeCaller.Alloc<double>(48u) };
+		bool done = Module1.GetRawData(null, 3, (an*)channels[0], (an*)channels[1], (an*)channels[2], (an*)channels[3],
+			(an*)channels[4], (an*)channels[5], (an*)channels[6], (an*)channels[7], f, (an*)outputs[0], (an*)outputs[1], (an*)outputs[2]);
+		Console.WriteLine("computed: " + done);
+		for (int output = 0; output < 3; output++)
+		{
+			Console.WriteLine("{0}: {1}", "ABC"[output], string.Join(" ", Enumerable.Range(0, 3)
+				.Select(point => string.Format("({0:F4}, {1:F4})", outputs[output][2 * point], outputs[output][2 * point + 1]))));
+		}
+	}
+
+	private static void Segments()
+	{
+		Console.WriteLine("== frequency segments");
+		ar* segment = Module1.a(NativeCaller.Alloc<ar>(4u), 1e9, 3e9, 3);
+		ar* listed = Module1.a(NativeCaller.Alloc<ar>(4u), NativeCaller.Doubles(1e9, 2e9, 3e9));
+		double low, high;
+		Module1.a(segment, &low, &high);
+		Console.WriteLine("points {0}, edges {1} .. {2}, range {3} .. {4}, value at 1: {5}", Module1.c(segment),
+			Module1.b(segment), Module1.a(segment), low, high, Module1.a(segment, 1));
+		Console.WriteLine("equal to the listed one: {0}, within 1 Hz: {1}", Module1.qv(segment, listed), Module1.a(segment, listed, 1.0));
+		ar* copy = NativeCaller.Alloc<ar>(4u);
+		Module1.Construct((f*)copy);
+		Module1.b(copy, segment);
+		Console.WriteLine("copy equal: {0}, distinct: {1}", Module1.qv(copy, segment), NativeCaller.Target(copy) != NativeCaller.Target(segment));
+		@as* list = Module1.b(NativeCaller.Alloc<@as>(4u), segment);
+		Module1.a(list, Module1.a(NativeCaller.Alloc<ar>(4u), 4e9, 6e9, 5, ar.EMSegmentType.Logarithmic));
+		Module1.a(list, &low, &high);
+		Console.WriteLine("list: {0} segments, {1} points, range {2} .. {3}, value at 4: {4}", Module1.c(list), Module1.nz(list), low, high, Module1.rb(list, 4));
+		@as* assigned = Module1.a(NativeCaller.Alloc<@as>(4u));
+		Module1.a(assigned, list);
+		bool exact = false;
+		Console.WriteLine("assigned equal: {0}, within 0: {1} (exact {2}), distinct: {3}", Module1.ra(assigned, list),
+			Module1.a(assigned, list, 0.0, &exact), exact, NativeCaller.Target(assigned) != NativeCaller.Target(list));
+	}
+
+	private static void Connections()
+	{
+		Console.WriteLine("== connections");
+		dd* connection = Module1.b(NativeCaller.Alloc<dd>(4u));
+		Module1.a(connection, NativeCaller.Strings("3.5 mm male", "3.5 mm female", "Type-N female"));
+		bool mates = false;
+		Module1.a(connection, 0, 1, &mates);
+		Console.WriteLine("3.5 mm male with 3.5 mm female: " + mates);
+		Module1.a(connection, 0, 2, &mates);
+		Console.WriteLine("3.5 mm male with Type-N female: " + mates);
+		Console.WriteLine("connector 5 found: " + Module1.a(connection, 0, 5, &mates));
+	}
+
+	private static void Services()
+	{
+		Console.WriteLine("== cached engine services");
+		gz* x4 = Module1.au();
+		c7* wh = Module1.aw();
+		de* w5 = Module1.av();
+		Console.WriteLine("same pointers: {0} {1} {2}", x4 == Module1.au(), wh == Module1.aw(), w5 == Module1.av());
+		Module1.oe(wh, NativeCaller.Strings("a1", "a2"));
+		Module1.og(wh, NativeCaller.Strings("e1"));
+		Module1.oi(wh, NativeCaller.Strings("f1", "f2", "f3"));
+		Module1.qr(x4);
+		Module1.a(w5);
+		wh names = (wh)NativeCaller.Target(wh);
+		Console.WriteLine("wh holds [{0}] [{1}] [{2}]; x4 refreshed {3}, w5 refreshed {4}", string.Join(", ", names.NamesA),
+			string.Join(", ", names.NamesE), string.Join(", ", names.NamesF), Module1.a(x4).RefreshCount, ((w5)NativeCaller.Target(w5)).RefreshCount);
+	}
+
+	private static void Vectors()
+	{
+		Console.WriteLine("== managed arrays into native vectors");
+		at* strings = NativeCaller.Vector<at>();
+		db* rows = NativeCaller.Vector<db>();
+		du* ints = NativeCaller.Vector<du>();
+		ax* doubles = NativeCaller.Vector<ax>();
+		for (int batch = 0; batch < 2; batch++)
+		{
+			Module1.a(new[] { "x" + batch, "y" + batch }, strings);
+			Module1.a(new[] { new[] { "r" + batch }, new string[0] }, rows);
+			Module1.a(new[] { new[] { batch, batch + 1 }, null }, ints);
+			Module1.a(new[] { new[] { batch + 0.5 } }, doubles);
+		}
+		Console.WriteLine("strings: " + string.Join(", ", Module1.ToManagedArray(strings)));
+		Console.WriteLine("string rows: " + string.Join(" | ", Module1.pr(rows).Select(row => string.Join(", ", row))));
+		Console.WriteLine("int rows: " + string.Join(" | ", NativeCaller.IntRows(ints).Select(row => string.Join(", ", row))));
+		Console.WriteLine("double rows: " + string.Join(" | ", Enumerable.Range(0, (int)Module1.Size(doubles))
+			.Select(row => string.Join(", ", Module1.mu(Module1.nl(doubles, (uint)row))))));
+	}
+
+	private static void Slots()
+	{
+		Console.WriteLine("== GC control and handle slots");
+		foreach (object value in new object[] { new Version(1, 2), new int[] { 1, 2 }, new object() })
+		{
+			f* source = NativeCaller.Slot<f>(value);
+			f* copy = Module1.Construct(NativeCaller.Alloc<f>(4u));
+			Console.WriteLine("fresh slot null: " + Module1.IsNull(copy));
+			Module1.CopyFrom(copy, source);
+			Console.WriteLine("{0}: new object {1}, equal {2}, null {3}", value.GetType().Name,
+				NativeCaller.Target(copy) != value, Module1.AreEqual(copy, source), Module1.IsNull(copy));
+		}
+		Module1.Collect();
+		Module1.Collect(0);
+		Module1.WaitForPendingFinalizers();
+		Console.WriteLine("collected");
+	}
+}

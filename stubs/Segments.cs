@@ -1,0 +1,408 @@
+// Stand-ins for the engine's frequency segment (zf) and segment list (zg), written for this bridge
+// from its call sites. Both compare absolute frequency differences; a negative (or NaN) tolerance
+// throws ArgumentOutOfRangeException, and comparing with null gives false.
+// zf, a segment listing points frequencies:
+// - zf(start, stop, points[, type]): points >= 1, start and stop finite; Linear spaces the points
+//   evenly from start to stop, both included; Logarithmic spaces them geometrically (start and stop
+//   must be above 0); with one point the only frequency is start. The type defaults to Linear.
+// - zf(frequencies): lists exactly those (finite) frequencies, at least one; start = the first,
+//   stop = the last, points = the count, and it reports the type Linear.
+// - e() the type; f() the points; g() the start edge; h() the stop edge; e(ref min, ref max) the
+//   lowest and highest frequency it lists; e(index) the frequency at index (ArgumentOutOfRange-
+//   Exception outside 0..points-1); j() a new, equal segment.
+// - f(other): exactly equal, i.e. the same type, the same points and the same frequency at every
+//   index; e(other, tolerance): the same type and points, every frequency within tolerance.
+// zg, an ordered list of segments (segments never change, so lists may share them):
+// - zg() empty; zg(first) holding first; k() a new list holding clones of the segments.
+// - i() the number of segments; j() the total points; o() true when the list has no segments.
+// - g(segment) adds at the end; h(index) removes at index; h(index, segment) inserts at index
+//   (0..count); a null segment throws ArgumentNullException, a bad index
+//   ArgumentOutOfRangeException.
+// - g(ref min, ref max): the lowest and highest frequency over all segments (0 and 0 when empty).
+// - j(index): the frequency at index counting through the segments in order.
+// - h(other): the same number of segments, each exactly equal (zf.f); g(other, tolerance): each
+//   equal within tolerance (zf.e); g(other, tolerance, ref exact) is g(other, tolerance) and sets
+//   exact to h(other), i.e. whether the two lists are also exactly equal.
+using System;
+using System.Collections.Generic;
+
+namespace Agilent.CTD.Calibration
+{
+	internal class zf
+	{
+		private readonly double start;
+		private readonly double stop;
+		private readonly int points;
+		private readonly ar.EMSegmentType type;
+		private readonly double[] frequencies;
+
+		public zf(double start, double stop, int points)
+			: this(start, stop, points, ar.EMSegmentType.Linear)
+		{
+		}
+
+		public zf(double start, double stop, int points, ar.EMSegmentType type)
+		{
+			if (points < 1)
+			{
+				throw new ArgumentOutOfRangeException("points", points, "A segment needs at least one point.");
+			}
+			if (!IsFinite(start) || !IsFinite(stop))
+			{
+				throw new ArgumentOutOfRangeException("start", "The start and stop frequencies must be finite.");
+			}
+			if (type != ar.EMSegmentType.Linear && type != ar.EMSegmentType.Logarithmic)
+			{
+				throw new ArgumentOutOfRangeException("type", type, "Unknown segment type.");
+			}
+			if (type == ar.EMSegmentType.Logarithmic && (start <= 0 || stop <= 0))
+			{
+				throw new ArgumentOutOfRangeException("start", "A logarithmic segment needs start and stop frequencies above 0.");
+			}
+			this.start = start;
+			this.stop = stop;
+			this.points = points;
+			this.type = type;
+		}
+
+		public zf(double[] frequencies)
+		{
+			if (frequencies == null)
+			{
+				throw new ArgumentNullException("frequencies");
+			}
+			if (frequencies.Length == 0)
+			{
+				throw new ArgumentException("A segment needs at least one frequency.", "frequencies");
+			}
+			foreach (double frequency in frequencies)
+			{
+				if (!IsFinite(frequency))
+				{
+					throw new ArgumentException("The frequencies must be finite.", "frequencies");
+				}
+			}
+			this.frequencies = (double[])frequencies.Clone();
+			start = frequencies[0];
+			stop = frequencies[frequencies.Length - 1];
+			points = frequencies.Length;
+			type = ar.EMSegmentType.Linear;
+		}
+
+		private zf(zf other)
+		{
+			start = other.start;
+			stop = other.stop;
+			points = other.points;
+			type = other.type;
+			frequencies = other.frequencies == null ? null : (double[])other.frequencies.Clone();
+		}
+
+		/// <summary>
+		/// A new, equal segment.
+		/// </summary>
+		public zf j()
+		{
+			return new zf(this);
+		}
+
+		/// <summary>
+		/// The segment type.
+		/// </summary>
+		public ar.EMSegmentType e()
+		{
+			return type;
+		}
+
+		/// <summary>
+		/// The number of points.
+		/// </summary>
+		public int f()
+		{
+			return points;
+		}
+
+		/// <summary>
+		/// The start edge.
+		/// </summary>
+		public double g()
+		{
+			return start;
+		}
+
+		/// <summary>
+		/// The stop edge.
+		/// </summary>
+		public double h()
+		{
+			return stop;
+		}
+
+		/// <summary>
+		/// The lowest and highest frequency the segment lists.
+		/// </summary>
+		public void e(ref double min, ref double max)
+		{
+			double low = e(0);
+			double high = low;
+			for (int index = 1; index < points; index++)
+			{
+				double frequency = e(index);
+				low = Math.Min(low, frequency);
+				high = Math.Max(high, frequency);
+			}
+			min = low;
+			max = high;
+		}
+
+		/// <summary>
+		/// The frequency at index.
+		/// </summary>
+		public double e(int index)
+		{
+			if (index < 0 || index >= points)
+			{
+				throw new ArgumentOutOfRangeException("index", index, "The segment has " + points + " points.");
+			}
+			if (frequencies != null)
+			{
+				return frequencies[index];
+			}
+			if (index == 0)
+			{
+				return start;
+			}
+			if (index == points - 1)
+			{
+				return stop;
+			}
+			double fraction = (double)index / (points - 1);
+			if (type == ar.EMSegmentType.Logarithmic)
+			{
+				return start * Math.Pow(stop / start, fraction);
+			}
+			return start + (stop - start) * fraction;
+		}
+
+		/// <summary>
+		/// Exact equality: same type, points and frequencies.
+		/// </summary>
+		public bool f(zf other)
+		{
+			return e(other, 0.0);
+		}
+
+		/// <summary>
+		/// Equality within tolerance: same type and points, every frequency within tolerance.
+		/// </summary>
+		public bool e(zf other, double tolerance)
+		{
+			CheckTolerance(tolerance);
+			if (other == null || other.type != type || other.points != points)
+			{
+				return false;
+			}
+			for (int index = 0; index < points; index++)
+			{
+				if (!(Math.Abs(e(index) - other.e(index)) <= tolerance))
+				{
+					return false;
+				}
+			}
+			return true;
+		}
+
+		internal static void CheckTolerance(double tolerance)
+		{
+			if (!(tolerance >= 0))
+			{
+				throw new ArgumentOutOfRangeException("tolerance", tolerance, "The tolerance cannot be negative.");
+			}
+		}
+
+		private static bool IsFinite(double value)
+		{
+			return !double.IsNaN(value) && !double.IsInfinity(value);
+		}
+	}
+
+	internal class zg
+	{
+		private readonly List<zf> segments = new List<zf>();
+
+		public zg()
+		{
+		}
+
+		public zg(zf first)
+		{
+			g(first);
+		}
+
+		/// <summary>
+		/// A new list holding clones of the segments.
+		/// </summary>
+		public zg k()
+		{
+			zg copy = new zg();
+			foreach (zf segment in segments)
+			{
+				copy.segments.Add(segment.j());
+			}
+			return copy;
+		}
+
+		/// <summary>
+		/// The number of segments.
+		/// </summary>
+		public int i()
+		{
+			return segments.Count;
+		}
+
+		/// <summary>
+		/// The total number of points.
+		/// </summary>
+		public int j()
+		{
+			int total = 0;
+			foreach (zf segment in segments)
+			{
+				total += segment.f();
+			}
+			return total;
+		}
+
+		/// <summary>
+		/// Adds a segment at the end.
+		/// </summary>
+		public void g(zf segment)
+		{
+			if (segment == null)
+			{
+				throw new ArgumentNullException("segment");
+			}
+			segments.Add(segment);
+		}
+
+		/// <summary>
+		/// Removes the segment at index.
+		/// </summary>
+		public void h(int index)
+		{
+			if (index < 0 || index >= segments.Count)
+			{
+				throw new ArgumentOutOfRangeException("index", index, "The list has " + segments.Count + " segments.");
+			}
+			segments.RemoveAt(index);
+		}
+
+		/// <summary>
+		/// Inserts a segment at index.
+		/// </summary>
+		public void h(int index, zf segment)
+		{
+			if (segment == null)
+			{
+				throw new ArgumentNullException("segment");
+			}
+			if (index < 0 || index > segments.Count)
+			{
+				throw new ArgumentOutOfRangeException("index", index, "The list has " + segments.Count + " segments.");
+			}
+			segments.Insert(index, segment);
+		}
+
+		/// <summary>
+		/// The lowest and highest frequency over all segments; 0 and 0 when empty.
+		/// </summary>
+		public void g(ref double min, ref double max)
+		{
+			if (segments.Count == 0)
+			{
+				min = 0;
+				max = 0;
+				return;
+			}
+			double low = 0;
+			double high = 0;
+			segments[0].e(ref low, ref high);
+			for (int index = 1; index < segments.Count; index++)
+			{
+				double segmentLow = 0;
+				double segmentHigh = 0;
+				segments[index].e(ref segmentLow, ref segmentHigh);
+				low = Math.Min(low, segmentLow);
+				high = Math.Max(high, segmentHigh);
+			}
+			min = low;
+			max = high;
+		}
+
+		/// <summary>
+		/// Equality within tolerance; exact tells whether the lists are also exactly equal.
+		/// </summary>
+		public bool g(zg other, double tolerance, ref bool exact)
+		{
+			bool result = g(other, tolerance);
+			exact = h(other);
+			return result;
+		}
+
+		/// <summary>
+		/// Exact equality, segment by segment.
+		/// </summary>
+		public bool h(zg other)
+		{
+			return g(other, 0.0);
+		}
+
+		/// <summary>
+		/// Equality within tolerance, segment by segment.
+		/// </summary>
+		public bool g(zg other, double tolerance)
+		{
+			zf.CheckTolerance(tolerance);
+			if (other == null || other.segments.Count != segments.Count)
+			{
+				return false;
+			}
+			for (int index = 0; index < segments.Count; index++)
+			{
+				if (!segments[index].e(other.segments[index], tolerance))
+				{
+					return false;
+				}
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// The frequency at index, counting through the segments in order.
+		/// </summary>
+		public double j(int index)
+		{
+			if (index >= 0)
+			{
+				int remaining = index;
+				foreach (zf segment in segments)
+				{
+					if (remaining < segment.f())
+					{
+						return segment.e(remaining);
+					}
+					remaining -= segment.f();
+				}
+			}
+			throw new ArgumentOutOfRangeException("index", index, "The list has " + j() + " points.");
+		}
+
+		/// <summary>
+		/// Whether the list has no segments.
+		/// </summary>
+		public bool o()
+		{
+			return segments.Count == 0;
+		}
+	}
+}
