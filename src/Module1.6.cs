@@ -52,19 +52,33 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Makes room for count more elements, growing the capacity by half, or to what is needed when
-	/// that is more.
+	/// Makes room for count more elements: when the spare capacity is short, the vector moves to a
+	/// block of capacity elements, which the vector's growth rule gives.
 	/// </summary>
-	internal static unsafe void Grow(void* vector, uint count, uint size)
+	internal static unsafe void Grow(void* vector, uint count, uint size, uint capacity)
 	{
-		int first = *(int*)((byte*)vector + 4);
-		uint used = (uint)(*(int*)((byte*)vector + 8) - first) / size;
-		uint capacity = (uint)(*(int*)((byte*)vector + 12) - first) / size;
-		if (capacity - used < count)
+		if ((uint)(*(int*)((byte*)vector + 12) - *(int*)((byte*)vector + 8)) / size < count)
 		{
-			uint grown = capacity + capacity / 2;
-			Reallocate(vector, (grown < used + count) ? used + count : grown, size);
+			Reallocate(vector, capacity, size);
 		}
+	}
+
+	/// <summary>
+	/// The element count after count more.
+	/// </summary>
+	internal static unsafe uint Wanted(void* vector, uint count, uint size)
+	{
+		return (uint)(*(int*)((byte*)vector + 8) - *(int*)((byte*)vector + 4)) / size + count;
+	}
+
+	/// <summary>
+	/// The growth rule of the vectors that have none of their own: half the capacity more, or what
+	/// is wanted when that is more.
+	/// </summary>
+	internal static unsafe uint Growth(void* vector, uint wanted, uint size)
+	{
+		uint capacity = (uint)(*(int*)((byte*)vector + 12) - *(int*)((byte*)vector + 4)) / size;
+		return (capacity + capacity / 2 < wanted) ? wanted : capacity + capacity / 2;
 	}
 
 	/// <summary>
@@ -96,52 +110,52 @@ internal partial class Module1
 
 	internal static unsafe void ReserveAdditional(at* vector, uint count)
 	{
-		Grow(vector, count, 4);
+		Grow(vector, count, 4, CalculateGrowth(vector, Wanted(vector, count, 4)));
 	}
 
 	internal static unsafe void b(au* vector, uint count)
 	{
-		Grow(vector, count, 8);
+		Grow(vector, count, 8, CalculateGrowth(vector, Wanted(vector, count, 8)));
 	}
 
 	internal static unsafe void c(az* vector, uint count)
 	{
-		Grow(vector, count, 4);
+		Grow(vector, count, 4, CalculateGrowth(vector, Wanted(vector, count, 4)));
 	}
 
 	internal static unsafe void e(ax* vector, uint count)
 	{
-		Grow(vector, count, 20);
-	}
-
-	internal static unsafe void a(cx* vector, uint count)
-	{
-		Grow(vector, count, 20);
-	}
-
-	internal static unsafe void a(c8* vector, uint count)
-	{
-		Grow(vector, count, 24);
-	}
-
-	internal static unsafe void b(d7* vector, uint count)
-	{
-		Grow(vector, count, 80);
-	}
-
-	internal static unsafe void a(d6* vector, uint count)
-	{
-		Grow(vector, count, 360);
+		Grow(vector, count, 20, CalculateGrowth(vector, Wanted(vector, count, 20)));
 	}
 
 	internal static unsafe void b(g0* vector, uint count)
 	{
-		Grow(vector, count, 8);
+		Grow(vector, count, 8, qt(vector, Wanted(vector, count, 8)));
 	}
 
 	internal static unsafe void b(ct* vector, uint count)
 	{
-		Grow(vector, count, 8);
+		Grow(vector, count, 8, ol(vector, Wanted(vector, count, 8)));
+	}
+
+	internal static unsafe void a(cx* vector, uint count)
+	{
+		Grow(vector, count, 20, Growth(vector, Wanted(vector, count, 20), 20));
+	}
+
+	internal static unsafe void a(c8* vector, uint count)
+	{
+		Grow(vector, count, 24, Growth(vector, Wanted(vector, count, 24), 24));
+	}
+
+	internal static unsafe void b(d7* vector, uint count)
+	{
+		Grow(vector, count, 80, Growth(vector, Wanted(vector, count, 80), 80));
+	}
+
+	internal static unsafe void a(d6* vector, uint count)
+	{
+		Grow(vector, count, 360, Growth(vector, Wanted(vector, count, 360), 360));
 	}
 
 	internal static unsafe void d(at* vector, uint count)
