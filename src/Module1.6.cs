@@ -818,8 +818,9 @@ internal partial class Module1
 		az* words = (az*)((byte*)vector + 4);
 		if (count % 32 == 0)
 		{
-			int zero = 0;
-			a(words, &zero);
+			int* zero = (int*)a(4u);
+			a(words, zero);
+			c((void*)zero);
 		}
 		uint* word = (uint*)(*(int*)((byte*)words + 4)) + count / 32;
 		*word = value ? (*word | (1u << (int)(count % 32))) : (*word & ~(1u << (int)(count % 32)));

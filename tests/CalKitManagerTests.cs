@@ -1,0 +1,56 @@
+using System.Linq;
+using Agilent.CTD.Calibration;
+using Xunit;
+
+public unsafe class CalKitManagerTests
+{
+	[Fact]
+	public void SharedManagerTakesReporterAndKeepsSettings()
+	{
+		ap* manager = Module1.GetManagerInstance();
+		Assert.True(manager != null);
+		Assert.True(manager == Module1.GetManagerInstance());
+		wd engine = Module1.GetManager(manager);
+		aq* reporter = Module1.lg(NativeCaller.Alloc<aq>(4u));
+		Assert.True(Module1.SetErrorReporter(manager, reporter));
+		Assert.Same(Module1.GetReporter(reporter), engine.ErrorReporter);
+		foreach (bool value in new[] { true, false })
+		{
+			Assert.True(Module1.SetErrorsReportShorthandConnectorGenders(manager, value));
+			Assert.True(Module1.set_AllowXMLSaveOfECalKits_CalKitManager_bool(manager, value));
+			Assert.True(Module1.set_CalKitsKeyedWithVersionNumber_CalKitManager_bool(manager, value));
+			Assert.True(Module1.set_MaximumIDNumberForStandards_CalKitManager_int(manager, value ? 40 : 60));
+			Assert.Equal(value, Module1.GetErrorsReportShorthandConnectorGenders(manager));
+			Assert.Equal(value, Module1.GetAllowXMLSaveOfECalKits(manager));
+			Assert.Equal(value, Module1.get_CalKitsKeyedWithVersionNumber_CalKitManager_bool(manager));
+			Assert.Equal(value ? 40 : 60, Module1.get_MaximumIDNumberForStandards_CalKitManager_int(manager));
+			Assert.Equal(value, engine.j());
+			Assert.Equal(value ? 40 : 60, engine.MaximumIDNumberForStandards);
+		}
+		Assert.Empty(engine.ErrorReporter.Errors);
+	}
+
+	[Fact]
+	public void RefusedSettersReturnFalseKeepOldValueAndLogOnce()
+	{
+		ap* manager = Module1.GetManagerInstance();
+		wd engine = Module1.GetManager(manager);
+		aq* reporter = Module1.lg(NativeCaller.Alloc<aq>(4u));
+		Assert.True(Module1.SetErrorReporter(manager, reporter));
+		ReportError report = Module1.GetReporter(reporter);
+
+		Assert.False(Module1.SetErrorReporter(manager, NativeCaller.Slot<aq>("text")));
+		Assert.Same(report, engine.ErrorReporter);
+		ErrorCondition logged = Assert.Single(report.Errors);
+		Assert.StartsWith("Unexpected error: ", logged.Message);
+		Assert.Equal("CalKitManager.ErrorReporter.set", logged.Source);
+
+		Assert.True(Module1.set_MaximumIDNumberForStandards_CalKitManager_int(manager, 45));
+		Assert.False(Module1.set_MaximumIDNumberForStandards_CalKitManager_int(manager, 0));
+		Assert.Equal(45, Module1.get_MaximumIDNumberForStandards_CalKitManager_int(manager));
+		Assert.Equal(2, report.Errors.Count);
+		logged = report.Errors.Last();
+		Assert.StartsWith("Unexpected error: ", logged.Message);
+		Assert.Equal("CalKitManager.MaximumIDNumberForStandards.set", logged.Source);
+	}
+}
