@@ -1,8 +1,7 @@
 // Stand-in for the engine's shared cal-kit manager (wd), written for this bridge from its call
 // sites. Rules:
 // - GetInstance() makes one shared manager on first use and returns that same one on every call.
-// - ErrorReporter starts as a new ReportError and can be replaced, but never by null (setting null
-//   throws ArgumentNullException and keeps the old reporter).
+// - ErrorReporter starts as a new ReportError and can be replaced.
 // - j() reads and d(value) sets ErrorsReportShorthandConnectorGenders (false at first).
 // - AllowXMLSaveOfECalKits and CalKitsKeyedWithVersionNumber are plain settings (false at first).
 // - MaximumIDNumberForStandards starts at DefaultMaximumIDNumberForStandards (30); a value below 1
@@ -48,10 +47,6 @@ namespace Agilent.CTD.Calibration
 			}
 			set
 			{
-				if (value == null)
-				{
-					throw new ArgumentNullException("value", "The cal-kit manager needs an error reporter.");
-				}
 				errorReporter = value;
 			}
 		}

@@ -36,10 +36,6 @@ namespace Agilent.CTD.Calibration.CalStandard
 
 		public Connector(string name)
 		{
-			if (name == null)
-			{
-				throw new ArgumentNullException("name");
-			}
 			this.name = name;
 			List<string> words = new List<string>(name.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries));
 			gender = Gender.None;
@@ -101,10 +97,6 @@ namespace Agilent.CTD.Calibration.CalStandard
 		/// </summary>
 		protected CompositeDevice(CompositeDevice other)
 		{
-			if (other == null)
-			{
-				throw new ArgumentNullException("other");
-			}
 			connectors.AddRange(other.connectors);
 		}
 

@@ -3,8 +3,8 @@
 // it is told and answers from that; it computes no real error terms. Rules:
 // - Connection list: InitializeCalibration(bufferID, names, calInfo) replaces the list with one
 //   new Connection per name (pre-measure state = InitConnectionsWithPreMeasure) and remembers
-//   bufferID and calInfo; it returns false, changing nothing, for a null or empty name list, and a
-//   null calInfo throws ArgumentNullException. ComputeCalibrationSequence(bufferID) is false unless
+//   bufferID and calInfo; it returns false, changing nothing, for a null or empty name list.
+//   ComputeCalibrationSequence(bufferID) is false unless
 //   the manager was initialised with that bufferID and the list is not empty; the sequence it
 //   records (CalibrationSequence) is the connection names in list order.
 // - Any connection index that is negative or past the list throws ArgumentOutOfRangeException.
@@ -44,26 +44,22 @@
 //   AppendConnectionList(other, makeCopy) does the same for each of other's connections, skipping
 //   objects already in the list when not copying.
 // - GetAdapterRemovalBaseConnections(names, calInfo, descriptiveName, ref first, ref second): needs
-//   two names and a calInfo of at least 2 ports (else ArgumentException / ArgumentNullException).
-//   Each of the first two names gives the first listed connection of that name, or else a new
+//   two names. Each of the first two names gives the first listed connection of that name, or else a new
 //   connection (not added to the list) named by it, "Adapter removal base N: <name>" when
 //   descriptiveName != 0.
 // - ComputeSwitchMatchCorrection(cal1, cal2, vna, switch, testset) records a correction for that
-//   port triple; it needs two different calibrations (cal1 != cal2) and ports numbered from 1,
-//   else ArgumentException. IsSwitchCorrectionAvailable(vna, sw, ts) is true once one was recorded
+//   port triple. IsSwitchCorrectionAvailable(vna, sw, ts) is true once one was recorded
 //   for that triple.
 // - q(first, second, ref z0) (GetPortZ0): the ports known are 1..N, N being the VnaSystem's
 //   connector count when it has connectors, else the port count of the last CalInfo (0 before
-//   any). For two known ports z0 = SystemZ0 (50 at first, must be above 0) and the answer is true;
+//   any). For two known ports z0 = SystemZ0 (50 at first) and the answer is true;
 //   otherwise false with z0 untouched.
-// - ErrorReporter starts as a new ReportError; setting null throws ArgumentNullException.
-//   DeltaAverageFactor starts at 1 and must be at least 1. The other settings (r/aj
+// - ErrorReporter starts as a new ReportError. DeltaAverageFactor starts at 1. The other settings (r/aj
 //   UsingUncertainties, s/af IncludeSingleEndedMeas, t/al ReleaseMMS4LibCalibratorAfterCal,
 //   q/ak MMS4LibObject, InitConnectionsWithPreMeasure, VnaSystem, InitializeCallback ->
 //   ProgressHandler, InitializeTestsetInterface -> TestsetInterface) are kept as given, null
 //   clearing the object ones.
-// CalInfo: the port and point counts of a calibration; negative counts throw
-// ArgumentOutOfRangeException. ProgressHandler: counts the progress reports it is given.
+// CalInfo: the port and point counts of a calibration. ProgressHandler: counts the progress reports it is given.
 using System;
 using System.Collections.Generic;
 using Agilent.CTD.Calibration.ConnectionList;
@@ -78,14 +74,6 @@ namespace Agilent.CTD.Calibration
 
 		public CalInfo(int numberOfPorts, int numberOfPoints)
 		{
-			if (numberOfPorts < 0)
-			{
-				throw new ArgumentOutOfRangeException("numberOfPorts", numberOfPorts, "The number of ports cannot be negative.");
-			}
-			if (numberOfPoints < 0)
-			{
-				throw new ArgumentOutOfRangeException("numberOfPoints", numberOfPoints, "The number of points cannot be negative.");
-			}
 			this.numberOfPorts = numberOfPorts;
 			this.numberOfPoints = numberOfPoints;
 		}
@@ -157,10 +145,6 @@ namespace Agilent.CTD.Calibration
 			}
 			set
 			{
-				if (value == null)
-				{
-					throw new ArgumentNullException("value", "The error-correction manager needs an error reporter.");
-				}
 				errorReporter = value;
 			}
 		}
@@ -240,10 +224,6 @@ namespace Agilent.CTD.Calibration
 			}
 			set
 			{
-				if (value < 1)
-				{
-					throw new ArgumentOutOfRangeException("value", value, "The delta average factor must be at least 1.");
-				}
 				deltaAverageFactor = value;
 			}
 		}
@@ -256,10 +236,6 @@ namespace Agilent.CTD.Calibration
 			}
 			set
 			{
-				if (!(value > 0) || double.IsInfinity(value))
-				{
-					throw new ArgumentOutOfRangeException("value", value, "The system impedance must be a finite value above 0.");
-				}
 				systemZ0 = value;
 			}
 		}
@@ -340,10 +316,6 @@ namespace Agilent.CTD.Calibration
 
 		public bool InitializeCalibration(int bufferID, string[] connectionNames, CalInfo calInfo)
 		{
-			if (calInfo == null)
-			{
-				throw new ArgumentNullException("calInfo");
-			}
 			if (connectionNames == null || connectionNames.Length == 0)
 			{
 				return false;
@@ -542,10 +514,6 @@ namespace Agilent.CTD.Calibration
 		public bool GetValidatedListOfCalMethods(CalInfo calInfo, string[] connectionNames, int descriptiveName, ref string[] result)
 		{
 			result = new string[0];
-			if (calInfo == null)
-			{
-				throw new ArgumentNullException("calInfo");
-			}
 			if (connectionNames == null || connectionNames.Length < 1 || connectionNames.Length > 2 || calInfo.NumberOfPorts < connectionNames.Length)
 			{
 				return false;
@@ -578,10 +546,6 @@ namespace Agilent.CTD.Calibration
 
 		public bool GetValidatedListOfCalMethods(CalInfo calInfo, string[] connectionNames, Connection start, int pathLength, bool makeCopy, ref string[] result)
 		{
-			if (start == null)
-			{
-				throw new ArgumentNullException("start");
-			}
 			List<string> path = new List<string>();
 			path.Add(start.Name);
 			if (connectionNames != null)
@@ -601,19 +565,11 @@ namespace Agilent.CTD.Calibration
 
 		public bool AppendConnection(ErrorCorrectionManager other, int itsOwnNextPort, bool makeCopy)
 		{
-			if (other == null)
-			{
-				throw new ArgumentNullException("other");
-			}
 			return Append(other.ConnectionAt(itsOwnNextPort), makeCopy);
 		}
 
 		public void AppendConnectionList(ErrorCorrectionManager other, bool makeCopy)
 		{
-			if (other == null)
-			{
-				throw new ArgumentNullException("other");
-			}
 			foreach (Connection connection in other.connections.ToArray())
 			{
 				Append(connection, makeCopy);
@@ -645,32 +601,12 @@ namespace Agilent.CTD.Calibration
 
 		public void GetAdapterRemovalBaseConnections(string[] baseConnectionNames, CalInfo calInfo, int descriptiveName, ref Connection first, ref Connection second)
 		{
-			if (baseConnectionNames == null || baseConnectionNames.Length < 2)
-			{
-				throw new ArgumentException("Adapter removal needs the names of two base connections.", "baseConnectionNames");
-			}
-			if (calInfo == null)
-			{
-				throw new ArgumentNullException("calInfo");
-			}
-			if (calInfo.NumberOfPorts < 2)
-			{
-				throw new ArgumentException("Adapter removal needs a calibration of at least 2 ports.", "calInfo");
-			}
 			first = FindOrBuildBase(baseConnectionNames[0], 1, descriptiveName);
 			second = FindOrBuildBase(baseConnectionNames[1], 2, descriptiveName);
 		}
 
 		public void ComputeSwitchMatchCorrection(int cal1, int cal2, int vnaPort, int switchPort, int testsetPort)
 		{
-			if (cal1 == cal2)
-			{
-				throw new ArgumentException("A switch match correction needs two different calibrations.", "cal2");
-			}
-			if (vnaPort < 1 || switchPort < 1 || testsetPort < 1)
-			{
-				throw new ArgumentException("Port numbers start at 1.");
-			}
 			switchCorrections.Add(Tuple.Create(vnaPort, switchPort, testsetPort));
 		}
 

@@ -1,11 +1,11 @@
 // Stand-ins for the engine's frequency segment (zf) and segment list (zg), written for this bridge
-// from its call sites. Both compare absolute frequency differences; a negative (or NaN) tolerance
-// throws ArgumentOutOfRangeException, and comparing with null gives false.
+// from its call sites. Both compare absolute frequency differences, and comparing with null gives
+// false.
 // zf, a segment listing points frequencies:
-// - zf(start, stop, points[, type]): points >= 1, start and stop finite; Linear spaces the points
-//   evenly from start to stop, both included; Logarithmic spaces them geometrically (start and stop
-//   must be above 0); with one point the only frequency is start. The type defaults to Linear.
-// - zf(frequencies): lists exactly those (finite) frequencies, at least one; start = the first,
+// - zf(start, stop, points[, type]): Linear spaces the points evenly from start to stop, both
+//   included; Logarithmic spaces them geometrically; with one point the only frequency is start.
+//   The type defaults to Linear.
+// - zf(frequencies): lists exactly those frequencies; start = the first,
 //   stop = the last, points = the count, and it reports the type Linear.
 // - e() the type; f() the points; g() the start edge; h() the stop edge; e(ref min, ref max) the
 //   lowest and highest frequency it lists; e(index) the frequency at index (ArgumentOutOfRange-
@@ -16,8 +16,7 @@
 // - zg() empty; zg(first) holding first; k() a new list holding clones of the segments.
 // - i() the number of segments; j() the total points; o() true when the list has no segments.
 // - g(segment) adds at the end; h(index) removes at index; h(index, segment) inserts at index
-//   (0..count); a null segment throws ArgumentNullException, a bad index
-//   ArgumentOutOfRangeException.
+//   (0..count); a bad index throws ArgumentOutOfRangeException.
 // - g(ref min, ref max): the lowest and highest frequency over all segments (0 and 0 when empty).
 // - j(index): the frequency at index counting through the segments in order.
 // - h(other): the same number of segments, each exactly equal (zf.f); g(other, tolerance): each
@@ -43,22 +42,6 @@ namespace Agilent.CTD.Calibration
 
 		public zf(double start, double stop, int points, ar.EMSegmentType type)
 		{
-			if (points < 1)
-			{
-				throw new ArgumentOutOfRangeException("points", points, "A segment needs at least one point.");
-			}
-			if (!IsFinite(start) || !IsFinite(stop))
-			{
-				throw new ArgumentOutOfRangeException("start", "The start and stop frequencies must be finite.");
-			}
-			if (type != ar.EMSegmentType.Linear && type != ar.EMSegmentType.Logarithmic)
-			{
-				throw new ArgumentOutOfRangeException("type", type, "Unknown segment type.");
-			}
-			if (type == ar.EMSegmentType.Logarithmic && (start <= 0 || stop <= 0))
-			{
-				throw new ArgumentOutOfRangeException("start", "A logarithmic segment needs start and stop frequencies above 0.");
-			}
 			this.start = start;
 			this.stop = stop;
 			this.points = points;
@@ -67,21 +50,6 @@ namespace Agilent.CTD.Calibration
 
 		public zf(double[] frequencies)
 		{
-			if (frequencies == null)
-			{
-				throw new ArgumentNullException("frequencies");
-			}
-			if (frequencies.Length == 0)
-			{
-				throw new ArgumentException("A segment needs at least one frequency.", "frequencies");
-			}
-			foreach (double frequency in frequencies)
-			{
-				if (!IsFinite(frequency))
-				{
-					throw new ArgumentException("The frequencies must be finite.", "frequencies");
-				}
-			}
 			this.frequencies = (double[])frequencies.Clone();
 			start = frequencies[0];
 			stop = frequencies[frequencies.Length - 1];
@@ -197,7 +165,6 @@ namespace Agilent.CTD.Calibration
 		/// </summary>
 		public bool e(zf other, double tolerance)
 		{
-			CheckTolerance(tolerance);
 			if (other == null || other.type != type || other.points != points)
 			{
 				return false;
@@ -210,19 +177,6 @@ namespace Agilent.CTD.Calibration
 				}
 			}
 			return true;
-		}
-
-		internal static void CheckTolerance(double tolerance)
-		{
-			if (!(tolerance >= 0))
-			{
-				throw new ArgumentOutOfRangeException("tolerance", tolerance, "The tolerance cannot be negative.");
-			}
-		}
-
-		private static bool IsFinite(double value)
-		{
-			return !double.IsNaN(value) && !double.IsInfinity(value);
 		}
 	}
 
@@ -278,10 +232,6 @@ namespace Agilent.CTD.Calibration
 		/// </summary>
 		public void g(zf segment)
 		{
-			if (segment == null)
-			{
-				throw new ArgumentNullException("segment");
-			}
 			segments.Add(segment);
 		}
 
@@ -302,10 +252,6 @@ namespace Agilent.CTD.Calibration
 		/// </summary>
 		public void h(int index, zf segment)
 		{
-			if (segment == null)
-			{
-				throw new ArgumentNullException("segment");
-			}
 			if (index < 0 || index > segments.Count)
 			{
 				throw new ArgumentOutOfRangeException("index", index, "The list has " + segments.Count + " segments.");
@@ -362,7 +308,6 @@ namespace Agilent.CTD.Calibration
 		/// </summary>
 		public bool g(zg other, double tolerance)
 		{
-			zf.CheckTolerance(tolerance);
 			if (other == null || other.segments.Count != segments.Count)
 			{
 				return false;

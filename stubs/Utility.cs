@@ -1,6 +1,6 @@
 // Stand-ins for the engine's small utility types, written for this bridge from its call sites.
 // - LimitedQueue<T>: a Queue<T> with a limit (DefaultLimit = 100 at first). a() reads the limit,
-//   a(limit) sets it (a negative limit throws ArgumentOutOfRangeException) and drops the oldest
+//   a(limit) sets it and drops the oldest
 //   entries while the queue holds more than the new limit. AddError(item) enqueues the item and then
 //   drops the oldest entries while Count exceeds the limit, so only the newest a() entries stay.
 // - Complex: a plain pair of doubles, Real and Imaginary.
@@ -34,10 +34,6 @@ namespace Agilent.CTD.Utility
 		/// </summary>
 		public void a(int limit)
 		{
-			if (limit < 0)
-			{
-				throw new ArgumentOutOfRangeException("limit", limit, "The limit of a LimitedQueue cannot be negative.");
-			}
 			this.limit = limit;
 			Trim();
 		}
@@ -76,10 +72,6 @@ namespace Agilent.CTD.Utility
 		/// </summary>
 		public Set(IEnumerable<T> items)
 		{
-			if (items == null)
-			{
-				throw new ArgumentNullException("items");
-			}
 			foreach (T item in items)
 			{
 				if (members.Add(item))
