@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using Agilent.CTD.Calibration;
+using StringTree = bj;
+using StringTreeBase = b3;
 
 /// <summary>
 /// The native caller's part: builds the small native objects, strings, vectors and sets that the
@@ -109,7 +111,7 @@ internal static unsafe class NativeCaller
 	{
 		string[] sorted = (string[])values.Clone();
 		Array.Sort(sorted, StringComparer.Ordinal);
-		StringTree* set = Alloc<StringTree>(16u);
+		StringTree* set = Alloc<StringTree>(20u);
 		Module1.b((bw*)set);
 		StringTreeBase.Node* head = Alloc<StringTreeBase.Node>(20u);
 		*Module1.IsNil(head) = 1;

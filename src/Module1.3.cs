@@ -10,7 +10,7 @@ using ProgressCallbackInterface_t = cv;
 using CallbackHolderBase = cv;
 using TestsetCallbackInterface = cz;
 using TestsetCallbackHolder = cz;
-using DevicePortConfigSetPtr = StringTree;
+using DevicePortConfigSetPtr = bj;
 using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;

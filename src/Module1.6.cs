@@ -1,3 +1,7 @@
+using StringTree = bj;
+using StringTreeBase = b3;
+using StringSetEntry = be;
+using StringSetEntryAllocator = bu;
 using System;
 using System.Collections.Generic;
 using Agilent.CTD.Calibration;
@@ -1002,9 +1006,9 @@ internal partial class Module1
 
 	internal static unsafe be* a(be* first, be* last, be* destination, bu* allocator, int unused, am tag)
 	{
-		for (; first != last; first = (be*)((byte*)first + 16), destination = (be*)((byte*)destination + 16))
+		for (; first != last; first = (be*)((byte*)first + 20), destination = (be*)((byte*)destination + 20))
 		{
-			CopyTree((StringTree*)destination, (StringTree*)first);
+			CopyConstruct(destination, first);
 		}
 		return destination;
 	}

@@ -30,7 +30,7 @@ internal struct aw { }
 internal struct ax { }
 internal struct ay { }
 internal struct az { }
-internal struct b3 { }
+internal struct b3 { internal struct Node { } }
 internal struct b4 { }
 internal struct b6 { }
 internal struct b7 { }
@@ -139,37 +139,23 @@ internal struct AuxHelper { }
 internal struct AuxIterator { }
 internal struct ByteAllocator { }
 internal struct ByteIterator { }
-internal struct ByteVector { }
-internal struct ByteVectorAllocator { }
-internal struct ByteVectorList { }
 internal struct ByteVectorListIterator { }
 internal struct CallbackHolder { }
 internal struct CheckedConstIterator { }
 internal struct CheckedIterator { }
 internal struct CheckedListIterator { }
-internal struct ContainerHolder { }
 internal struct DoubleConstIterator { }
 internal struct DoubleIterator { }
 internal struct DoubleMatrixConstIterator { }
 internal struct DoubleMatrixIterator { }
-internal struct Entry { }
-internal struct EntryAllocator { }
 internal struct EntryConstIterator { }
 internal struct EntryIterator { }
-internal struct EntryVector { }
 internal struct ProgressCallbackHolder { }
 internal struct StringLess { }
-internal struct StringSet { }
 internal struct StringSetConstIterator { }
-internal struct StringSetEntry { }
-internal struct StringSetEntryAllocator { }
 internal struct StringSetEntryIterator { }
-internal struct StringSetEntryVector { }
-internal struct StringSetIterator { }
 internal struct StringSetNodeAllocator { }
 internal struct StringStorage { }
-internal struct StringTree { }
-internal struct StringTreeIterator { }
 internal struct StringTreeNodeAllocator { }
 internal struct SystemAccessor { }
 
@@ -185,7 +171,6 @@ internal struct gv { internal struct a { } }
 internal struct b0 { internal struct a { } }
 internal struct f3 { internal struct a { } }
 internal struct StringSetBase { internal struct Node { } }
-internal struct StringTreeBase { internal struct Node { } }
 internal struct ik { internal enum State { Uninitialized, Initializing, Initialized } }
 internal struct ar { internal enum EMSegmentType { Linear, Logarithmic } }
 internal struct ao { internal enum EMErrorEnumeration { NoError, Warning, RuntimeError } }

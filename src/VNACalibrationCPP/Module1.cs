@@ -260,7 +260,7 @@ using CalStandard = Agilent.CTD.Calibration.CalStandard;
         }
 
         internal unsafe static void a(bu* allocator, be* value) {
-            DestroyTree((StringTree*) value);
+            DestroyTree((bj*) value);
         }
 
         /// <summary>

@@ -98,6 +98,7 @@ VN_EXPORT void vn_mem_free(void *p)
     pthread_mutex_lock(&g_lock);
     if (g_base && q >= g_base + HDR && q < g_top) {   /* not ours: ignore */
         uint32_t *h = (uint32_t *)(q - HDR);
+        memset(q, 0xDD, h[0]);                        /* like a debug heap: freed bytes read as 0xDD */
         h[1] = g_free;
         g_free = W(h);
     }
