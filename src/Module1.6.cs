@@ -575,7 +575,7 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Lower bound: the first node whose string is not less than key, or the head.
+	/// Find: the node holding key, or the head when none does (the lower bound, checked).
 	/// </summary>
 	internal static unsafe StringTreeBase.Node* nv(b3* tree, i* key)
 	{
@@ -594,15 +594,14 @@ internal partial class Module1
 				node = Read(Left(node));
 			}
 		}
-		return result;
+		return (result == head || a(Value(result), GetBuffer(key)) == 0) ? result : head;
 	}
 
 	/// <summary>
-	/// Find: the lower-bound node when it holds key, else the end iterator.
+	/// Builds the result: an iterator at node.
 	/// </summary>
 	internal static unsafe ch* a(bj* tree, ch* result, StringTreeBase.Node* node, bool adopt)
 	{
-		StringTreeBase.Node* head = (StringTreeBase.Node*)*(int*)((byte*)tree + 8);
 		*(int*)result = *(int*)tree;
 		*(int*)((byte*)result + 4) = 0;
 		*(int*)((byte*)result + 8) = (int)node;
@@ -610,7 +609,7 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Lower bound in a tree keyed by ints held at +12 of each node.
+	/// Find in a set of ints held at +12 of each node: the node holding key, or the head.
 	/// </summary>
 	internal static unsafe f3.a* a(fn* tree, int* key)
 	{
@@ -629,7 +628,7 @@ internal partial class Module1
 				node = ((f3.a*)*(int*)node);
 			}
 		}
-		return result;
+		return (result == head || *(int*)((byte*)result + 12) == *key) ? result : head;
 	}
 
 	/// <summary>
