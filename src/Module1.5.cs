@@ -117,7 +117,7 @@ internal partial class Module1
                 {
                     // The destination's old storage is released before its three pointers are
                     // overwritten, so it is not leaked.
-                    b(dest);
+                    Tidy(dest);
                     a((bw*)dest, (bw*)((nint)ptr - 8));
                     *(int*)((nint)dest + 4) = *(int*)((nint)ptr - 4);
                     *(int*)((nint)dest + 8) = *(int*)ptr;
@@ -249,7 +249,7 @@ internal partial class Module1
             {
                 if ((nint)dest != (nint)ptr - 8)
                 {
-                    a(dest);
+                    Tidy(dest);
                     a((bw*)dest, (bw*)((nint)ptr - 8));
                     *(int*)((nint)dest + 4) = *(int*)((nint)ptr - 4);
                     *(int*)((nint)dest + 8) = *(int*)ptr;

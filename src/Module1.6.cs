@@ -198,7 +198,7 @@ internal partial class Module1
 		int size = (*(int*)((byte*)vector + 8) - *(int*)((byte*)vector + 4)) / 20;
 		for (int index = size - 1; index >= (int)count; index--)
 		{
-			a((at*)(*(int*)((byte*)vector + 4) + index * 20));
+			Tidy((at*)(*(int*)((byte*)vector + 4) + index * 20));
 		}
 		Resize(vector, count, 20);
 	}
@@ -236,14 +236,6 @@ internal partial class Module1
 			*item = 0;
 		}
 		*(int*)((byte*)vector + 8) = (int)end;
-	}
-
-	/// <summary>
-	/// Destroys each string of the vector and frees its block.
-	/// </summary>
-	internal static unsafe void a(at* vector)
-	{
-		Tidy(vector);
 	}
 
 	internal static unsafe void a(IEnumerable<string> values, at* vector)
@@ -384,7 +376,7 @@ internal partial class Module1
 		ok((i*)self);
 		ok((i*)((byte*)self + 4));
 		Tidy((az*)((byte*)self + 16));
-		a((at*)((byte*)self + 36));
+		Tidy((at*)((byte*)self + 36));
 		a((d7*)((byte*)self + 60));
 	}
 
@@ -470,13 +462,8 @@ internal partial class Module1
 	{
 		for (; first != last; first = (ax*)((byte*)first + 20))
 		{
-			b(first);
+			Tidy(first);
 		}
-	}
-
-	internal static unsafe void b(ax* matrix)
-	{
-		Tidy(matrix);
 	}
 
 	internal static unsafe void a(da* first, da* last, fj* allocator, am tag)
@@ -515,7 +502,7 @@ internal partial class Module1
 	internal static unsafe void qq(gt* value)
 	{
 		ok((i*)value);
-		a((at*)((byte*)value + 4));
+		Tidy((at*)((byte*)value + 4));
 	}
 
 	/// <summary>
@@ -523,10 +510,7 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void nx(ax* place, ax* value)
 	{
-		for (int offset = 0; offset < 20; offset++)
-		{
-			*((byte*)place + offset) = 0;
-		}
+		Empty(place);
 		int first = *(int*)((byte*)value + 4);
 		int count = (*(int*)((byte*)value + 8) - first) / 20;
 		Reserve(place, (uint)count, 20);
@@ -736,14 +720,22 @@ internal partial class Module1
 	}
 
 	/// <summary>
+	/// Makes raw memory an empty vector: no proxy, no block.
+	/// </summary>
+	internal static unsafe void Empty(void* vector)
+	{
+		for (int offset = 0; offset < 20; offset++)
+		{
+			*((byte*)vector + offset) = 0;
+		}
+	}
+
+	/// <summary>
 	/// Copy-constructs a vector whose elements are plain bytes (doubles, pairs of doubles, bytes).
 	/// </summary>
 	internal static unsafe void CopyPlain(void* place, void* value, uint size)
 	{
-		for (int offset = 0; offset < 20; offset++)
-		{
-			*((byte*)place + offset) = 0;
-		}
+		Empty(place);
 		int first = *(int*)((byte*)value + 4);
 		uint bytes = (uint)(*(int*)((byte*)value + 8) - first);
 		Reserve(place, bytes / size, size);
@@ -766,10 +758,7 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void a(cx* place, cx* value)
 	{
-		for (int offset = 0; offset < 20; offset++)
-		{
-			*((byte*)place + offset) = 0;
-		}
+		Empty(place);
 		int first = *(int*)((byte*)value + 4);
 		int count = (*(int*)((byte*)value + 8) - first) / 20;
 		Reserve(place, (uint)count, 20);
@@ -784,10 +773,7 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void a(c8* place, c8* value)
 	{
-		for (int offset = 0; offset < 20; offset++)
-		{
-			*((byte*)place + offset) = 0;
-		}
+		Empty(place);
 		int first = *(int*)((byte*)value + 4);
 		int count = (*(int*)((byte*)value + 8) - first) / 24;
 		Reserve(place, (uint)count, 24);
