@@ -76,74 +76,89 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool GetRawData(NativeErrorCorrectionManager* pThis, int numPoints, NativeComplex* v0, NativeComplex* v1, NativeComplex* v2, NativeComplex* v3, NativeComplex* w0, NativeComplex* w1, NativeComplex* w2, NativeComplex* w3, double* f, NativeComplex* uncalAData, NativeComplex* uncalBData, NativeComplex* uncalCData)
     {
-        // Construct the input array ot Complex
-        Complex[][] rawW, rawV;
-        // The engine fills these through ref parameters. They start as null, so only its output
-        // decides their shape.
-        Array uncalA, uncalB, uncalC;
-
-        uncalC = null;
-        uncalB = null;
-        uncalA = null;
-        rawV = new Complex[4][];
-        rawW = new Complex[4][];
-        double[] _f = new double[4];
-
-        // The four native complex buffers are read as flat doubles, with the real and imaginary
-        // parts interleaved. Each one must hold at least 2 * numPoints doubles, because nothing
-        // here checks the length.
-        double*[] vSources = { (double*)v0, (double*)v1, (double*)v2, (double*)v3 };
-        double*[] wSources = { (double*)w0, (double*)w1, (double*)w2, (double*)w3 };
-        // Exactly four channels are always read from v, w and f. The caller must supply all four
-        // of each, even if fewer are in use.
-        for (int channel = 0; channel < 4; channel++)
+        try
         {
-            rawV[channel] = new Complex[numPoints];
-            rawW[channel] = new Complex[numPoints];
-            // Only the first four entries of f are read, one per channel. They are copied so that
-            // the engine gets a managed array.
-            _f[channel] = f[channel];
-            double* vSource = vSources[channel];
-            double* wSource = wSources[channel];
-            // Point j takes its real part from double 2j and its imaginary part from 2j+1. For
-            // example, with numPoints = 201 the last point reads doubles 400 and 401.
-            for (int j = 0; j < numPoints; j++)
+            // Construct the input array ot Complex
+            Complex[][] rawW, rawV;
+            // The engine fills these through ref parameters. They start as null, so only its output
+            // decides their shape.
+            Array uncalA, uncalB, uncalC;
+
+            uncalC = null;
+            uncalB = null;
+            uncalA = null;
+            rawV = new Complex[4][];
+            rawW = new Complex[4][];
+            double[] _f = new double[4];
+
+            // The four native complex buffers are read as flat doubles, with the real and imaginary
+            // parts interleaved. Each one must hold at least 2 * numPoints doubles, because nothing
+            // here checks the length.
+            double*[] vSources = { (double*)v0, (double*)v1, (double*)v2, (double*)v3 };
+            double*[] wSources = { (double*)w0, (double*)w1, (double*)w2, (double*)w3 };
+            // Exactly four channels are always read from v, w and f. The caller must supply all four
+            // of each, even if fewer are in use.
+            for (int channel = 0; channel < 4; channel++)
             {
-                rawV[channel][j].Real = vSource[2 * j];
-                rawV[channel][j].Imaginary = vSource[2 * j + 1];
-                rawW[channel][j].Real = wSource[2 * j];
-                rawW[channel][j].Imaginary = wSource[2 * j + 1];
+                rawV[channel] = new Complex[numPoints];
+                rawW[channel] = new Complex[numPoints];
+                // Only the first four entries of f are read, one per channel. They are copied so that
+                // the engine gets a managed array.
+                _f[channel] = f[channel];
+                double* vSource = vSources[channel];
+                double* wSource = wSources[channel];
+                // Point j takes its real part from double 2j and its imaginary part from 2j+1. For
+                // example, with numPoints = 201 the last point reads doubles 400 and 401.
+                for (int j = 0; j < numPoints; j++)
+                {
+                    rawV[channel][j].Real = vSource[2 * j];
+                    rawV[channel][j].Imaginary = vSource[2 * j + 1];
+                    rawW[channel][j].Real = wSource[2 * j];
+                    rawW[channel][j].Imaginary = wSource[2 * j + 1];
+                }
             }
-        }
 
-        // A new engine object is created on every call, so no state carries over between calls. On
-        // a false return the output buffers are left untouched.
-        if (!new TwochannelLSB().uncalData(rawV, rawW, _f, ref uncalA, ref uncalB, ref uncalC))
-        {
-            return false;
-        }
-
-        // Each output buffer must also hold 2 * numPoints doubles. The engine's arrays are assumed
-        // to have at least numPoints rows.
-        double* outA = (double*)uncalAData;
-        double* outB = (double*)uncalBData;
-        double* outC = (double*)uncalCData;
-        // The engine returns each output as a two-dimensional array with the point index first and
-        // the real or imaginary part second. Part 0 is written to even slots and part 1 to odd
-        // slots, which rebuilds the native interleaved layout. For example, point 3 goes to slots
-        // 6 and 7.
-        for (int part = 0; part < 2; part++)
-        {
-            for (int i = 0; i < numPoints; i++)
+            // A new engine object is created on every call, so no state carries over between calls. On
+            // a false return the output buffers are left untouched.
+            if (!new TwochannelLSB().uncalData(rawV, rawW, _f, ref uncalA, ref uncalB, ref uncalC))
             {
-                outA[2 * i + part] = (double)uncalA.GetValue(i, part);
-                outB[2 * i + part] = (double)uncalB.GetValue(i, part);
-                outC[2 * i + part] = (double)uncalC.GetValue(i, part);
+                return false;
             }
+
+            // Each output buffer must also hold 2 * numPoints doubles. The engine's arrays are assumed
+            // to have at least numPoints rows; a shorter or missing array is caught below and answers
+            // false.
+            double* outA = (double*)uncalAData;
+            double* outB = (double*)uncalBData;
+            double* outC = (double*)uncalCData;
+            // The engine returns each output as a two-dimensional array with the point index first and
+            // the real or imaginary part second. Part 0 is written to even slots and part 1 to odd
+            // slots, which rebuilds the native interleaved layout. For example, point 3 goes to slots
+            // 6 and 7.
+            for (int part = 0; part < 2; part++)
+            {
+                for (int i = 0; i < numPoints; i++)
+                {
+                    outA[2 * i + part] = (double)uncalA.GetValue(i, part);
+                    outB[2 * i + part] = (double)uncalB.GetValue(i, part);
+                    outC[2 * i + part] = (double)uncalC.GetValue(i, part);
+                }
+            }
+
+            return true;
         }
+        catch (Exception ex)
+        {
 
-        return true;
+            if (typeof(ErrorCondition).IsAssignableFrom(ex.GetType()))
+                ;// we just let it ride at this point, and we are finished!
+            else
+            {
+                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetRawData"));
+            }
 
+            return (bool)(false);
+        }
     }
 
     internal static unsafe int GetConnectionListSize(NativeErrorCorrectionManager* pThis)

@@ -67,11 +67,17 @@ if (!(typeof(Agilent.CTD.Calibration.ErrorCondition)).IsAssignableFrom(ex.GetTyp
 }
 }
 }
-/// <summary>
-/// There is no try block here, so any exception from r propagates to the caller.
-/// </summary>
 unsafe internal static void c(@do* self, [MarshalAs(UnmanagedType.U1)] bool value) {
+try {
 ((xb) GetTarget((j*)self)).r(value);
+}
+catch (System.Exception ex) {
+{
+if (!(typeof(Agilent.CTD.Calibration.ErrorCondition)).IsAssignableFrom(ex.GetType())) {
+((xb) GetTarget((j*)self)).ErrorReporter.Errors.AddError(new Agilent.CTD.Calibration.ErrorCondition(("Unexpected error: " + ex.Message), Agilent.CTD.Calibration.ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.UsingUncertainties.set"));
+}
+}
+}
 }
 [return: MarshalAs(UnmanagedType.U1)]
 unsafe internal static bool b(@do* self) {
@@ -88,11 +94,17 @@ if (!(typeof(Agilent.CTD.Calibration.ErrorCondition)).IsAssignableFrom(ex.GetTyp
 // This is the fallback after a caught exception. The caller cannot tell it from a real false.
 return false;
 }
-/// <summary>
-/// There is no try block here, so any exception from s propagates to the caller.
-/// </summary>
 unsafe internal static void b(@do* self, [MarshalAs(UnmanagedType.U1)] bool value) {
+try {
 ((xb) GetTarget((j*)self)).s(value);
+}
+catch (System.Exception ex) {
+{
+if (!(typeof(Agilent.CTD.Calibration.ErrorCondition)).IsAssignableFrom(ex.GetType())) {
+((xb) GetTarget((j*)self)).ErrorReporter.Errors.AddError(new Agilent.CTD.Calibration.ErrorCondition(("Unexpected error: " + ex.Message), Agilent.CTD.Calibration.ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.IncludeSingleEndedMeas.set"));
+}
+}
+}
 }
 [return: MarshalAs(UnmanagedType.U1)]
 unsafe internal static bool a(@do* self) {

@@ -361,9 +361,9 @@ internal partial class Module1
 		try
 		{
 			// Only InvalidCastException leads to sharing; an exception thrown inside Clone reaches
-			// the caller.
+			// the caller. An empty source leaves the copy empty.
 			ICloneable cloneable = (ICloneable)GetTarget((j*)on);
-			SetTarget((j*)@is, cloneable.Clone());
+			SetTarget((j*)@is, cloneable?.Clone());
 		}
 		catch (InvalidCastException)
 		{
@@ -388,7 +388,7 @@ internal partial class Module1
 	internal static unsafe bool AreEqual(f* @is, f* on)
 	{
 		object or = GetTarget((j*)on);
-		return GetTarget((j*)@is).Equals(or);
+		return object.Equals(GetTarget((j*)@is), or);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]

@@ -96,6 +96,11 @@ public unsafe class HandleSlotTests
 		Assert.Equal("constructor", ((WithCopyConstructor)NativeCaller.Target(copies[0])).MadeBy);
 		Assert.NotSame(values[1], NativeCaller.Target(copies[1]));
 		Assert.Same(values[2], NativeCaller.Target(copies[2]));
+		f* emptied = NativeCaller.Slot<f>(new CloneOnly());
+		Module1.CopyFrom(emptied, EmptySlot());
+		Assert.True(Module1.IsNull(emptied));
+		Assert.True(Module1.AreEqual(emptied, EmptySlot()));
+		Assert.False(Module1.AreEqual(emptied, copies[2]));
 		Module1.Collect();
 		Module1.Collect(0);
 		Module1.WaitForPendingFinalizers();
