@@ -387,12 +387,7 @@ internal partial class Module1
 	{
 		if (self != other)
 		{
-			int first = *(int*)((byte*)other + 4);
-			uint bytes = (uint)(*(int*)((byte*)other + 8) - first);
-			*(int*)((byte*)self + 8) = *(int*)((byte*)self + 4);
-			Reserve(self, bytes / 4, 4);
-			a((void*)*(int*)((byte*)self + 4), (void*)first, bytes);
-			*(int*)((byte*)self + 8) = *(int*)((byte*)self + 4) + (int)bytes;
+			AssignPlain(self, other, 4);
 		}
 		return self;
 	}
@@ -736,11 +731,21 @@ internal partial class Module1
 	internal static unsafe void CopyPlain(void* place, void* value, uint size)
 	{
 		Empty(place);
-		int first = *(int*)((byte*)value + 4);
-		uint bytes = (uint)(*(int*)((byte*)value + 8) - first);
-		Reserve(place, bytes / size, size);
-		a((void*)*(int*)((byte*)place + 4), (void*)first, bytes);
-		*(int*)((byte*)place + 8) = *(int*)((byte*)place + 4) + (int)bytes;
+		AssignPlain(place, value, size);
+	}
+
+	/// <summary>
+	/// Copy-assigns a vector of plain elements: the live elements are dropped, the block is kept
+	/// when it is large enough, and the source's bytes are copied in.
+	/// </summary>
+	internal static unsafe void AssignPlain(void* self, void* other, uint size)
+	{
+		int first = *(int*)((byte*)other + 4);
+		uint bytes = (uint)(*(int*)((byte*)other + 8) - first);
+		*(int*)((byte*)self + 8) = *(int*)((byte*)self + 4);
+		Reserve(self, bytes / size, size);
+		a((void*)*(int*)((byte*)self + 4), (void*)first, bytes);
+		*(int*)((byte*)self + 8) = *(int*)((byte*)self + 4) + (int)bytes;
 	}
 
 	internal static unsafe void a(au* place, au* value)
@@ -1043,13 +1048,6 @@ internal partial class Module1
 		{
 			c((c8*)item);
 		}
-		if (*(int*)((byte*)vector + 4) != 0)
-		{
-			a((bw*)vector);
-			c(((void*)*(int*)((byte*)vector + 4)));
-		}
-		*(int*)((byte*)vector + 4) = 0;
-		*(int*)((byte*)vector + 8) = 0;
-		*(int*)((byte*)vector + 12) = 0;
+		Tidy((az*)vector);
 	}
 }
