@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using Agilent.CTD.Calibration;
-using StringTree = bj;
-using StringTreeBase = b3;
 
 /// <summary>
 /// The native caller's part: builds the small native objects, strings, vectors and sets that the
@@ -17,20 +15,20 @@ internal static unsafe class NativeCaller
 
 	internal static T* Alloc<T>(uint size) where T : unmanaged
 	{
-		return (T*)Module1.a(size);
+		return (T*)Module1.AllocateMemory(size);
 	}
 
-	internal static i* String(string text)
+	internal static NativeString* String(string text)
 	{
-		i* value = Alloc<i>(4u);
+		NativeString* value = Alloc<NativeString>(4u);
 		fixed (char* chars = text)
 		{
-			Module1.rg(value, chars);
+			Module1.Construct(value, chars);
 		}
 		return value;
 	}
 
-	internal static string Text(i* value)
+	internal static string Text(NativeString* value)
 	{
 		return new string(Module1.GetBuffer(value));
 	}
@@ -41,21 +39,21 @@ internal static unsafe class NativeCaller
 	internal static T* Vector<T>() where T : unmanaged
 	{
 		T* vector = Alloc<T>(20u);
-		Module1.b((bw*)vector);
+		Module1.Construct((ContainerBase*)vector);
 		return vector;
 	}
 
-	internal static at* Strings(params string[] values)
+	internal static StringVector* Strings(params string[] values)
 	{
-		at* vector = Vector<at>();
-		Module1.a(values, vector);
+		StringVector* vector = Vector<StringVector>();
+		Module1.ToNativeVector(values, vector);
 		return vector;
 	}
 
-	internal static au* Doubles(params double[] values)
+	internal static DoubleVector* Doubles(params double[] values)
 	{
-		au* vector = Vector<au>();
-		Module1.a((IEnumerable<double>)values, vector);
+		DoubleVector* vector = Vector<DoubleVector>();
+		Module1.AppendRange((IEnumerable<double>)values, vector);
 		return vector;
 	}
 
@@ -64,7 +62,7 @@ internal static unsafe class NativeCaller
 	/// </summary>
 	internal static T* Slot<T>(object target) where T : unmanaged
 	{
-		j* slot = Alloc<j>(4u);
+		GcHandleSlot* slot = Alloc<GcHandleSlot>(4u);
 		Module1.AllocHandle(slot);
 		Module1.SetTarget(slot, target);
 		return (T*)slot;
@@ -76,29 +74,29 @@ internal static unsafe class NativeCaller
 	internal static T* Holder<T>(object target) where T : unmanaged
 	{
 		byte* holder = Alloc<byte>(8u);
-		Module1.AllocHandle((j*)(holder + 4));
-		Module1.SetTarget((j*)(holder + 4), target);
+		Module1.AllocHandle((GcHandleSlot*)(holder + 4));
+		Module1.SetTarget((GcHandleSlot*)(holder + 4), target);
 		return (T*)holder;
 	}
 
 	internal static object Target(void* slot)
 	{
-		return Module1.GetTarget((j*)slot);
+		return Module1.GetTarget((GcHandleSlot*)slot);
 	}
 
-	internal static ao* Error(string message)
+	internal static ErrorConditionRef* Error(string message)
 	{
-		return Holder<ao>(new ErrorCondition(message, ErrorEnumeration.RuntimeError, "NativeCaller"));
+		return Holder<ErrorConditionRef>(new ErrorCondition(message, ErrorEnumeration.RuntimeError, "NativeCaller"));
 	}
 
-	internal static g0* Errors(params string[] messages)
+	internal static ErrorConditionRefVector* Errors(params string[] messages)
 	{
-		g0* list = Vector<g0>();
+		ErrorConditionRefVector* list = Vector<ErrorConditionRefVector>();
 		foreach (string message in messages)
 		{
-			ao* error = Error(message);
-			Module1.a(list, error);
-			Module1.om(error);
+			ErrorConditionRef* error = Error(message);
+			Module1.PushBack(list, error);
+			Module1.Destroy(error);
 		}
 		return list;
 	}
@@ -112,7 +110,7 @@ internal static unsafe class NativeCaller
 		string[] sorted = (string[])values.Clone();
 		Array.Sort(sorted, StringComparer.Ordinal);
 		StringTree* set = Alloc<StringTree>(20u);
-		Module1.b((bw*)set);
+		Module1.Construct((ContainerBase*)set);
 		StringTreeBase.Node* head = Alloc<StringTreeBase.Node>(20u);
 		*Module1.IsNil(head) = 1;
 		*Module1.Color(head) = 1;
@@ -123,7 +121,7 @@ internal static unsafe class NativeCaller
 			StringTreeBase.Node* node = Alloc<StringTreeBase.Node>(20u);
 			fixed (char* chars = value)
 			{
-				Module1.rg(Module1.Value(node), chars);
+				Module1.Construct(Module1.Value(node), chars);
 			}
 			Module1.Write(Module1.Left(node), head);
 			Module1.Write(Module1.Right(node), head);
@@ -153,7 +151,7 @@ internal static unsafe class NativeCaller
 	/// <summary>
 	/// Reads a native vector of int vectors (20 bytes each).
 	/// </summary>
-	internal static int[][] IntRows(du* rows)
+	internal static int[][] IntRows(IntMatrix* rows)
 	{
 		int first = *(int*)((byte*)rows + 4);
 		int[][] result = new int[(*(int*)((byte*)rows + 8) - first) / 20][];

@@ -28,9 +28,9 @@ internal static unsafe class Program
 	private static void CalKitManager()
 	{
 		Console.WriteLine("== shared cal-kit manager");
-		ap* manager = Module1.GetManagerInstance();
+		CalKitManagerRef* manager = Module1.GetManagerInstance();
 		Console.WriteLine("same pointer twice: " + (manager == Module1.GetManagerInstance()));
-		aq* reporter = Module1.lg(NativeCaller.Alloc<aq>(4u));
+		ReportErrorRef* reporter = Module1.Construct(NativeCaller.Alloc<ReportErrorRef>(4u));
 		Console.WriteLine("reporter set: " + Module1.SetErrorReporter(manager, reporter));
 		foreach (bool value in new[] { true, false })
 		{
@@ -48,23 +48,23 @@ internal static unsafe class Program
 	private static void ErrorReporting()
 	{
 		Console.WriteLine("== error reporting");
-		aq* reporter = Module1.lg(NativeCaller.Alloc<aq>(4u));
+		ReportErrorRef* reporter = Module1.Construct(NativeCaller.Alloc<ReportErrorRef>(4u));
 		ReportError report = Module1.GetReporter(reporter);
-		ao* error = NativeCaller.Error("first error");
-		Module1.a(reporter, error);
+		ErrorConditionRef* error = NativeCaller.Error("first error");
+		Module1.AddError(reporter, error);
 		Console.WriteLine("after one error: " + report.Errors.Count);
-		report.Errors.a(2);
-		Module1.qs(reporter, NativeCaller.Errors("one", "two", "three"));
+		report.Errors.SetLimit(2);
+		Module1.SetErrors(reporter, NativeCaller.Errors("one", "two", "three"));
 		Console.WriteLine("after replacing from three: [{0}], limit {1}",
-			string.Join(", ", report.Errors.Select(e => e.Message)), report.Errors.a());
-		Console.WriteLine("enumeration: " + Module1.a(error));
-		Module1.a(error, ao.EMErrorEnumeration.Warning);
-		Console.WriteLine("enumeration after setting Warning: " + Module1.a(error));
+			string.Join(", ", report.Errors.Select(e => e.Message)), report.Errors.GetLimit());
+		Console.WriteLine("enumeration: " + Module1.GetEnumeration(error));
+		Module1.SetEnumeration(error, ErrorConditionRef.EMErrorEnumeration.Warning);
+		Console.WriteLine("enumeration after setting Warning: " + Module1.GetEnumeration(error));
 	}
 
-	private static @do* NewManager(params string[] names)
+	private static ErrorCorrectionManagerRef* NewManager(params string[] names)
 	{
-		@do* manager = Module1.j(NativeCaller.Alloc<@do>(4u));
+		ErrorCorrectionManagerRef* manager = Module1.Construct(NativeCaller.Alloc<ErrorCorrectionManagerRef>(4u));
 		CalibrationParameters_t* parameters = NativeCaller.Alloc<CalibrationParameters_t>(8u);
 		parameters->NumberOfPorts = 2;
 		parameters->NumberOfPoints = 201;
@@ -75,7 +75,7 @@ internal static unsafe class Program
 	private static void CalibrationFlow()
 	{
 		Console.WriteLine("== calibration flow");
-		@do* manager = NewManager("Open", "Short", "Load");
+		ErrorCorrectionManagerRef* manager = NewManager("Open", "Short", "Load");
 		Console.WriteLine("sequence: " + Module1.ComputeCalibrationSequence(manager, 1));
 		int size = Module1.GetConnectionListSize(manager);
 		Console.WriteLine("list size: " + size);
@@ -88,30 +88,30 @@ internal static unsafe class Program
 				Module1.SetMeasurementTriggersComplete(manager, index);
 			}
 			Console.WriteLine("connection {0}: multistate {1}, complete {2}, all complete {3}", index,
-				Module1.IsConnectionMultistate(manager, index), Module1.SetMeasurementsComplete(manager, index), Module1.i(manager));
+				Module1.IsConnectionMultistate(manager, index), Module1.SetMeasurementsComplete(manager, index), Module1.AreMeasurementsComplete(manager));
 		}
 		Console.WriteLine("error terms: " + Module1.ComputeErrorTerms(manager, 1));
 		Module1.ResetConnectionMeasurements(manager, 0);
-		Console.WriteLine("connection 0 complete after reset: " + Module1.m(manager, 0));
-		Console.WriteLine("index 7 complete: {0}, logged: {1}", Module1.m(manager, 7), Module1.c(manager).ErrorReporter.Errors.Last().Message);
-		Console.WriteLine("cleared: {0}, size {1}", Module1.h(manager), Module1.GetConnectionListSize(manager));
+		Console.WriteLine("connection 0 complete after reset: " + Module1.AreMeasurementsComplete(manager, 0));
+		Console.WriteLine("index 7 complete: {0}, logged: {1}", Module1.AreMeasurementsComplete(manager, 7), Module1.GetManager(manager).ErrorReporter.Errors.Last().Message);
+		Console.WriteLine("cleared: {0}, size {1}", Module1.ClearConnList(manager), Module1.GetConnectionListSize(manager));
 	}
 
 	private static void ManagerSettings()
 	{
 		Console.WriteLine("== manager settings and hand-overs");
-		@do* manager = NewManager("Port 1", "Port 2");
-		ErrorCorrectionManager engine = Module1.c(manager);
+		ErrorCorrectionManagerRef* manager = NewManager("Port 1", "Port 2");
+		ErrorCorrectionManager engine = Module1.GetManager(manager);
 		foreach (bool value in new[] { true, false })
 		{
 			Module1.EnableInitConnectionsWithPreMeasure(manager, value);
 			Module1.DeltaAverageFactor__Setter(manager, value ? 4 : 8);
-			Module1.c(manager, value);
-			Module1.b(manager, value);
-			Module1.a(manager, value);
+			Module1.SetUsingUncertainties(manager, value);
+			Module1.SetIncludeSingleEndedMeas(manager, value);
+			Module1.SetReleaseMMS4LibCalibratorAfterCal(manager, value);
 			Console.WriteLine("pre-measure {0}, delta average {1}, uncertainties {2}, single-ended {3}, release {4}",
 				Module1.IsInitConnectionsWithPreMeasureEnabled(manager), Module1.DeltaAverageFactor__Getter(manager),
-				Module1.b(manager), Module1.a(manager), Module1.pe(manager));
+				Module1.GetUsingUncertainties(manager), Module1.GetIncludeSingleEndedMeas(manager), Module1.GetReleaseMMS4LibCalibratorAfterCal(manager));
 		}
 		Module1.OnePortCalStrategyPriority__Setter(manager, NativeCaller.Strings("OSL", "QSOLT"));
 		Module1.TwoPortCalStrategyPriority__Setter(manager, NativeCaller.Strings("TRL", "SOLT"));
@@ -121,51 +121,51 @@ internal static unsafe class Program
 			string.Join(", ", engine.OnePortCalStrategyPriority), string.Join(", ", engine.TwoPortCalStrategyPriority),
 			string.Join(", ", engine.TwoPortECalStrategyPriority), string.Join(", ", engine.TwoPortCalsDualReflectometerOnly));
 		Connection vna = new Connection { Name = "VNA" };
-		Module1.VnaSystem__Setter(manager, NativeCaller.Slot<dd>(vna));
-		Module1.VnaSystem__Setter(manager, NativeCaller.Slot<dd>("not a connection"));
+		Module1.VnaSystem__Setter(manager, NativeCaller.Slot<ConnectionRef>(vna));
+		Module1.VnaSystem__Setter(manager, NativeCaller.Slot<ConnectionRef>("not a connection"));
 		Console.WriteLine("VNA system: {0}, logged: {1}", engine.VnaSystem.Name, engine.ErrorReporter.Errors.Last().Source);
-		aq* reporter = Module1.lg(NativeCaller.Alloc<aq>(4u));
+		ReportErrorRef* reporter = Module1.Construct(NativeCaller.Alloc<ReportErrorRef>(4u));
 		Module1.ErrorReporter__Setter(manager, reporter);
-		Module1.m(manager, 9);
+		Module1.AreMeasurementsComplete(manager, 9);
 		Console.WriteLine("new reporter got: " + Module1.GetReporter(reporter).Errors.Last().Message);
 		ProgressHandler progress = new ProgressHandler();
-		Module1.InitializeCallback(manager, NativeCaller.Holder<cv>(progress));
-		cz* testset = NativeCaller.Alloc<cz>(8u);
+		Module1.InitializeCallback(manager, NativeCaller.Holder<CallbackHolderBase>(progress));
+		TestsetCallbackInterface* testset = NativeCaller.Alloc<TestsetCallbackInterface>(8u);
 		Module1.InitializeTestsetInterface(manager, testset);
 		Console.WriteLine("progress handed over: {0}, test set wraps the pointer: {1}", engine.ProgressHandler == progress,
 			engine.TestsetInterface.Callbacks == (IntPtr)testset);
 		Module1.InitializeTestsetInterface(manager, null);
 		Console.WriteLine("null test set: " + (engine.TestsetInterface == null));
 		object library = new object();
-		Module1.a(manager, (d5*)Marshal.GetIUnknownForObject(library));
-		d5* back = Module1.op(manager);
+		Module1.SetMMS4LibObject(manager, (IUnknown*)Marshal.GetIUnknownForObject(library));
+		IUnknown* back = Module1.GetMMS4LibObject(manager);
 		Console.WriteLine("COM object back: " + (Marshal.GetObjectForIUnknown((IntPtr)back) == library));
-		Module1.a(manager, (d5*)null);
-		Console.WriteLine("COM object after null: " + (Module1.op(manager) == null));
+		Module1.SetMMS4LibObject(manager, (IUnknown*)null);
+		Console.WriteLine("COM object after null: " + (Module1.GetMMS4LibObject(manager) == null));
 		double z0;
-		Console.WriteLine("port Z0 found: {0}, {1}", Module1.a(manager, 1, 2, &z0), z0);
+		Console.WriteLine("port Z0 found: {0}, {1}", Module1.GetPortZ0(manager, 1, 2, &z0), z0);
 	}
 
 	private static void CalMethodsAndEditing()
 	{
 		Console.WriteLine("== cal methods and connection-list editing");
-		@do* manager = NewManager("Port 1", "Port 2");
+		ErrorCorrectionManagerRef* manager = NewManager("Port 1", "Port 2");
 		CalibrationParameters_t* parameters = NativeCaller.Alloc<CalibrationParameters_t>(8u);
 		parameters->NumberOfPorts = 2;
-		at* methods = NativeCaller.Vector<at>();
+		StringVector* methods = NativeCaller.Vector<StringVector>();
 		Module1.GetValidatedListOfCalMethods(manager, parameters, NativeCaller.Strings("Port 1", "Port 2"), 1, methods);
 		Console.WriteLine("cal methods: " + string.Join("; ", Module1.ToManagedArray(methods)));
-		@do* other = NewManager("Thru", "Adapter");
+		ErrorCorrectionManagerRef* other = NewManager("Thru", "Adapter");
 		Module1.AppendConnectionList(manager, other, true);
 		Console.WriteLine("size after appending a list of 2: " + Module1.GetConnectionListSize(manager));
 		Module1.AppendConnection(manager, other, 0, false);
 		Console.WriteLine("size after appending one: " + Module1.GetConnectionListSize(manager));
 		Console.WriteLine("strategies removed: " + Module1.RemoveCalStrategies(manager, 1));
 		Module1.RemoveAllCalStrategies(manager);
-		dd* first = NativeCaller.Slot<dd>(null);
-		dd* second = NativeCaller.Slot<dd>(null);
+		ConnectionRef* first = NativeCaller.Slot<ConnectionRef>(null);
+		ConnectionRef* second = NativeCaller.Slot<ConnectionRef>(null);
 		Module1.GetAdapterRemovalBaseConnections(manager, NativeCaller.Strings("Port 1", "Thru"), parameters, 0, first, second);
-		Console.WriteLine("adapter removal bases: {0}, {1}", Module1.a(first).Name, Module1.a(second).Name);
+		Console.WriteLine("adapter removal bases: {0}, {1}", Module1.GetConnection(first).Name, Module1.GetConnection(second).Name);
 		Console.WriteLine("switch correction before: " + Module1.IsSwitchCorrectionAvailable(manager, 1, 2, 3));
 		Module1.ComputeSwitchMatchCorrection(manager, 0, 1, 1, 2, 3);
 		Console.WriteLine("switch correction after: " + Module1.IsSwitchCorrectionAvailable(manager, 1, 2, 3));
@@ -189,8 +189,8 @@ internal static unsafe class Program
 			f[channel] = 1e9 * (channel + 1);
 		}
 		double*[] outputs = { NativeCaller.Alloc<double>(48u), NativeCaller.Alloc<double>(48u), NativeCaller.Alloc<double>(48u) };
-		bool done = Module1.GetRawData(null, 3, (an*)channels[0], (an*)channels[1], (an*)channels[2], (an*)channels[3],
-			(an*)channels[4], (an*)channels[5], (an*)channels[6], (an*)channels[7], f, (an*)outputs[0], (an*)outputs[1], (an*)outputs[2]);
+		bool done = Module1.GetRawData(null, 3, (NativeComplex*)channels[0], (NativeComplex*)channels[1], (NativeComplex*)channels[2], (NativeComplex*)channels[3],
+			(NativeComplex*)channels[4], (NativeComplex*)channels[5], (NativeComplex*)channels[6], (NativeComplex*)channels[7], f, (NativeComplex*)outputs[0], (NativeComplex*)outputs[1], (NativeComplex*)outputs[2]);
 		Console.WriteLine("computed: " + done);
 		for (int output = 0; output < 3; output++)
 		{
@@ -202,77 +202,77 @@ internal static unsafe class Program
 	private static void Segments()
 	{
 		Console.WriteLine("== frequency segments");
-		ar* segment = Module1.a(NativeCaller.Alloc<ar>(4u), 1e9, 3e9, 3);
-		ar* listed = Module1.a(NativeCaller.Alloc<ar>(4u), NativeCaller.Doubles(1e9, 2e9, 3e9));
+		FrequencySegmentRef* segment = Module1.Construct(NativeCaller.Alloc<FrequencySegmentRef>(4u), 1e9, 3e9, 3);
+		FrequencySegmentRef* listed = Module1.Construct(NativeCaller.Alloc<FrequencySegmentRef>(4u), NativeCaller.Doubles(1e9, 2e9, 3e9));
 		double low, high;
-		Module1.a(segment, &low, &high);
-		Console.WriteLine("points {0}, edges {1} .. {2}, range {3} .. {4}, value at 1: {5}", Module1.c(segment),
-			Module1.b(segment), Module1.a(segment), low, high, Module1.a(segment, 1));
-		Console.WriteLine("equal to the listed one: {0}, within 1 Hz: {1}", Module1.qv(segment, listed), Module1.a(segment, listed, 1.0));
-		ar* copy = NativeCaller.Alloc<ar>(4u);
-		Module1.Construct((f*)copy);
-		Module1.b(copy, segment);
-		Console.WriteLine("copy equal: {0}, distinct: {1}", Module1.qv(copy, segment), NativeCaller.Target(copy) != NativeCaller.Target(segment));
-		@as* list = Module1.b(NativeCaller.Alloc<@as>(4u), segment);
-		Module1.a(list, Module1.a(NativeCaller.Alloc<ar>(4u), 4e9, 6e9, 5, ar.EMSegmentType.Logarithmic));
-		Module1.a(list, &low, &high);
-		Console.WriteLine("list: {0} segments, {1} points, range {2} .. {3}, value at 4: {4}", Module1.c(list), Module1.nz(list), low, high, Module1.rb(list, 4));
-		@as* assigned = Module1.a(NativeCaller.Alloc<@as>(4u));
-		Module1.a(assigned, list);
+		Module1.GetFrequencyRange(segment, &low, &high);
+		Console.WriteLine("points {0}, edges {1} .. {2}, range {3} .. {4}, value at 1: {5}", Module1.GetNumberOfPoints(segment),
+			Module1.GetStartFrequency(segment), Module1.GetStopFrequency(segment), low, high, Module1.GetFrequency(segment, 1));
+		Console.WriteLine("equal to the listed one: {0}, within 1 Hz: {1}", Module1.IsEqual(segment, listed), Module1.IsEqual(segment, listed, 1.0));
+		FrequencySegmentRef* copy = NativeCaller.Alloc<FrequencySegmentRef>(4u);
+		Module1.Construct((ObjectRef*)copy);
+		Module1.CopyConstruct(copy, segment);
+		Console.WriteLine("copy equal: {0}, distinct: {1}", Module1.IsEqual(copy, segment), NativeCaller.Target(copy) != NativeCaller.Target(segment));
+		FrequencySegmentListRef* list = Module1.Construct(NativeCaller.Alloc<FrequencySegmentListRef>(4u), segment);
+		Module1.AddSegment(list, Module1.Construct(NativeCaller.Alloc<FrequencySegmentRef>(4u), 4e9, 6e9, 5, FrequencySegmentRef.EMSegmentType.Logarithmic));
+		Module1.GetFrequencyRange(list, &low, &high);
+		Console.WriteLine("list: {0} segments, {1} points, range {2} .. {3}, value at 4: {4}", Module1.GetNumberOfSegments(list), Module1.GetNumberOfPoints(list), low, high, Module1.GetFrequency(list, 4));
+		FrequencySegmentListRef* assigned = Module1.Construct(NativeCaller.Alloc<FrequencySegmentListRef>(4u));
+		Module1.Assign(assigned, list);
 		bool exact = false;
-		Console.WriteLine("assigned equal: {0}, within 0: {1} (exact {2}), distinct: {3}", Module1.ra(assigned, list),
-			Module1.a(assigned, list, 0.0, &exact), exact, NativeCaller.Target(assigned) != NativeCaller.Target(list));
+		Console.WriteLine("assigned equal: {0}, within 0: {1} (exact {2}), distinct: {3}", Module1.IsEqual(assigned, list),
+			Module1.IsEqual(assigned, list, 0.0, &exact), exact, NativeCaller.Target(assigned) != NativeCaller.Target(list));
 	}
 
 	private static void Connections()
 	{
 		Console.WriteLine("== connections");
-		dd* connection = Module1.b(NativeCaller.Alloc<dd>(4u));
-		Module1.a(connection, NativeCaller.Strings("3.5 mm male", "3.5 mm female", "Type-N female"));
+		ConnectionRef* connection = Module1.Construct(NativeCaller.Alloc<ConnectionRef>(4u));
+		Module1.SetConnectors(connection, NativeCaller.Strings("3.5 mm male", "3.5 mm female", "Type-N female"));
 		bool mates = false;
-		Module1.a(connection, 0, 1, &mates);
+		Module1.ConnectorsMate(connection, 0, 1, &mates);
 		Console.WriteLine("3.5 mm male with 3.5 mm female: " + mates);
-		Module1.a(connection, 0, 2, &mates);
+		Module1.ConnectorsMate(connection, 0, 2, &mates);
 		Console.WriteLine("3.5 mm male with Type-N female: " + mates);
-		Console.WriteLine("connector 5 found: " + Module1.a(connection, 0, 5, &mates));
+		Console.WriteLine("connector 5 found: " + Module1.ConnectorsMate(connection, 0, 5, &mates));
 	}
 
 	private static void Services()
 	{
 		Console.WriteLine("== cached engine services");
-		gz* x4 = Module1.au();
-		c7* wh = Module1.aw();
-		de* w5 = Module1.av();
-		Console.WriteLine("same pointers: {0} {1} {2}", x4 == Module1.au(), wh == Module1.aw(), w5 == Module1.av());
-		Module1.oe(wh, NativeCaller.Strings("a1", "a2"));
-		Module1.og(wh, NativeCaller.Strings("e1"));
-		Module1.oi(wh, NativeCaller.Strings("f1", "f2", "f3"));
-		Module1.qr(x4);
-		Module1.a(w5);
-		wh names = (wh)NativeCaller.Target(wh);
+		RefreshServiceRef* x4 = Module1.GetRefreshServiceInstance();
+		NameListServiceRef* wh = Module1.GetNameListServiceInstance();
+		SecondRefreshServiceRef* w5 = Module1.GetSecondRefreshServiceInstance();
+		Console.WriteLine("same pointers: {0} {1} {2}", x4 == Module1.GetRefreshServiceInstance(), wh == Module1.GetNameListServiceInstance(), w5 == Module1.GetSecondRefreshServiceInstance());
+		Module1.SetNamesA(wh, NativeCaller.Strings("a1", "a2"));
+		Module1.SetNamesE(wh, NativeCaller.Strings("e1"));
+		Module1.SetNamesF(wh, NativeCaller.Strings("f1", "f2", "f3"));
+		Module1.Refresh(x4);
+		Module1.Refresh(w5);
+		NameListService names = (NameListService)NativeCaller.Target(wh);
 		Console.WriteLine("wh holds [{0}] [{1}] [{2}]; x4 refreshed {3}, w5 refreshed {4}", string.Join(", ", names.NamesA),
-			string.Join(", ", names.NamesE), string.Join(", ", names.NamesF), Module1.a(x4).RefreshCount, ((w5)NativeCaller.Target(w5)).RefreshCount);
+			string.Join(", ", names.NamesE), string.Join(", ", names.NamesF), Module1.GetRefreshService(x4).RefreshCount, ((SecondRefreshService)NativeCaller.Target(w5)).RefreshCount);
 	}
 
 	private static void Vectors()
 	{
 		Console.WriteLine("== managed arrays into native vectors");
-		at* strings = NativeCaller.Vector<at>();
-		db* rows = NativeCaller.Vector<db>();
-		du* ints = NativeCaller.Vector<du>();
-		ax* doubles = NativeCaller.Vector<ax>();
+		StringVector* strings = NativeCaller.Vector<StringVector>();
+		StringMatrix* rows = NativeCaller.Vector<StringMatrix>();
+		IntMatrix* ints = NativeCaller.Vector<IntMatrix>();
+		DoubleMatrix* doubles = NativeCaller.Vector<DoubleMatrix>();
 		for (int batch = 0; batch < 2; batch++)
 		{
-			Module1.a(new[] { "x" + batch, "y" + batch }, strings);
-			Module1.a(new[] { new[] { "r" + batch }, new string[0] }, rows);
-			Module1.a(new[] { new[] { batch, batch + 1 }, null }, ints);
-			Module1.a(new[] { new[] { batch + 0.5 } }, doubles);
+			Module1.ToNativeVector(new[] { "x" + batch, "y" + batch }, strings);
+			Module1.ToNativeVector(new[] { new[] { "r" + batch }, new string[0] }, rows);
+			Module1.ToNativeVector(new[] { new[] { batch, batch + 1 }, null }, ints);
+			Module1.ToNativeVector(new[] { new[] { batch + 0.5 } }, doubles);
 		}
 		Console.WriteLine("strings: " + string.Join(", ", Module1.ToManagedArray(strings)));
-		Console.WriteLine("string rows: " + string.Join(" | ", Module1.pr(rows).Select(row => string.Join(", ", row))));
+		Console.WriteLine("string rows: " + string.Join(" | ", Module1.ToManagedArray(rows).Select(row => string.Join(", ", row))));
 		Console.WriteLine("int rows: " + string.Join(" | ", NativeCaller.IntRows(ints).Select(row => string.Join(", ", row))));
 		Console.WriteLine("double rows: " + string.Join(" | ", Enumerable.Range(0, (int)Module1.Size(doubles))
-			.Select(row => string.Join(", ", Module1.mu(Module1.nl(doubles, (uint)row))))));
+			.Select(row => string.Join(", ", Module1.ToManagedArray(Module1.ConstAt(doubles, (uint)row))))));
 	}
 
 	private static void Slots()
@@ -280,8 +280,8 @@ internal static unsafe class Program
 		Console.WriteLine("== GC control and handle slots");
 		foreach (object value in new object[] { new Version(1, 2), new int[] { 1, 2 }, new object() })
 		{
-			f* source = NativeCaller.Slot<f>(value);
-			f* copy = Module1.Construct(NativeCaller.Alloc<f>(4u));
+			ObjectRef* source = NativeCaller.Slot<ObjectRef>(value);
+			ObjectRef* copy = Module1.Construct(NativeCaller.Alloc<ObjectRef>(4u));
 			Console.WriteLine("fresh slot null: " + Module1.IsNull(copy));
 			Module1.CopyFrom(copy, source);
 			Console.WriteLine("{0}: new object {1}, equal {2}, null {3}", value.GetType().Name,

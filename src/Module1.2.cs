@@ -1,37 +1,3 @@
-using CalKitManagerRef = ap;
-using CalKitManagerClass = Agilent.CTD.Calibration.wd;
-using ManagedRoot = j;
-using ContainerBase = bw;
-using IteratorBase = ck;
-using NativeString = i;
-using StringData = i;
-using StringVector = at;
-using DoubleVector = au;
-using IntVector = az;
-using DoubleMatrix = ax;
-using DoublePair = an;
-using IteratorTag = am;
-using StringAllocator = bk;
-using DoubleAllocator = bm;
-using IntAllocator = b7;
-using DoubleVectorAllocator = b6;
-using StringVectorIterator = bc;
-using IntIterator = br;
-using ByteVector = a2;
-using ByteVectorList = a8;
-using ByteVectorAllocator = ce;
-using StringTree = bj;
-using StringTreeBase = b3;
-using StringTreeIterator = b4;
-using StringSetEntry = be;
-using StringSetEntryVector = bd;
-using StringSetEntryAllocator = bu;
-using EntryVector = av;
-using Entry = an;
-using EntryAllocator = cc;
-using ContainerHolder = gy;
-using StringSet = bh;
-using StringSetIterator = a5;
 using Agilent.CTD.Calibration;
 using System;
 using System.Diagnostics.CodeAnalysis;
@@ -53,7 +19,7 @@ internal partial class Module1
 		bool result;
 		try
 		{
-			((CalKitManagerClass)GetTarget((ManagedRoot*)manager)).AllowXMLSaveOfECalKits = value;
+			((CalKitManager)GetTarget((GcHandleSlot*)manager)).AllowXMLSaveOfECalKits = value;
 			return true;
 		}
 		catch (Exception ex)
@@ -62,7 +28,7 @@ internal partial class Module1
 			// exceptions are wrapped and raised. In both cases the caller gets false.
 			if (!(ex is ErrorCondition))
 			{
-				((CalKitManagerClass)GetTarget((ManagedRoot*)manager)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "CalKitManager.AllowXMLSaveOfECalKits.set"));
+				((CalKitManager)GetTarget((GcHandleSlot*)manager)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "CalKitManager.AllowXMLSaveOfECalKits.set"));
 			}
 			result = false;
 		}
@@ -78,7 +44,7 @@ internal partial class Module1
 			if (instancePtr == null)
 			{
 				// Four bytes are allocated to hold a single handle to the managed singleton.
-				CalKitManagerRef* memory = (CalKitManagerRef*)a(4u);
+				CalKitManagerRef* memory = (CalKitManagerRef*)AllocateMemory(4u);
 				CalKitManagerRef* created;
 				bool success = false;
 				try
@@ -87,7 +53,7 @@ internal partial class Module1
 					// calls will retry.
 					if (memory != null)
 					{
-						created = Construct(memory, CalKitManagerClass.GetInstance());
+						created = Construct(memory, CalKitManager.GetInstance());
 					}
 					else
 					{
@@ -101,7 +67,7 @@ internal partial class Module1
 					// pointer then stays null and the next call tries again.
 					if (!success)
 					{
-						c((void*)memory);
+						FreeMemory((void*)memory);
 					}
 				}
 				instancePtr = created;
@@ -123,7 +89,7 @@ internal partial class Module1
 		*(int*)((byte*)target + 4) = 0;
 		// The two words are cleared first so that AdoptIterator starts from an unlinked iterator.
 		// Only then is the position copied.
-		a((IteratorBase*)target, (IteratorBase*)source);
+		AdoptIterator((IteratorBase*)target, (IteratorBase*)source);
 		*(int*)((byte*)target + 8) = *(int*)((byte*)source + 8);
 		return target;
 	}
@@ -137,7 +103,7 @@ internal partial class Module1
 		int result;
 		try
 		{
-			return ((CalKitManagerClass)GetTarget((ManagedRoot*)manager)).MaximumIDNumberForStandards;
+			return ((CalKitManager)GetTarget((GcHandleSlot*)manager)).MaximumIDNumberForStandards;
 		}
 		catch (Exception ex)
 		{
@@ -145,7 +111,7 @@ internal partial class Module1
 			// logged. Callers cannot tell a failure apart from a stored 0.
 			if (!(ex is ErrorCondition))
 			{
-				((CalKitManagerClass)GetTarget((ManagedRoot*)manager)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "CalKitManager.MaximumIDNumberForStandards.get"));
+				((CalKitManager)GetTarget((GcHandleSlot*)manager)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "CalKitManager.MaximumIDNumberForStandards.get"));
 			}
 			result = 0;
 		}
@@ -153,12 +119,12 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool set_MaximumIDNumberForStandards_CalKitManager_int(CalKitManagerRef* manager, int num)
+	internal unsafe static bool set_MaximumIDNumberForStandards_CalKitManager_int(CalKitManagerRef* manager, int value)
 	{
 		bool result;
 		try
 		{
-			((CalKitManagerClass)GetTarget((ManagedRoot*)manager)).MaximumIDNumberForStandards = num;
+			((CalKitManager)GetTarget((GcHandleSlot*)manager)).MaximumIDNumberForStandards = value;
 			return true;
 		}
 		catch (Exception ex)
@@ -168,7 +134,7 @@ internal partial class Module1
 				// The context string names the property and accessor so the logged error shows
 				// which setter failed.
 				ErrorCondition errorCondition = new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "CalKitManager.MaximumIDNumberForStandards.set");
-				((CalKitManagerClass)GetTarget((ManagedRoot*)manager)).ErrorReporter.Errors.AddError(errorCondition);
+				((CalKitManager)GetTarget((GcHandleSlot*)manager)).ErrorReporter.Errors.AddError(errorCondition);
 			}
 			result = false;
 		}
@@ -180,7 +146,7 @@ internal partial class Module1
 	{
 		*(int*)target = 0;
 		*(int*)((byte*)target + 4) = 0;
-		a((IteratorBase*)target, (IteratorBase*)source);
+		AdoptIterator((IteratorBase*)target, (IteratorBase*)source);
 		*(int*)((byte*)target + 8) = *(int*)((byte*)source + 8);
 		return target;
 	}
@@ -194,7 +160,7 @@ internal partial class Module1
 	{
 		*(int*)target = 0;
 		*(int*)((byte*)target + 4) = 0;
-		a((IteratorBase*)target, (IteratorBase*)source);
+		AdoptIterator((IteratorBase*)target, (IteratorBase*)source);
 		*(int*)((byte*)target + 8) = *(int*)((byte*)source + 8);
 		return target;
 	}
@@ -209,7 +175,7 @@ internal partial class Module1
 		bool flag;
 		try
 		{
-			return ((CalKitManagerClass)GetTarget((ManagedRoot*)manager)).CalKitsKeyedWithVersionNumber;
+			return ((CalKitManager)GetTarget((GcHandleSlot*)manager)).CalKitsKeyedWithVersionNumber;
 		}
 		catch (Exception ex)
 		{
@@ -217,7 +183,7 @@ internal partial class Module1
 			// false value.
 			if (!(ex is ErrorCondition))
 			{
-				((CalKitManagerClass)GetTarget((ManagedRoot*)manager)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "CalKitManager.CalKitsKeyedWithVersionNumber.get"));
+				((CalKitManager)GetTarget((GcHandleSlot*)manager)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "CalKitManager.CalKitsKeyedWithVersionNumber.get"));
 			}
 			flag = false;
 		}
@@ -225,19 +191,19 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool set_CalKitsKeyedWithVersionNumber_CalKitManager_bool(CalKitManagerRef* manager, [MarshalAs(UnmanagedType.U1)] bool on)
+	internal unsafe static bool set_CalKitsKeyedWithVersionNumber_CalKitManager_bool(CalKitManagerRef* manager, [MarshalAs(UnmanagedType.U1)] bool value)
 	{
 		bool flag;
 		try
 		{
-			((CalKitManagerClass)GetTarget((ManagedRoot*)manager)).CalKitsKeyedWithVersionNumber = on;
+			((CalKitManager)GetTarget((GcHandleSlot*)manager)).CalKitsKeyedWithVersionNumber = value;
 			return true;
 		}
 		catch (Exception ex)
 		{
 			if (!(ex is ErrorCondition))
 			{
-				((CalKitManagerClass)GetTarget((ManagedRoot*)manager)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "CalKitManager.CalKitsKeyedWithVersionNumber.set"));
+				((CalKitManager)GetTarget((GcHandleSlot*)manager)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "CalKitManager.CalKitsKeyedWithVersionNumber.set"));
 			}
 			flag = false;
 		}
@@ -249,12 +215,12 @@ internal partial class Module1
 		DestroyTree((StringTree*)entry);
 	}
 
-	internal unsafe static double First(DoublePair* pair)
+	internal unsafe static double First(NativeComplex* pair)
 	{
 		return *(double*)pair;
 	}
 
-	internal unsafe static double Second(DoublePair* pair)
+	internal unsafe static double Second(NativeComplex* pair)
 	{
 		return *(double*)((byte*)pair + 8);
 	}
@@ -269,7 +235,7 @@ internal partial class Module1
 			// The target's own buffer is freed first. Then the debug proxy and the three pointers
 			// are taken from source, and source is zeroed, so only one container ever owns the
 			// buffer.
-			a((ContainerBase*)target, (ContainerBase*)source);
+			SwapContainerProxy((ContainerBase*)target, (ContainerBase*)source);
 			*(int*)((byte*)target + 4) = *(int*)((byte*)source + 4);
 			*(int*)((byte*)target + 8) = *(int*)((byte*)source + 8);
 			*(int*)((byte*)target + 12) = *(int*)((byte*)source + 12);
@@ -307,7 +273,7 @@ internal partial class Module1
 			{
 				if (target != null)
 				{
-					b(target, element);
+					CopyConstruct(target, element);
 				}
 				success = true;
 			}
@@ -317,7 +283,7 @@ internal partial class Module1
 				// advanced over a half-built string.
 				if (!success)
 				{
-					b((void*)target, (void*)target);
+					FreePlacement((void*)target, (void*)target);
 				}
 			}
 			*(int*)((byte*)vector + 8) = *(int*)((byte*)vector + 8) + 4;
@@ -334,7 +300,7 @@ internal partial class Module1
 			{
 				if (target != null)
 				{
-					b(target, value);
+					CopyConstruct(target, value);
 				}
 				success = true;
 			}
@@ -342,7 +308,7 @@ internal partial class Module1
 			{
 				if (!success)
 				{
-					b((void*)target, (void*)target);
+					FreePlacement((void*)target, (void*)target);
 				}
 			}
 			*(int*)((byte*)vector + 8) = *(int*)((byte*)vector + 8) + 4;
@@ -360,7 +326,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static EntryIterator* Begin(EntryVector* vector, EntryIterator* result)
+	internal unsafe static EntryIterator* Begin(ComplexVector* vector, EntryIterator* result)
 	{
 		int first = *(int*)((byte*)vector + 4);
 		*(int*)((byte*)result + 4) = 0;
@@ -369,7 +335,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static EntryIterator* End(EntryVector* vector, EntryIterator* result)
+	internal unsafe static EntryIterator* End(ComplexVector* vector, EntryIterator* result)
 	{
 		int last = *(int*)((byte*)vector + 8);
 		*(int*)((byte*)result + 4) = 0;
@@ -378,7 +344,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static uint Size(EntryVector* vector)
+	internal unsafe static uint Size(ComplexVector* vector)
 	{
 		// The byte span is shifted right by 4 because each entry is 16 bytes. With first at 0x1000
 		// and last at 0x1030, the count is 3.
@@ -402,7 +368,7 @@ internal partial class Module1
 		if (target != source)
 		{
 			Tidy(target);
-			a((ContainerBase*)target, (ContainerBase*)source);
+			SwapContainerProxy((ContainerBase*)target, (ContainerBase*)source);
 			*(int*)((byte*)target + 4) = *(int*)((byte*)source + 4);
 			*(int*)((byte*)target + 8) = *(int*)((byte*)source + 8);
 			*(int*)((byte*)target + 12) = *(int*)((byte*)source + 12);
@@ -458,7 +424,7 @@ internal partial class Module1
 		// formed.
 		if (index >= (uint)(*(int*)((byte*)vector + 8) - (int)first))
 		{
-			h();
+			HandleInvalidIndex();
 		}
 		return (byte*)(first + index);
 	}
@@ -468,7 +434,7 @@ internal partial class Module1
 		uint first = (uint)*(int*)((byte*)vector + 4);
 		if (index >= (uint)(*(int*)((byte*)vector + 8) - (int)first))
 		{
-			h();
+			HandleInvalidIndex();
 		}
 		return (byte*)(first + index);
 	}
@@ -512,7 +478,7 @@ internal partial class Module1
 		// 20-byte element size.
 		if (index >= (uint)((*(int*)((byte*)list + 8) - first) / 20))
 		{
-			h();
+			HandleInvalidIndex();
 		}
 		// The element is found at first + index * 20, so index 2 lies 40 bytes past first.
 		return (ByteVector*)((int)(index * 20u) + first);
@@ -565,7 +531,7 @@ internal partial class Module1
 	{
 		// Assigning over a live iterator relinks it to the source's container before the position
 		// is copied.
-		a((IteratorBase*)target, (IteratorBase*)source);
+		AdoptIterator((IteratorBase*)target, (IteratorBase*)source);
 		*(int*)((byte*)target + 8) = *(int*)((byte*)source + 8);
 		return target;
 	}
@@ -585,24 +551,24 @@ internal partial class Module1
 		// are reset.
 		if (*(int*)((byte*)vector + 4) != 0)
 		{
-			a((ContainerBase*)vector);
+			OrphanAll((ContainerBase*)vector);
 			NativeString* last = (NativeString*)*(int*)((byte*)vector + 8);
 			NativeString* item = (NativeString*)*(int*)((byte*)vector + 4);
 			while (item != last)
 			{
 				// Each string is destroyed before the block is freed. Strings here are 4 bytes
 				// apart.
-				ok(item);
+				Destroy(item);
 				item = (NativeString*)((byte*)item + 4);
 			}
-			c((void*)*(int*)((byte*)vector + 4));
+			FreeMemory((void*)*(int*)((byte*)vector + 4));
 		}
 		*(int*)((byte*)vector + 4) = 0;
 		*(int*)((byte*)vector + 8) = 0;
 		*(int*)((byte*)vector + 12) = 0;
 	}
 
-	internal unsafe static EntryConstIterator* Begin(EntryVector* vector, EntryConstIterator* result)
+	internal unsafe static EntryConstIterator* Begin(ComplexVector* vector, EntryConstIterator* result)
 	{
 		int first = *(int*)((byte*)vector + 4);
 		*(int*)((byte*)result + 4) = 0;
@@ -611,7 +577,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static EntryConstIterator* End(EntryVector* vector, EntryConstIterator* result)
+	internal unsafe static EntryConstIterator* End(ComplexVector* vector, EntryConstIterator* result)
 	{
 		int last = *(int*)((byte*)vector + 8);
 		*(int*)((byte*)result + 4) = 0;
@@ -629,13 +595,13 @@ internal partial class Module1
 			{
 				// Iterators on the old buffer are orphaned before it is freed, so checked
 				// iterators detect that they are stale instead of reading freed memory.
-				a((ContainerBase*)target);
-				c((void*)*(int*)((byte*)target + 4));
+				OrphanAll((ContainerBase*)target);
+				FreeMemory((void*)*(int*)((byte*)target + 4));
 			}
 			*(int*)((byte*)target + 4) = 0;
 			*(int*)((byte*)target + 8) = 0;
 			*(int*)((byte*)target + 12) = 0;
-			a((ContainerBase*)target, (ContainerBase*)source);
+			SwapContainerProxy((ContainerBase*)target, (ContainerBase*)source);
 			*(int*)((byte*)target + 4) = *(int*)((byte*)source + 4);
 			*(int*)((byte*)target + 8) = *(int*)((byte*)source + 8);
 			*(int*)((byte*)target + 12) = *(int*)((byte*)source + 12);
@@ -691,8 +657,8 @@ internal partial class Module1
 	{
 		if (*(int*)((byte*)vector + 4) != 0)
 		{
-			a((ContainerBase*)vector);
-			c((void*)*(int*)((byte*)vector + 4));
+			OrphanAll((ContainerBase*)vector);
+			FreeMemory((void*)*(int*)((byte*)vector + 4));
 		}
 		*(int*)((byte*)vector + 4) = 0;
 		*(int*)((byte*)vector + 8) = 0;
@@ -721,7 +687,7 @@ internal partial class Module1
 	{
 		if (*(int*)((byte*)matrix + 4) != 0)
 		{
-			a((ContainerBase*)matrix);
+			OrphanAll((ContainerBase*)matrix);
 			DoubleVector* last = (DoubleVector*)*(int*)((byte*)matrix + 8);
 			DoubleVector* row = (DoubleVector*)*(int*)((byte*)matrix + 4);
 			while (row != last)
@@ -731,7 +697,7 @@ internal partial class Module1
 				Tidy(row);
 				row = (DoubleVector*)((byte*)row + 20);
 			}
-			c((void*)*(int*)((byte*)matrix + 4));
+			FreeMemory((void*)*(int*)((byte*)matrix + 4));
 		}
 		*(int*)((byte*)matrix + 4) = 0;
 		*(int*)((byte*)matrix + 8) = 0;
@@ -744,13 +710,13 @@ internal partial class Module1
 		{
 			if (*(int*)((byte*)target + 4) != 0)
 			{
-				a((ContainerBase*)target);
-				c((void*)*(int*)((byte*)target + 4));
+				OrphanAll((ContainerBase*)target);
+				FreeMemory((void*)*(int*)((byte*)target + 4));
 			}
 			*(int*)((byte*)target + 4) = 0;
 			*(int*)((byte*)target + 8) = 0;
 			*(int*)((byte*)target + 12) = 0;
-			a((ContainerBase*)target, (ContainerBase*)source);
+			SwapContainerProxy((ContainerBase*)target, (ContainerBase*)source);
 			*(int*)((byte*)target + 4) = *(int*)((byte*)source + 4);
 			*(int*)((byte*)target + 8) = *(int*)((byte*)source + 8);
 			*(int*)((byte*)target + 12) = *(int*)((byte*)source + 12);
@@ -782,8 +748,8 @@ internal partial class Module1
 	{
 		if (*(int*)((byte*)vector + 4) != 0)
 		{
-			a((ContainerBase*)vector);
-			c((void*)*(int*)((byte*)vector + 4));
+			OrphanAll((ContainerBase*)vector);
+			FreeMemory((void*)*(int*)((byte*)vector + 4));
 		}
 		*(int*)((byte*)vector + 4) = 0;
 		*(int*)((byte*)vector + 8) = 0;
@@ -836,7 +802,7 @@ internal partial class Module1
 	{
 		// Strings are ordered by a plain comparison of the left string against the right string's
 		// buffer.
-		return a(left, GetBuffer((StringData*)right)) < 0;
+		return Compare(left, GetBuffer((NativeString*)right)) < 0;
 	}
 
 	internal unsafe static StringSetBase.Node* GetNode(StringSetConstIterator* iterator)
@@ -857,12 +823,12 @@ internal partial class Module1
 	{
 		if (*(int*)((byte*)vector + 4) != 0)
 		{
-			a((ContainerBase*)vector);
+			OrphanAll((ContainerBase*)vector);
 			IteratorTag tag = default(IteratorTag);
 			// The entries are torn down through the allocator stored at offset 16 before their
 			// shared block is freed.
 			DestroyRange((StringSetEntry*)*(int*)((byte*)vector + 4), (StringSetEntry*)*(int*)((byte*)vector + 8), (StringSetEntryAllocator*)((byte*)vector + 16), tag);
-			c((void*)*(int*)((byte*)vector + 4));
+			FreeMemory((void*)*(int*)((byte*)vector + 4));
 		}
 		*(int*)((byte*)vector + 4) = 0;
 		*(int*)((byte*)vector + 8) = 0;
@@ -887,10 +853,10 @@ internal partial class Module1
 
 	internal unsafe static void Deallocate(StringAllocator* allocator, NativeString* memory, uint count)
 	{
-		c((void*)memory);
+		FreeMemory((void*)memory);
 	}
 
-	internal unsafe static uint CalculateGrowth(EntryVector* vector, uint requested)
+	internal unsafe static uint CalculateGrowth(ComplexVector* vector, uint requested)
 	{
 		uint capacity = (uint)(*(int*)((byte*)vector + 12) - *(int*)((byte*)vector + 4) >> 4);
 		uint half = capacity >> 1;
@@ -901,17 +867,17 @@ internal partial class Module1
 
 	internal unsafe static void Deallocate(DoubleAllocator* allocator, double* memory, uint count)
 	{
-		c((void*)memory);
+		FreeMemory((void*)memory);
 	}
 
 	internal unsafe static void Deallocate(DoubleVectorAllocator* allocator, DoubleVector* memory, uint count)
 	{
-		c((void*)memory);
+		FreeMemory((void*)memory);
 	}
 
 	internal unsafe static void Deallocate(IntAllocator* allocator, int* memory, uint count)
 	{
-		c((void*)memory);
+		FreeMemory((void*)memory);
 	}
 
 	internal unsafe static StringSetBase.Node** Left(StringSetBase.Node* node)
@@ -931,7 +897,7 @@ internal partial class Module1
 
 	internal unsafe static void Deallocate(StringSetNodeAllocator* allocator, StringSetBase.Node* memory, uint count)
 	{
-		c((void*)memory);
+		FreeMemory((void*)memory);
 	}
 
 	internal unsafe static uint CalculateGrowth(ByteVectorList* list, uint requested)
@@ -959,7 +925,7 @@ internal partial class Module1
 
 	internal unsafe static void Deallocate(StringSetEntryAllocator* allocator, StringSetEntry* memory, uint count)
 	{
-		c((void*)memory);
+		FreeMemory((void*)memory);
 	}
 
 	internal unsafe static StringTreeIterator* End(StringTree* tree, StringTreeIterator* result)
@@ -973,7 +939,7 @@ internal partial class Module1
 
 	internal unsafe static void Deallocate(StringTreeNodeAllocator* allocator, StringTreeBase.Node* memory, uint count)
 	{
-		c((void*)memory);
+		FreeMemory((void*)memory);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -990,22 +956,22 @@ internal partial class Module1
 
 	internal unsafe static void Destroy(ContainerHolder* holder)
 	{
-		c((ContainerBase*)holder);
+		Destroy((ContainerBase*)holder);
 	}
 
-	internal unsafe static void Deallocate(EntryAllocator* allocator, Entry* memory, uint count)
+	internal unsafe static void Deallocate(ComplexAllocator* allocator, NativeComplex* memory, uint count)
 	{
-		c((void*)memory);
+		FreeMemory((void*)memory);
 	}
 
 	internal unsafe static void Deallocate(ByteAllocator* allocator, byte* memory, uint count)
 	{
-		c((void*)memory);
+		FreeMemory((void*)memory);
 	}
 
 	internal unsafe static void Deallocate(ByteVectorAllocator* allocator, ByteVector* memory, uint count)
 	{
-		c((void*)memory);
+		FreeMemory((void*)memory);
 	}
 
 	internal unsafe static StringTreeBase.Node** Root(StringTree* tree)
@@ -1072,8 +1038,8 @@ internal partial class Module1
 		{
 			EraseSubtree(tree, (StringTreeBase.Node*)*(int*)((byte*)next + 8));
 			next = (StringTreeBase.Node*)*(int*)next;
-			ok((NativeString*)((byte*)node + 12));
-			c((void*)node);
+			Destroy((NativeString*)((byte*)node + 12));
+			FreeMemory((void*)node);
 			node = next;
 		}
 	}
@@ -1094,7 +1060,7 @@ internal partial class Module1
 		while (index < (uint)count)
 		{
 			NativeString* element = (NativeString*)((int)(index * 4u) + first);
-			result[(int)index] = new string(GetBuffer((StringData*)element));
+			result[(int)index] = new string(GetBuffer((NativeString*)element));
 			index++;
 			// The bounds are read again on every pass instead of being cached, so the loop always
 			// checks the index against the vector's current count.
@@ -1117,7 +1083,7 @@ internal partial class Module1
 		{
 			if (target != null)
 			{
-				b(target, source);
+				CopyConstruct(target, source);
 			}
 			success = true;
 		}
@@ -1127,7 +1093,7 @@ internal partial class Module1
 			{
 				// If the copy throws, the placement slot is released. A null target is passed
 				// through without being constructed.
-				b((void*)memory, (void*)target);
+				FreePlacement((void*)memory, (void*)target);
 			}
 		}
 	}
@@ -1140,7 +1106,7 @@ internal partial class Module1
 		{
 			// Strings are built in order into raw memory. The returned pointer is one past the
 			// last string built.
-			b(target, current);
+			CopyConstruct(target, current);
 			target = (NativeString*)((byte*)target + 4);
 			current = (NativeString*)((byte*)current + 4);
 		}

@@ -1,16 +1,3 @@
-using NativeErrorCorrectionManager = @do;
-using GcRoot = j;
-using GcHandleSlot = j;
-using StringPtrPtr = at;
-using NativeComplex = an;
-using ConnectionPtr = dd;
-using ConnectionPtrBase = f;
-using iDisplayErrorInfo_t = aq;
-using ProgressCallbackInterface_t = cv;
-using CallbackHolderBase = cv;
-using TestsetCallbackInterface = cz;
-using TestsetCallbackHolder = cz;
-using DevicePortConfigSetPtr = bj;
 using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
@@ -23,7 +10,7 @@ using Agilent.CTD.Calibration.ConnectionList;
 internal partial class Module1
 {
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool ComputeCalibrationSequence(NativeErrorCorrectionManager* pThis, int bufferID)
+    internal static unsafe bool ComputeCalibrationSequence(ErrorCorrectionManagerRef* pThis, int bufferID)
     {
         // Exceptions must not cross back into native code. Every failure ends here, and the caller
         // gets false.
@@ -31,7 +18,7 @@ internal partial class Module1
         {
             // The native pointer is treated as a GC root that holds the managed manager. The same
             // lookup is repeated in the catch block to reach its error reporter.
-            return ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ComputeCalibrationSequence(bufferID);
+            return ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ComputeCalibrationSequence(bufferID);
 
         }
         catch (Exception ex)
@@ -43,7 +30,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.ComputeCalibrationSequence"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.ComputeCalibrationSequence"));
             }
 
             // False tells the native caller only that the call failed. The details are in
@@ -53,11 +40,11 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool ComputeErrorTerms(NativeErrorCorrectionManager* pThis, int bufferID)
+    internal static unsafe bool ComputeErrorTerms(ErrorCorrectionManagerRef* pThis, int bufferID)
     {
         try
         {
-            return ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ComputeErrorTerms(bufferID);
+            return ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ComputeErrorTerms(bufferID);
         }
         catch (Exception ex)
         {
@@ -66,7 +53,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.ComputeErrorTerms"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.ComputeErrorTerms"));
             }
 
             return (bool)(false);
@@ -74,7 +61,7 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool GetRawData(NativeErrorCorrectionManager* pThis, int numPoints, NativeComplex* v0, NativeComplex* v1, NativeComplex* v2, NativeComplex* v3, NativeComplex* w0, NativeComplex* w1, NativeComplex* w2, NativeComplex* w3, double* f, NativeComplex* uncalAData, NativeComplex* uncalBData, NativeComplex* uncalCData)
+    internal static unsafe bool GetRawData(ErrorCorrectionManagerRef* pThis, int numPoints, NativeComplex* v0, NativeComplex* v1, NativeComplex* v2, NativeComplex* v3, NativeComplex* w0, NativeComplex* w1, NativeComplex* w2, NativeComplex* w3, double* frequencies, NativeComplex* uncalAData, NativeComplex* uncalBData, NativeComplex* uncalCData)
     {
         try
         {
@@ -104,7 +91,7 @@ internal partial class Module1
                 rawW[channel] = new Complex[numPoints];
                 // Only the first four entries of f are read, one per channel. They are copied so that
                 // the engine gets a managed array.
-                _f[channel] = f[channel];
+                _f[channel] = frequencies[channel];
                 double* vSource = vSources[channel];
                 double* wSource = wSources[channel];
                 // Point j takes its real part from double 2j and its imaginary part from 2j+1. For
@@ -154,18 +141,18 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetRawData"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetRawData"));
             }
 
             return (bool)(false);
         }
     }
 
-    internal static unsafe int GetConnectionListSize(NativeErrorCorrectionManager* pThis)
+    internal static unsafe int GetConnectionListSize(ErrorCorrectionManagerRef* pThis)
     {
         try
         {
-            return ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).GetConnectionListSize();
+            return ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).GetConnectionListSize();
 
         }
         catch (Exception ex)
@@ -175,7 +162,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetConnectionListSize"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetConnectionListSize"));
             }
 
             // Zero on failure cannot be told apart from an empty connection list. Callers must
@@ -188,7 +175,7 @@ internal partial class Module1
     {
         // The callback holder is released through its base type, so the shared release logic
         // handles it.
-        a((CallbackHolderBase*)pThis);
+        Destroy((CallbackHolderBase*)pThis);
     }
 
     internal static unsafe void FinalizeNativeObject(ProgressCallbackHolder* pThis)
@@ -199,7 +186,7 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool InitializeCalibration(NativeErrorCorrectionManager* pThis, int bufferID, StringPtrPtr* connectionNames, CalibrationParameters_t* calParams)
+    internal static unsafe bool InitializeCalibration(ErrorCorrectionManagerRef* pThis, int bufferID, StringVector* connectionNames, CalibrationParameters_t* calParams)
     {
         try
         {
@@ -208,7 +195,7 @@ internal partial class Module1
             var connectionList = ToManagedArray(connectionNames);
             var calIfo = CalInfoInAccessor(calParams);
 
-            return ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).InitializeCalibration(bufferID, connectionList, calIfo);
+            return ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).InitializeCalibration(bufferID, connectionList, calIfo);
 
         }
         catch (Exception ex)
@@ -218,14 +205,14 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.InitializeCalibration"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.InitializeCalibration"));
             }
 
             return (bool)(false);
         }
     }
 
-    internal static unsafe void InitializeCallback(NativeErrorCorrectionManager* pThis, ProgressCallbackInterface_t* cbackInfo)
+    internal static unsafe void InitializeCallback(ErrorCorrectionManagerRef* pThis, CallbackHolderBase* cbackInfo)
     {
         // A null callback pointer is ignored, and the manager's current callback stays in place.
         if (cbackInfo != null)
@@ -235,8 +222,8 @@ internal partial class Module1
                 // The managed progress handler is reached through the root stored 4 bytes into the
                 // native callback struct. This is the same offset the progress holder finalizer
                 // frees.
-                ProgressHandler target = (ProgressHandler)GetTarget((GcRoot*)((byte*)cbackInfo + 4));
-                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).InitializeCallback(target);
+                ProgressHandler target = (ProgressHandler)GetTarget((GcHandleSlot*)((byte*)cbackInfo + 4));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).InitializeCallback(target);
             }
             catch (Exception ex)
             {
@@ -245,7 +232,7 @@ internal partial class Module1
                     ;// we just let it ride at this point, and we are finished!
                 else
                 {
-                    ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.InitializeCallback"));
+                    ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.InitializeCallback"));
                 }
 
 
@@ -254,11 +241,11 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void ResetConnectionMeasurements(NativeErrorCorrectionManager* pThis, int index)
+    internal static unsafe void ResetConnectionMeasurements(ErrorCorrectionManagerRef* pThis, int index)
     {
         try
         {
-            ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ResetConnectionMeasurements(index);
+            ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ResetConnectionMeasurements(index);
         }
         catch (Exception ex)//Unexpected exception
         { 
@@ -266,17 +253,17 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.ResetConnectionMeasurements"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.ResetConnectionMeasurements"));
             }
         }
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool SetMeasurementsComplete(NativeErrorCorrectionManager* pThis, int index)
+    internal static unsafe bool SetMeasurementsComplete(ErrorCorrectionManagerRef* pThis, int index)
     {
         try
         {
-            return ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).SetMeasurementsComplete(index);
+            return ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).SetMeasurementsComplete(index);
 
         }
         catch (Exception ex)
@@ -286,7 +273,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.SetMeasurementsComplete"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.SetMeasurementsComplete"));
             }
 
             return (bool)(false);
@@ -294,11 +281,11 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool IsConnectionMultistate(NativeErrorCorrectionManager* pThis, int index)
+    internal static unsafe bool IsConnectionMultistate(ErrorCorrectionManagerRef* pThis, int index)
     {
         try
         {
-            return ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).IsConnectionMultistate(index);
+            return ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).IsConnectionMultistate(index);
 
         }
         catch (Exception ex)
@@ -307,18 +294,18 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.IsConnectionMultistate"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.IsConnectionMultistate"));
             }
 
             return (bool)(false);
         }
     }
 
-    internal static unsafe int GetMinNumberOfTriggersRequiredForConnection(NativeErrorCorrectionManager* pThis, int index)
+    internal static unsafe int GetMinNumberOfTriggersRequiredForConnection(ErrorCorrectionManagerRef* pThis, int index)
     {
         try
         {
-            return ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).GetMinNumberOfTriggersRequiredForConnection(index);
+            return ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).GetMinNumberOfTriggersRequiredForConnection(index);
         }
         catch (Exception ex)
         {
@@ -327,7 +314,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetMinNumberOfTriggersRequiredForConnection"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetMinNumberOfTriggersRequiredForConnection"));
             }
 
             // Zero is returned on failure, the same value as a connection that needs no triggers.
@@ -335,12 +322,12 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe int GetNumberOfTriggersCompletedForConnection(NativeErrorCorrectionManager* pThis, int index)
+    internal static unsafe int GetNumberOfTriggersCompletedForConnection(ErrorCorrectionManagerRef* pThis, int index)
     {
         try
         {
            
-            return ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).GetNumberOfTriggersCompletedForConnection(index);
+            return ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).GetNumberOfTriggersCompletedForConnection(index);
   
         }
         catch (Exception ex)
@@ -350,7 +337,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetNumberOfTriggersCompletedForConnection"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetNumberOfTriggersCompletedForConnection"));
             }
 
             // Zero is returned on failure, the same value as a connection with no triggers
@@ -359,11 +346,11 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void OnePortCalStrategyPriority__Setter(NativeErrorCorrectionManager* pThis, StringPtrPtr* __value)
+    internal static unsafe void OnePortCalStrategyPriority__Setter(ErrorCorrectionManagerRef* pThis, StringVector* __value)
     {
         try
         {
-            ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).OnePortCalStrategyPriority = new List<string>(ToManagedArray(__value));
+            ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).OnePortCalStrategyPriority = new List<string>(ToManagedArray(__value));
 
 
         }
@@ -374,18 +361,18 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.OnePortCalStrategyPriority.set"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.OnePortCalStrategyPriority.set"));
             }
 
         }
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool IsInitConnectionsWithPreMeasureEnabled(NativeErrorCorrectionManager* pThis)
+    internal static unsafe bool IsInitConnectionsWithPreMeasureEnabled(ErrorCorrectionManagerRef* pThis)
     {
         try
         {
-            return ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).InitConnectionsWithPreMeasure;
+            return ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).InitConnectionsWithPreMeasure;
         }
         catch (Exception ex)
         {
@@ -394,7 +381,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.InitConnectionsWithPreMeasure.get"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.InitConnectionsWithPreMeasure.get"));
             }
             // False is also what a disabled setting returns, so a failure looks the same as a
             // disabled setting.
@@ -402,12 +389,12 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void EnableInitConnectionsWithPreMeasure(NativeErrorCorrectionManager* pThis, [MarshalAs(UnmanagedType.U1)] bool __value)
+    internal static unsafe void EnableInitConnectionsWithPreMeasure(ErrorCorrectionManagerRef* pThis, [MarshalAs(UnmanagedType.U1)] bool __value)
     {
         try
         {
 
-            ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).InitConnectionsWithPreMeasure = __value;
+            ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).InitConnectionsWithPreMeasure = __value;
         }
         catch (Exception ex)
         {
@@ -416,7 +403,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.InitConnectionsWithPreMeasure.set"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.InitConnectionsWithPreMeasure.set"));
             }
 
         }
@@ -429,21 +416,21 @@ internal partial class Module1
     {
     }
 
-    internal static unsafe void FinalizeNativeObject(ConnectionPtr* pThis)
+    internal static unsafe void FinalizeNativeObject(ConnectionRef* pThis)
     {
         // The connection pointer is released through its base type, just as the other holders are.
-        Destroy((ConnectionPtrBase*)pThis);
+        Destroy((ObjectRef*)pThis);
     }
 
-    internal static unsafe void VnaSystem__Setter(NativeErrorCorrectionManager* pThis, ConnectionPtr* __value)
+    internal static unsafe void VnaSystem__Setter(ErrorCorrectionManagerRef* pThis, ConnectionRef* __value)
     {
 
         try
         {
             // The connection is looked up before the manager is touched. If that lookup fails,
             // VnaSystem keeps its previous value.
-            Connection vnaSystem = (Connection)GetTarget((GcRoot*)__value);
-            ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).VnaSystem = vnaSystem;
+            Connection vnaSystem = (Connection)GetTarget((GcHandleSlot*)__value);
+            ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).VnaSystem = vnaSystem;
 
         }
         catch (Exception ex)
@@ -453,20 +440,20 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.VnaSystem.set"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.VnaSystem.set"));
             }
 
         }
     }
 
-    internal static unsafe void ErrorReporter__Setter(NativeErrorCorrectionManager* pThis, iDisplayErrorInfo_t* __value)
+    internal static unsafe void ErrorReporter__Setter(ErrorCorrectionManagerRef* pThis, ReportErrorRef* __value)
     {
         try
         {
             // The reporter is resolved first. If this fails, the catch logs through the old
             // reporter that is still in place.
-            Agilent.CTD.Calibration.ReportError reporter = (Agilent.CTD.Calibration.ReportError)GetTarget((GcRoot*)__value);
-            ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter = reporter;
+            Agilent.CTD.Calibration.ReportError reporter = (Agilent.CTD.Calibration.ReportError)GetTarget((GcHandleSlot*)__value);
+            ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter = reporter;
 
 
 
@@ -478,17 +465,17 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.ErrorReporter.set"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.ErrorReporter.set"));
             }
 
         }
     }
 
-    internal static unsafe int DeltaAverageFactor__Getter(NativeErrorCorrectionManager* pThis)
+    internal static unsafe int DeltaAverageFactor__Getter(ErrorCorrectionManagerRef* pThis)
     {
         try
         {
-            return ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).DeltaAverageFactor;
+            return ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).DeltaAverageFactor;
 
         }
         catch (Exception ex)
@@ -497,7 +484,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.DeltaAverageFactor.get"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.DeltaAverageFactor.get"));
             }
 
             // Zero is returned on failure, a value that can also be a real factor.
@@ -505,12 +492,12 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void DeltaAverageFactor__Setter(NativeErrorCorrectionManager* pThis, int __value)
+    internal static unsafe void DeltaAverageFactor__Setter(ErrorCorrectionManagerRef* pThis, int __value)
     {
         try
         {
 
-            ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).DeltaAverageFactor = __value;
+            ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).DeltaAverageFactor = __value;
 
         }
         catch (Exception ex)
@@ -520,17 +507,17 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.DeltaAverageFactor.set"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.DeltaAverageFactor.set"));
             }
 
         }
     }
 
-    internal static unsafe void TwoPortCalStrategyPriority__Setter(NativeErrorCorrectionManager* pThis, StringPtrPtr* __value)
+    internal static unsafe void TwoPortCalStrategyPriority__Setter(ErrorCorrectionManagerRef* pThis, StringVector* __value)
     {
         try
         {
-            ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).TwoPortCalStrategyPriority = new List<string>(ToManagedArray(__value));
+            ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).TwoPortCalStrategyPriority = new List<string>(ToManagedArray(__value));
         }
         catch (Exception ex)
         {
@@ -539,18 +526,18 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.TwoPortCalStrategyPriority.set"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.TwoPortCalStrategyPriority.set"));
             }
 
         }
     }
 
-    internal static unsafe void TwoPortECalStrategyPriority__Setter(NativeErrorCorrectionManager* pThis, StringPtrPtr* __value)
+    internal static unsafe void TwoPortECalStrategyPriority__Setter(ErrorCorrectionManagerRef* pThis, StringVector* __value)
     {
         try
         {
 
-            ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).TwoPortECalStrategyPriority = new List<string>(ToManagedArray(__value));
+            ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).TwoPortECalStrategyPriority = new List<string>(ToManagedArray(__value));
         }
         catch (Exception ex)
         {
@@ -559,17 +546,17 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.TwoPortECalStrategyPriority.set"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.TwoPortECalStrategyPriority.set"));
             }
  
         }
     }
 
-    internal static unsafe void TwoPortCalsDualReflectometerOnly__Setter(NativeErrorCorrectionManager* pThis, DevicePortConfigSetPtr* __value)
+    internal static unsafe void TwoPortCalsDualReflectometerOnly__Setter(ErrorCorrectionManagerRef* pThis, StringTree* __value)
     {
         try
         {
-            ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).TwoPortCalsDualReflectometerOnly = new Set<string>(AccessDevicePortConfigSet(__value));
+            ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).TwoPortCalsDualReflectometerOnly = new Set<string>(AccessDevicePortConfigSet(__value));
         }
         catch (Exception ex)
         {
@@ -577,20 +564,20 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.TwoPortCalsDualReflectometerOnly.set"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.TwoPortCalsDualReflectometerOnly.set"));
             }
 
         }
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool SetConnectionPreMeasureState(NativeErrorCorrectionManager* pThis, int index, [MarshalAs(UnmanagedType.U1)] bool state)
+    internal static unsafe bool SetConnectionPreMeasureState(ErrorCorrectionManagerRef* pThis, int index, [MarshalAs(UnmanagedType.U1)] bool state)
     {
         try
         {
             // The bool is marshalled as a single byte, the same as the return values of the other
             // bool exports.
-            return ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).SetConnectionPreMeasureState(index, state);
+            return ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).SetConnectionPreMeasureState(index, state);
            
         }
         catch (Exception ex)
@@ -600,7 +587,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.SetConnectionPreMeasureState"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.SetConnectionPreMeasureState"));
             }
 
             return (bool)(false);
@@ -608,11 +595,11 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool SetStandardOrientationFromConnection(NativeErrorCorrectionManager* pThis, int index)
+    internal static unsafe bool SetStandardOrientationFromConnection(ErrorCorrectionManagerRef* pThis, int index)
     {
         try
         {
-            return ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).SetStandardOrientationFromConnection(index);
+            return ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).SetStandardOrientationFromConnection(index);
         }
         catch (Exception ex)
         {
@@ -621,7 +608,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.SetStandardOrientationFromConnection"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.SetStandardOrientationFromConnection"));
             }
 
             return (bool)(false);
@@ -629,11 +616,11 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool SetMeasurementTriggersComplete(NativeErrorCorrectionManager* pThis, int index)
+    internal static unsafe bool SetMeasurementTriggersComplete(ErrorCorrectionManagerRef* pThis, int index)
     {
         try
         {
-            return ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).SetMeasurementTriggersComplete(index);
+            return ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).SetMeasurementTriggersComplete(index);
         }
         catch (Exception ex)
         {
@@ -642,14 +629,14 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.SetMeasurementTriggersComplete"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.SetMeasurementTriggersComplete"));
             }
 
             return (bool)(false);
         }
     }
 
-    internal static unsafe void InitializeTestsetInterface(NativeErrorCorrectionManager* pThis, TestsetCallbackInterface* tsIntrf)
+    internal static unsafe void InitializeTestsetInterface(ErrorCorrectionManagerRef* pThis, TestsetCallbackInterface* tsIntrf)
     {
         try
         {
@@ -664,7 +651,7 @@ internal partial class Module1
             {
                  target = null;
             }
-            ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).InitializeTestsetInterface(target);
+            ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).InitializeTestsetInterface(target);
         }
         catch (Exception ex)
         {
@@ -673,16 +660,16 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.InitializeTestsetInterface"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.InitializeTestsetInterface"));
             }
         }
     }
 
-    internal static unsafe void ComputeSwitchMatchCorrection(NativeErrorCorrectionManager* pThis, int cal1, int cal2, int vnaPort, int switchPort, int testsetPort)
+    internal static unsafe void ComputeSwitchMatchCorrection(ErrorCorrectionManagerRef* pThis, int cal1, int cal2, int vnaPort, int switchPort, int testsetPort)
     {
         try
         {
-            ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ComputeSwitchMatchCorrection(cal1, cal2, vnaPort, switchPort, testsetPort);
+            ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ComputeSwitchMatchCorrection(cal1, cal2, vnaPort, switchPort, testsetPort);
         }
         catch (Exception ex)
         {
@@ -691,20 +678,20 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.ComputeSwitchMatchCorrection"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.ComputeSwitchMatchCorrection"));
             }
         }
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool AppendConnection(NativeErrorCorrectionManager* pThis, NativeErrorCorrectionManager* manager, int ItsOwnNextPort, [MarshalAs(UnmanagedType.U1)] bool makeCopy)
+    internal static unsafe bool AppendConnection(ErrorCorrectionManagerRef* pThis, ErrorCorrectionManagerRef* manager, int itsOwnNextPort, [MarshalAs(UnmanagedType.U1)] bool makeCopy)
     {
         try
         {
             // The other manager comes from a second native object. The makeCopy argument is passed
             // through unchanged.
-            ErrorCorrectionManager other = (ErrorCorrectionManager)GetTarget((GcRoot*)manager);
-            return ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).AppendConnection(other, ItsOwnNextPort, makeCopy);
+            ErrorCorrectionManager other = (ErrorCorrectionManager)GetTarget((GcHandleSlot*)manager);
+            return ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).AppendConnection(other, itsOwnNextPort, makeCopy);
 
         }
         catch (Exception ex)
@@ -714,21 +701,21 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.AppendConnection"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.AppendConnection"));
             }
 
             return (bool)(false);
         }
     }
 
-    internal static unsafe void AppendConnectionList(NativeErrorCorrectionManager* pThis, NativeErrorCorrectionManager* manager, [MarshalAs(UnmanagedType.U1)] bool makeCopy)
+    internal static unsafe void AppendConnectionList(ErrorCorrectionManagerRef* pThis, ErrorCorrectionManagerRef* manager, [MarshalAs(UnmanagedType.U1)] bool makeCopy)
     {
         try
         {
             // The source manager is resolved from its own native root, and makeCopy is passed
             // through unchanged.
-            ErrorCorrectionManager other = (ErrorCorrectionManager)GetTarget((GcRoot*)manager);
-            ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).AppendConnectionList(other, makeCopy);
+            ErrorCorrectionManager other = (ErrorCorrectionManager)GetTarget((GcHandleSlot*)manager);
+            ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).AppendConnectionList(other, makeCopy);
         }
         catch (Exception ex)
         {
@@ -737,7 +724,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.AppendConnectionList"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.AppendConnectionList"));
             }
 
 
@@ -745,11 +732,11 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool IsSwitchCorrectionAvailable(NativeErrorCorrectionManager* pThis, int vna, int sw, int ts)
+    internal static unsafe bool IsSwitchCorrectionAvailable(ErrorCorrectionManagerRef* pThis, int vna, int sw, int ts)
     {
         try
         {
-            return ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).IsSwitchCorrectionAvailable(vna, sw, ts);
+            return ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).IsSwitchCorrectionAvailable(vna, sw, ts);
         }
        
         catch (Exception ex)
@@ -759,7 +746,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.IsSwitchCorrectionAvailable"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.IsSwitchCorrectionAvailable"));
             }
 
             // False on failure reads the same as correction not being available.
@@ -768,17 +755,17 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool GetValidatedListOfCalMethods(NativeErrorCorrectionManager* pThis, CalibrationParameters_t* calParams, StringPtrPtr* connections, int descriptiveName, StringPtrPtr* returnedList)
+    internal static unsafe bool GetValidatedListOfCalMethods(ErrorCorrectionManagerRef* pThis, CalibrationParameters_t* calParams, StringVector* connections, int descriptiveName, StringVector* returnedList)
     {
         // This is declared outside the try block so the manager can fill it through ref. The
         // result is copied to the native list only after a call that does not throw.
         string[] split = null;
         try
         {
-            bool result = ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).GetValidatedListOfCalMethods(CalInfoInAccessor(calParams), ToManagedArray(connections), descriptiveName, ref split);
+            bool result = ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).GetValidatedListOfCalMethods(CalInfoInAccessor(calParams), ToManagedArray(connections), descriptiveName, ref split);
             // The native list is written before the result is returned. If the call throws,
             // returnedList is left untouched.
-            a(split, returnedList);
+            ToNativeVector(split, returnedList);
             return result;
         }
         catch (Exception ex)
@@ -787,24 +774,24 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetValidatedListOfCalMethods"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetValidatedListOfCalMethods"));
             }
             return (bool)(false);
         }
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool GetValidatedListOfCalMethods(NativeErrorCorrectionManager* pThis, CalibrationParameters_t* calParams, StringPtrPtr* connections, ConnectionPtr* start, int pathLength, [MarshalAs(UnmanagedType.U1)] bool makeCopy, StringPtrPtr* returnedList)
+    internal static unsafe bool GetValidatedListOfCalMethods(ErrorCorrectionManagerRef* pThis, CalibrationParameters_t* calParams, StringVector* connections, ConnectionRef* start, int pathLength, [MarshalAs(UnmanagedType.U1)] bool makeCopy, StringVector* returnedList)
     {
         string[] split = null;
         try
         {
             // The start connection is taken from its own native root and passed to the manager
             // together with the path length and the copy flag.
-            Connection startConnection = (Connection)GetTarget((GcRoot*)start);
-            bool result = ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).GetValidatedListOfCalMethods(CalInfoInAccessor(calParams), ToManagedArray(connections), startConnection, pathLength, makeCopy, ref split);
+            Connection startConnection = (Connection)GetTarget((GcHandleSlot*)start);
+            bool result = ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).GetValidatedListOfCalMethods(CalInfoInAccessor(calParams), ToManagedArray(connections), startConnection, pathLength, makeCopy, ref split);
             // The native list is written only when the manager call completes without throwing.
-            a(split, returnedList);
+            ToNativeVector(split, returnedList);
             return result;
         }
         catch (Exception ex)
@@ -813,13 +800,13 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetValidatedListOfCalMethods"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetValidatedListOfCalMethods"));
             }
             return (bool)(false);
         }
     }
 
-    internal static unsafe void FinalizeNativeObject(NativeErrorCorrectionManager.PriorityListAccess* pThis)
+    internal static unsafe void FinalizeNativeObject(ErrorCorrectionManagerRef.PriorityListAccess* pThis)
     {
         // The priority list accessor keeps its GC handle slot 8 bytes past its start. This offset
         // must follow any change to the native struct layout.
@@ -827,18 +814,18 @@ internal partial class Module1
 
     }
 
-    internal static unsafe void FinalizeNativeObject(TestsetCallbackHolder* pThis)
+    internal static unsafe void FinalizeNativeObject(TestsetCallbackInterface* pThis)
     {
         // The test-set callback holder is released through its base type.
-        a((CallbackHolderBase*)pThis);
+        Destroy((CallbackHolderBase*)pThis);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool RemoveCalStrategies(NativeErrorCorrectionManager* pThis, int numberOfConnections)
+    internal static unsafe bool RemoveCalStrategies(ErrorCorrectionManagerRef* pThis, int numberOfConnections)
     {
         try
         {
-            return ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).RemoveCalStrategies(numberOfConnections);
+            return ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).RemoveCalStrategies(numberOfConnections);
         }
         catch (Exception ex)
         {
@@ -847,7 +834,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.RemoveCalStrategies"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.RemoveCalStrategies"));
             }
 
             // False covers both a refusal by the manager and an exception thrown by it.
@@ -855,11 +842,11 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void RemoveAllCalStrategies(NativeErrorCorrectionManager* pThis)
+    internal static unsafe void RemoveAllCalStrategies(ErrorCorrectionManagerRef* pThis)
     {
         try
         {
-            ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).RemoveAllCalStrategies();
+            ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).RemoveAllCalStrategies();
         }
         catch (Exception ex)
         {
@@ -868,24 +855,24 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.RemoveAllCalStrategies"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.RemoveAllCalStrategies"));
             }
         }
     }
 
-    internal static unsafe void GetAdapterRemovalBaseConnections(NativeErrorCorrectionManager* pThis, StringPtrPtr* baseConnectionNames, CalibrationParameters_t* calParams, int descriptiveName, ConnectionPtr* firstOut, ConnectionPtr* secondOut)
+    internal static unsafe void GetAdapterRemovalBaseConnections(ErrorCorrectionManagerRef* pThis, StringVector* baseConnectionNames, CalibrationParameters_t* calParams, int descriptiveName, ConnectionRef* firstOut, ConnectionRef* secondOut)
     {
         // Both outputs start as null, so the manager may leave either one unset.
         Connection first = null;
         Connection second = null;
         try
         {
-           ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).GetAdapterRemovalBaseConnections(ToManagedArray(baseConnectionNames), CalInfoInAccessor(calParams), descriptiveName, ref first, ref second);
+           ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).GetAdapterRemovalBaseConnections(ToManagedArray(baseConnectionNames), CalInfoInAccessor(calParams), descriptiveName, ref first, ref second);
 
             // The outputs are stored only after the manager returns. On an exception, neither
             // native root is changed.
-            SetTarget((GcRoot*)firstOut, first);
-            SetTarget((GcRoot*)secondOut, second);
+            SetTarget((GcHandleSlot*)firstOut, first);
+            SetTarget((GcHandleSlot*)secondOut, second);
         }
         catch (Exception ex)
         {
@@ -894,7 +881,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcRoot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetAdapterRemovalBaseConnections"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetAdapterRemovalBaseConnections"));
             }
         }
     }

@@ -6,7 +6,7 @@ using Agilent.CTD.Utility;
 
 internal partial class Module1
 {
-    internal unsafe static void a(string[][] rows, db* target)
+    internal unsafe static void ToNativeVector(string[][] rows, StringMatrix* target)
     {
         if (rows != null)
         {
@@ -19,7 +19,7 @@ internal partial class Module1
             startCount = (uint)((*(int*)((nint)target + 8) - *(int*)((nint)target + 4)) / 20);
             // The container is resized to hold the old elements plus one new slot per row, so new
             // rows start at index startCount.
-            qe(target, startCount + length);
+            Resize(target, startCount + length);
             index = 0u;
             // An empty input array leaves the container grown by zero and returns.
             if (0u >= length)
@@ -37,12 +37,12 @@ internal partial class Module1
                 // stops.
                 if (index + startCount >= (uint)((*(int*)((nint)target + 8) - first) / 20))
                 {
-                    h();
+                    HandleInvalidIndex();
                     return;
                 }
                 // Each new slot takes its row's strings; a null row leaves it as created by the
                 // resize.
-                a(rows[(int)index], (at*)(offset + first));
+                ToNativeVector(rows[(int)index], (StringVector*)(offset + first));
                 index++;
                 offset += 20;
                 if (index >= length)
@@ -53,12 +53,12 @@ internal partial class Module1
         }
     }
 
-    internal unsafe static void a(int[][] rows, du* target)
+    internal unsafe static void ToNativeVector(int[][] rows, IntMatrix* target)
     {
         if (rows != null)
         {
             uint index;
-            az* ptr;
+            IntVector* ptr;
             int[] array;
             int offset;
             uint startCount;
@@ -66,7 +66,7 @@ internal partial class Module1
             // Same 20-byte element layout as the string-row overload.
             startCount = (uint)((*(int*)((nint)target + 8) - *(int*)((nint)target + 4)) / 20);
             // Grows the outer container by one slot per input row before any slot is filled.
-            qf(target, startCount + length);
+            Resize(target, startCount + length);
             index = 0u;
             if (0u >= length)
             {
@@ -78,10 +78,10 @@ internal partial class Module1
                 int first = *(int*)((nint)target + 4);
                 if (index + startCount >= (uint)((*(int*)((nint)target + 8) - first) / 20))
                 {
-                    h();
+                    HandleInvalidIndex();
                     return;
                 }
-                ptr = (az*)(offset + first);
+                ptr = (IntVector*)(offset + first);
                 array = rows[(int)index];
                 // A null row leaves its slot as created by the resize.
                 if (array != null)
@@ -89,8 +89,8 @@ internal partial class Module1
                     // Reserves room for the slot's existing int count, (end - begin) >> 2 because
                     // ints are 4 bytes, plus the row length, so the append below does not
                     // reallocate midway.
-                    b(ptr, (uint)(array.Length + (*(int*)((nint)ptr + 8) - *(int*)((nint)ptr + 4) >> 2)));
-                    a((IEnumerable<int>)array, ptr);
+                    Reserve(ptr, (uint)(array.Length + (*(int*)((nint)ptr + 8) - *(int*)((nint)ptr + 4) >> 2)));
+                    AppendRange((IEnumerable<int>)array, ptr);
                 }
                 index++;
                 offset += 20;
@@ -102,13 +102,13 @@ internal partial class Module1
         }
     }
 
-    internal unsafe static ax* a(ax* first, ax* last, ax* dest, am tag)
+    internal unsafe static DoubleMatrix* MoveRange(DoubleMatrix* first, DoubleMatrix* last, DoubleMatrix* dest, IteratorTag tag)
     {
         if ((nint)first != (nint)last)
         {
             // ptr points 8 bytes into the current source element, so ptr - 8 is the element start
             // and ptr - 4, ptr and ptr + 4 are its begin, end and capacity words.
-            ax* ptr = (ax*)((nint)first + 8);
+            DoubleMatrix* ptr = (DoubleMatrix*)((nint)first + 8);
             do
             {
                 // Moving an element onto itself is skipped. Otherwise the destroy step below would
@@ -118,7 +118,7 @@ internal partial class Module1
                     // The destination's old storage is released before its three pointers are
                     // overwritten, so it is not leaked.
                     Tidy(dest);
-                    a((bw*)dest, (bw*)((nint)ptr - 8));
+                    SwapContainerProxy((ContainerBase*)dest, (ContainerBase*)((nint)ptr - 8));
                     *(int*)((nint)dest + 4) = *(int*)((nint)ptr - 4);
                     *(int*)((nint)dest + 8) = *(int*)ptr;
                     *(int*)((nint)dest + 12) = *(int*)((nint)ptr + 4);
@@ -128,19 +128,19 @@ internal partial class Module1
                 }
                 // Source and destination advance together by one 20-byte element. The returned
                 // pointer is one past the last element written.
-                dest = (ax*)((nint)dest + 20);
-                ptr = (ax*)((nint)ptr + 20);
+                dest = (DoubleMatrix*)((nint)dest + 20);
+                ptr = (DoubleMatrix*)((nint)ptr + 20);
             }
             while ((nint)ptr - 8 != (nint)last);
         }
         return dest;
     }
 
-    internal unsafe static av* a(av* first, av* last, av* dest, am tag)
+    internal unsafe static ComplexVector* MoveRange(ComplexVector* first, ComplexVector* last, ComplexVector* dest, IteratorTag tag)
     {
         if ((nint)first != (nint)last)
         {
-            av* ptr = (av*)((nint)first + 8);
+            ComplexVector* ptr = (ComplexVector*)((nint)first + 8);
             do
             {
                 if ((nint)dest != (nint)ptr - 8)
@@ -150,15 +150,15 @@ internal partial class Module1
                     // source's storage.
                     if (*(int*)((nint)dest + 4) != 0)
                     {
-                        a((bw*)dest);
-                        c((void*)*(int*)((nint)dest + 4));
+                        OrphanAll((ContainerBase*)dest);
+                        FreeMemory((void*)*(int*)((nint)dest + 4));
                     }
                     *(int*)((nint)dest + 4) = 0;
                     *(int*)((nint)dest + 8) = 0;
                     *(int*)((nint)dest + 12) = 0;
                     // After the destination takes the source's begin, end and capacity, the source
                     // words are zeroed so two containers never own the same block.
-                    a((bw*)dest, (bw*)((nint)ptr - 8));
+                    SwapContainerProxy((ContainerBase*)dest, (ContainerBase*)((nint)ptr - 8));
                     *(int*)((nint)dest + 4) = *(int*)((nint)ptr - 4);
                     *(int*)((nint)dest + 8) = *(int*)ptr;
                     *(int*)((nint)dest + 12) = *(int*)((nint)ptr + 4);
@@ -166,25 +166,25 @@ internal partial class Module1
                     *(int*)ptr = 0;
                     *(int*)((nint)ptr + 4) = 0;
                 }
-                dest = (av*)((nint)dest + 20);
-                ptr = (av*)((nint)ptr + 20);
+                dest = (ComplexVector*)((nint)dest + 20);
+                ptr = (ComplexVector*)((nint)ptr + 20);
             }
             while ((nint)ptr - 8 != (nint)last);
         }
         return dest;
     }
 
-    internal unsafe static cx* a(cx* first, cx* last, cx* dest, am tag)
+    internal unsafe static ComplexMatrix* MoveRange(ComplexMatrix* first, ComplexMatrix* last, ComplexMatrix* dest, IteratorTag tag)
     {
         if ((nint)first != (nint)last)
         {
-            cx* ptr = (cx*)((nint)first + 8);
+            ComplexMatrix* ptr = (ComplexMatrix*)((nint)first + 8);
             do
             {
                 if ((nint)dest != (nint)ptr - 8)
                 {
-                    c(dest);
-                    a((bw*)dest, (bw*)((nint)ptr - 8));
+                    Tidy(dest);
+                    SwapContainerProxy((ContainerBase*)dest, (ContainerBase*)((nint)ptr - 8));
                     *(int*)((nint)dest + 4) = *(int*)((nint)ptr - 4);
                     *(int*)((nint)dest + 8) = *(int*)ptr;
                     *(int*)((nint)dest + 12) = *(int*)((nint)ptr + 4);
@@ -192,8 +192,8 @@ internal partial class Module1
                     *(int*)ptr = 0;
                     *(int*)((nint)ptr + 4) = 0;
                 }
-                dest = (cx*)((nint)dest + 20);
-                ptr = (cx*)((nint)ptr + 20);
+                dest = (ComplexMatrix*)((nint)dest + 20);
+                ptr = (ComplexMatrix*)((nint)ptr + 20);
             }
             while ((nint)ptr - 8 != (nint)last);
         }
@@ -204,27 +204,27 @@ internal partial class Module1
     /// Copy-constructs self from other. The first two words are zeroed before the shared copy
     /// helper runs, so that helper sees an empty object.
     /// </summary>
-    internal unsafe static eo* a(eo* self, eo* other)
+    internal unsafe static eo* CopyConstruct(eo* self, eo* other)
     {
         *(int*)self = 0;
         *(int*)((nint)self + 4) = 0;
-        a((ck*)self, (ck*)other);
+        AdoptIterator((IteratorBase*)self, (IteratorBase*)other);
         *(int*)((nint)self + 8) = *(int*)((nint)other + 8);
         *(int*)((nint)self + 12) = *(int*)((nint)other + 12);
         return self;
     }
 
-    internal unsafe static eb* a(eb* first, eb* last, eb* dest, am tag)
+    internal unsafe static NamedDoublesMatrix* MoveRange(NamedDoublesMatrix* first, NamedDoublesMatrix* last, NamedDoublesMatrix* dest, IteratorTag tag)
     {
         if ((nint)first != (nint)last)
         {
-            eb* ptr = (eb*)((nint)first + 8);
+            NamedDoublesMatrix* ptr = (NamedDoublesMatrix*)((nint)first + 8);
             do
             {
                 if ((nint)dest != (nint)ptr - 8)
                 {
-                    c(dest);
-                    a((bw*)dest, (bw*)((nint)ptr - 8));
+                    Tidy(dest);
+                    SwapContainerProxy((ContainerBase*)dest, (ContainerBase*)((nint)ptr - 8));
                     *(int*)((nint)dest + 4) = *(int*)((nint)ptr - 4);
                     *(int*)((nint)dest + 8) = *(int*)ptr;
                     *(int*)((nint)dest + 12) = *(int*)((nint)ptr + 4);
@@ -232,25 +232,25 @@ internal partial class Module1
                     *(int*)ptr = 0;
                     *(int*)((nint)ptr + 4) = 0;
                 }
-                dest = (eb*)((nint)dest + 20);
-                ptr = (eb*)((nint)ptr + 20);
+                dest = (NamedDoublesMatrix*)((nint)dest + 20);
+                ptr = (NamedDoublesMatrix*)((nint)ptr + 20);
             }
             while ((nint)ptr - 8 != (nint)last);
         }
         return dest;
     }
 
-    internal unsafe static at* a(at* first, at* last, at* dest, am tag)
+    internal unsafe static StringVector* MoveRange(StringVector* first, StringVector* last, StringVector* dest, IteratorTag tag)
     {
         if ((nint)first != (nint)last)
         {
-            at* ptr = (at*)((nint)first + 8);
+            StringVector* ptr = (StringVector*)((nint)first + 8);
             do
             {
                 if ((nint)dest != (nint)ptr - 8)
                 {
                     Tidy(dest);
-                    a((bw*)dest, (bw*)((nint)ptr - 8));
+                    SwapContainerProxy((ContainerBase*)dest, (ContainerBase*)((nint)ptr - 8));
                     *(int*)((nint)dest + 4) = *(int*)((nint)ptr - 4);
                     *(int*)((nint)dest + 8) = *(int*)ptr;
                     *(int*)((nint)dest + 12) = *(int*)((nint)ptr + 4);
@@ -258,8 +258,8 @@ internal partial class Module1
                     *(int*)ptr = 0;
                     *(int*)((nint)ptr + 4) = 0;
                 }
-                dest = (at*)((nint)dest + 20);
-                ptr = (at*)((nint)ptr + 20);
+                dest = (StringVector*)((nint)dest + 20);
+                ptr = (StringVector*)((nint)ptr + 20);
             }
             while ((nint)ptr - 8 != (nint)last);
         }
@@ -270,7 +270,7 @@ internal partial class Module1
     /// Placement-constructs value at place. A null place is a no-op. If construction throws, flag
     /// stays false and the finally block releases place.
     /// </summary>
-    internal unsafe static void a(fe* allocator, fq* place, fq* value)
+    internal unsafe static void Construct(fe* allocator, fq* place, fq* value)
     {
         fq* ptr = place;
         bool flag = false;
@@ -283,7 +283,7 @@ internal partial class Module1
                 flag = true;
                 return;
             }
-            a(place, value);
+            CopyConstruct(place, value);
             flag = true;
             return;
         }
@@ -291,29 +291,29 @@ internal partial class Module1
         {
             if (!flag)
             {
-                b((void*)ptr, (void*)place);
+                FreePlacement((void*)ptr, (void*)place);
             }
         }
     }
 
-    internal unsafe static az* a(az* first, az* last, az* dest, am tag)
+    internal unsafe static IntVector* MoveRange(IntVector* first, IntVector* last, IntVector* dest, IteratorTag tag)
     {
         if ((nint)first != (nint)last)
         {
-            az* ptr = (az*)((nint)first + 8);
+            IntVector* ptr = (IntVector*)((nint)first + 8);
             do
             {
                 if ((nint)dest != (nint)ptr - 8)
                 {
                     if (*(int*)((nint)dest + 4) != 0)
                     {
-                        a((bw*)dest);
-                        c((void*)*(int*)((nint)dest + 4));
+                        OrphanAll((ContainerBase*)dest);
+                        FreeMemory((void*)*(int*)((nint)dest + 4));
                     }
                     *(int*)((nint)dest + 4) = 0;
                     *(int*)((nint)dest + 8) = 0;
                     *(int*)((nint)dest + 12) = 0;
-                    a((bw*)dest, (bw*)((nint)ptr - 8));
+                    SwapContainerProxy((ContainerBase*)dest, (ContainerBase*)((nint)ptr - 8));
                     *(int*)((nint)dest + 4) = *(int*)((nint)ptr - 4);
                     *(int*)((nint)dest + 8) = *(int*)ptr;
                     *(int*)((nint)dest + 12) = *(int*)((nint)ptr + 4);
@@ -321,8 +321,8 @@ internal partial class Module1
                     *(int*)ptr = 0;
                     *(int*)((nint)ptr + 4) = 0;
                 }
-                dest = (az*)((nint)dest + 20);
-                ptr = (az*)((nint)ptr + 20);
+                dest = (IntVector*)((nint)dest + 20);
+                ptr = (IntVector*)((nint)ptr + 20);
             }
             while ((nint)ptr - 8 != (nint)last);
         }
@@ -333,11 +333,11 @@ internal partial class Module1
     /// Builds a pair-like result: the copied part from source, the word at +8, and a one-byte flag
     /// at +12.
     /// </summary>
-    internal unsafe static gg* a(gg* self, e0* source, bool* flagValue)
+    internal unsafe static gg* Construct(gg* self, e0* source, bool* flagValue)
     {
         *(int*)self = 0;
         *(int*)((nint)self + 4) = 0;
-        a((ck*)self, (ck*)source);
+        AdoptIterator((IteratorBase*)self, (IteratorBase*)source);
         *(int*)((nint)self + 8) = *(int*)((nint)source + 8);
         *(byte*)((nint)self + 12) = *(byte*)flagValue;
         return self;
@@ -346,16 +346,16 @@ internal partial class Module1
     /// <summary>
     /// Moves the range using the allocator stored at offset 16 of the owning container.
     /// </summary>
-    internal unsafe static c8* a(eb* owner, c8* first, c8* last, c8* dest)
+    internal unsafe static NamedDoublesVector* UninitializedCopy(NamedDoublesMatrix* owner, NamedDoublesVector* first, NamedDoublesVector* last, NamedDoublesVector* dest)
     {
-        am tag;
-        tag = default(am);
-        return a(first, last, dest, (gh*)((nint)owner + 16), 0, tag);
+        IteratorTag tag;
+        tag = default(IteratorTag);
+        return UninitializedCopy(first, last, dest, (NamedDoublesVectorAllocator*)((nint)owner + 16), 0, tag);
     }
 
-    internal unsafe static void a(gh* allocator, c8* place, c8* value)
+    internal unsafe static void Construct(NamedDoublesVectorAllocator* allocator, NamedDoublesVector* place, NamedDoublesVector* value)
     {
-        c8* ptr = place;
+        NamedDoublesVector* ptr = place;
         bool flag = false;
         try
         {
@@ -364,7 +364,7 @@ internal partial class Module1
                 flag = true;
                 return;
             }
-            a(place, value);
+            CopyConstruct(place, value);
             flag = true;
             return;
         }
@@ -372,7 +372,7 @@ internal partial class Module1
         {
             if (!flag)
             {
-                b((void*)ptr, (void*)place);
+                FreePlacement((void*)ptr, (void*)place);
             }
         }
     }
@@ -381,15 +381,15 @@ internal partial class Module1
     /// Destroys the elements, frees the block through the allocator at +16, and then clears begin,
     /// end and capacity. An already-empty object only gets its words zeroed.
     /// </summary>
-    internal unsafe static void c(c8* self)
+    internal unsafe static void Tidy(NamedDoublesVector* self)
     {
         if (*(int*)((nint)self + 4) != 0)
         {
-            a((bw*)self);
-            am tag;
-            tag = default(am);
-            a((da*)*(int*)((nint)self + 4), (da*)*(int*)((nint)self + 8), (fj*)((nint)self + 16), tag);
-            c((void*)*(int*)((nint)self + 4));
+            OrphanAll((ContainerBase*)self);
+            IteratorTag tag;
+            tag = default(IteratorTag);
+            DestroyRange((NamedDoubles*)*(int*)((nint)self + 4), (NamedDoubles*)*(int*)((nint)self + 8), (NamedDoublesAllocator*)((nint)self + 16), tag);
+            FreeMemory((void*)*(int*)((nint)self + 4));
         }
         *(int*)((nint)self + 4) = 0;
         *(int*)((nint)self + 8) = 0;
@@ -400,7 +400,7 @@ internal partial class Module1
     /// A null sequence adds nothing. Otherwise each bool is appended in enumeration order, and the
     /// enumerator is disposed even if an append throws.
     /// </summary>
-    internal unsafe static void a(IEnumerable<bool> values, dq* target)
+    internal unsafe static void AppendRange(IEnumerable<bool> values, BoolVector* target)
     {
         if (values == null)
         {
@@ -412,7 +412,7 @@ internal partial class Module1
             while (enumerator.MoveNext())
             {
                 bool current = enumerator.Current;
-                a(target, current);
+                PushBack(target, current);
             }
         }
         finally
@@ -428,15 +428,15 @@ internal partial class Module1
     /// Looks up key in the tree, then builds result from the found position with the flag set to
     /// false.
     /// </summary>
-    internal unsafe static gj* a(ed* tree, gj* result, int* key)
+    internal unsafe static IntSetFindResult* Find(IntTree* tree, IntSetFindResult* result, int* key)
     {
-        a(tree, result, a((fn*)tree, key), false);
+        MakeIteratorPair(tree, result, FindNode((IntTreeBase*)tree, key), false);
         return result;
     }
 
-    internal unsafe static void a(eg* allocator, ax* place, ax* value)
+    internal unsafe static void Construct(DoubleMatrixAllocator* allocator, DoubleMatrix* place, DoubleMatrix* value)
     {
-        ax* ptr = place;
+        DoubleMatrix* ptr = place;
         bool flag = false;
         try
         {
@@ -445,7 +445,7 @@ internal partial class Module1
                 flag = true;
                 return;
             }
-            nx(place, value);
+            CopyConstruct(place, value);
             flag = true;
             return;
         }
@@ -453,14 +453,14 @@ internal partial class Module1
         {
             if (!flag)
             {
-                b((void*)ptr, (void*)place);
+                FreePlacement((void*)ptr, (void*)place);
             }
         }
     }
 
-    internal unsafe static void a(c3* allocator, cx* place, cx* value)
+    internal unsafe static void Construct(ComplexMatrixAllocator* allocator, ComplexMatrix* place, ComplexMatrix* value)
     {
-        cx* ptr = place;
+        ComplexMatrix* ptr = place;
         bool flag = false;
         try
         {
@@ -469,7 +469,7 @@ internal partial class Module1
                 flag = true;
                 return;
             }
-            a(place, value);
+            CopyConstruct(place, value);
             flag = true;
             return;
         }
@@ -477,12 +477,12 @@ internal partial class Module1
         {
             if (!flag)
             {
-                b((void*)ptr, (void*)place);
+                FreePlacement((void*)ptr, (void*)place);
             }
         }
     }
 
-    internal unsafe static void a(ga* allocator, fp* place, er* value)
+    internal unsafe static void Construct(ga* allocator, fp* place, er* value)
     {
         fp* ptr = place;
         bool flag = false;
@@ -493,7 +493,7 @@ internal partial class Module1
                 flag = true;
                 return;
             }
-            a(place, value);
+            CopyConstruct(place, value);
             flag = true;
             return;
         }
@@ -501,12 +501,12 @@ internal partial class Module1
         {
             if (!flag)
             {
-                b((void*)ptr, (void*)place);
+                FreePlacement((void*)ptr, (void*)place);
             }
         }
     }
 
-    internal unsafe static void a(fe* allocator, fq* place, eu* value)
+    internal unsafe static void Construct(fe* allocator, fq* place, eu* value)
     {
         fq* ptr = place;
         bool flag = false;
@@ -517,7 +517,7 @@ internal partial class Module1
                 flag = true;
                 return;
             }
-            a(place, value);
+            CopyConstruct(place, value);
             flag = true;
             return;
         }
@@ -525,7 +525,7 @@ internal partial class Module1
         {
             if (!flag)
             {
-                b((void*)ptr, (void*)place);
+                FreePlacement((void*)ptr, (void*)place);
             }
         }
     }
@@ -534,9 +534,9 @@ internal partial class Module1
     /// Copies the leading int first and then the tree at +4. A throw while copying the tree lets
     /// the finally block release place.
     /// </summary>
-    internal unsafe static void a(gb* allocator, fr* place, e1* value)
+    internal unsafe static void Construct(KeyedIntSetAllocator* allocator, KeyedIntSetStorage* place, KeyedIntSet* value)
     {
-        fr* ptr = place;
+        KeyedIntSetStorage* ptr = place;
         bool flag = false;
         try
         {
@@ -546,30 +546,30 @@ internal partial class Module1
                 return;
             }
             *(int*)place = *(int*)value;
-            d4* ptr2 = (d4*)((nint)place + 4);
-            a((ed*)ptr2, (ed*)((nint)value + 4));
+            IntSet* ptr2 = (IntSet*)((nint)place + 4);
+            CopyTree((IntTree*)ptr2, (IntTree*)((nint)value + 4));
             flag = true;
         }
         finally
         {
             if (!flag)
             {
-                b((void*)ptr, (void*)place);
+                FreePlacement((void*)ptr, (void*)place);
             }
         }
     }
 
-    internal unsafe static c8* a(c8* first, c8* last, c8* dest, am tag)
+    internal unsafe static NamedDoublesVector* MoveRange(NamedDoublesVector* first, NamedDoublesVector* last, NamedDoublesVector* dest, IteratorTag tag)
     {
         if ((nint)first != (nint)last)
         {
-            c8* ptr = (c8*)((nint)first + 8);
+            NamedDoublesVector* ptr = (NamedDoublesVector*)((nint)first + 8);
             do
             {
                 if ((nint)dest != (nint)ptr - 8)
                 {
-                    c(dest);
-                    a((bw*)dest, (bw*)((nint)ptr - 8));
+                    Tidy(dest);
+                    SwapContainerProxy((ContainerBase*)dest, (ContainerBase*)((nint)ptr - 8));
                     *(int*)((nint)dest + 4) = *(int*)((nint)ptr - 4);
                     *(int*)((nint)dest + 8) = *(int*)ptr;
                     *(int*)((nint)dest + 12) = *(int*)((nint)ptr + 4);
@@ -577,8 +577,8 @@ internal partial class Module1
                     *(int*)ptr = 0;
                     *(int*)((nint)ptr + 4) = 0;
                 }
-                dest = (c8*)((nint)dest + 20);
-                ptr = (c8*)((nint)ptr + 20);
+                dest = (NamedDoublesVector*)((nint)dest + 20);
+                ptr = (NamedDoublesVector*)((nint)ptr + 20);
             }
             while ((nint)ptr - 8 != (nint)last);
         }
@@ -586,12 +586,12 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Unlike qj, this keeps the address it started with in original and passes that to the cleanup
+    /// Unlike Construct, this keeps the address it started with in original and passes that to the cleanup
     /// step.
     /// </summary>
-    internal unsafe static void qi(ee* allocator, @do.b* place, @do.b* value)
+    internal unsafe static void ConstructValue(RecordAllocator* allocator, ErrorCorrectionManagerRef.Record* place, ErrorCorrectionManagerRef.Record* value)
     {
-        @do.b* ptr = place;
+        ErrorCorrectionManagerRef.Record* ptr = place;
         void* original = place;
         bool flag = false;
         try
@@ -601,7 +601,7 @@ internal partial class Module1
                 flag = true;
                 return;
             }
-            b(place, value);
+            CopyConstruct(place, value);
             flag = true;
             return;
         }
@@ -609,14 +609,14 @@ internal partial class Module1
         {
             if (!flag)
             {
-                b((void*)ptr, original);
+                FreePlacement((void*)ptr, original);
             }
         }
     }
 
-    internal unsafe static void qj(ee* allocator, @do.b* place, @do.b* value)
+    internal unsafe static void Construct(RecordAllocator* allocator, ErrorCorrectionManagerRef.Record* place, ErrorCorrectionManagerRef.Record* value)
     {
-        @do.b* ptr = place;
+        ErrorCorrectionManagerRef.Record* ptr = place;
         bool flag = false;
         try
         {
@@ -625,7 +625,7 @@ internal partial class Module1
                 flag = true;
                 return;
             }
-            b(place, value);
+            CopyConstruct(place, value);
             flag = true;
             return;
         }
@@ -633,16 +633,16 @@ internal partial class Module1
         {
             if (!flag)
             {
-                b((void*)ptr, (void*)place);
+                FreePlacement((void*)ptr, (void*)place);
             }
         }
     }
 
-    internal unsafe static gj* a(gj* self, fv* source, bool* flagValue)
+    internal unsafe static IntSetFindResult* Construct(IntSetFindResult* self, IntSetIterator* source, bool* flagValue)
     {
         *(int*)self = 0;
         *(int*)((nint)self + 4) = 0;
-        a((ck*)self, (ck*)source);
+        AdoptIterator((IteratorBase*)self, (IteratorBase*)source);
         *(int*)((nint)self + 8) = *(int*)((nint)source + 8);
         *(byte*)((nint)self + 12) = *(byte*)flagValue;
         return self;
@@ -652,18 +652,18 @@ internal partial class Module1
     /// Copies the block [first, last) so that it ends exactly at destEnd, and returns the new
     /// start. For example, 3 elements give 12 bytes, so the copy starts at destEnd - 12.
     /// </summary>
-    internal unsafe static uint* a(uint* first, uint* last, uint* destEnd)
+    internal unsafe static uint* CopyBackward(uint* first, uint* last, uint* destEnd)
     {
         uint* ptr;
         uint byteCount = (uint)(int)(((nint)last - (nint)first >> 2) * 4);
         ptr = (uint*)((nint)destEnd - (int)byteCount);
-        a((void*)ptr, (void*)first, byteCount);
+        MoveMemory((void*)ptr, (void*)first, byteCount);
         return ptr;
     }
 
-    internal unsafe static void qm(eg* allocator, ax* place, ax* value)
+    internal unsafe static void ConstructValue(DoubleMatrixAllocator* allocator, DoubleMatrix* place, DoubleMatrix* value)
     {
-        ax* ptr = place;
+        DoubleMatrix* ptr = place;
         void* original = place;
         bool flag = false;
         try
@@ -673,7 +673,7 @@ internal partial class Module1
                 flag = true;
                 return;
             }
-            nx(place, value);
+            CopyConstruct(place, value);
             flag = true;
             return;
         }
@@ -681,38 +681,38 @@ internal partial class Module1
         {
             if (!flag)
             {
-                b((void*)ptr, original);
+                FreePlacement((void*)ptr, original);
             }
         }
     }
 
     internal unsafe static gl* a(eo* self, gl* result)
     {
-        a(result, (e4*)self);
+        CopyConstruct(result, (e4*)self);
         return result;
     }
 
-    internal unsafe static void a(ct* self)
+    internal unsafe static void Tidy(StringPairVector* self)
     {
         if (*(int*)((nint)self + 4) != 0)
         {
-            a((bw*)self);
-            am tag;
-            tag = default(am);
-            a((a6*)*(int*)((nint)self + 4), (a6*)*(int*)((nint)self + 8), (di*)((nint)self + 16), tag);
-            c((void*)*(int*)((nint)self + 4));
+            OrphanAll((ContainerBase*)self);
+            IteratorTag tag;
+            tag = default(IteratorTag);
+            DestroyRange((StringPair*)*(int*)((nint)self + 4), (StringPair*)*(int*)((nint)self + 8), (StringPairAllocator*)((nint)self + 16), tag);
+            FreeMemory((void*)*(int*)((nint)self + 4));
         }
         *(int*)((nint)self + 4) = 0;
         *(int*)((nint)self + 8) = 0;
         *(int*)((nint)self + 12) = 0;
     }
 
-    internal unsafe static void a(gm* self)
+    internal unsafe static void Destroy(StringVectorMap* self)
     {
-        b((gs*)self);
+        DestroyTree((StringVectorMapTree*)self);
     }
 
-    internal unsafe static void b(gp* self)
+    internal unsafe static void Destroy(gp* self)
     {
     }
 
@@ -720,9 +720,9 @@ internal partial class Module1
     /// Builds an iterator-like result holding the container at word 0 and, at +8, the node pointer
     /// read from the container's +8.
     /// </summary>
-    internal unsafe static go* a(gs* self, go* result)
+    internal unsafe static StringVectorMapIterator* End(StringVectorMapTree* self, StringVectorMapIterator* result)
     {
-        gv.a* ptr = (gv.a*)(*(int*)((nint)self + 8));
+        StringVectorMapNodeBase.Node* ptr = (StringVectorMapNodeBase.Node*)(*(int*)((nint)self + 8));
         *(int*)((nint)result + 4) = 0;
         *(int*)((nint)result + 8) = (int)ptr;
         *(int*)result = *(int*)self;
@@ -733,42 +733,42 @@ internal partial class Module1
     /// Node layout: the three link pointers sit at offsets 0, 4 and 8, the value at 12, and
     /// single-byte fields at 36 and 37.
     /// </summary>
-    internal unsafe static sbyte* h(gv.a* node)
+    internal unsafe static sbyte* IsNil(StringVectorMapNodeBase.Node* node)
     {
         return (sbyte*)((nint)node + 37);
     }
 
-    internal unsafe static gt* g(gv.a* node)
+    internal unsafe static StringVectorMapValue* Value(StringVectorMapNodeBase.Node* node)
     {
-        return (gt*)((nint)node + 12);
+        return (StringVectorMapValue*)((nint)node + 12);
     }
 
-    internal unsafe static gv.a** f(gv.a* node)
+    internal unsafe static StringVectorMapNodeBase.Node** Left(StringVectorMapNodeBase.Node* node)
     {
-        return (gv.a**)node;
+        return (StringVectorMapNodeBase.Node**)node;
     }
 
-    internal unsafe static gv.a** e(gv.a* node)
+    internal unsafe static StringVectorMapNodeBase.Node** Parent(StringVectorMapNodeBase.Node* node)
     {
-        return (gv.a**)((nint)node + 4);
+        return (StringVectorMapNodeBase.Node**)((nint)node + 4);
     }
 
-    internal unsafe static gv.a** d(gv.a* node)
+    internal unsafe static StringVectorMapNodeBase.Node** Right(StringVectorMapNodeBase.Node* node)
     {
-        return (gv.a**)((nint)node + 8);
+        return (StringVectorMapNodeBase.Node**)((nint)node + 8);
     }
 
-    internal unsafe static void a(gx* allocator, gv.a* node, uint count)
+    internal unsafe static void Deallocate(StringVectorMapNodeAllocator* allocator, StringVectorMapNodeBase.Node* node, uint count)
     {
-        c((void*)node);
+        FreeMemory((void*)node);
     }
 
-    internal unsafe static void a(gy* self)
+    internal unsafe static void DestroyProxy(ContainerHolder* self)
     {
-        c((bw*)self);
+        Destroy((ContainerBase*)self);
     }
 
-    internal unsafe static sbyte* b(gv.a* node)
+    internal unsafe static sbyte* Color(StringVectorMapNodeBase.Node* node)
     {
         return (sbyte*)((nint)node + 36);
     }
@@ -776,16 +776,16 @@ internal partial class Module1
     /// <summary>
     /// Returns the address of the second link word of the node stored at +8 of the container.
     /// </summary>
-    internal unsafe static gv.a** qp(gs* self)
+    internal unsafe static StringVectorMapNodeBase.Node** Root(StringVectorMapTree* self)
     {
-        return (gv.a**)(*(int*)((nint)self + 8) + 4);
+        return (StringVectorMapNodeBase.Node**)(*(int*)((nint)self + 8) + 4);
     }
 
     /// <summary>
     /// Converts each 20-byte element to a managed string array. The result length is fixed from the
     /// size at entry.
     /// </summary>
-    internal unsafe static string[][] pr(db* source)
+    internal unsafe static string[][] ToManagedArray(StringMatrix* source)
     {
         uint index;
         int count;
@@ -803,10 +803,10 @@ internal partial class Module1
         {
             if (index >= (uint)count)
             {
-                h();
+                HandleInvalidIndex();
                 break;
             }
-            at* ptr = (at*)(offset + first);
+            StringVector* ptr = (StringVector*)(offset + first);
             array[(int)index] = ToManagedArray(ptr);
             index++;
             offset += 20;
@@ -822,39 +822,39 @@ internal partial class Module1
         return array;
     }
 
-    internal unsafe static gt* a(gt* self)
+    internal unsafe static StringVectorMapValue* AddressOf(StringVectorMapValue* self)
     {
         return self;
     }
 
-    internal unsafe static void a(gu* allocator, gt* value)
+    internal unsafe static void Destroy(StringVectorMapValueAllocator* allocator, StringVectorMapValue* value)
     {
-        qq(value);
+        Destroy(value);
     }
 
-    internal unsafe static x4 a(gz* self)
+    internal unsafe static RefreshService GetRefreshService(RefreshServiceRef* self)
     {
-        return (x4)GetTarget((j*)self);
+        return (RefreshService)GetTarget((GcHandleSlot*)self);
     }
 
     /// <summary>
-    /// Lazily creates one shared wrapper in a8 on first call. It holds a GCHandle to x4.a(), and
+    /// Lazily creates one shared wrapper in a8 on first call. It holds a GCHandle to RefreshService.a(), and
     /// the same pointer is returned on every later call.
     /// </summary>
-    internal unsafe static gz* au()
+    internal unsafe static RefreshServiceRef* GetRefreshServiceInstance()
     {
-        if (a8 == null)
+        if (RefreshServiceSlot == null)
         {
-            gz* ptr = (gz*)a(4u);
+            RefreshServiceRef* ptr = (RefreshServiceRef*)AllocateMemory(4u);
             bool flag = false;
-            gz* value;
+            RefreshServiceRef* value;
             try
             {
                 // If the 4-byte allocation returned null, a8 is set to null, so the next call
                 // tries again.
                 if (ptr != null)
                 {
-                    IntPtr handle = (nint)GCHandle.Alloc(x4.a());
+                    IntPtr handle = (nint)GCHandle.Alloc(RefreshService.GetInstance());
                     *(int*)ptr = (int)handle.ToPointer();
                     value = ptr;
                 }
@@ -870,72 +870,72 @@ internal partial class Module1
                 // leaves this method.
                 if (!flag)
                 {
-                    c((void*)ptr);
+                    FreeMemory((void*)ptr);
                 }
             }
-            a8 = value;
+            RefreshServiceSlot = value;
         }
-        return a8;
+        return RefreshServiceSlot;
     }
 
     /// <summary>
     /// Any exception thrown by b() is caught and discarded here, so it never reaches native code.
     /// </summary>
-    internal unsafe static void qr(gz* self)
+    internal unsafe static void Refresh(RefreshServiceRef* self)
     {
         try
         {
-            ((x4)GetTarget((j*)self)).b();
+            ((RefreshService)GetTarget((GcHandleSlot*)self)).Refresh();
         }
         catch (Exception)
         {
         }
     }
 
-    internal unsafe static aq* a(aq* self, aq* other)
+    internal unsafe static ReportErrorRef* Assign(ReportErrorRef* self, ReportErrorRef* other)
     {
         if ((nint)other == (nint)self)
         {
             return self;
         }
-        Assign((f*)self, (f*)other);
+        Assign((ObjectRef*)self, (ObjectRef*)other);
         return self;
     }
 
     /// <summary>
     /// Constructs the wrapper by storing a GCHandle to a new ReportError in the first word.
     /// </summary>
-    internal unsafe static aq* lg(aq* self)
+    internal unsafe static ReportErrorRef* Construct(ReportErrorRef* self)
     {
         IntPtr value = (nint)GCHandle.Alloc(new ReportError());
         *(int*)self = (int)value.ToPointer();
         return self;
     }
 
-    internal unsafe static void a(aq* self, ao* error)
+    internal unsafe static void AddError(ReportErrorRef* self, ErrorConditionRef* error)
     {
-        ErrorCondition value = (ErrorCondition)GetTarget((j*)((nint)error + 4));
-        ((ReportError)GetTarget((j*)self)).Errors.AddError(value);
+        ErrorCondition value = (ErrorCondition)GetTarget((GcHandleSlot*)((nint)error + 4));
+        ((ReportError)GetTarget((GcHandleSlot*)self)).Errors.AddError(value);
     }
 
     /// <summary>
     /// Replaces the queue contents with the native error list. Entries are 8 bytes, with the
     /// managed handle at +4.
     /// </summary>
-    internal unsafe static void qs(aq* self, g0* errors)
+    internal unsafe static void SetErrors(ReportErrorRef* self, ErrorConditionRefVector* errors)
     {
         uint index;
         int count;
         int first;
-        LimitedQueue<ErrorCondition> limitedQueue = ((ReportError)GetTarget((j*)self)).Errors;
+        LimitedQueue<ErrorCondition> limitedQueue = ((ReportError)GetTarget((GcHandleSlot*)self)).Errors;
         ((Queue<ErrorCondition>)limitedQueue).Clear();
-        ao* entry;
+        ErrorConditionRef* entry;
         uint requested = (uint)(*(int*)((nint)errors + 8) - *(int*)((nint)errors + 4) >> 3);
         // The queue limit is raised only when it is smaller than the incoming count, so existing
         // larger limits are kept.
-        if (limitedQueue.a() < (int)requested)
+        if (limitedQueue.GetLimit() < (int)requested)
         {
-            limitedQueue.a(*(int*)((nint)errors + 8) - *(int*)((nint)errors + 4) >> 3);
+            limitedQueue.SetLimit(*(int*)((nint)errors + 8) - *(int*)((nint)errors + 4) >> 3);
         }
         index = 0u;
         first = *(int*)((nint)errors + 4);
@@ -949,11 +949,11 @@ internal partial class Module1
         {
             if (index >= (uint)count)
             {
-                h();
+                HandleInvalidIndex();
                 break;
             }
-            entry = (ao*)((int)(index * 8u) + first);
-            limitedQueue.AddError((ErrorCondition)GetTarget((j*)((nint)entry + 4)));
+            entry = (ErrorConditionRef*)((int)(index * 8u) + first);
+            limitedQueue.AddError((ErrorCondition)GetTarget((GcHandleSlot*)((nint)entry + 4)));
             index++;
             // Begin and end are re-read each pass, so a change in size during enqueue ends the
             // loop.
@@ -970,55 +970,55 @@ internal partial class Module1
     /// Releases each entry's handle at +4, frees the block, and zeroes begin, end and capacity. An
     /// empty vector only gets zeroed.
     /// </summary>
-    internal unsafe static void a(g0* self)
+    internal unsafe static void Tidy(ErrorConditionRefVector* self)
     {
         if (*(int*)((nint)self + 4) != 0)
         {
-            a((bw*)self);
-            ao* current;
-            ao* end = (ao*)(*(int*)((nint)self + 8));
-            current = (ao*)(*(int*)((nint)self + 4));
+            OrphanAll((ContainerBase*)self);
+            ErrorConditionRef* current;
+            ErrorConditionRef* end = (ErrorConditionRef*)(*(int*)((nint)self + 8));
+            current = (ErrorConditionRef*)(*(int*)((nint)self + 4));
             if (current != end)
             {
                 do
                 {
-                    Destroy((f*)((nint)current + 4));
-                    current = (ao*)((nint)current + 8);
+                    Destroy((ObjectRef*)((nint)current + 4));
+                    current = (ErrorConditionRef*)((nint)current + 8);
                 }
                 while (current != end);
             }
-            c((void*)*(int*)((nint)self + 4));
+            FreeMemory((void*)*(int*)((nint)self + 4));
         }
         *(int*)((nint)self + 4) = 0;
         *(int*)((nint)self + 8) = 0;
         *(int*)((nint)self + 12) = 0;
     }
 
-    internal unsafe static void a(g0* self, ao* first, ao* last)
+    internal unsafe static void DestroyRange(ErrorConditionRefVector* self, ErrorConditionRef* first, ErrorConditionRef* last)
     {
         if (first != last)
         {
             do
             {
-                Destroy((f*)((nint)first + 4));
-                first = (ao*)((nint)first + 8);
+                Destroy((ObjectRef*)((nint)first + 4));
+                first = (ErrorConditionRef*)((nint)first + 8);
             }
             while (first != last);
         }
     }
 
-    internal unsafe static void a(g2* allocator, ao* item, uint count)
+    internal unsafe static void Deallocate(ErrorConditionRefAllocator* allocator, ErrorConditionRef* item, uint count)
     {
-        c((void*)item);
+        FreeMemory((void*)item);
     }
 
     /// <summary>
     /// Appends a copy of item. When item points inside this vector's own storage, its index is
     /// taken first, because growing may move the storage and leave item pointing at freed memory.
     /// </summary>
-    internal unsafe static void a(g0* self, ao* item)
+    internal unsafe static void PushBack(ErrorConditionRefVector* self, ErrorConditionRef* item)
     {
-        ao* slot;
+        ErrorConditionRef* slot;
         uint end = (uint)(*(int*)((nint)self + 8));
         int inside;
         // The item counts as inside when begin <= item < end.
@@ -1030,26 +1030,26 @@ internal partial class Module1
         {
             inside = 0;
         }
-        ao* slotCopy;
+        ErrorConditionRef* slotCopy;
         if ((byte)inside != 0)
         {
             nint index = (nint)item - *(int*)((nint)self + 4) >> 3;
             // Storage is grown by one only when end equals capacity, meaning it is full.
             if ((int)end == *(int*)((nint)self + 12))
             {
-                b(self, 1u);
+                ReserveAdditional(self, 1u);
             }
             // The source is recomputed from the possibly new begin, using the index saved before
             // growth.
-            ao* source = (ao*)(index * 8 + *(int*)((nint)self + 4));
-            slot = (ao*)(*(int*)((nint)self + 8));
+            ErrorConditionRef* source = (ErrorConditionRef*)(index * 8 + *(int*)((nint)self + 4));
+            slot = (ErrorConditionRef*)(*(int*)((nint)self + 8));
             slotCopy = slot;
             bool flag = false;
             try
             {
                 if (slot != null)
                 {
-                    b(slot, source);
+                    CopyConstruct(slot, source);
                 }
                 flag = true;
             }
@@ -1057,7 +1057,7 @@ internal partial class Module1
             {
                 if (!flag)
                 {
-                    b((void*)slotCopy, (void*)slot);
+                    FreePlacement((void*)slotCopy, (void*)slot);
                 }
             }
             *(int*)((nint)self + 8) = *(int*)((nint)self + 8) + 8;
@@ -1066,16 +1066,16 @@ internal partial class Module1
         {
             if ((int)end == *(int*)((nint)self + 12))
             {
-                b(self, 1u);
+                ReserveAdditional(self, 1u);
             }
-            slot = (ao*)(*(int*)((nint)self + 8));
+            slot = (ErrorConditionRef*)(*(int*)((nint)self + 8));
             slotCopy = slot;
             bool flag2 = false;
             try
             {
                 if (slot != null)
                 {
-                    b(slot, item);
+                    CopyConstruct(slot, item);
                 }
                 flag2 = true;
             }
@@ -1083,7 +1083,7 @@ internal partial class Module1
             {
                 if (!flag2)
                 {
-                    b((void*)slotCopy, (void*)slot);
+                    FreePlacement((void*)slotCopy, (void*)slot);
                 }
             }
             *(int*)((nint)self + 8) = *(int*)((nint)self + 8) + 8;
@@ -1094,7 +1094,7 @@ internal partial class Module1
     /// Computes a new capacity: grow by half, but never below requested. For example, capacity 10
     /// gives 15; with requested 20 the result is 20.
     /// </summary>
-    internal unsafe static uint qt(g0* self, uint requested)
+    internal unsafe static uint CalculateGrowth(ErrorConditionRefVector* self, uint requested)
     {
         uint result;
         uint capacity = (uint)(*(int*)((nint)self + 12) - *(int*)((nint)self + 4) >> 3);
@@ -1117,9 +1117,9 @@ internal partial class Module1
         return result2;
     }
 
-    internal unsafe static void a(g2* allocator, ao* place, ao* value)
+    internal unsafe static void Construct(ErrorConditionRefAllocator* allocator, ErrorConditionRef* place, ErrorConditionRef* value)
     {
-        ao* ptr = place;
+        ErrorConditionRef* ptr = place;
         bool flag = false;
         try
         {
@@ -1128,7 +1128,7 @@ internal partial class Module1
                 flag = true;
                 return;
             }
-            b(place, value);
+            CopyConstruct(place, value);
             flag = true;
             return;
         }
@@ -1136,50 +1136,50 @@ internal partial class Module1
         {
             if (!flag)
             {
-                b((void*)ptr, (void*)place);
+                FreePlacement((void*)ptr, (void*)place);
             }
         }
     }
 
-    internal unsafe static ao* a(g0* self, ao* first, ao* last, ao* dest)
+    internal unsafe static ErrorConditionRef* UninitializedCopy(ErrorConditionRefVector* self, ErrorConditionRef* first, ErrorConditionRef* last, ErrorConditionRef* dest)
     {
-        am tag;
-        tag = default(am);
+        IteratorTag tag;
+        tag = default(IteratorTag);
         // Moves the range using the allocator at offset 16 of self.
-        return a(first, last, dest, (g2*)((nint)self + 16), 0, tag);
+        return UninitializedCopy(first, last, dest, (ErrorConditionRefAllocator*)((nint)self + 16), 0, tag);
     }
 
-    internal unsafe static void om(ao* self)
+    internal unsafe static void Destroy(ErrorConditionRef* self)
     {
-        Destroy((f*)((nint)self + 4));
+        Destroy((ObjectRef*)((nint)self + 4));
     }
 
-    internal unsafe static void a(g2* allocator, ao* item)
+    internal unsafe static void Destroy(ErrorConditionRefAllocator* allocator, ErrorConditionRef* item)
     {
-        Destroy((f*)((nint)item + 4));
+        Destroy((ObjectRef*)((nint)item + 4));
     }
 
     /// <summary>
     /// Each constructor stores a GCHandle to a new managed segment in the first word, and that
     /// handle is the only link to the managed object.
     /// </summary>
-    internal unsafe static ar* a(ar* self, double start, double stop, int points)
+    internal unsafe static FrequencySegmentRef* Construct(FrequencySegmentRef* self, double start, double stop, int points)
     {
-        IntPtr value = (nint)GCHandle.Alloc(new zf(start, stop, points));
+        IntPtr value = (nint)GCHandle.Alloc(new FrequencySegment(start, stop, points));
         *(int*)self = (int)value.ToPointer();
         return self;
     }
 
-    internal unsafe static ar* a(ar* self, double start, double stop, int points, ar.EMSegmentType segmentType)
+    internal unsafe static FrequencySegmentRef* Construct(FrequencySegmentRef* self, double start, double stop, int points, FrequencySegmentRef.EMSegmentType segmentType)
     {
-        IntPtr value = (nint)GCHandle.Alloc(new zf(start, stop, points, segmentType));
+        IntPtr value = (nint)GCHandle.Alloc(new FrequencySegment(start, stop, points, segmentType));
         *(int*)self = (int)value.ToPointer();
         return self;
     }
 
-    internal unsafe static ar* a(ar* self, au* source)
+    internal unsafe static FrequencySegmentRef* Construct(FrequencySegmentRef* self, DoubleVector* source)
     {
-        IntPtr value = (nint)GCHandle.Alloc(new zf(mu(source)));
+        IntPtr value = (nint)GCHandle.Alloc(new FrequencySegment(ToManagedArray(source)));
         *(int*)self = (int)value.ToPointer();
         return self;
     }
@@ -1188,103 +1188,103 @@ internal partial class Module1
     /// Copy-constructs self. A null source gives a null self; otherwise self receives the j()
     /// result of the other segment, not the same object.
     /// </summary>
-    internal unsafe static void b(ar* self, ar* other)
+    internal unsafe static void CopyConstruct(FrequencySegmentRef* self, FrequencySegmentRef* other)
     {
-        if (GetTarget((j*)other) == null)
+        if (GetTarget((GcHandleSlot*)other) == null)
         {
-            SetTarget((j*)self, (object)null);
+            SetTarget((GcHandleSlot*)self, (object)null);
             return;
         }
-        zf segment = (zf)GetTarget((j*)other);
-        SetTarget((j*)self, (object)segment.j());
+        FrequencySegment segment = (FrequencySegment)GetTarget((GcHandleSlot*)other);
+        SetTarget((GcHandleSlot*)self, (object)segment.Clone());
     }
 
-    internal unsafe static ar* a(ar* self, ar* other)
+    internal unsafe static FrequencySegmentRef* Assign(FrequencySegmentRef* self, FrequencySegmentRef* other)
     {
         // Self-assignment returns early and leaves the stored object as it is.
         if ((nint)other == (nint)self)
         {
             return self;
         }
-        if (GetTarget((j*)other) == null)
+        if (GetTarget((GcHandleSlot*)other) == null)
         {
-            SetTarget((j*)self, (object)null);
+            SetTarget((GcHandleSlot*)self, (object)null);
             return self;
         }
-        zf segment = (zf)GetTarget((j*)other);
-        SetTarget((j*)self, (object)segment.j());
+        FrequencySegment segment = (FrequencySegment)GetTarget((GcHandleSlot*)other);
+        SetTarget((GcHandleSlot*)self, (object)segment.Clone());
         return self;
     }
 
-    internal unsafe static ar.EMSegmentType d(ar* self)
+    internal unsafe static FrequencySegmentRef.EMSegmentType GetSegmentType(FrequencySegmentRef* self)
     {
-        return ((zf)GetTarget((j*)self)).e();
+        return ((FrequencySegment)GetTarget((GcHandleSlot*)self)).GetSegmentType();
     }
 
-    internal unsafe static int c(ar* self)
+    internal unsafe static int GetNumberOfPoints(FrequencySegmentRef* self)
     {
-        return ((zf)GetTarget((j*)self)).f();
+        return ((FrequencySegment)GetTarget((GcHandleSlot*)self)).GetNumberOfPoints();
     }
 
-    internal unsafe static double b(ar* self)
+    internal unsafe static double GetStartFrequency(FrequencySegmentRef* self)
     {
-        return ((zf)GetTarget((j*)self)).g();
+        return ((FrequencySegment)GetTarget((GcHandleSlot*)self)).GetStartFrequency();
     }
 
-    internal unsafe static double a(ar* self)
+    internal unsafe static double GetStopFrequency(FrequencySegmentRef* self)
     {
-        return ((zf)GetTarget((j*)self)).h();
+        return ((FrequencySegment)GetTarget((GcHandleSlot*)self)).GetStopFrequency();
     }
 
     /// <summary>
     /// Both values come from one managed call and are then written through the two output pointers.
     /// </summary>
-    internal unsafe static void a(ar* self, double* firstOut, double* secondOut)
+    internal unsafe static void GetFrequencyRange(FrequencySegmentRef* self, double* firstOut, double* secondOut)
     {
         double secondValue = default(double);
         double firstValue = default(double);
-        ((zf)GetTarget((j*)self)).e(ref firstValue, ref secondValue);
+        ((FrequencySegment)GetTarget((GcHandleSlot*)self)).GetFrequencyRange(ref firstValue, ref secondValue);
         *firstOut = firstValue;
         *secondOut = secondValue;
     }
 
-    internal unsafe static double a(ar* self, int index)
+    internal unsafe static double GetFrequency(FrequencySegmentRef* self, int index)
     {
-        return ((zf)GetTarget((j*)self)).e(index);
+        return ((FrequencySegment)GetTarget((GcHandleSlot*)self)).GetFrequency(index);
     }
 
     /// <summary>
     /// U1 marshals the bool as a single byte for native callers.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool qv(ar* self, ar* other)
+    internal unsafe static bool IsEqual(FrequencySegmentRef* self, FrequencySegmentRef* other)
     {
-        zf segment = (zf)GetTarget((j*)other);
-        return ((zf)GetTarget((j*)self)).f(segment);
+        FrequencySegment segment = (FrequencySegment)GetTarget((GcHandleSlot*)other);
+        return ((FrequencySegment)GetTarget((GcHandleSlot*)self)).IsEqual(segment);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool a(ar* self, ar* other, double tolerance)
+    internal unsafe static bool IsEqual(FrequencySegmentRef* self, FrequencySegmentRef* other, double tolerance)
     {
-        zf segment = (zf)GetTarget((j*)other);
-        return ((zf)GetTarget((j*)self)).e(segment, tolerance);
+        FrequencySegment segment = (FrequencySegment)GetTarget((GcHandleSlot*)other);
+        return ((FrequencySegment)GetTarget((GcHandleSlot*)self)).IsEqual(segment, tolerance);
     }
 
-    internal unsafe static void qx(ar* self)
+    internal unsafe static void Destroy(FrequencySegmentRef* self)
     {
-        Destroy((f*)self);
+        Destroy((ObjectRef*)self);
     }
 
-    internal unsafe static @as* a(@as* self)
+    internal unsafe static FrequencySegmentListRef* Construct(FrequencySegmentListRef* self)
     {
-        IntPtr value = (nint)GCHandle.Alloc(new zg());
+        IntPtr value = (nint)GCHandle.Alloc(new FrequencySegmentList());
         *(int*)self = (int)value.ToPointer();
         return self;
     }
 
-    internal unsafe static @as* b(@as* self, ar* segment)
+    internal unsafe static FrequencySegmentListRef* Construct(FrequencySegmentListRef* self, FrequencySegmentRef* segment)
     {
-        IntPtr value = (nint)GCHandle.Alloc(new zg((zf)GetTarget((j*)segment)));
+        IntPtr value = (nint)GCHandle.Alloc(new FrequencySegmentList((FrequencySegment)GetTarget((GcHandleSlot*)segment)));
         *(int*)self = (int)value.ToPointer();
         return self;
     }
@@ -1293,65 +1293,65 @@ internal partial class Module1
     /// Copy-constructs from another list with the same null rule as the segment copy: a null source
     /// gives a null self.
     /// </summary>
-    internal unsafe static void b(@as* self, @as* other)
+    internal unsafe static void CopyConstruct(FrequencySegmentListRef* self, FrequencySegmentListRef* other)
     {
-        if (GetTarget((j*)other) == null)
+        if (GetTarget((GcHandleSlot*)other) == null)
         {
-            SetTarget((j*)self, (object)null);
+            SetTarget((GcHandleSlot*)self, (object)null);
             return;
         }
-        zg segmentList = (zg)GetTarget((j*)other);
-        SetTarget((j*)self, (object)segmentList.k());
+        FrequencySegmentList segmentList = (FrequencySegmentList)GetTarget((GcHandleSlot*)other);
+        SetTarget((GcHandleSlot*)self, (object)segmentList.Clone());
     }
 
-    internal unsafe static @as* a(@as* self, @as* other)
+    internal unsafe static FrequencySegmentListRef* Assign(FrequencySegmentListRef* self, FrequencySegmentListRef* other)
     {
         if ((nint)other == (nint)self)
         {
             return self;
         }
-        if (GetTarget((j*)other) == null)
+        if (GetTarget((GcHandleSlot*)other) == null)
         {
-            SetTarget((j*)self, (object)null);
+            SetTarget((GcHandleSlot*)self, (object)null);
             return self;
         }
-        zg segmentList = (zg)GetTarget((j*)other);
-        SetTarget((j*)self, (object)segmentList.k());
+        FrequencySegmentList segmentList = (FrequencySegmentList)GetTarget((GcHandleSlot*)other);
+        SetTarget((GcHandleSlot*)self, (object)segmentList.Clone());
         return self;
     }
 
-    internal unsafe static int c(@as* self)
+    internal unsafe static int GetNumberOfSegments(FrequencySegmentListRef* self)
     {
-        return ((zg)GetTarget((j*)self)).i();
+        return ((FrequencySegmentList)GetTarget((GcHandleSlot*)self)).GetNumberOfSegments();
     }
 
-    internal unsafe static int nz(@as* self)
+    internal unsafe static int GetNumberOfPoints(FrequencySegmentListRef* self)
     {
-        return ((zg)GetTarget((j*)self)).j();
+        return ((FrequencySegmentList)GetTarget((GcHandleSlot*)self)).GetNumberOfPoints();
     }
 
-    internal unsafe static void a(@as* self, ar* segment)
+    internal unsafe static void AddSegment(FrequencySegmentListRef* self, FrequencySegmentRef* segment)
     {
-        zf value = (zf)GetTarget((j*)segment);
-        ((zg)GetTarget((j*)self)).g(value);
+        FrequencySegment value = (FrequencySegment)GetTarget((GcHandleSlot*)segment);
+        ((FrequencySegmentList)GetTarget((GcHandleSlot*)self)).Add(value);
     }
 
-    internal unsafe static void a(@as* self, int index)
+    internal unsafe static void RemoveSegment(FrequencySegmentListRef* self, int index)
     {
-        ((zg)GetTarget((j*)self)).h(index);
+        ((FrequencySegmentList)GetTarget((GcHandleSlot*)self)).RemoveAt(index);
     }
 
-    internal unsafe static void a(@as* self, int index, ar* segment)
+    internal unsafe static void InsertSegment(FrequencySegmentListRef* self, int index, FrequencySegmentRef* segment)
     {
-        zf value = (zf)GetTarget((j*)segment);
-        ((zg)GetTarget((j*)self)).h(index, value);
+        FrequencySegment value = (FrequencySegment)GetTarget((GcHandleSlot*)segment);
+        ((FrequencySegmentList)GetTarget((GcHandleSlot*)self)).Insert(index, value);
     }
 
-    internal unsafe static void a(@as* self, double* firstOut, double* secondOut)
+    internal unsafe static void GetFrequencyRange(FrequencySegmentListRef* self, double* firstOut, double* secondOut)
     {
         double secondValue = default(double);
         double firstValue = default(double);
-        ((zg)GetTarget((j*)self)).g(ref firstValue, ref secondValue);
+        ((FrequencySegmentList)GetTarget((GcHandleSlot*)self)).GetFrequencyRange(ref firstValue, ref secondValue);
         *firstOut = firstValue;
         *secondOut = secondValue;
     }
@@ -1360,57 +1360,57 @@ internal partial class Module1
     /// The managed by-ref flag is copied out through flagOut after the call returns.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool a(@as* self, @as* other, double tolerance, bool* flagOut)
+    internal unsafe static bool IsEqual(FrequencySegmentListRef* self, FrequencySegmentListRef* other, double tolerance, bool* flagOut)
     {
         bool result;
         bool flag = false;
-        zg segmentList = (zg)GetTarget((j*)other);
-        result = ((zg)GetTarget((j*)self)).g(segmentList, tolerance, ref flag);
+        FrequencySegmentList segmentList = (FrequencySegmentList)GetTarget((GcHandleSlot*)other);
+        result = ((FrequencySegmentList)GetTarget((GcHandleSlot*)self)).IsEqual(segmentList, tolerance, ref flag);
         *flagOut = flag;
         return result;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool ra(@as* self, @as* other)
+    internal unsafe static bool IsEqual(FrequencySegmentListRef* self, FrequencySegmentListRef* other)
     {
-        zg segmentList = (zg)GetTarget((j*)other);
-        return ((zg)GetTarget((j*)self)).h(segmentList);
+        FrequencySegmentList segmentList = (FrequencySegmentList)GetTarget((GcHandleSlot*)other);
+        return ((FrequencySegmentList)GetTarget((GcHandleSlot*)self)).IsEqual(segmentList);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool a(@as* self, @as* other, double tolerance)
+    internal unsafe static bool IsEqual(FrequencySegmentListRef* self, FrequencySegmentListRef* other, double tolerance)
     {
-        zg segmentList = (zg)GetTarget((j*)other);
-        return ((zg)GetTarget((j*)self)).g(segmentList, tolerance);
+        FrequencySegmentList segmentList = (FrequencySegmentList)GetTarget((GcHandleSlot*)other);
+        return ((FrequencySegmentList)GetTarget((GcHandleSlot*)self)).IsEqual(segmentList, tolerance);
     }
 
-    internal unsafe static double rb(@as* self, int index)
+    internal unsafe static double GetFrequency(FrequencySegmentListRef* self, int index)
     {
-        return ((zg)GetTarget((j*)self)).j(index);
+        return ((FrequencySegmentList)GetTarget((GcHandleSlot*)self)).GetFrequency(index);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool qy(@as* self)
+    internal unsafe static bool IsEmpty(FrequencySegmentListRef* self)
     {
-        return ((zg)GetTarget((j*)self)).o();
+        return ((FrequencySegmentList)GetTarget((GcHandleSlot*)self)).IsEmpty();
     }
 
     /// <summary>
     /// Builds an iterator from the word at +4 of self, and the next method builds one from the word
     /// at +8. Both keep self in word 0.
     /// </summary>
-    internal unsafe static g4* b(g3* self, g4* result)
+    internal unsafe static FrequencySegmentRefVectorIterator* Begin(FrequencySegmentRefVector* self, FrequencySegmentRefVectorIterator* result)
     {
-        ar* ptr = (ar*)(*(int*)((nint)self + 4));
+        FrequencySegmentRef* ptr = (FrequencySegmentRef*)(*(int*)((nint)self + 4));
         *(int*)((nint)result + 4) = 0;
         *(int*)((nint)result + 8) = (int)ptr;
         *(int*)result = *(int*)self;
         return result;
     }
 
-    internal unsafe static g4* a(g3* self, g4* result)
+    internal unsafe static FrequencySegmentRefVectorIterator* End(FrequencySegmentRefVector* self, FrequencySegmentRefVectorIterator* result)
     {
-        ar* ptr = (ar*)(*(int*)((nint)self + 8));
+        FrequencySegmentRef* ptr = (FrequencySegmentRef*)(*(int*)((nint)self + 8));
         *(int*)((nint)result + 4) = 0;
         *(int*)((nint)result + 8) = (int)ptr;
         *(int*)result = *(int*)self;
@@ -1421,7 +1421,7 @@ internal partial class Module1
     /// Word 0 is zeroed before f() is stored. The call b(value, 1, 0) runs only when that word is
     /// non-zero.
     /// </summary>
-    internal unsafe static ie* b(ie* self)
+    internal unsafe static ie* Construct(ie* self)
     {
         *(int*)self = 0;
         *(int*)self = f();
@@ -1439,7 +1439,7 @@ internal partial class Module1
     /// Calls b(..., 0, 0) only when word 0 is set, matching the condition used when the object was
     /// built.
     /// </summary>
-    internal unsafe static void a(ie* self)
+    internal unsafe static void Destroy(ie* self)
     {
         if (*(int*)self != 0)
         {

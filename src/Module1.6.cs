@@ -1,7 +1,3 @@
-using StringTree = bj;
-using StringTreeBase = b3;
-using StringSetEntry = be;
-using StringSetEntryAllocator = bu;
 using System;
 using System.Collections.Generic;
 using Agilent.CTD.Calibration;
@@ -14,7 +10,7 @@ using Agilent.CTD.Calibration;
 /// </summary>
 internal partial class Module1
 {
-	internal static unsafe ap* instancePtr;
+	internal static unsafe CalKitManagerRef* instancePtr;
 
 	/// <summary>
 	/// Node links are 32-bit words: they are read and written as such, never as native pointers.
@@ -29,11 +25,11 @@ internal partial class Module1
 		*(int*)link = (int)node;
 	}
 
-	internal static unsafe c7* a3;
+	internal static unsafe NameListServiceRef* NameListServiceSlot;
 
-	internal static unsafe de* a4;
+	internal static unsafe SecondRefreshServiceRef* SecondRefreshServiceSlot;
 
-	internal static unsafe gz* a8;
+	internal static unsafe RefreshServiceRef* RefreshServiceSlot;
 
 	/// <summary>
 	/// Moves the elements of a vector into a new block of capacity elements. Elements are moved
@@ -43,12 +39,12 @@ internal partial class Module1
 	{
 		int first = *(int*)((byte*)vector + 4);
 		uint used = (uint)(*(int*)((byte*)vector + 8) - first);
-		byte* block = (byte*)a(capacity * size);
+		byte* block = (byte*)AllocateMemory(capacity * size);
 		if (first != 0)
 		{
-			a((void*)block, (void*)first, used);
-			a((bw*)vector);
-			c((void*)first);
+			MoveMemory((void*)block, (void*)first, used);
+			OrphanAll((ContainerBase*)vector);
+			FreeMemory((void*)first);
 		}
 		*(int*)((byte*)vector + 4) = (int)block;
 		*(int*)((byte*)vector + 8) = (int)(block + used);
@@ -112,79 +108,79 @@ internal partial class Module1
 		return true;
 	}
 
-	internal static unsafe void ReserveAdditional(at* vector, uint count)
+	internal static unsafe void ReserveAdditional(StringVector* vector, uint count)
 	{
 		Grow(vector, count, 4, CalculateGrowth(vector, Wanted(vector, count, 4)));
 	}
 
-	internal static unsafe void b(au* vector, uint count)
+	internal static unsafe void ReserveAdditional(DoubleVector* vector, uint count)
 	{
 		Grow(vector, count, 8, CalculateGrowth(vector, Wanted(vector, count, 8)));
 	}
 
-	internal static unsafe void c(az* vector, uint count)
+	internal static unsafe void ReserveAdditional(IntVector* vector, uint count)
 	{
 		Grow(vector, count, 4, CalculateGrowth(vector, Wanted(vector, count, 4)));
 	}
 
-	internal static unsafe void e(ax* vector, uint count)
+	internal static unsafe void ReserveAdditional(DoubleMatrix* vector, uint count)
 	{
 		Grow(vector, count, 20, CalculateGrowth(vector, Wanted(vector, count, 20)));
 	}
 
-	internal static unsafe void b(g0* vector, uint count)
+	internal static unsafe void ReserveAdditional(ErrorConditionRefVector* vector, uint count)
 	{
-		Grow(vector, count, 8, qt(vector, Wanted(vector, count, 8)));
+		Grow(vector, count, 8, CalculateGrowth(vector, Wanted(vector, count, 8)));
 	}
 
-	internal static unsafe void b(ct* vector, uint count)
+	internal static unsafe void ReserveAdditional(StringPairVector* vector, uint count)
 	{
-		Grow(vector, count, 8, ol(vector, Wanted(vector, count, 8)));
+		Grow(vector, count, 8, CalculateGrowth(vector, Wanted(vector, count, 8)));
 	}
 
-	internal static unsafe void a(cx* vector, uint count)
+	internal static unsafe void ReserveAdditional(ComplexMatrix* vector, uint count)
 	{
 		Grow(vector, count, 20, Growth(vector, Wanted(vector, count, 20), 20));
 	}
 
-	internal static unsafe void a(c8* vector, uint count)
+	internal static unsafe void ReserveAdditional(NamedDoublesVector* vector, uint count)
 	{
 		Grow(vector, count, 24, Growth(vector, Wanted(vector, count, 24), 24));
 	}
 
-	internal static unsafe void b(d7* vector, uint count)
+	internal static unsafe void ReserveAdditional(RecordVector* vector, uint count)
 	{
 		Grow(vector, count, 80, Growth(vector, Wanted(vector, count, 80), 80));
 	}
 
-	internal static unsafe void a(d6* vector, uint count)
+	internal static unsafe void ReserveAdditional(d6* vector, uint count)
 	{
 		Grow(vector, count, 360, Growth(vector, Wanted(vector, count, 360), 360));
 	}
 
-	internal static unsafe void d(at* vector, uint count)
+	internal static unsafe void Reserve(StringVector* vector, uint count)
 	{
 		Reserve(vector, count, 4);
 	}
 
-	internal static unsafe void a(au* vector, uint count)
+	internal static unsafe void Reserve(DoubleVector* vector, uint count)
 	{
 		Reserve(vector, count, 8);
 	}
 
-	internal static unsafe void b(az* vector, uint count)
+	internal static unsafe void Reserve(IntVector* vector, uint count)
 	{
 		Reserve(vector, count, 4);
 	}
 
 	[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-	internal static unsafe bool c(at* vector, uint count)
+	internal static unsafe bool Buy(StringVector* vector, uint count)
 	{
 		return Buy(vector, count, 4);
 	}
 
 	[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-	internal static unsafe bool c(d7* vector, uint count)
+	internal static unsafe bool Buy(RecordVector* vector, uint count)
 	{
 		return Buy(vector, count, 80);
 	}
@@ -193,32 +189,32 @@ internal partial class Module1
 	/// Resize of a vector of 20-byte vectors: new elements are empty vectors, and elements past the
 	/// new size are destroyed.
 	/// </summary>
-	internal static unsafe void qe(db* vector, uint count)
+	internal static unsafe void Resize(StringMatrix* vector, uint count)
 	{
 		int size = (*(int*)((byte*)vector + 8) - *(int*)((byte*)vector + 4)) / 20;
 		for (int index = size - 1; index >= (int)count; index--)
 		{
-			Tidy((at*)(*(int*)((byte*)vector + 4) + index * 20));
+			Tidy((StringVector*)(*(int*)((byte*)vector + 4) + index * 20));
 		}
 		Resize(vector, count, 20);
 	}
 
-	internal static unsafe void qf(du* vector, uint count)
+	internal static unsafe void Resize(IntMatrix* vector, uint count)
 	{
 		int size = (*(int*)((byte*)vector + 8) - *(int*)((byte*)vector + 4)) / 20;
 		for (int index = size - 1; index >= (int)count; index--)
 		{
-			Tidy((az*)(*(int*)((byte*)vector + 4) + index * 20));
+			Tidy((IntVector*)(*(int*)((byte*)vector + 4) + index * 20));
 		}
 		Resize(vector, count, 20);
 	}
 
-	internal static unsafe void c(ax* vector, uint count)
+	internal static unsafe void Resize(DoubleMatrix* vector, uint count)
 	{
 		int size = (*(int*)((byte*)vector + 8) - *(int*)((byte*)vector + 4)) / 20;
 		for (int index = size - 1; index >= (int)count; index--)
 		{
-			Tidy((au*)(*(int*)((byte*)vector + 4) + index * 20));
+			Tidy((DoubleVector*)(*(int*)((byte*)vector + 4) + index * 20));
 		}
 		Resize(vector, count, 20);
 	}
@@ -238,16 +234,16 @@ internal partial class Module1
 		*(int*)((byte*)vector + 8) = (int)end;
 	}
 
-	internal static unsafe void a(IEnumerable<string> values, at* vector)
+	internal static unsafe void AppendRange(IEnumerable<string> values, StringVector* vector)
 	{
-		i* value = (i*)a(4u);
+		NativeString* value = (NativeString*)AllocateMemory(4u);
 		try
 		{
 			foreach (string text in values)
 			{
 				fixed (char* chars = text)
 				{
-					rg(value, chars);
+					Construct(value, chars);
 				}
 				try
 				{
@@ -255,61 +251,61 @@ internal partial class Module1
 				}
 				finally
 				{
-					ok(value);
+					Destroy(value);
 				}
 			}
 		}
 		finally
 		{
-			c((void*)value);
+			FreeMemory((void*)value);
 		}
 	}
 
-	internal static unsafe void a(IEnumerable<int> values, az* vector)
+	internal static unsafe void AppendRange(IEnumerable<int> values, IntVector* vector)
 	{
-		int* value = (int*)a(4u);
+		int* value = (int*)AllocateMemory(4u);
 		try
 		{
 			foreach (int item in values)
 			{
 				*value = item;
-				a(vector, value);
+				PushBack(vector, value);
 			}
 		}
 		finally
 		{
-			c((void*)value);
+			FreeMemory((void*)value);
 		}
 	}
 
-	internal static unsafe void a(IEnumerable<double> values, au* vector)
+	internal static unsafe void AppendRange(IEnumerable<double> values, DoubleVector* vector)
 	{
-		double* value = (double*)a(8u);
+		double* value = (double*)AllocateMemory(8u);
 		try
 		{
 			foreach (double item in values)
 			{
 				*value = item;
-				a(vector, value);
+				PushBack(vector, value);
 			}
 		}
 		finally
 		{
-			c((void*)value);
+			FreeMemory((void*)value);
 		}
 	}
 
-	internal static unsafe double[] mu(au* vector)
+	internal static unsafe double[] ToManagedArray(DoubleVector* vector)
 	{
 		double[] result = new double[Size(vector)];
 		for (int index = 0; index < result.Length; index++)
 		{
-			result[index] = *nk(vector, (uint)index);
+			result[index] = *At(vector, (uint)index);
 		}
 		return result;
 	}
 
-	internal static unsafe char* GetBuffer(i* value)
+	internal static unsafe char* GetBuffer(NativeString* value)
 	{
 		return (char*)*(int*)value;
 	}
@@ -317,9 +313,9 @@ internal partial class Module1
 	/// <summary>
 	/// Builds copies of [first, last) into raw memory at destination and returns the end.
 	/// </summary>
-	internal static unsafe i* UninitializedCopy(i* first, i* last, i* destination, bk* allocator, int unused, am tag)
+	internal static unsafe NativeString* UninitializedCopy(NativeString* first, NativeString* last, NativeString* destination, StringAllocator* allocator, int unused, IteratorTag tag)
 	{
-		for (; first != last; first = (i*)((byte*)first + 4), destination = (i*)((byte*)destination + 4))
+		for (; first != last; first = (NativeString*)((byte*)first + 4), destination = (NativeString*)((byte*)destination + 4))
 		{
 			Construct(allocator, destination, first);
 		}
@@ -329,29 +325,29 @@ internal partial class Module1
 	/// <summary>
 	/// Copy-assigns [first, last) over the live elements at destination and returns the end.
 	/// </summary>
-	internal static unsafe i* a(i* first, i* last, i* destination)
+	internal static unsafe NativeString* AssignRange(NativeString* first, NativeString* last, NativeString* destination)
 	{
-		for (; first != last; first = (i*)((byte*)first + 4), destination = (i*)((byte*)destination + 4))
+		for (; first != last; first = (NativeString*)((byte*)first + 4), destination = (NativeString*)((byte*)destination + 4))
 		{
-			a(destination, first);
+			Assign(destination, first);
 		}
 		return destination;
 	}
 
-	internal static unsafe @do.b* b(@do.b* first, @do.b* last, @do.b* destination)
+	internal static unsafe ErrorCorrectionManagerRef.Record* AssignRange(ErrorCorrectionManagerRef.Record* first, ErrorCorrectionManagerRef.Record* last, ErrorCorrectionManagerRef.Record* destination)
 	{
-		for (; first != last; first = (@do.b*)((byte*)first + 80), destination = (@do.b*)((byte*)destination + 80))
+		for (; first != last; first = (ErrorCorrectionManagerRef.Record*)((byte*)first + 80), destination = (ErrorCorrectionManagerRef.Record*)((byte*)destination + 80))
 		{
-			a(destination, first);
+			Assign(destination, first);
 		}
 		return destination;
 	}
 
-	internal static unsafe @do.b* b(d7* vector, @do.b* first, @do.b* last, @do.b* destination)
+	internal static unsafe ErrorCorrectionManagerRef.Record* UninitializedCopy(RecordVector* vector, ErrorCorrectionManagerRef.Record* first, ErrorCorrectionManagerRef.Record* last, ErrorCorrectionManagerRef.Record* destination)
 	{
-		for (; first != last; first = (@do.b*)((byte*)first + 80), destination = (@do.b*)((byte*)destination + 80))
+		for (; first != last; first = (ErrorCorrectionManagerRef.Record*)((byte*)first + 80), destination = (ErrorCorrectionManagerRef.Record*)((byte*)destination + 80))
 		{
-			b(destination, first);
+			CopyConstruct(destination, first);
 		}
 		return destination;
 	}
@@ -360,30 +356,30 @@ internal partial class Module1
 	/// Copy-constructs an 80-byte entry: two strings, an int, a flag, an int vector, a string
 	/// vector, an int and a vector of entries.
 	/// </summary>
-	internal static unsafe @do.b* b(@do.b* self, @do.b* other)
+	internal static unsafe ErrorCorrectionManagerRef.Record* CopyConstruct(ErrorCorrectionManagerRef.Record* self, ErrorCorrectionManagerRef.Record* other)
 	{
 		for (int offset = 0; offset < 80; offset++)
 		{
 			*((byte*)self + offset) = 0;
 		}
-		b((i*)self, (i*)other);
-		b((i*)((byte*)self + 4), (i*)((byte*)other + 4));
-		return a(self, other);
+		CopyConstruct((NativeString*)self, (NativeString*)other);
+		CopyConstruct((NativeString*)((byte*)self + 4), (NativeString*)((byte*)other + 4));
+		return Assign(self, other);
 	}
 
-	internal static unsafe void a(@do.b* self)
+	internal static unsafe void Destroy(ErrorCorrectionManagerRef.Record* self)
 	{
-		ok((i*)self);
-		ok((i*)((byte*)self + 4));
-		Tidy((az*)((byte*)self + 16));
-		Tidy((at*)((byte*)self + 36));
-		a((d7*)((byte*)self + 60));
+		Destroy((NativeString*)self);
+		Destroy((NativeString*)((byte*)self + 4));
+		Tidy((IntVector*)((byte*)self + 16));
+		Tidy((StringVector*)((byte*)self + 36));
+		Tidy((RecordVector*)((byte*)self + 60));
 	}
 
 	/// <summary>
 	/// Copy assignment of an int vector.
 	/// </summary>
-	internal static unsafe az* mw(az* self, az* other)
+	internal static unsafe IntVector* Assign(IntVector* self, IntVector* other)
 	{
 		if (self != other)
 		{
@@ -395,9 +391,9 @@ internal partial class Module1
 	/// <summary>
 	/// Move assignment of the word vector inside a bool vector.
 	/// </summary>
-	internal static unsafe void a(fx* self, fx* other)
+	internal static unsafe void Assign(BoolWordVector* self, BoolWordVector* other)
 	{
-		MoveFrom((az*)self, (az*)other);
+		MoveFrom((IntVector*)self, (IntVector*)other);
 	}
 
 	[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
@@ -407,19 +403,19 @@ internal partial class Module1
 	}
 
 	[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-	internal static unsafe bool a(dv* left, dv* right)
+	internal static unsafe bool AreEqual(IntMatrixIterator* left, IntMatrixIterator* right)
 	{
 		return Equal(left, right);
 	}
 
 	[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-	internal static unsafe bool a(dz* left, dz* right)
+	internal static unsafe bool AreEqual(dz* left, dz* right)
 	{
 		return Equal(left, right);
 	}
 
 	[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-	internal static unsafe bool a(d2* left, d2* right)
+	internal static unsafe bool AreEqual(d2* left, d2* right)
 	{
 		return Equal(left, right);
 	}
@@ -427,7 +423,7 @@ internal partial class Module1
 	/// <summary>
 	/// Adopts the source iterator's container: the proxy word is copied.
 	/// </summary>
-	internal static unsafe void a(ck* target, ck* source)
+	internal static unsafe void AdoptIterator(IteratorBase* target, IteratorBase* source)
 	{
 		*(int*)target = *(int*)source;
 	}
@@ -435,11 +431,11 @@ internal partial class Module1
 	/// <summary>
 	/// Builds an iterator from another at the same position.
 	/// </summary>
-	internal static unsafe gl* a(gl* result, e4* source)
+	internal static unsafe gl* CopyConstruct(gl* result, e4* source)
 	{
 		*(int*)result = 0;
 		*(int*)((byte*)result + 4) = 0;
-		a((ck*)result, (ck*)source);
+		AdoptIterator((IteratorBase*)result, (IteratorBase*)source);
 		*(int*)((byte*)result + 8) = *(int*)((byte*)source + 8);
 		return result;
 	}
@@ -447,63 +443,63 @@ internal partial class Module1
 	/// <summary>
 	/// An iterator's destructor: it leaves its container.
 	/// </summary>
-	internal static unsafe void a(a1* iterator)
+	internal static unsafe void DestroyIterator(a1* iterator)
 	{
 		*(int*)iterator = 0;
 		*(int*)((byte*)iterator + 4) = 0;
 	}
 
-	internal static unsafe void a(ax* first, ax* last, eg* allocator, am tag)
+	internal static unsafe void DestroyRange(DoubleMatrix* first, DoubleMatrix* last, DoubleMatrixAllocator* allocator, IteratorTag tag)
 	{
-		for (; first != last; first = (ax*)((byte*)first + 20))
+		for (; first != last; first = (DoubleMatrix*)((byte*)first + 20))
 		{
 			Tidy(first);
 		}
 	}
 
-	internal static unsafe void a(da* first, da* last, fj* allocator, am tag)
+	internal static unsafe void DestroyRange(NamedDoubles* first, NamedDoubles* last, NamedDoublesAllocator* allocator, IteratorTag tag)
 	{
-		for (; first != last; first = (da*)((byte*)first + 24))
+		for (; first != last; first = (NamedDoubles*)((byte*)first + 24))
 		{
-			ok((i*)first);
-			Tidy((au*)((byte*)first + 4));
+			Destroy((NativeString*)first);
+			Tidy((DoubleVector*)((byte*)first + 4));
 		}
 	}
 
-	internal static unsafe void a(a6* first, a6* last, di* allocator, am tag)
+	internal static unsafe void DestroyRange(StringPair* first, StringPair* last, StringPairAllocator* allocator, IteratorTag tag)
 	{
-		for (; first != last; first = (a6*)((byte*)first + 8))
+		for (; first != last; first = (StringPair*)((byte*)first + 8))
 		{
-			ok((i*)first);
-			ok((i*)((byte*)first + 4));
+			Destroy((NativeString*)first);
+			Destroy((NativeString*)((byte*)first + 4));
 		}
 	}
 
 	/// <summary>
 	/// Copy-constructs a pair of strings.
 	/// </summary>
-	internal static unsafe void a(di* allocator, a6* place, a6* value)
+	internal static unsafe void Construct(StringPairAllocator* allocator, StringPair* place, StringPair* value)
 	{
 		if (place != null)
 		{
-			b((i*)place, (i*)value);
-			b((i*)((byte*)place + 4), (i*)((byte*)value + 4));
+			CopyConstruct((NativeString*)place, (NativeString*)value);
+			CopyConstruct((NativeString*)((byte*)place + 4), (NativeString*)((byte*)value + 4));
 		}
 	}
 
 	/// <summary>
 	/// Destroys a map value: a string and a vector of strings.
 	/// </summary>
-	internal static unsafe void qq(gt* value)
+	internal static unsafe void Destroy(StringVectorMapValue* value)
 	{
-		ok((i*)value);
-		Tidy((at*)((byte*)value + 4));
+		Destroy((NativeString*)value);
+		Tidy((StringVector*)((byte*)value + 4));
 	}
 
 	/// <summary>
 	/// Copy-constructs a vector of double vectors.
 	/// </summary>
-	internal static unsafe void nx(ax* place, ax* value)
+	internal static unsafe void CopyConstruct(DoubleMatrix* place, DoubleMatrix* value)
 	{
 		Empty(place);
 		int first = *(int*)((byte*)value + 4);
@@ -511,7 +507,7 @@ internal partial class Module1
 		Reserve(place, (uint)count, 20);
 		for (int index = 0; index < count; index++)
 		{
-			a(place, (au*)(first + index * 20));
+			PushBack(place, (DoubleVector*)(first + index * 20));
 		}
 	}
 
@@ -556,14 +552,14 @@ internal partial class Module1
 	/// <summary>
 	/// Find: the node holding key, or the head when none does (the lower bound, checked).
 	/// </summary>
-	internal static unsafe StringTreeBase.Node* nv(b3* tree, i* key)
+	internal static unsafe StringTreeBase.Node* FindNode(StringTreeBase* tree, NativeString* key)
 	{
 		StringTreeBase.Node* head = (StringTreeBase.Node*)*(int*)((byte*)tree + 8);
 		StringTreeBase.Node* result = head;
 		StringTreeBase.Node* node = Read(Parent(head));
 		while (*IsNil(node) == 0)
 		{
-			if (a(Value(node), GetBuffer(key)) < 0)
+			if (Compare(Value(node), GetBuffer(key)) < 0)
 			{
 				node = Read(Right(node));
 			}
@@ -573,13 +569,13 @@ internal partial class Module1
 				node = Read(Left(node));
 			}
 		}
-		return (result == head || a(Value(result), GetBuffer(key)) == 0) ? result : head;
+		return (result == head || Compare(Value(result), GetBuffer(key)) == 0) ? result : head;
 	}
 
 	/// <summary>
 	/// Builds the result: an iterator at node.
 	/// </summary>
-	internal static unsafe ch* a(bj* tree, ch* result, StringTreeBase.Node* node, bool adopt)
+	internal static unsafe StringTreeConstIterator* MakeIterator(StringTree* tree, StringTreeConstIterator* result, StringTreeBase.Node* node, bool adopt)
 	{
 		*(int*)result = *(int*)tree;
 		*(int*)((byte*)result + 4) = 0;
@@ -590,21 +586,21 @@ internal partial class Module1
 	/// <summary>
 	/// Find in a set of ints held at +12 of each node: the node holding key, or the head.
 	/// </summary>
-	internal static unsafe f3.a* a(fn* tree, int* key)
+	internal static unsafe IntTreeNodeBase.Node* FindNode(IntTreeBase* tree, int* key)
 	{
-		f3.a* head = (f3.a*)*(int*)((byte*)tree + 8);
-		f3.a* result = head;
-		f3.a* node = ((f3.a*)*(int*)((byte*)head + 4));
+		IntTreeNodeBase.Node* head = (IntTreeNodeBase.Node*)*(int*)((byte*)tree + 8);
+		IntTreeNodeBase.Node* result = head;
+		IntTreeNodeBase.Node* node = ((IntTreeNodeBase.Node*)*(int*)((byte*)head + 4));
 		while (node != head && node != null)
 		{
 			if (*(int*)((byte*)node + 12) < *key)
 			{
-				node = ((f3.a*)*(int*)((byte*)node + 8));
+				node = ((IntTreeNodeBase.Node*)*(int*)((byte*)node + 8));
 			}
 			else
 			{
 				result = node;
-				node = ((f3.a*)*(int*)node);
+				node = ((IntTreeNodeBase.Node*)*(int*)node);
 			}
 		}
 		return (result == head || *(int*)((byte*)result + 12) == *key) ? result : head;
@@ -613,7 +609,7 @@ internal partial class Module1
 	/// <summary>
 	/// Builds the result pair: an iterator at node and the flag at +12.
 	/// </summary>
-	internal static unsafe gj* a(ed* tree, gj* result, f3.a* node, bool flag)
+	internal static unsafe IntSetFindResult* MakeIteratorPair(IntTree* tree, IntSetFindResult* result, IntTreeNodeBase.Node* node, bool flag)
 	{
 		*(int*)result = *(int*)tree;
 		*(int*)((byte*)result + 4) = 0;
@@ -628,11 +624,11 @@ internal partial class Module1
 		if (head != null)
 		{
 			EraseSubtree(tree, Read(Root(tree)));
-			c((void*)head);
+			FreeMemory((void*)head);
 		}
 		*(int*)((byte*)tree + 8) = 0;
 		*(int*)((byte*)tree + 12) = 0;
-		c((bw*)tree);
+		Destroy((ContainerBase*)tree);
 	}
 
 	/// <summary>
@@ -641,8 +637,8 @@ internal partial class Module1
 	internal static unsafe void CopyTree(StringTree* target, StringTree* source)
 	{
 		*(int*)target = 0;
-		b((bw*)target);
-		StringTreeBase.Node* head = (StringTreeBase.Node*)a(20u);
+		Construct((ContainerBase*)target);
+		StringTreeBase.Node* head = (StringTreeBase.Node*)AllocateMemory(20u);
 		Write(Left(head), head);
 		Write(Parent(head), head);
 		Write(Right(head), head);
@@ -676,8 +672,8 @@ internal partial class Module1
 		{
 			return head;
 		}
-		StringTreeBase.Node* copy = (StringTreeBase.Node*)a(20u);
-		b(Value(copy), Value(node));
+		StringTreeBase.Node* copy = (StringTreeBase.Node*)AllocateMemory(20u);
+		CopyConstruct(Value(copy), Value(node));
 		*Color(copy) = *Color(node);
 		Write(Parent(copy), parent);
 		Write(Left(copy), CopySubtree(Read(Left(node)), copy, head));
@@ -685,7 +681,7 @@ internal partial class Module1
 		return copy;
 	}
 
-	internal static unsafe void DestroyRange(StringSetEntry* first, StringSetEntry* last, StringSetEntryAllocator* allocator, am tag)
+	internal static unsafe void DestroyRange(StringSetEntry* first, StringSetEntry* last, StringSetEntryAllocator* allocator, IteratorTag tag)
 	{
 		for (; first != last; first = (StringSetEntry*)((byte*)first + 20))
 		{
@@ -696,20 +692,20 @@ internal partial class Module1
 	/// <summary>
 	/// Clear: the strings are destroyed and the block is kept.
 	/// </summary>
-	internal static unsafe void b(at* vector)
+	internal static unsafe void Clear(StringVector* vector)
 	{
-		for (i* item = ((i*)*(int*)((byte*)vector + 4)); item != ((i*)*(int*)((byte*)vector + 8)); item = (i*)((byte*)item + 4))
+		for (NativeString* item = ((NativeString*)*(int*)((byte*)vector + 4)); item != ((NativeString*)*(int*)((byte*)vector + 8)); item = (NativeString*)((byte*)item + 4))
 		{
-			ok(item);
+			Destroy(item);
 		}
 		*(int*)((byte*)vector + 8) = *(int*)((byte*)vector + 4);
 	}
 
-	internal static unsafe void b(d7* vector)
+	internal static unsafe void Clear(RecordVector* vector)
 	{
 		for (byte* item = ((byte*)*(int*)((byte*)vector + 4)); item != ((byte*)*(int*)((byte*)vector + 8)); item += 80)
 		{
-			a((@do.b*)item);
+			Destroy((ErrorCorrectionManagerRef.Record*)item);
 		}
 		*(int*)((byte*)vector + 8) = *(int*)((byte*)vector + 4);
 	}
@@ -744,16 +740,16 @@ internal partial class Module1
 		uint bytes = (uint)(*(int*)((byte*)other + 8) - first);
 		*(int*)((byte*)self + 8) = *(int*)((byte*)self + 4);
 		Reserve(self, bytes / size, size);
-		a((void*)*(int*)((byte*)self + 4), (void*)first, bytes);
+		MoveMemory((void*)*(int*)((byte*)self + 4), (void*)first, bytes);
 		*(int*)((byte*)self + 8) = *(int*)((byte*)self + 4) + (int)bytes;
 	}
 
-	internal static unsafe void a(au* place, au* value)
+	internal static unsafe void CopyConstruct(DoubleVector* place, DoubleVector* value)
 	{
 		CopyPlain(place, value, 8);
 	}
 
-	internal static unsafe void a(av* place, av* value)
+	internal static unsafe void CopyConstruct(ComplexVector* place, ComplexVector* value)
 	{
 		CopyPlain(place, value, 16);
 	}
@@ -761,7 +757,7 @@ internal partial class Module1
 	/// <summary>
 	/// Copy-constructs a vector of 20-byte vectors of pairs.
 	/// </summary>
-	internal static unsafe void a(cx* place, cx* value)
+	internal static unsafe void CopyConstruct(ComplexMatrix* place, ComplexMatrix* value)
 	{
 		Empty(place);
 		int first = *(int*)((byte*)value + 4);
@@ -769,14 +765,14 @@ internal partial class Module1
 		Reserve(place, (uint)count, 20);
 		for (int index = 0; index < count; index++)
 		{
-			a(place, (av*)(first + index * 20));
+			PushBack(place, (ComplexVector*)(first + index * 20));
 		}
 	}
 
 	/// <summary>
 	/// Copy-constructs a vector of 24-byte entries.
 	/// </summary>
-	internal static unsafe void a(c8* place, c8* value)
+	internal static unsafe void CopyConstruct(NamedDoublesVector* place, NamedDoublesVector* value)
 	{
 		Empty(place);
 		int first = *(int*)((byte*)value + 4);
@@ -784,56 +780,56 @@ internal partial class Module1
 		Reserve(place, (uint)count, 24);
 		for (int index = 0; index < count; index++)
 		{
-			a(place, (da*)(first + index * 24));
+			PushBack(place, (NamedDoubles*)(first + index * 24));
 		}
 	}
 
 	/// <summary>
 	/// A 24-byte entry: a string and a vector of doubles.
 	/// </summary>
-	internal static unsafe void a(da* place, da* value)
+	internal static unsafe void CopyConstruct(NamedDoubles* place, NamedDoubles* value)
 	{
-		b((i*)place, (i*)value);
-		a((au*)((byte*)place + 4), (au*)((byte*)value + 4));
+		CopyConstruct((NativeString*)place, (NativeString*)value);
+		CopyConstruct((DoubleVector*)((byte*)place + 4), (DoubleVector*)((byte*)value + 4));
 	}
 
-	internal static unsafe void b(dq* vector)
+	internal static unsafe void Tidy(BoolVector* vector)
 	{
-		Tidy((az*)((byte*)vector + 4));
+		Tidy((IntVector*)((byte*)vector + 4));
 		*(int*)((byte*)vector + 24) = 0;
 	}
 
 	/// <summary>
 	/// Appends one bit: the bits live in 32-bit words at +4, the bit count at +24.
 	/// </summary>
-	internal static unsafe void a(dq* vector, bool value)
+	internal static unsafe void PushBack(BoolVector* vector, bool value)
 	{
 		uint count = (uint)*(int*)((byte*)vector + 24);
-		az* words = (az*)((byte*)vector + 4);
+		IntVector* words = (IntVector*)((byte*)vector + 4);
 		if (count % 32 == 0)
 		{
-			int* zero = (int*)a(4u);
-			a(words, zero);
-			c((void*)zero);
+			int* zero = (int*)AllocateMemory(4u);
+			PushBack(words, zero);
+			FreeMemory((void*)zero);
 		}
 		uint* word = (uint*)(*(int*)((byte*)words + 4)) + count / 32;
 		*word = value ? (*word | (1u << (int)(count % 32))) : (*word & ~(1u << (int)(count % 32)));
 		*(int*)((byte*)vector + 24) = (int)count + 1;
 	}
 
-	internal static unsafe void a(du* vector)
+	internal static unsafe void Tidy(IntMatrix* vector)
 	{
 		for (byte* item = ((byte*)*(int*)((byte*)vector + 4)); item != ((byte*)*(int*)((byte*)vector + 8)); item += 20)
 		{
-			Tidy((az*)item);
+			Tidy((IntVector*)item);
 		}
-		Tidy((az*)vector);
+		Tidy((IntVector*)vector);
 	}
 
 	/// <summary>
 	/// Clear of a set of ints: its nodes (20 bytes, the int at +12, the nil flag at +17) are freed.
 	/// </summary>
-	internal static unsafe void a(ed* tree)
+	internal static unsafe void Clear(IntTree* tree)
 	{
 		byte* head = ((byte*)*(int*)((byte*)tree + 8));
 		if (head != null)
@@ -852,23 +848,23 @@ internal partial class Module1
 		{
 			EraseInts(((byte*)*(int*)(node + 8)));
 			EraseInts(((byte*)*(int*)node));
-			c((void*)node);
+			FreeMemory((void*)node);
 		}
 	}
 
-	internal static unsafe void c(ed* tree)
+	internal static unsafe void DestroyTree(IntTree* tree)
 	{
-		a(tree);
-		c(((void*)*(int*)((byte*)tree + 8)));
+		Clear(tree);
+		FreeMemory(((void*)*(int*)((byte*)tree + 8)));
 		*(int*)((byte*)tree + 8) = 0;
 	}
 
 	/// <summary>
 	/// Copy-constructs a set of ints.
 	/// </summary>
-	internal static unsafe void a(ed* target, ed* source)
+	internal static unsafe void CopyTree(IntTree* target, IntTree* source)
 	{
-		byte* head = (byte*)a(20u);
+		byte* head = (byte*)AllocateMemory(20u);
 		head[16] = 1;
 		head[17] = 1;
 		*(int*)target = 0;
@@ -897,8 +893,8 @@ internal partial class Module1
 		{
 			return head;
 		}
-		byte* copy = (byte*)a(20u);
-		a((void*)copy, (void*)node, 20u);
+		byte* copy = (byte*)AllocateMemory(20u);
+		MoveMemory((void*)copy, (void*)node, 20u);
 		*(int*)(copy + 4) = (int)parent;
 		*(int*)copy = (int)CopyInts(((byte*)*(int*)node), copy, head);
 		*(int*)(copy + 8) = (int)CopyInts(((byte*)*(int*)(node + 8)), copy, head);
@@ -909,27 +905,27 @@ internal partial class Module1
 	/// Destroys a map of a string to a string vector: nodes hold the value at +12, the nil flag at
 	/// +37.
 	/// </summary>
-	internal static unsafe void b(gs* tree)
+	internal static unsafe void DestroyTree(StringVectorMapTree* tree)
 	{
-		gv.a* head = ((gv.a*)*(int*)((byte*)tree + 8));
+		StringVectorMapNodeBase.Node* head = ((StringVectorMapNodeBase.Node*)*(int*)((byte*)tree + 8));
 		if (head != null)
 		{
-			EraseValues(Read(e(head)));
-			c((void*)head);
+			EraseValues(Read(Parent(head)));
+			FreeMemory((void*)head);
 		}
 		*(int*)((byte*)tree + 8) = 0;
 		*(int*)((byte*)tree + 12) = 0;
-		c((bw*)tree);
+		Destroy((ContainerBase*)tree);
 	}
 
-	internal static unsafe void EraseValues(gv.a* node)
+	internal static unsafe void EraseValues(StringVectorMapNodeBase.Node* node)
 	{
-		if (*h(node) == 0)
+		if (*IsNil(node) == 0)
 		{
-			EraseValues(Read(d(node)));
-			EraseValues(Read(f(node)));
-			qq(g(node));
-			c((void*)node);
+			EraseValues(Read(Right(node)));
+			EraseValues(Read(Left(node)));
+			Destroy(Value(node));
+			FreeMemory((void*)node);
 		}
 	}
 
@@ -937,104 +933,104 @@ internal partial class Module1
 	/// Copy-constructs an error object: the leading word, and a new handle at +4 copied by the
 	/// handle-slot rules.
 	/// </summary>
-	internal static unsafe void b(ao* self, ao* other)
+	internal static unsafe void CopyConstruct(ErrorConditionRef* self, ErrorConditionRef* other)
 	{
 		*(int*)self = *(int*)other;
-		Construct((f*)((byte*)self + 4));
-		CopyFrom((f*)((byte*)self + 4), (f*)((byte*)other + 4));
+		Construct((ObjectRef*)((byte*)self + 4));
+		CopyFrom((ObjectRef*)((byte*)self + 4), (ObjectRef*)((byte*)other + 4));
 	}
 
-	internal static unsafe void a(cx* first, cx* last, c3* allocator, am tag)
+	internal static unsafe void DestroyRange(ComplexMatrix* first, ComplexMatrix* last, ComplexMatrixAllocator* allocator, IteratorTag tag)
 	{
-		for (; first != last; first = (cx*)((byte*)first + 20))
+		for (; first != last; first = (ComplexMatrix*)((byte*)first + 20))
 		{
-			c(first);
+			Tidy(first);
 		}
 	}
 
 	/// <summary>
 	/// Map entries whose layout the pieces show only as two words: copied word by word.
 	/// </summary>
-	internal static unsafe void a(fq* place, fq* value)
+	internal static unsafe void CopyConstruct(fq* place, fq* value)
 	{
-		a((void*)place, (void*)value, 8u);
+		MoveMemory((void*)place, (void*)value, 8u);
 	}
 
-	internal static unsafe void a(fq* place, eu* value)
+	internal static unsafe void CopyConstruct(fq* place, eu* value)
 	{
-		a((void*)place, (void*)value, 8u);
+		MoveMemory((void*)place, (void*)value, 8u);
 	}
 
-	internal static unsafe void a(fp* place, er* value)
+	internal static unsafe void CopyConstruct(fp* place, er* value)
 	{
-		a((void*)place, (void*)value, 8u);
+		MoveMemory((void*)place, (void*)value, 8u);
 	}
 
 	/// <summary>
 	/// The 360-byte entry shows no owned member in the pieces: it is copied byte by byte.
 	/// </summary>
-	internal static unsafe void a(@do.c* place, @do.c* value)
+	internal static unsafe void CopyConstruct(ErrorCorrectionManagerRef.c* place, ErrorCorrectionManagerRef.c* value)
 	{
-		a((void*)place, (void*)value, 360u);
+		MoveMemory((void*)place, (void*)value, 360u);
 	}
 
-	internal static unsafe an* a(an* first, an* last, an* destination, cc* allocator, int unused, am tag)
+	internal static unsafe NativeComplex* UninitializedCopy(NativeComplex* first, NativeComplex* last, NativeComplex* destination, ComplexAllocator* allocator, int unused, IteratorTag tag)
 	{
 		uint bytes = (uint)((byte*)last - (byte*)first);
-		a((void*)destination, (void*)first, bytes);
-		return (an*)((byte*)destination + bytes);
+		MoveMemory((void*)destination, (void*)first, bytes);
+		return (NativeComplex*)((byte*)destination + bytes);
 	}
 
-	internal static unsafe a2* a(a2* first, a2* last, a2* destination, ce* allocator, int unused, am tag)
+	internal static unsafe ByteVector* UninitializedCopy(ByteVector* first, ByteVector* last, ByteVector* destination, ByteVectorAllocator* allocator, int unused, IteratorTag tag)
 	{
-		for (; first != last; first = (a2*)((byte*)first + 20), destination = (a2*)((byte*)destination + 20))
+		for (; first != last; first = (ByteVector*)((byte*)first + 20), destination = (ByteVector*)((byte*)destination + 20))
 		{
 			CopyPlain(destination, first, 1);
 		}
 		return destination;
 	}
 
-	internal static unsafe be* a(be* first, be* last, be* destination, bu* allocator, int unused, am tag)
+	internal static unsafe StringSetEntry* UninitializedCopy(StringSetEntry* first, StringSetEntry* last, StringSetEntry* destination, StringSetEntryAllocator* allocator, int unused, IteratorTag tag)
 	{
-		for (; first != last; first = (be*)((byte*)first + 20), destination = (be*)((byte*)destination + 20))
+		for (; first != last; first = (StringSetEntry*)((byte*)first + 20), destination = (StringSetEntry*)((byte*)destination + 20))
 		{
 			CopyConstruct(destination, first);
 		}
 		return destination;
 	}
 
-	internal static unsafe au* a(au* first, au* last, au* destination, b6* allocator, int unused, am tag)
+	internal static unsafe DoubleVector* UninitializedCopy(DoubleVector* first, DoubleVector* last, DoubleVector* destination, DoubleVectorAllocator* allocator, int unused, IteratorTag tag)
 	{
-		for (; first != last; first = (au*)((byte*)first + 20), destination = (au*)((byte*)destination + 20))
+		for (; first != last; first = (DoubleVector*)((byte*)first + 20), destination = (DoubleVector*)((byte*)destination + 20))
 		{
-			a(destination, first);
+			CopyConstruct(destination, first);
 		}
 		return destination;
 	}
 
-	internal static unsafe a6* a(a6* first, a6* last, a6* destination, di* allocator, int unused, am tag)
+	internal static unsafe StringPair* UninitializedCopy(StringPair* first, StringPair* last, StringPair* destination, StringPairAllocator* allocator, int unused, IteratorTag tag)
 	{
-		for (; first != last; first = (a6*)((byte*)first + 8), destination = (a6*)((byte*)destination + 8))
+		for (; first != last; first = (StringPair*)((byte*)first + 8), destination = (StringPair*)((byte*)destination + 8))
 		{
-			a(allocator, destination, first);
+			Construct(allocator, destination, first);
 		}
 		return destination;
 	}
 
-	internal static unsafe c8* a(c8* first, c8* last, c8* destination, gh* allocator, int unused, am tag)
+	internal static unsafe NamedDoublesVector* UninitializedCopy(NamedDoublesVector* first, NamedDoublesVector* last, NamedDoublesVector* destination, NamedDoublesVectorAllocator* allocator, int unused, IteratorTag tag)
 	{
-		for (; first != last; first = (c8*)((byte*)first + 20), destination = (c8*)((byte*)destination + 20))
+		for (; first != last; first = (NamedDoublesVector*)((byte*)first + 20), destination = (NamedDoublesVector*)((byte*)destination + 20))
 		{
-			a(allocator, destination, first);
+			Construct(allocator, destination, first);
 		}
 		return destination;
 	}
 
-	internal static unsafe ao* a(ao* first, ao* last, ao* destination, g2* allocator, int unused, am tag)
+	internal static unsafe ErrorConditionRef* UninitializedCopy(ErrorConditionRef* first, ErrorConditionRef* last, ErrorConditionRef* destination, ErrorConditionRefAllocator* allocator, int unused, IteratorTag tag)
 	{
-		for (; first != last; first = (ao*)((byte*)first + 8), destination = (ao*)((byte*)destination + 8))
+		for (; first != last; first = (ErrorConditionRef*)((byte*)first + 8), destination = (ErrorConditionRef*)((byte*)destination + 8))
 		{
-			a(allocator, destination, first);
+			Construct(allocator, destination, first);
 		}
 		return destination;
 	}
@@ -1042,12 +1038,12 @@ internal partial class Module1
 	/// <summary>
 	/// Destroys a vector of 20-byte vectors of entries.
 	/// </summary>
-	internal static unsafe void c(eb* vector)
+	internal static unsafe void Tidy(NamedDoublesMatrix* vector)
 	{
 		for (byte* item = ((byte*)*(int*)((byte*)vector + 4)); item != ((byte*)*(int*)((byte*)vector + 8)); item += 20)
 		{
-			c((c8*)item);
+			Tidy((NamedDoublesVector*)item);
 		}
-		Tidy((az*)vector);
+		Tidy((IntVector*)vector);
 	}
 }

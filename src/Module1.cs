@@ -55,7 +55,7 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
 	[SecurityCritical]
-	public static extern unsafe void* DecodePointer(void* p0);
+	public static extern unsafe void* DecodePointer(void* pointer);
 
 	[DllImport("MSVCR100.dll", EntryPoint = "_encoded_null", CallingConvention = CallingConvention.Cdecl)]
 	[SuppressUnmanagedCodeSecurity]
@@ -67,12 +67,12 @@ internal partial class Module1
 	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
 	[SecurityCritical]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe void* EncodePointer(void* p0);
+	public static extern unsafe void* EncodePointer(void* pointer);
 
 	[DllImport("vnanative", EntryPoint = "vn_str_assign_chars", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe i* b(i* p0, char* p1);
+	internal static extern unsafe NativeString* Assign(NativeString* self, char* text);
 
 	[DllImport("vnanative", EntryPoint = "vn_crt_i", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -82,32 +82,32 @@ internal partial class Module1
 	[DllImport("vnanative", EntryPoint = "vn_crt_z_init", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe z* a(z* p0, aa* p1);
+	internal static extern unsafe z* a(z* self, aa* p1);
 
 	[DllImport("vnanative", EntryPoint = "vn_crt_z_buffer", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe char* b(z* p0);
+	internal static extern unsafe char* b(z* self);
 
 	[DllImport("vnanative", EntryPoint = "vn_crt_z_rd", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void rd(z* p0);
+	internal static extern unsafe void rd(z* self);
 
 	[DllImport("vnanative", EntryPoint = "vn_str_destroy", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void ok(i* p0);
+	internal static extern unsafe void Destroy(NativeString* self);
 
 	[DllImport("vnanative", EntryPoint = "vn_crt_ae_copy", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe ae* a(ae* p0, ae* p1);
+	internal static extern unsafe ae* CopyConstruct(ae* self, ae* other);
 
 	[DllImport("vnanative", EntryPoint = "vn_mem_alloc", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void* a(uint p0);
+	internal static extern unsafe void* AllocateMemory(uint size);
 
 	[DllImport("vnanative", EntryPoint = "vn_crt_d", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -122,18 +122,18 @@ internal partial class Module1
 	[DllImport("vnanative", EntryPoint = "vn_mem_free", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void c(void* p0);
+	internal static extern unsafe void FreeMemory(void* memory);
 
 	[DllImport("vnanative", EntryPoint = "vn_crt_z_test", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static extern unsafe bool a(z* p0);
+	internal static extern unsafe bool a(z* self);
 
 	[DllImport("vnanative", EntryPoint = "vn_mem_move", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void* a(void* p0, void* p1, uint p2);
+	internal static extern unsafe void* MoveMemory(void* destination, void* source, uint byteCount);
 
 	[DllImport("vnanative", EntryPoint = "vn_crt_b_sbyte", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -148,32 +148,32 @@ internal partial class Module1
 	[DllImport("vnanative", EntryPoint = "vn_str_compare", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe int a(i* p0, char* p1);
+	internal static extern unsafe int Compare(NativeString* self, char* text);
 
 	[DllImport("vnanative", EntryPoint = "vn_crt_ae_init", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe ae* a(ae* p0, sbyte** p1);
+	internal static extern unsafe ae* Construct(ae* self, sbyte** message);
 
 	[DllImport("vnanative", EntryPoint = "vn_proxy_destroy", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void c(bw* p0);
+	internal static extern unsafe void Destroy(ContainerBase* container);
 
 	[DllImport("vnanative", EntryPoint = "vn_proxy_construct", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe bw* b(bw* p0);
+	internal static extern unsafe ContainerBase* Construct(ContainerBase* container);
 
 	[DllImport("vnanative", EntryPoint = "vn_proxy_orphan_all", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void a(bw* p0);
+	internal static extern unsafe void OrphanAll(ContainerBase* container);
 
 	[DllImport("vnanative", EntryPoint = "vn_proxy_swap", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void a(bw* p0, bw* p1);
+	internal static extern unsafe void SwapContainerProxy(ContainerBase* container, ContainerBase* other);
 
 	[DllImport("vnanative", EntryPoint = "vn_crt_cp", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -183,32 +183,32 @@ internal partial class Module1
 	[DllImport("vnanative", EntryPoint = "vn_invalid_index", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern void h();
+	internal static extern void HandleInvalidIndex();
 
 	[DllImport("vnanative", EntryPoint = "vn_str_construct", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe i* nq(i* p0);
+	internal static extern unsafe NativeString* Construct(NativeString* self);
 
 	[DllImport("vnanative", EntryPoint = "vn_crt_cq_init", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe cq* a(cq* p0, int p1);
+	internal static extern unsafe cq* Construct(cq* self, int kind);
 
 	[DllImport("vnanative", EntryPoint = "vn_crt_cq_destroy", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void a(cq* p0);
+	internal static extern unsafe void Destroy(cq* self);
 
 	[DllImport("vnanative", EntryPoint = "vn_str_copy_construct", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe i* b(i* p0, i* p1);
+	internal static extern unsafe NativeString* CopyConstruct(NativeString* self, NativeString* other);
 
 	[DllImport("vnanative", EntryPoint = "vn_str_assign", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe i* a(i* p0, i* p1);
+	internal static extern unsafe NativeString* Assign(NativeString* self, NativeString* other);
 
 	[DllImport("vnanative", EntryPoint = "vn_crt_a_ptr_int", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -243,17 +243,17 @@ internal partial class Module1
 	[DllImport("vnanative", EntryPoint = "vn_crt_ae_destroy", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void a(ae* p0);
+	internal static extern unsafe void Destroy(ae* self);
 
 	[DllImport("vnanative", EntryPoint = "vn_crt_z_rf", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void rf(z* p0);
+	internal static extern unsafe void rf(z* self);
 
 	[DllImport("vnanative", EntryPoint = "vn_str_construct_chars", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe i* rg(i* p0, char* p1);
+	internal static extern unsafe NativeString* Construct(NativeString* self, char* text);
 
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
@@ -307,30 +307,30 @@ internal partial class Module1
 	internal static extern void a();
 
 	/// <summary>
-	/// The handle of a g sits 4 bytes in, after a 4-byte leading field; Destroy(g*) and Assign(g*,
-	/// g*) rely on that same offset.
+	/// The handle of a g sits 4 bytes in, after a 4-byte leading field; Destroy(ObjectRefHolder*) and Assign(ObjectRefHolder*,
+	/// ObjectRefHolder*) rely on that same offset.
 	/// </summary>
-	internal static unsafe void Destroy(g* @is)
+	internal static unsafe void Destroy(ObjectRefHolder* holder)
 	{
 		// Frees only the embedded handle; the managed object is released once no other reference
 		// holds it.
-		f* ptr = (f*)((nint)@is + 4);
-		FreeHandle((j*)ptr);
+		ObjectRef* ptr = (ObjectRef*)((nint)holder + 4);
+		FreeHandle((GcHandleSlot*)ptr);
 	}
 
 	/// <summary>
 	/// The slot starts as an empty handle. SetTarget or CopyFrom must run before GetTarget gives
 	/// anything other than null.
 	/// </summary>
-	internal static unsafe f* Construct(f* @is)
+	internal static unsafe ObjectRef* Construct(ObjectRef* self)
 	{
-		AllocHandle((j*)@is);
-		return @is;
+		AllocHandle((GcHandleSlot*)self);
+		return self;
 	}
 
-	internal static unsafe void Destroy(f* @is)
+	internal static unsafe void Destroy(ObjectRef* self)
 	{
-		FreeHandle((j*)@is);
+		FreeHandle((GcHandleSlot*)self);
 	}
 
 	/// <summary>
@@ -338,20 +338,20 @@ internal partial class Module1
 	/// makes a new object. Next, ICloneable.Clone is used. Last, the same object reference is
 	/// shared between both handles.
 	/// </summary>
-	internal static unsafe void CopyFrom(f* @is, f* on)
+	internal static unsafe void CopyFrom(ObjectRef* target, ObjectRef* source)
 	{
 		// Any exception from the copy-constructor lookup or call is swallowed so the clone and
 		// share fallbacks still run.
-		object[] or = default(object[]);
+		object[] arguments = default(object[]);
 		try
 		{
-			Type type = GetTarget((j*)on).GetType();
+			Type type = GetTarget((GcHandleSlot*)source).GetType();
 			Type[] array = new Type[1] { type };
 			System.Reflection.ConstructorInfo constructor = type.GetConstructor(array);
 			if (constructor != null)
 			{
-				or = new object[1] { GetTarget((j*)on) };
-				SetTarget((j*)@is, constructor.Invoke(or));
+				arguments = new object[1] { GetTarget((GcHandleSlot*)source) };
+				SetTarget((GcHandleSlot*)target, constructor.Invoke(arguments));
 				return;
 			}
 		}
@@ -362,79 +362,79 @@ internal partial class Module1
 		{
 			// Only InvalidCastException leads to sharing; an exception thrown inside Clone reaches
 			// the caller. An empty source leaves the copy empty.
-			ICloneable cloneable = (ICloneable)GetTarget((j*)on);
-			SetTarget((j*)@is, cloneable?.Clone());
+			ICloneable cloneable = (ICloneable)GetTarget((GcHandleSlot*)source);
+			SetTarget((GcHandleSlot*)target, cloneable?.Clone());
 		}
 		catch (InvalidCastException)
 		{
-			CopyTarget((j*)@is, (j*)on);
+			CopyTarget((GcHandleSlot*)target, (GcHandleSlot*)source);
 		}
 	}
 
 	/// <summary>
 	/// Self-assignment returns early so the target is not rebuilt from itself.
 	/// </summary>
-	internal static unsafe f* Assign(f* @is, f* on)
+	internal static unsafe ObjectRef* Assign(ObjectRef* target, ObjectRef* source)
 	{
-		if ((nint)on == (nint)@is)
+		if ((nint)source == (nint)target)
 		{
-			return @is;
+			return target;
 		}
-		CopyFrom(@is, on);
-		return @is;
+		CopyFrom(target, source);
+		return target;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool AreEqual(f* @is, f* on)
+	internal static unsafe bool AreEqual(ObjectRef* self, ObjectRef* other)
 	{
-		object or = GetTarget((j*)on);
-		return object.Equals(GetTarget((j*)@is), or);
+		object otherTarget = GetTarget((GcHandleSlot*)other);
+		return object.Equals(GetTarget((GcHandleSlot*)self), otherTarget);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool IsNull(f* @is)
+	internal static unsafe bool IsNull(ObjectRef* self)
 	{
-		return GetTarget((j*)@is) == null;
+		return GetTarget((GcHandleSlot*)self) == null;
 	}
 
 	/// <summary>
-	/// Works like Assign(f*, f*), but on the handle 4 bytes into each g. A null source gives a null
+	/// Works like Assign(ObjectRef*, ObjectRef*), but on the handle 4 bytes into each g. A null source gives a null
 	/// handle pointer, which CopyFrom then reads.
 	/// </summary>
-	internal static unsafe g* Assign(g* @is, g* on)
+	internal static unsafe ObjectRefHolder* Assign(ObjectRefHolder* target, ObjectRefHolder* source)
 	{
-		if ((nint)on == (nint)@is)
+		if ((nint)source == (nint)target)
 		{
-			return @is;
+			return target;
 		}
 		// For example, a g at 0x1000 has its handle slot at 0x1004.
-		g* ptr = ((on != null) ? ((g*)((nint)on + 4)) : null);
-		f* ptr2 = (f*)((nint)@is + 4);
+		ObjectRefHolder* ptr = ((source != null) ? ((ObjectRefHolder*)((nint)source + 4)) : null);
+		ObjectRef* ptr2 = (ObjectRef*)((nint)target + 4);
 		// When both embedded handle addresses match, the objects are the same and the copy is
 		// skipped.
 		if ((nint)ptr != (nint)ptr2)
 		{
-			CopyFrom(ptr2, (f*)ptr);
+			CopyFrom(ptr2, (ObjectRef*)ptr);
 		}
-		return @is;
+		return target;
 	}
 
 	/// <summary>
 	/// Same layout and rules as the g overload: the handle sits at offset 4.
 	/// </summary>
-	internal static unsafe h* Assign(h* @is, h* on)
+	internal static unsafe h* Assign(h* target, h* source)
 	{
-		if ((nint)on == (nint)@is)
+		if ((nint)source == (nint)target)
 		{
-			return @is;
+			return target;
 		}
-		h* ptr = ((on != null) ? ((h*)((nint)on + 4)) : null);
-		f* ptr2 = (f*)((nint)@is + 4);
+		h* ptr = ((source != null) ? ((h*)((nint)source + 4)) : null);
+		ObjectRef* ptr2 = (ObjectRef*)((nint)target + 4);
 		if ((nint)ptr != (nint)ptr2)
 		{
-			CopyFrom(ptr2, (f*)ptr);
+			CopyFrom(ptr2, (ObjectRef*)ptr);
 		}
-		return @is;
+		return target;
 	}
 
 	internal static void Collect()
@@ -442,9 +442,9 @@ internal partial class Module1
 		GC.Collect();
 	}
 
-	internal static void Collect(int @is)
+	internal static void Collect(int generation)
 	{
-		GC.Collect(@is);
+		GC.Collect(generation);
 	}
 
 	internal static void WaitForPendingFinalizers()
@@ -457,55 +457,55 @@ internal partial class Module1
 	/// </summary>
 	[SecuritySafeCritical]
 	[DebuggerStepThrough]
-	internal static unsafe j* AllocHandle(j* @is)
+	internal static unsafe GcHandleSlot* AllocHandle(GcHandleSlot* slot)
 	{
-		*(int*)@is = (int)((IntPtr)GCHandle.Alloc(null)).ToPointer();
-		return @is;
+		*(int*)slot = (int)((IntPtr)GCHandle.Alloc(null)).ToPointer();
+		return slot;
 	}
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal static unsafe void FreeHandle(j* @is)
+	internal static unsafe void FreeHandle(GcHandleSlot* slot)
 	{
 		// Rebuilds the GCHandle from the stored int. The slot must hold a live handle from
 		// AllocHandle or one of the Construct overloads.
-		IntPtr intPtr = new IntPtr(*(int*)@is);
+		IntPtr intPtr = new IntPtr(*(int*)slot);
 		GCHandle gCHandle = (GCHandle)intPtr;
 		// The slot is zeroed after Free so that a later read finds 0 rather than a released handle
 		// value.
 		gCHandle.Free();
-		*(int*)@is = 0;
+		*(int*)slot = 0;
 	}
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal static unsafe j* SetTarget(j* @is, object on)
+	internal static unsafe GcHandleSlot* SetTarget(GcHandleSlot* slot, object value)
 	{
 		// Replacing Target keeps the same handle value, so native copies of the slot still point
 		// to the new object.
-		IntPtr intPtr = new IntPtr(*(int*)@is);
+		IntPtr intPtr = new IntPtr(*(int*)slot);
 		GCHandle gCHandle = (GCHandle)intPtr;
-		gCHandle.Target = on;
-		return @is;
+		gCHandle.Target = value;
+		return slot;
 	}
 
 	/// <summary>
 	/// Both handles end up referring to one object; later changes through either are seen by both.
 	/// </summary>
-	internal static unsafe j* CopyTarget(j* @is, j* on)
+	internal static unsafe GcHandleSlot* CopyTarget(GcHandleSlot* slot, GcHandleSlot* source)
 	{
-		object or = GetTarget(on);
-		IntPtr intPtr = new IntPtr(*(int*)@is);
+		object target = GetTarget(source);
+		IntPtr intPtr = new IntPtr(*(int*)slot);
 		GCHandle gCHandle = (GCHandle)intPtr;
-		gCHandle.Target = or;
-		return @is;
+		gCHandle.Target = target;
+		return slot;
 	}
 
 	[SecuritySafeCritical]
-	internal static unsafe object GetTarget(j* @is)
+	internal static unsafe object GetTarget(GcHandleSlot* slot)
 	{
 		// Returns null for a handle allocated empty and not yet set.
-		IntPtr intPtr = new IntPtr(*(int*)@is);
+		IntPtr intPtr = new IntPtr(*(int*)slot);
 		GCHandle gCHandle = (GCHandle)intPtr;
 		return gCHandle.Target;
 	}
@@ -513,62 +513,62 @@ internal partial class Module1
 	/// <summary>
 	/// Lays out two doubles, the first at offset 0 and the second at offset 8, for 16 bytes in all.
 	/// </summary>
-	internal static unsafe an* Construct(an* @is, double* on, double* or)
+	internal static unsafe NativeComplex* Construct(NativeComplex* self, double* first, double* second)
 	{
-		*(double*)@is = *on;
-		*(double*)((nint)@is + 8) = *or;
-		return @is;
+		*(double*)self = *first;
+		*(double*)((nint)self + 8) = *second;
+		return self;
 	}
 
 	/// <summary>
 	/// Allocates a strong handle, so the manager stays alive while the native side holds this slot.
 	/// Free it with FreeHandle.
 	/// </summary>
-	internal static unsafe ap* Construct(ap* @is, wd on)
+	internal static unsafe CalKitManagerRef* Construct(CalKitManagerRef* self, CalKitManager manager)
 	{
-		*(int*)@is = (int)((IntPtr)GCHandle.Alloc(on)).ToPointer();
-		return @is;
+		*(int*)self = (int)((IntPtr)GCHandle.Alloc(manager)).ToPointer();
+		return self;
 	}
 
-	internal static unsafe wd GetManager(ap* @is)
+	internal static unsafe CalKitManager GetManager(CalKitManagerRef* manager)
 	{
-		return (wd)GetTarget((j*)@is);
+		return (CalKitManager)GetTarget((GcHandleSlot*)manager);
 	}
 
 	/// <summary>
 	/// Strong handle on the reporter delegate, which keeps it from being collected while native
 	/// code holds it.
 	/// </summary>
-	internal static unsafe aq* Construct(aq* @is, ReportError on)
+	internal static unsafe ReportErrorRef* Construct(ReportErrorRef* self, ReportError reporter)
 	{
-		*(int*)@is = (int)((IntPtr)GCHandle.Alloc(on)).ToPointer();
-		return @is;
+		*(int*)self = (int)((IntPtr)GCHandle.Alloc(reporter)).ToPointer();
+		return self;
 	}
 
-	internal static unsafe ReportError GetReporter(aq* @is)
+	internal static unsafe ReportError GetReporter(ReportErrorRef* reporter)
 	{
-		return (ReportError)GetTarget((j*)@is);
+		return (ReportError)GetTarget((GcHandleSlot*)reporter);
 	}
 
-	internal static unsafe void Destroy(aw* @is)
-	{
-	}
-
-	internal static unsafe void Destroy(ay* @is)
+	internal static unsafe void Destroy(aw* self)
 	{
 	}
 
-	internal static unsafe void Destroy(a0* @is)
+	internal static unsafe void Destroy(ay* self)
 	{
-		a((a1*)@is);
+	}
+
+	internal static unsafe void Destroy(a0* self)
+	{
+		DestroyIterator((a1*)self);
 	}
 
 	/// <summary>
-	/// aq holds its handle at offset 0, so the f handle release applies directly.
+	/// ReportErrorRef holds its handle at offset 0, so the f handle release applies directly.
 	/// </summary>
-	internal static unsafe void Destroy(aq* @is)
+	internal static unsafe void Destroy(ReportErrorRef* self)
 	{
-		Destroy((f*)@is);
+		Destroy((ObjectRef*)self);
 	}
 
 	/// <summary>
@@ -576,12 +576,12 @@ internal partial class Module1
 	/// exception crosses into native callers.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool SetErrorReporter(ap* @is, aq* on)
+	internal static unsafe bool SetErrorReporter(CalKitManagerRef* manager, ReportErrorRef* reporter)
 	{
 		try
 		{
-			ReportError reportError = (ReportError)GetTarget((j*)on);
-			((wd)GetTarget((j*)@is)).ErrorReporter = reportError;
+			ReportError reportError = (ReportError)GetTarget((GcHandleSlot*)reporter);
+			((CalKitManager)GetTarget((GcHandleSlot*)manager)).ErrorReporter = reportError;
 			return true;
 		}
 		catch (Exception ex2)
@@ -591,7 +591,7 @@ internal partial class Module1
 			// accessor.
 			if (!typeof(ErrorCondition).IsAssignableFrom(ex2.GetType()))
 			{
-				((wd)GetTarget((j*)@is)).ErrorReporter.Errors
+				((CalKitManager)GetTarget((GcHandleSlot*)manager)).ErrorReporter.Errors
 					.AddError(new ErrorCondition("Unexpected error: " + ex2.Message, ErrorEnumeration.RuntimeError, "CalKitManager.ErrorReporter.set"));
 			}
 			// A false return means the setter failed; the new reporter may not be set.
@@ -600,17 +600,17 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool GetErrorsReportShorthandConnectorGenders(ap* @is)
+	internal static unsafe bool GetErrorsReportShorthandConnectorGenders(CalKitManagerRef* manager)
 	{
 		try
 		{
-			return ((wd)GetTarget((j*)@is)).j();
+			return ((CalKitManager)GetTarget((GcHandleSlot*)manager)).GetErrorsReportShorthandConnectorGenders();
 		}
 		catch (Exception ex2)
 		{
 			if (!typeof(ErrorCondition).IsAssignableFrom(ex2.GetType()))
 			{
-				((wd)GetTarget((j*)@is)).ErrorReporter.Errors
+				((CalKitManager)GetTarget((GcHandleSlot*)manager)).ErrorReporter.Errors
 					.AddError(new ErrorCondition("Unexpected error: " + ex2.Message, ErrorEnumeration.RuntimeError, "CalKitManager.ErrorsReportShorthandConnectorGenders.get"));
 			}
 			// False is returned on failure, whatever the actual setting was.
@@ -619,18 +619,18 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool SetErrorsReportShorthandConnectorGenders(ap* @is, [MarshalAs(UnmanagedType.U1)] bool on)
+	internal static unsafe bool SetErrorsReportShorthandConnectorGenders(CalKitManagerRef* manager, [MarshalAs(UnmanagedType.U1)] bool value)
 	{
 		try
 		{
-			((wd)GetTarget((j*)@is)).d(on);
+			((CalKitManager)GetTarget((GcHandleSlot*)manager)).SetErrorsReportShorthandConnectorGenders(value);
 			return true;
 		}
 		catch (Exception ex2)
 		{
 			if (!typeof(ErrorCondition).IsAssignableFrom(ex2.GetType()))
 			{
-				((wd)GetTarget((j*)@is)).ErrorReporter.Errors
+				((CalKitManager)GetTarget((GcHandleSlot*)manager)).ErrorReporter.Errors
 					.AddError(new ErrorCondition("Unexpected error: " + ex2.Message, ErrorEnumeration.RuntimeError, "CalKitManager.ErrorsReportShorthandConnectorGenders.set"));
 			}
 			// A false return means the value was not applied.
@@ -639,17 +639,17 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool GetAllowXMLSaveOfECalKits(ap* @is)
+	internal static unsafe bool GetAllowXMLSaveOfECalKits(CalKitManagerRef* manager)
 	{
 		try
 		{
-			return ((wd)GetTarget((j*)@is)).AllowXMLSaveOfECalKits;
+			return ((CalKitManager)GetTarget((GcHandleSlot*)manager)).AllowXMLSaveOfECalKits;
 		}
 		catch (Exception ex2)
 		{
 			if (!typeof(ErrorCondition).IsAssignableFrom(ex2.GetType()))
 			{
-				((wd)GetTarget((j*)@is)).ErrorReporter.Errors
+				((CalKitManager)GetTarget((GcHandleSlot*)manager)).ErrorReporter.Errors
 					.AddError(new ErrorCondition("Unexpected error: " + ex2.Message, ErrorEnumeration.RuntimeError, "CalKitManager.AllowXMLSaveOfECalKits.get"));
 			}
 			// False is returned on failure, whatever the actual setting was.

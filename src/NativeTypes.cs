@@ -4,93 +4,93 @@
 
 internal struct a0 { }
 internal struct a1 { }
-internal struct cc { }
-internal struct ce { }
+internal struct ComplexAllocator { }
+internal struct ByteVectorAllocator { }
 internal struct d0 { }
 internal struct e4 { }
-internal struct fj { }
-internal struct fx { }
-internal struct a2 { }
+internal struct NamedDoublesAllocator { }
+internal struct BoolWordVector { }
+internal struct ByteVector { }
 internal struct a4 { }
-internal struct a5 { }
-internal struct a6 { }
-internal struct a8 { }
+internal struct StringSetIterator { }
+internal struct StringPair { }
+internal struct ByteVectorList { }
 internal struct aa { }
 internal struct ae { }
 internal struct ah { }
 internal struct ai { }
-internal struct am { }
-internal struct an { }
-internal struct ap { }
-internal struct aq { }
-internal struct at { }
-internal struct au { }
-internal struct av { }
+internal struct IteratorTag { }
+internal struct NativeComplex { }
+internal struct CalKitManagerRef { }
+internal struct ReportErrorRef { }
+internal struct StringVector { }
+internal struct DoubleVector { }
+internal struct ComplexVector { }
 internal struct aw { }
-internal struct ax { }
+internal struct DoubleMatrix { }
 internal struct ay { }
-internal struct az { }
-internal struct b3 { internal struct Node { } }
-internal struct b4 { }
-internal struct b6 { }
-internal struct b7 { }
-internal struct bc { }
-internal struct bd { }
-internal struct be { }
-internal struct bh { }
-internal struct bj { }
-internal struct bk { }
-internal struct bm { }
-internal struct br { }
-internal struct bu { }
-internal struct bw { }
-internal struct c2 { }
-internal struct c3 { }
-internal struct c6 { }
-internal struct c7 { }
-internal struct c8 { }
-internal struct c9 { }
-internal struct ch { }
-internal struct ck { }
+internal struct IntVector { }
+internal struct StringTreeBase { internal struct Node { } }
+internal struct StringTreeIterator { }
+internal struct DoubleVectorAllocator { }
+internal struct IntAllocator { }
+internal struct StringVectorIterator { }
+internal struct StringSetEntryVector { }
+internal struct StringSetEntry { }
+internal struct StringSet { }
+internal struct StringTree { }
+internal struct StringAllocator { }
+internal struct DoubleAllocator { }
+internal struct IntIterator { }
+internal struct StringSetEntryAllocator { }
+internal struct ContainerBase { }
+internal struct ComplexMatrixVector { }
+internal struct ComplexMatrixAllocator { }
+internal struct ComplexVectorAllocator { }
+internal struct NameListServiceRef { }
+internal struct NamedDoublesVector { }
+internal struct NamedDoublesVectorIterator { }
+internal struct StringTreeConstIterator { }
+internal struct IteratorBase { }
 internal struct cp { }
 internal struct cq { }
 internal struct cr { }
-internal struct ct { }
-internal struct cv { }
-internal struct cx { }
-internal struct cz { }
+internal struct StringPairVector { }
+internal struct CallbackHolderBase { }
+internal struct ComplexMatrix { }
+internal struct TestsetCallbackInterface { }
 internal struct d1 { }
 internal struct d2 { }
-internal struct d4 { }
-internal struct d5 { }
+internal struct IntSet { }
+internal struct IUnknown { }
 internal struct d6 { }
-internal struct d7 { }
-internal struct d8 { }
-internal struct da { }
-internal struct db { }
-internal struct dc { }
-internal struct dd { }
-internal struct de { }
+internal struct RecordVector { }
+internal struct DoubleMatrixVector { }
+internal struct NamedDoubles { }
+internal struct StringMatrix { }
+internal struct StringMatrixIterator { }
+internal struct ConnectionRef { }
+internal struct SecondRefreshServiceRef { }
 internal struct df { }
-internal struct dg { }
+internal struct StringPairVectorIterator { }
 internal struct dh { }
-internal struct di { }
-internal struct dq { }
-internal struct dt { }
-internal struct du { }
-internal struct dv { }
-internal struct dw { }
+internal struct StringPairAllocator { }
+internal struct BoolVector { }
+internal struct KeyedString { }
+internal struct IntMatrix { }
+internal struct IntMatrixIterator { }
+internal struct NamedDoublesMatrixVector { }
 internal struct dy { }
 internal struct dz { }
 internal struct e0 { }
-internal struct e1 { }
+internal struct KeyedIntSet { }
 internal struct e2 { }
-internal struct eb { }
-internal struct ed { }
-internal struct ee { }
-internal struct ef { }
-internal struct eg { }
-internal struct eh { }
+internal struct NamedDoublesMatrix { }
+internal struct IntTree { }
+internal struct RecordAllocator { }
+internal struct RecordVectorIterator { }
+internal struct DoubleMatrixAllocator { }
+internal struct DoubleMatrixVectorIterator { }
 internal struct ei { }
 internal struct el { }
 internal struct en { }
@@ -101,38 +101,38 @@ internal struct es { }
 internal struct eu { }
 internal struct ev { }
 internal struct ey { }
-internal struct f { }
+internal struct ObjectRef { }
 internal struct fe { }
-internal struct fn { }
+internal struct IntTreeBase { }
 internal struct fp { }
 internal struct fq { }
-internal struct fr { }
-internal struct fv { }
-internal struct g { }
-internal struct g0 { }
-internal struct g2 { }
-internal struct g3 { }
-internal struct g4 { }
+internal struct KeyedIntSetStorage { }
+internal struct IntSetIterator { }
+internal struct ObjectRefHolder { }
+internal struct ErrorConditionRefVector { }
+internal struct ErrorConditionRefAllocator { }
+internal struct FrequencySegmentRefVector { }
+internal struct FrequencySegmentRefVectorIterator { }
 internal struct ga { }
-internal struct gb { }
+internal struct KeyedIntSetAllocator { }
 internal struct gg { }
-internal struct gh { }
-internal struct gj { }
+internal struct NamedDoublesVectorAllocator { }
+internal struct IntSetFindResult { }
 internal struct gl { }
-internal struct gm { }
-internal struct go { }
+internal struct StringVectorMap { }
+internal struct StringVectorMapIterator { }
 internal struct gp { }
-internal struct gs { }
-internal struct gt { }
-internal struct gu { }
-internal struct gx { }
-internal struct gy { }
-internal struct gz { }
+internal struct StringVectorMapTree { }
+internal struct StringVectorMapValue { }
+internal struct StringVectorMapValueAllocator { }
+internal struct StringVectorMapNodeAllocator { }
+internal struct ContainerHolder { }
+internal struct RefreshServiceRef { }
 internal struct h { }
-internal struct i { }
+internal struct NativeString { }
 internal struct ie { }
 internal struct iq { }
-internal struct j { }
+internal struct GcHandleSlot { }
 internal struct z { }
 
 internal struct AuxHelper { }
@@ -159,21 +159,21 @@ internal struct StringStorage { }
 internal struct StringTreeNodeAllocator { }
 internal struct SystemAccessor { }
 
-internal struct @as { }
-internal struct @do
+internal struct FrequencySegmentListRef { }
+internal struct ErrorCorrectionManagerRef
 {
 	internal struct a { }
-	internal struct b { }
+	internal struct Record { }
 	internal struct c { }
 	internal struct PriorityListAccess { }
 }
-internal struct gv { internal struct a { } }
-internal struct b0 { internal struct a { } }
-internal struct f3 { internal struct a { } }
+internal struct StringVectorMapNodeBase { internal struct Node { } }
+internal struct StringSetNodeBase { internal struct Node { } }
+internal struct IntTreeNodeBase { internal struct Node { } }
 internal struct StringSetBase { internal struct Node { } }
 internal struct ik { internal enum State { Uninitialized, Initializing, Initialized } }
-internal struct ar { internal enum EMSegmentType { Linear, Logarithmic } }
-internal struct ao { internal enum EMErrorEnumeration { NoError, Warning, RuntimeError } }
+internal struct FrequencySegmentRef { internal enum EMSegmentType { Linear, Logarithmic } }
+internal struct ErrorConditionRef { internal enum EMErrorEnumeration { NoError, Warning, RuntimeError } }
 
 /// <summary>
 /// The calibration parameters that the native caller hands in, laid out as it fills them.

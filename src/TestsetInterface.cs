@@ -1,4 +1,4 @@
-// The bridge's own wrapper of a native test-set callback object (cz), handed to the engine by
+// The bridge's own wrapper of a native test-set callback object (TestsetCallbackInterface), handed to the engine by
 // InitializeTestsetInterface. It only keeps the pointer (as an IntPtr) and whether the wrapper owns
 // the callbacks, and reads them back; it never calls through the pointer.
 using System;
@@ -8,7 +8,7 @@ internal class TestsetInterface
 	private readonly IntPtr callbacks;
 	private readonly bool ownsCallbacks;
 
-	public unsafe TestsetInterface(cz* callbacks, bool ownsCallbacks)
+	public unsafe TestsetInterface(TestsetCallbackInterface* callbacks, bool ownsCallbacks)
 	{
 		this.callbacks = (IntPtr)callbacks;
 		this.ownsCallbacks = ownsCallbacks;

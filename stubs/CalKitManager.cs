@@ -1,4 +1,4 @@
-// Stand-in for the engine's shared cal-kit manager (wd), written for this bridge from its call
+// Stand-in for the engine's shared cal-kit manager (CalKitManager), written for this bridge from its call
 // sites. Rules:
 // - GetInstance() makes one shared manager on first use and returns that same one on every call.
 // - ErrorReporter starts as a new ReportError and can be replaced.
@@ -10,7 +10,7 @@ using System;
 
 namespace Agilent.CTD.Calibration
 {
-	internal class wd
+	internal class CalKitManager
 	{
 		/// <summary>
 		/// The highest standard ID number a new manager allows.
@@ -18,7 +18,7 @@ namespace Agilent.CTD.Calibration
 		public const int DefaultMaximumIDNumberForStandards = 30;
 
 		private static readonly object instanceLock = new object();
-		private static wd instance;
+		private static CalKitManager instance;
 
 		private ReportError errorReporter = new ReportError();
 		private bool errorsReportShorthandConnectorGenders;
@@ -27,13 +27,13 @@ namespace Agilent.CTD.Calibration
 		/// <summary>
 		/// The shared manager, made on first use.
 		/// </summary>
-		public static wd GetInstance()
+		public static CalKitManager GetInstance()
 		{
 			lock (instanceLock)
 			{
 				if (instance == null)
 				{
-					instance = new wd();
+					instance = new CalKitManager();
 				}
 				return instance;
 			}
@@ -54,7 +54,7 @@ namespace Agilent.CTD.Calibration
 		/// <summary>
 		/// Reads ErrorsReportShorthandConnectorGenders.
 		/// </summary>
-		public bool j()
+		public bool GetErrorsReportShorthandConnectorGenders()
 		{
 			return errorsReportShorthandConnectorGenders;
 		}
@@ -62,7 +62,7 @@ namespace Agilent.CTD.Calibration
 		/// <summary>
 		/// Sets ErrorsReportShorthandConnectorGenders.
 		/// </summary>
-		public void d(bool value)
+		public void SetErrorsReportShorthandConnectorGenders(bool value)
 		{
 			errorsReportShorthandConnectorGenders = value;
 		}

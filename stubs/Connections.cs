@@ -70,7 +70,7 @@ namespace Agilent.CTD.Calibration.CalStandard
 		/// Whether this connector mates with other: same family and opposite genders, or both
 		/// sexless and the same family.
 		/// </summary>
-		public bool m(Connector other)
+		public bool MatesWith(Connector other)
 		{
 			if (other == null || !string.Equals(family, other.family, StringComparison.OrdinalIgnoreCase))
 			{
@@ -103,7 +103,7 @@ namespace Agilent.CTD.Calibration.CalStandard
 		/// <summary>
 		/// Replaces the connectors with one Connector per name.
 		/// </summary>
-		public void o(string[] names)
+		public void SetConnectors(string[] names)
 		{
 			connectors.Clear();
 			if (names == null)
@@ -119,7 +119,7 @@ namespace Agilent.CTD.Calibration.CalStandard
 		/// <summary>
 		/// The connector at index, or null when there is none.
 		/// </summary>
-		public Connector o(int index)
+		public Connector GetConnector(int index)
 		{
 			if (index < 0 || index >= connectors.Count)
 			{

@@ -20,7 +20,7 @@
 //   when q() is true; it then sets ErrorTermsComputed, reports progress, and releases the MMS4Lib
 //   object (sets it to null) when ReleaseMMS4LibCalibratorAfterCal is on.
 // - r() (ClearConnList) empties the list and is true when it held anything.
-// - ae() (UpdateConnectionListStandardsFromCalKits) selects for each connection the standard named
+// - UpdateConnectionListStandardsFromCalKits() (UpdateConnectionListStandardsFromCalKits) selects for each connection the standard named
 //   like the connection (this stand-in has no kits) and is true when the list is not empty;
 //   al(index) (RemoveCalStandardSelections) clears that connection's selection.
 // - Strategy lists start as: one-port {"OSL"}, two-port {"SOLT", "SOLR", "TRL"}, two-port
@@ -54,9 +54,9 @@
 //   connector count when it has connectors, else the port count of the last CalInfo (0 before
 //   any). For two known ports z0 = SystemZ0 (50 at first) and the answer is true;
 //   otherwise false with z0 untouched.
-// - ErrorReporter starts as a new ReportError. DeltaAverageFactor starts at 1. The other settings (r/aj
-//   UsingUncertainties, s/af IncludeSingleEndedMeas, t/al ReleaseMMS4LibCalibratorAfterCal,
-//   q/ak MMS4LibObject, InitConnectionsWithPreMeasure, VnaSystem, InitializeCallback ->
+// - ErrorReporter starts as a new ReportError. DeltaAverageFactor starts at 1. The other settings (r/GetUsingUncertainties
+//   UsingUncertainties, s/GetIncludeSingleEndedMeas IncludeSingleEndedMeas, t/al ReleaseMMS4LibCalibratorAfterCal,
+//   q/GetMMS4LibObject MMS4LibObject, InitConnectionsWithPreMeasure, VnaSystem, InitializeCallback ->
 //   ProgressHandler, InitializeTestsetInterface -> TestsetInterface) are kept as given, null
 //   clearing the object ones.
 // CalInfo: the port and point counts of a calibration. ProgressHandler: counts the progress reports it is given.
@@ -253,7 +253,7 @@ namespace Agilent.CTD.Calibration
 		/// <summary>
 		/// Sets UsingUncertainties.
 		/// </summary>
-		public void r(bool value)
+		public void SetUsingUncertainties(bool value)
 		{
 			usingUncertainties = value;
 		}
@@ -261,7 +261,7 @@ namespace Agilent.CTD.Calibration
 		/// <summary>
 		/// Reads UsingUncertainties.
 		/// </summary>
-		public bool aj()
+		public bool GetUsingUncertainties()
 		{
 			return usingUncertainties;
 		}
@@ -269,7 +269,7 @@ namespace Agilent.CTD.Calibration
 		/// <summary>
 		/// Sets IncludeSingleEndedMeas.
 		/// </summary>
-		public void s(bool value)
+		public void SetIncludeSingleEndedMeas(bool value)
 		{
 			includeSingleEndedMeas = value;
 		}
@@ -277,7 +277,7 @@ namespace Agilent.CTD.Calibration
 		/// <summary>
 		/// Reads IncludeSingleEndedMeas.
 		/// </summary>
-		public bool af()
+		public bool GetIncludeSingleEndedMeas()
 		{
 			return includeSingleEndedMeas;
 		}
@@ -285,7 +285,7 @@ namespace Agilent.CTD.Calibration
 		/// <summary>
 		/// Sets ReleaseMMS4LibCalibratorAfterCal.
 		/// </summary>
-		public void t(bool value)
+		public void SetReleaseMMS4LibCalibratorAfterCal(bool value)
 		{
 			releaseMMS4LibCalibratorAfterCal = value;
 		}
@@ -293,7 +293,7 @@ namespace Agilent.CTD.Calibration
 		/// <summary>
 		/// Reads ReleaseMMS4LibCalibratorAfterCal.
 		/// </summary>
-		public bool al()
+		public bool GetReleaseMMS4LibCalibratorAfterCal()
 		{
 			return releaseMMS4LibCalibratorAfterCal;
 		}
@@ -301,7 +301,7 @@ namespace Agilent.CTD.Calibration
 		/// <summary>
 		/// Sets MMS4LibObject; null clears it.
 		/// </summary>
-		public void q(object value)
+		public void SetMMS4LibObject(object value)
 		{
 			mms4LibObject = value;
 		}
@@ -309,7 +309,7 @@ namespace Agilent.CTD.Calibration
 		/// <summary>
 		/// Reads MMS4LibObject.
 		/// </summary>
-		public object ak()
+		public object GetMMS4LibObject()
 		{
 			return mms4LibObject;
 		}
@@ -420,7 +420,7 @@ namespace Agilent.CTD.Calibration
 		/// AreMeasurementsComplete: true when the list is not empty and every connection is
 		/// complete.
 		/// </summary>
-		public bool q()
+		public bool AreMeasurementsComplete()
 		{
 			if (connections.Count == 0)
 			{
@@ -439,7 +439,7 @@ namespace Agilent.CTD.Calibration
 		/// <summary>
 		/// AreMeasurementsComplete for one connection.
 		/// </summary>
-		public bool q(int index)
+		public bool AreMeasurementsComplete(int index)
 		{
 			return ConnectionAt(index).MeasurementsComplete;
 		}
@@ -453,7 +453,7 @@ namespace Agilent.CTD.Calibration
 
 		public bool ComputeErrorTerms(int bufferID)
 		{
-			if (!initialized || bufferID != this.bufferID || !q())
+			if (!initialized || bufferID != this.bufferID || !AreMeasurementsComplete())
 			{
 				return false;
 			}
@@ -469,7 +469,7 @@ namespace Agilent.CTD.Calibration
 		/// <summary>
 		/// ClearConnList: empties the list; true when it held anything.
 		/// </summary>
-		public bool r()
+		public bool ClearConnList()
 		{
 			bool hadConnections = connections.Count > 0;
 			connections.Clear();
@@ -480,7 +480,7 @@ namespace Agilent.CTD.Calibration
 		/// UpdateConnectionListStandardsFromCalKits: selects for each connection the standard named
 		/// like it; true when the list is not empty.
 		/// </summary>
-		public bool ae()
+		public bool UpdateConnectionListStandardsFromCalKits()
 		{
 			foreach (Connection connection in connections)
 			{
@@ -492,7 +492,7 @@ namespace Agilent.CTD.Calibration
 		/// <summary>
 		/// RemoveCalStandardSelections for one connection.
 		/// </summary>
-		public void al(int index)
+		public void RemoveCalStandardSelections(int index)
 		{
 			ConnectionAt(index).SelectedStandard = null;
 		}
@@ -500,7 +500,7 @@ namespace Agilent.CTD.Calibration
 		/// <summary>
 		/// GetPortZ0: SystemZ0 for two known ports, else false with z0 untouched.
 		/// </summary>
-		public bool q(int first, int second, ref double z0)
+		public bool GetPortZ0(int first, int second, ref double z0)
 		{
 			int ports = VnaSystem != null && VnaSystem.ConnectorCount > 0 ? VnaSystem.ConnectorCount : (calInfo == null ? 0 : calInfo.NumberOfPorts);
 			if (first < 1 || first > ports || second < 1 || second > ports)

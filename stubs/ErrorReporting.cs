@@ -1,6 +1,6 @@
 // Stand-ins for the engine's error reporting, written for this bridge from its call sites.
 // - ErrorEnumeration: NoError, Warning, RuntimeError, in the order of the native
-//   ao.EMErrorEnumeration, so the two convert into each other by value.
+//   ErrorConditionRef.EMErrorEnumeration, so the two convert into each other by value.
 // - ErrorCondition: an exception that carries its message, its kind (Enumeration) and the place it
 //   came from (Exception.Source). a() reads the kind as the native enumeration, a(value) sets it
 //   from the native enumeration.
@@ -44,15 +44,15 @@ namespace Agilent.CTD.Calibration
 		/// <summary>
 		/// Reads the kind as the native enumeration.
 		/// </summary>
-		public ao.EMErrorEnumeration a()
+		public ErrorConditionRef.EMErrorEnumeration GetEnumeration()
 		{
-			return (ao.EMErrorEnumeration)(int)enumeration;
+			return (ErrorConditionRef.EMErrorEnumeration)(int)enumeration;
 		}
 
 		/// <summary>
 		/// Sets the kind from the native enumeration.
 		/// </summary>
-		public void a(ao.EMErrorEnumeration value)
+		public void SetEnumeration(ErrorConditionRef.EMErrorEnumeration value)
 		{
 			enumeration = (ErrorEnumeration)(int)value;
 		}

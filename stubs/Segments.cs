@@ -1,46 +1,46 @@
-// Stand-ins for the engine's frequency segment (zf) and segment list (zg), written for this bridge
+// Stand-ins for the engine's frequency segment (FrequencySegment) and segment list (FrequencySegmentList), written for this bridge
 // from its call sites. Both compare absolute frequency differences, and comparing with null gives
 // false.
-// zf, a segment listing points frequencies:
-// - zf(start, stop, points[, type]): Linear spaces the points evenly from start to stop, both
+// FrequencySegment, a segment listing points frequencies:
+// - FrequencySegment(start, stop, points[, type]): Linear spaces the points evenly from start to stop, both
 //   included; Logarithmic spaces them geometrically; with one point the only frequency is start.
 //   The type defaults to Linear.
-// - zf(frequencies): lists exactly those frequencies; start = the first,
+// - FrequencySegment(frequencies): lists exactly those frequencies; start = the first,
 //   stop = the last, points = the count, and it reports the type Linear.
 // - e() the type; f() the points; g() the start edge; h() the stop edge; e(ref min, ref max) the
 //   lowest and highest frequency it lists; e(index) the frequency at index (ArgumentOutOfRange-
 //   Exception outside 0..points-1); j() a new, equal segment.
 // - f(other): exactly equal, i.e. the same type, the same points and the same frequency at every
 //   index; e(other, tolerance): the same type and points, every frequency within tolerance.
-// zg, an ordered list of segments (segments never change, so lists may share them):
-// - zg() empty; zg(first) holding first; k() a new list holding clones of the segments.
+// FrequencySegmentList, an ordered list of segments (segments never change, so lists may share them):
+// - FrequencySegmentList() empty; FrequencySegmentList(first) holding first; Clone() a new list holding clones of the segments.
 // - i() the number of segments; j() the total points; o() true when the list has no segments.
 // - g(segment) adds at the end; h(index) removes at index; h(index, segment) inserts at index
 //   (0..count); a bad index throws ArgumentOutOfRangeException.
 // - g(ref min, ref max): the lowest and highest frequency over all segments (0 and 0 when empty).
 // - j(index): the frequency at index counting through the segments in order.
-// - h(other): the same number of segments, each exactly equal (zf.f); g(other, tolerance): each
-//   equal within tolerance (zf.e); g(other, tolerance, ref exact) is g(other, tolerance) and sets
+// - h(other): the same number of segments, each exactly equal (FrequencySegment.f); g(other, tolerance): each
+//   equal within tolerance (FrequencySegment.e); g(other, tolerance, ref exact) is g(other, tolerance) and sets
 //   exact to h(other), i.e. whether the two lists are also exactly equal.
 using System;
 using System.Collections.Generic;
 
 namespace Agilent.CTD.Calibration
 {
-	internal class zf
+	internal class FrequencySegment
 	{
 		private readonly double start;
 		private readonly double stop;
 		private readonly int points;
-		private readonly ar.EMSegmentType type;
+		private readonly FrequencySegmentRef.EMSegmentType type;
 		private readonly double[] frequencies;
 
-		public zf(double start, double stop, int points)
-			: this(start, stop, points, ar.EMSegmentType.Linear)
+		public FrequencySegment(double start, double stop, int points)
+			: this(start, stop, points, FrequencySegmentRef.EMSegmentType.Linear)
 		{
 		}
 
-		public zf(double start, double stop, int points, ar.EMSegmentType type)
+		public FrequencySegment(double start, double stop, int points, FrequencySegmentRef.EMSegmentType type)
 		{
 			this.start = start;
 			this.stop = stop;
@@ -48,16 +48,16 @@ namespace Agilent.CTD.Calibration
 			this.type = type;
 		}
 
-		public zf(double[] frequencies)
+		public FrequencySegment(double[] frequencies)
 		{
 			this.frequencies = (double[])frequencies.Clone();
 			start = frequencies[0];
 			stop = frequencies[frequencies.Length - 1];
 			points = frequencies.Length;
-			type = ar.EMSegmentType.Linear;
+			type = FrequencySegmentRef.EMSegmentType.Linear;
 		}
 
-		private zf(zf other)
+		private FrequencySegment(FrequencySegment other)
 		{
 			start = other.start;
 			stop = other.stop;
@@ -69,15 +69,15 @@ namespace Agilent.CTD.Calibration
 		/// <summary>
 		/// A new, equal segment.
 		/// </summary>
-		public zf j()
+		public FrequencySegment Clone()
 		{
-			return new zf(this);
+			return new FrequencySegment(this);
 		}
 
 		/// <summary>
 		/// The segment type.
 		/// </summary>
-		public ar.EMSegmentType e()
+		public FrequencySegmentRef.EMSegmentType GetSegmentType()
 		{
 			return type;
 		}
@@ -85,7 +85,7 @@ namespace Agilent.CTD.Calibration
 		/// <summary>
 		/// The number of points.
 		/// </summary>
-		public int f()
+		public int GetNumberOfPoints()
 		{
 			return points;
 		}
@@ -93,7 +93,7 @@ namespace Agilent.CTD.Calibration
 		/// <summary>
 		/// The start edge.
 		/// </summary>
-		public double g()
+		public double GetStartFrequency()
 		{
 			return start;
 		}
@@ -101,7 +101,7 @@ namespace Agilent.CTD.Calibration
 		/// <summary>
 		/// The stop edge.
 		/// </summary>
-		public double h()
+		public double GetStopFrequency()
 		{
 			return stop;
 		}
@@ -109,13 +109,13 @@ namespace Agilent.CTD.Calibration
 		/// <summary>
 		/// The lowest and highest frequency the segment lists.
 		/// </summary>
-		public void e(ref double min, ref double max)
+		public void GetFrequencyRange(ref double min, ref double max)
 		{
-			double low = e(0);
+			double low = GetFrequency(0);
 			double high = low;
 			for (int index = 1; index < points; index++)
 			{
-				double frequency = e(index);
+				double frequency = GetFrequency(index);
 				low = Math.Min(low, frequency);
 				high = Math.Max(high, frequency);
 			}
@@ -126,7 +126,7 @@ namespace Agilent.CTD.Calibration
 		/// <summary>
 		/// The frequency at index.
 		/// </summary>
-		public double e(int index)
+		public double GetFrequency(int index)
 		{
 			if (index < 0 || index >= points)
 			{
@@ -145,7 +145,7 @@ namespace Agilent.CTD.Calibration
 				return stop;
 			}
 			double fraction = (double)index / (points - 1);
-			if (type == ar.EMSegmentType.Logarithmic)
+			if (type == FrequencySegmentRef.EMSegmentType.Logarithmic)
 			{
 				return start * Math.Pow(stop / start, fraction);
 			}
@@ -155,15 +155,15 @@ namespace Agilent.CTD.Calibration
 		/// <summary>
 		/// Exact equality: same type, points and frequencies.
 		/// </summary>
-		public bool f(zf other)
+		public bool IsEqual(FrequencySegment other)
 		{
-			return e(other, 0.0);
+			return IsEqual(other, 0.0);
 		}
 
 		/// <summary>
 		/// Equality within tolerance: same type and points, every frequency within tolerance.
 		/// </summary>
-		public bool e(zf other, double tolerance)
+		public bool IsEqual(FrequencySegment other, double tolerance)
 		{
 			if (other == null || other.type != type || other.points != points)
 			{
@@ -171,7 +171,7 @@ namespace Agilent.CTD.Calibration
 			}
 			for (int index = 0; index < points; index++)
 			{
-				if (!(Math.Abs(e(index) - other.e(index)) <= tolerance))
+				if (!(Math.Abs(GetFrequency(index) - other.GetFrequency(index)) <= tolerance))
 				{
 					return false;
 				}
@@ -180,28 +180,28 @@ namespace Agilent.CTD.Calibration
 		}
 	}
 
-	internal class zg
+	internal class FrequencySegmentList
 	{
-		private readonly List<zf> segments = new List<zf>();
+		private readonly List<FrequencySegment> segments = new List<FrequencySegment>();
 
-		public zg()
+		public FrequencySegmentList()
 		{
 		}
 
-		public zg(zf first)
+		public FrequencySegmentList(FrequencySegment first)
 		{
-			g(first);
+			Add(first);
 		}
 
 		/// <summary>
 		/// A new list holding clones of the segments.
 		/// </summary>
-		public zg k()
+		public FrequencySegmentList Clone()
 		{
-			zg copy = new zg();
-			foreach (zf segment in segments)
+			FrequencySegmentList copy = new FrequencySegmentList();
+			foreach (FrequencySegment segment in segments)
 			{
-				copy.segments.Add(segment.j());
+				copy.segments.Add(segment.Clone());
 			}
 			return copy;
 		}
@@ -209,7 +209,7 @@ namespace Agilent.CTD.Calibration
 		/// <summary>
 		/// The number of segments.
 		/// </summary>
-		public int i()
+		public int GetNumberOfSegments()
 		{
 			return segments.Count;
 		}
@@ -217,12 +217,12 @@ namespace Agilent.CTD.Calibration
 		/// <summary>
 		/// The total number of points.
 		/// </summary>
-		public int j()
+		public int GetNumberOfPoints()
 		{
 			int total = 0;
-			foreach (zf segment in segments)
+			foreach (FrequencySegment segment in segments)
 			{
-				total += segment.f();
+				total += segment.GetNumberOfPoints();
 			}
 			return total;
 		}
@@ -230,7 +230,7 @@ namespace Agilent.CTD.Calibration
 		/// <summary>
 		/// Adds a segment at the end.
 		/// </summary>
-		public void g(zf segment)
+		public void Add(FrequencySegment segment)
 		{
 			segments.Add(segment);
 		}
@@ -238,7 +238,7 @@ namespace Agilent.CTD.Calibration
 		/// <summary>
 		/// Removes the segment at index.
 		/// </summary>
-		public void h(int index)
+		public void RemoveAt(int index)
 		{
 			if (index < 0 || index >= segments.Count)
 			{
@@ -250,7 +250,7 @@ namespace Agilent.CTD.Calibration
 		/// <summary>
 		/// Inserts a segment at index.
 		/// </summary>
-		public void h(int index, zf segment)
+		public void Insert(int index, FrequencySegment segment)
 		{
 			if (index < 0 || index > segments.Count)
 			{
@@ -262,7 +262,7 @@ namespace Agilent.CTD.Calibration
 		/// <summary>
 		/// The lowest and highest frequency over all segments; 0 and 0 when empty.
 		/// </summary>
-		public void g(ref double min, ref double max)
+		public void GetFrequencyRange(ref double min, ref double max)
 		{
 			if (segments.Count == 0)
 			{
@@ -272,12 +272,12 @@ namespace Agilent.CTD.Calibration
 			}
 			double low = 0;
 			double high = 0;
-			segments[0].e(ref low, ref high);
+			segments[0].GetFrequencyRange(ref low, ref high);
 			for (int index = 1; index < segments.Count; index++)
 			{
 				double segmentLow = 0;
 				double segmentHigh = 0;
-				segments[index].e(ref segmentLow, ref segmentHigh);
+				segments[index].GetFrequencyRange(ref segmentLow, ref segmentHigh);
 				low = Math.Min(low, segmentLow);
 				high = Math.Max(high, segmentHigh);
 			}
@@ -288,25 +288,25 @@ namespace Agilent.CTD.Calibration
 		/// <summary>
 		/// Equality within tolerance; exact tells whether the lists are also exactly equal.
 		/// </summary>
-		public bool g(zg other, double tolerance, ref bool exact)
+		public bool IsEqual(FrequencySegmentList other, double tolerance, ref bool exact)
 		{
-			bool result = g(other, tolerance);
-			exact = h(other);
+			bool result = IsEqual(other, tolerance);
+			exact = IsEqual(other);
 			return result;
 		}
 
 		/// <summary>
 		/// Exact equality, segment by segment.
 		/// </summary>
-		public bool h(zg other)
+		public bool IsEqual(FrequencySegmentList other)
 		{
-			return g(other, 0.0);
+			return IsEqual(other, 0.0);
 		}
 
 		/// <summary>
 		/// Equality within tolerance, segment by segment.
 		/// </summary>
-		public bool g(zg other, double tolerance)
+		public bool IsEqual(FrequencySegmentList other, double tolerance)
 		{
 			if (other == null || other.segments.Count != segments.Count)
 			{
@@ -314,7 +314,7 @@ namespace Agilent.CTD.Calibration
 			}
 			for (int index = 0; index < segments.Count; index++)
 			{
-				if (!segments[index].e(other.segments[index], tolerance))
+				if (!segments[index].IsEqual(other.segments[index], tolerance))
 				{
 					return false;
 				}
@@ -325,27 +325,27 @@ namespace Agilent.CTD.Calibration
 		/// <summary>
 		/// The frequency at index, counting through the segments in order.
 		/// </summary>
-		public double j(int index)
+		public double GetFrequency(int index)
 		{
 			if (index >= 0)
 			{
 				int remaining = index;
-				foreach (zf segment in segments)
+				foreach (FrequencySegment segment in segments)
 				{
-					if (remaining < segment.f())
+					if (remaining < segment.GetNumberOfPoints())
 					{
-						return segment.e(remaining);
+						return segment.GetFrequency(remaining);
 					}
-					remaining -= segment.f();
+					remaining -= segment.GetNumberOfPoints();
 				}
 			}
-			throw new ArgumentOutOfRangeException("index", index, "The list has " + j() + " points.");
+			throw new ArgumentOutOfRangeException("index", index, "The list has " + GetNumberOfPoints() + " points.");
 		}
 
 		/// <summary>
 		/// Whether the list has no segments.
 		/// </summary>
-		public bool o()
+		public bool IsEmpty()
 		{
 			return segments.Count == 0;
 		}

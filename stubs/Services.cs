@@ -1,31 +1,31 @@
-// Stand-ins for three cached engine services (x4, wh, w5), written for this bridge from its call
+// Stand-ins for three cached engine services (RefreshService, NameListService, SecondRefreshService), written for this bridge from its call
 // sites. Each is one shared instance, made on first use and returned by its static accessor on
 // every call. Rules:
-// - x4 (x4.a()): b() refreshes the service; RefreshCount counts the refreshes.
-// - wh (wh.ay()): a(names), e(names) and f(names) each replace their own list of names with a copy
+// - RefreshService (RefreshService.a()): b() refreshes the service; RefreshCount counts the refreshes.
+// - NameListService (NameListService.GetInstance()): a(names), e(names) and f(names) each replace their own list of names with a copy
 //   of the given ones (null gives an empty list), read back as NamesA, NamesE and NamesF.
-// - w5 (w5.a()): c() refreshes the service; RefreshCount counts the refreshes.
+// - SecondRefreshService (SecondRefreshService.a()): c() refreshes the service; RefreshCount counts the refreshes.
 using System.Collections.Generic;
 
 namespace Agilent.CTD.Calibration
 {
-	internal class x4
+	internal class RefreshService
 	{
 		private static readonly object instanceLock = new object();
-		private static x4 instance;
+		private static RefreshService instance;
 
 		private int refreshCount;
 
 		/// <summary>
 		/// The shared instance, made on first use.
 		/// </summary>
-		public static x4 a()
+		public static RefreshService GetInstance()
 		{
 			lock (instanceLock)
 			{
 				if (instance == null)
 				{
-					instance = new x4();
+					instance = new RefreshService();
 				}
 				return instance;
 			}
@@ -34,7 +34,7 @@ namespace Agilent.CTD.Calibration
 		/// <summary>
 		/// Refreshes the service.
 		/// </summary>
-		public void b()
+		public void Refresh()
 		{
 			refreshCount++;
 		}
@@ -48,10 +48,10 @@ namespace Agilent.CTD.Calibration
 		}
 	}
 
-	internal class wh
+	internal class NameListService
 	{
 		private static readonly object instanceLock = new object();
-		private static wh instance;
+		private static NameListService instance;
 
 		private string[] namesA = new string[0];
 		private string[] namesE = new string[0];
@@ -60,29 +60,29 @@ namespace Agilent.CTD.Calibration
 		/// <summary>
 		/// The shared instance, made on first use.
 		/// </summary>
-		public static wh ay()
+		public static NameListService GetInstance()
 		{
 			lock (instanceLock)
 			{
 				if (instance == null)
 				{
-					instance = new wh();
+					instance = new NameListService();
 				}
 				return instance;
 			}
 		}
 
-		public void a(string[] names)
+		public void SetNamesA(string[] names)
 		{
 			namesA = Copy(names);
 		}
 
-		public void e(string[] names)
+		public void SetNamesE(string[] names)
 		{
 			namesE = Copy(names);
 		}
 
-		public void f(string[] names)
+		public void SetNamesF(string[] names)
 		{
 			namesF = Copy(names);
 		}
@@ -117,23 +117,23 @@ namespace Agilent.CTD.Calibration
 		}
 	}
 
-	internal class w5
+	internal class SecondRefreshService
 	{
 		private static readonly object instanceLock = new object();
-		private static w5 instance;
+		private static SecondRefreshService instance;
 
 		private int refreshCount;
 
 		/// <summary>
 		/// The shared instance, made on first use.
 		/// </summary>
-		public static w5 a()
+		public static SecondRefreshService GetInstance()
 		{
 			lock (instanceLock)
 			{
 				if (instance == null)
 				{
-					instance = new w5();
+					instance = new SecondRefreshService();
 				}
 				return instance;
 			}
@@ -142,7 +142,7 @@ namespace Agilent.CTD.Calibration
 		/// <summary>
 		/// Refreshes the service.
 		/// </summary>
-		public void c()
+		public void Refresh()
 		{
 			refreshCount++;
 		}

@@ -24,7 +24,7 @@ namespace Agilent.CTD.Utility
 		/// <summary>
 		/// Reads the limit.
 		/// </summary>
-		public int a()
+		public int GetLimit()
 		{
 			return limit;
 		}
@@ -32,7 +32,7 @@ namespace Agilent.CTD.Utility
 		/// <summary>
 		/// Sets the limit, dropping the oldest entries while the queue holds more than it.
 		/// </summary>
-		public void a(int limit)
+		public void SetLimit(int limit)
 		{
 			this.limit = limit;
 			Trim();

@@ -7,11 +7,11 @@ public unsafe class CalKitManagerTests
 	[Fact]
 	public void SharedManagerTakesReporterAndKeepsSettings()
 	{
-		ap* manager = Module1.GetManagerInstance();
+		CalKitManagerRef* manager = Module1.GetManagerInstance();
 		Assert.True(manager != null);
 		Assert.True(manager == Module1.GetManagerInstance());
-		wd engine = Module1.GetManager(manager);
-		aq* reporter = Module1.lg(NativeCaller.Alloc<aq>(4u));
+		CalKitManager engine = Module1.GetManager(manager);
+		ReportErrorRef* reporter = Module1.Construct(NativeCaller.Alloc<ReportErrorRef>(4u));
 		Assert.True(Module1.SetErrorReporter(manager, reporter));
 		Assert.Same(Module1.GetReporter(reporter), engine.ErrorReporter);
 		foreach (bool value in new[] { true, false })
@@ -24,7 +24,7 @@ public unsafe class CalKitManagerTests
 			Assert.Equal(value, Module1.GetAllowXMLSaveOfECalKits(manager));
 			Assert.Equal(value, Module1.get_CalKitsKeyedWithVersionNumber_CalKitManager_bool(manager));
 			Assert.Equal(value ? 40 : 60, Module1.get_MaximumIDNumberForStandards_CalKitManager_int(manager));
-			Assert.Equal(value, engine.j());
+			Assert.Equal(value, engine.GetErrorsReportShorthandConnectorGenders());
 			Assert.Equal(value ? 40 : 60, engine.MaximumIDNumberForStandards);
 		}
 		Assert.Empty(engine.ErrorReporter.Errors);
@@ -33,13 +33,13 @@ public unsafe class CalKitManagerTests
 	[Fact]
 	public void RefusedSettersReturnFalseKeepOldValueAndLogOnce()
 	{
-		ap* manager = Module1.GetManagerInstance();
-		wd engine = Module1.GetManager(manager);
-		aq* reporter = Module1.lg(NativeCaller.Alloc<aq>(4u));
+		CalKitManagerRef* manager = Module1.GetManagerInstance();
+		CalKitManager engine = Module1.GetManager(manager);
+		ReportErrorRef* reporter = Module1.Construct(NativeCaller.Alloc<ReportErrorRef>(4u));
 		Assert.True(Module1.SetErrorReporter(manager, reporter));
 		ReportError report = Module1.GetReporter(reporter);
 
-		Assert.False(Module1.SetErrorReporter(manager, NativeCaller.Slot<aq>("text")));
+		Assert.False(Module1.SetErrorReporter(manager, NativeCaller.Slot<ReportErrorRef>("text")));
 		Assert.Same(report, engine.ErrorReporter);
 		ErrorCondition logged = Assert.Single(report.Errors);
 		Assert.StartsWith("Unexpected error: ", logged.Message);

@@ -15,9 +15,9 @@ public unsafe class ErrorCorrectionManagerTests
 		return parameters;
 	}
 
-	private static @do* NewManager(params string[] names)
+	private static ErrorCorrectionManagerRef* NewManager(params string[] names)
 	{
-		@do* manager = Module1.j(NativeCaller.Alloc<@do>(4u));
+		ErrorCorrectionManagerRef* manager = Module1.Construct(NativeCaller.Alloc<ErrorCorrectionManagerRef>(4u));
 		Assert.True(Module1.InitializeCalibration(manager, 1, NativeCaller.Strings(names), Params(2)));
 		return manager;
 	}
@@ -25,12 +25,12 @@ public unsafe class ErrorCorrectionManagerTests
 	/// <summary>
 	/// The listed connection of that name, found through the adapter-removal lookup.
 	/// </summary>
-	private static Connection Listed(@do* manager, string name)
+	private static Connection Listed(ErrorCorrectionManagerRef* manager, string name)
 	{
-		dd* first = NativeCaller.Slot<dd>(null);
-		dd* second = NativeCaller.Slot<dd>(null);
+		ConnectionRef* first = NativeCaller.Slot<ConnectionRef>(null);
+		ConnectionRef* second = NativeCaller.Slot<ConnectionRef>(null);
 		Module1.GetAdapterRemovalBaseConnections(manager, NativeCaller.Strings(name, name), Params(2), 0, first, second);
-		return Module1.a(first);
+		return Module1.GetConnection(first);
 	}
 
 	private static void AssertLogged(ReportError report, int count, string source)
@@ -43,14 +43,14 @@ public unsafe class ErrorCorrectionManagerTests
 	[Fact]
 	public void CalibrationFlowCompletesResetsAndClears()
 	{
-		@do* manager = NewManager("Open", "ECal Thru", "Load");
-		ErrorCorrectionManager engine = Module1.c(manager);
+		ErrorCorrectionManagerRef* manager = NewManager("Open", "ECal Thru", "Load");
+		ErrorCorrectionManager engine = Module1.GetManager(manager);
 		Assert.True(Module1.ComputeCalibrationSequence(manager, 1));
 		Assert.Equal(new[] { "Open", "ECal Thru", "Load" }, engine.CalibrationSequence);
 		Assert.Equal(3, Module1.GetConnectionListSize(manager));
 		for (int index = 0; index < 3; index++)
 		{
-			Assert.False(Module1.i(manager));
+			Assert.False(Module1.AreMeasurementsComplete(manager));
 			Assert.True(Module1.SetConnectionPreMeasureState(manager, index, true));
 			Assert.True(Module1.SetStandardOrientationFromConnection(manager, index));
 			Assert.Equal(index == 1, Module1.IsConnectionMultistate(manager, index));
@@ -63,18 +63,18 @@ public unsafe class ErrorCorrectionManagerTests
 			}
 			Assert.Equal(minimum, Module1.GetNumberOfTriggersCompletedForConnection(manager, index));
 			Assert.True(Module1.SetMeasurementsComplete(manager, index));
-			Assert.True(Module1.m(manager, index));
+			Assert.True(Module1.AreMeasurementsComplete(manager, index));
 		}
-		Assert.True(Module1.i(manager));
+		Assert.True(Module1.AreMeasurementsComplete(manager));
 		Connection open = Listed(manager, "Open");
 		Assert.True(open.PreMeasureState && open.StandardOriented);
 		Assert.True(Module1.ComputeErrorTerms(manager, 1));
 		Assert.True(engine.ErrorTermsComputed);
 		Module1.ResetConnectionMeasurements(manager, 0);
-		Assert.False(Module1.m(manager, 0));
-		Assert.False(Module1.i(manager));
+		Assert.False(Module1.AreMeasurementsComplete(manager, 0));
+		Assert.False(Module1.AreMeasurementsComplete(manager));
 		Assert.Equal(0, Module1.GetNumberOfTriggersCompletedForConnection(manager, 0));
-		Assert.True(Module1.h(manager));
+		Assert.True(Module1.ClearConnList(manager));
 		Assert.Equal(0, Module1.GetConnectionListSize(manager));
 		Assert.Empty(engine.ErrorReporter.Errors);
 	}
@@ -82,11 +82,11 @@ public unsafe class ErrorCorrectionManagerTests
 	[Fact]
 	public void IndexPastTheListGivesFalseOrZeroAndLogsOncePerCall()
 	{
-		@do* manager = NewManager("Open");
-		ReportError report = Module1.c(manager).ErrorReporter;
+		ErrorCorrectionManagerRef* manager = NewManager("Open");
+		ReportError report = Module1.GetManager(manager).ErrorReporter;
 		Assert.False(Module1.SetMeasurementsComplete(manager, 3));
 		AssertLogged(report, 1, "SetMeasurementsComplete");
-		Assert.False(Module1.m(manager, 3));
+		Assert.False(Module1.AreMeasurementsComplete(manager, 3));
 		AssertLogged(report, 2, "AreMeasurementsComplete");
 		Assert.False(Module1.IsConnectionMultistate(manager, -1));
 		AssertLogged(report, 3, "IsConnectionMultistate");
@@ -102,7 +102,7 @@ public unsafe class ErrorCorrectionManagerTests
 		AssertLogged(report, 8, "SetStandardOrientationFromConnection");
 		Module1.ResetConnectionMeasurements(manager, 3);
 		AssertLogged(report, 9, "ResetConnectionMeasurements");
-		Module1.a(manager, 3);
+		Module1.RemoveCalStandardSelections(manager, 3);
 		AssertLogged(report, 10, "RemoveCalStandardSelections");
 		Assert.Equal(1, Module1.GetConnectionListSize(manager));
 	}
@@ -110,8 +110,8 @@ public unsafe class ErrorCorrectionManagerTests
 	[Fact]
 	public void IncompleteMeasurementsAreRefusedWithoutLogging()
 	{
-		@do* manager = NewManager("Open", "ECal Thru");
-		ErrorCorrectionManager engine = Module1.c(manager);
+		ErrorCorrectionManagerRef* manager = NewManager("Open", "ECal Thru");
+		ErrorCorrectionManager engine = Module1.GetManager(manager);
 		Assert.False(Module1.SetMeasurementsComplete(manager, 0));
 		Assert.True(Module1.SetMeasurementTriggersComplete(manager, 1));
 		Assert.False(Module1.SetMeasurementsComplete(manager, 1));
@@ -119,28 +119,28 @@ public unsafe class ErrorCorrectionManagerTests
 		Assert.True(Module1.SetMeasurementsComplete(manager, 0));
 		Assert.False(Module1.ComputeErrorTerms(manager, 1));
 		Assert.False(engine.ErrorTermsComputed);
-		Assert.False(Module1.m(manager, 1));
+		Assert.False(Module1.AreMeasurementsComplete(manager, 1));
 		Assert.Empty(engine.ErrorReporter.Errors);
 	}
 
 	[Fact]
 	public void SettingsAndHandOversReachTheManager()
 	{
-		@do* manager = NewManager("Port 1", "Port 2");
-		ErrorCorrectionManager engine = Module1.c(manager);
+		ErrorCorrectionManagerRef* manager = NewManager("Port 1", "Port 2");
+		ErrorCorrectionManager engine = Module1.GetManager(manager);
 		foreach (bool value in new[] { true, false })
 		{
 			Module1.EnableInitConnectionsWithPreMeasure(manager, value);
 			Module1.DeltaAverageFactor__Setter(manager, value ? 4 : 8);
-			Module1.c(manager, value);
-			Module1.b(manager, value);
-			Module1.a(manager, value);
+			Module1.SetUsingUncertainties(manager, value);
+			Module1.SetIncludeSingleEndedMeas(manager, value);
+			Module1.SetReleaseMMS4LibCalibratorAfterCal(manager, value);
 			Assert.Equal(value, Module1.IsInitConnectionsWithPreMeasureEnabled(manager));
 			Assert.Equal(value ? 4 : 8, Module1.DeltaAverageFactor__Getter(manager));
 			Assert.Equal(value ? 4 : 8, engine.DeltaAverageFactor);
-			Assert.Equal(value, Module1.b(manager));
-			Assert.Equal(value, Module1.a(manager));
-			Assert.Equal(value, Module1.pe(manager));
+			Assert.Equal(value, Module1.GetUsingUncertainties(manager));
+			Assert.Equal(value, Module1.GetIncludeSingleEndedMeas(manager));
+			Assert.Equal(value, Module1.GetReleaseMMS4LibCalibratorAfterCal(manager));
 		}
 		Module1.OnePortCalStrategyPriority__Setter(manager, NativeCaller.Strings("OSL", "QSOLT"));
 		Module1.TwoPortCalStrategyPriority__Setter(manager, NativeCaller.Strings("TRL", "SOLT"));
@@ -151,36 +151,36 @@ public unsafe class ErrorCorrectionManagerTests
 		Assert.Equal(new[] { "Multistate SOLR" }, engine.TwoPortECalStrategyPriority);
 		Assert.Equal(new[] { "SOLR", "TRL" }, engine.TwoPortCalsDualReflectometerOnly);
 		Connection vna = new Connection { Name = "VNA" };
-		Module1.VnaSystem__Setter(manager, NativeCaller.Slot<dd>(vna));
+		Module1.VnaSystem__Setter(manager, NativeCaller.Slot<ConnectionRef>(vna));
 		Assert.Same(vna, engine.VnaSystem);
 		double z0 = 0;
-		Assert.True(Module1.a(manager, 1, 2, &z0));
+		Assert.True(Module1.GetPortZ0(manager, 1, 2, &z0));
 		Assert.Equal(ErrorCorrectionManager.DefaultSystemZ0, z0);
 		ProgressHandler progress = new ProgressHandler();
-		Module1.InitializeCallback(manager, NativeCaller.Holder<cv>(progress));
+		Module1.InitializeCallback(manager, NativeCaller.Holder<CallbackHolderBase>(progress));
 		Assert.Same(progress, engine.ProgressHandler);
 		Assert.True(Module1.SetMeasurementTriggersComplete(manager, 0));
 		Assert.Equal(1, progress.ReportCount);
-		cz* testset = NativeCaller.Alloc<cz>(8u);
+		TestsetCallbackInterface* testset = NativeCaller.Alloc<TestsetCallbackInterface>(8u);
 		Module1.InitializeTestsetInterface(manager, testset);
 		Assert.Equal((IntPtr)testset, engine.TestsetInterface.Callbacks);
 		Assert.False(engine.TestsetInterface.OwnsCallbacks);
 		Assert.Empty(engine.ErrorReporter.Errors);
-		aq* reporter = Module1.lg(NativeCaller.Alloc<aq>(4u));
+		ReportErrorRef* reporter = Module1.Construct(NativeCaller.Alloc<ReportErrorRef>(4u));
 		Module1.ErrorReporter__Setter(manager, reporter);
 		Assert.Same(Module1.GetReporter(reporter), engine.ErrorReporter);
-		Assert.False(Module1.m(manager, 9));
+		Assert.False(Module1.AreMeasurementsComplete(manager, 9));
 		AssertLogged(Module1.GetReporter(reporter), 1, "AreMeasurementsComplete");
 	}
 
 	[Fact]
 	public void VnaSystemSetterKeepsOldValueForAnotherObject()
 	{
-		@do* manager = NewManager("Port 1");
-		ErrorCorrectionManager engine = Module1.c(manager);
+		ErrorCorrectionManagerRef* manager = NewManager("Port 1");
+		ErrorCorrectionManager engine = Module1.GetManager(manager);
 		Connection vna = new Connection { Name = "VNA" };
-		Module1.VnaSystem__Setter(manager, NativeCaller.Slot<dd>(vna));
-		Module1.VnaSystem__Setter(manager, NativeCaller.Slot<dd>("not a connection"));
+		Module1.VnaSystem__Setter(manager, NativeCaller.Slot<ConnectionRef>(vna));
+		Module1.VnaSystem__Setter(manager, NativeCaller.Slot<ConnectionRef>("not a connection"));
 		Assert.Same(vna, engine.VnaSystem);
 		AssertLogged(engine.ErrorReporter, 1, "VnaSystem.set");
 	}
@@ -188,22 +188,22 @@ public unsafe class ErrorCorrectionManagerTests
 	[Fact]
 	public void HandOversRoundTripAndNullClearsOrKeeps()
 	{
-		@do* manager = NewManager("Port 1");
-		ErrorCorrectionManager engine = Module1.c(manager);
+		ErrorCorrectionManagerRef* manager = NewManager("Port 1");
+		ErrorCorrectionManager engine = Module1.GetManager(manager);
 		object library = new object();
-		Module1.a(manager, (d5*)Marshal.GetIUnknownForObject(library));
-		Assert.Same(library, engine.ak());
-		d5* back = Module1.op(manager);
+		Module1.SetMMS4LibObject(manager, (IUnknown*)Marshal.GetIUnknownForObject(library));
+		Assert.Same(library, engine.GetMMS4LibObject());
+		IUnknown* back = Module1.GetMMS4LibObject(manager);
 		Assert.True(back != null);
 		Assert.Same(library, Marshal.GetObjectForIUnknown((IntPtr)back));
-		Module1.a(manager, (d5*)null);
-		Assert.Null(engine.ak());
-		Assert.True(Module1.op(manager) == null);
-		Module1.InitializeTestsetInterface(manager, NativeCaller.Alloc<cz>(8u));
+		Module1.SetMMS4LibObject(manager, (IUnknown*)null);
+		Assert.Null(engine.GetMMS4LibObject());
+		Assert.True(Module1.GetMMS4LibObject(manager) == null);
+		Module1.InitializeTestsetInterface(manager, NativeCaller.Alloc<TestsetCallbackInterface>(8u));
 		Module1.InitializeTestsetInterface(manager, null);
 		Assert.Null(engine.TestsetInterface);
 		ProgressHandler progress = new ProgressHandler();
-		Module1.InitializeCallback(manager, NativeCaller.Holder<cv>(progress));
+		Module1.InitializeCallback(manager, NativeCaller.Holder<CallbackHolderBase>(progress));
 		Module1.InitializeCallback(manager, null);
 		Assert.Same(progress, engine.ProgressHandler);
 		Assert.Empty(engine.ErrorReporter.Errors);
@@ -212,18 +212,18 @@ public unsafe class ErrorCorrectionManagerTests
 	[Fact]
 	public void CalMethodsAndConnectionListEditing()
 	{
-		@do* manager = NewManager("Port 1", "Port 2");
-		ErrorCorrectionManager engine = Module1.c(manager);
+		ErrorCorrectionManagerRef* manager = NewManager("Port 1", "Port 2");
+		ErrorCorrectionManager engine = Module1.GetManager(manager);
 		CalibrationParameters_t* parameters = Params(2);
-		at* methods = NativeCaller.Vector<at>();
+		StringVector* methods = NativeCaller.Vector<StringVector>();
 		Assert.True(Module1.GetValidatedListOfCalMethods(manager, parameters, NativeCaller.Strings("Port 1", "Port 2"), 1, methods));
 		Assert.Equal(new[] { "SOLT (Port 1, Port 2)", "SOLR (Port 1, Port 2)", "TRL (Port 1, Port 2)" }, Module1.ToManagedArray(methods));
 		Connection start = new Connection { Name = "Port 1" };
-		at* path = NativeCaller.Vector<at>();
-		Assert.True(Module1.GetValidatedListOfCalMethods(manager, parameters, NativeCaller.Strings("Port 2"), NativeCaller.Slot<dd>(start), 2, false, path));
+		StringVector* path = NativeCaller.Vector<StringVector>();
+		Assert.True(Module1.GetValidatedListOfCalMethods(manager, parameters, NativeCaller.Strings("Port 2"), NativeCaller.Slot<ConnectionRef>(start), 2, false, path));
 		Assert.Equal(new[] { "SOLT", "SOLR", "TRL" }, Module1.ToManagedArray(path));
 		Assert.Equal(new[] { "SOLT", "SOLR", "TRL" }, start.ValidatedCalMethods);
-		@do* other = NewManager("Thru", "Adapter");
+		ErrorCorrectionManagerRef* other = NewManager("Thru", "Adapter");
 		Module1.AppendConnectionList(manager, other, true);
 		Assert.Equal(4, Module1.GetConnectionListSize(manager));
 		Assert.True(Module1.AppendConnection(manager, other, 0, false));
@@ -234,15 +234,15 @@ public unsafe class ErrorCorrectionManagerTests
 		Module1.RemoveAllCalStrategies(manager);
 		Assert.Empty(engine.TwoPortCalStrategyPriority);
 		Assert.Empty(engine.TwoPortECalStrategyPriority);
-		dd* first = NativeCaller.Slot<dd>(null);
-		dd* second = NativeCaller.Slot<dd>(null);
+		ConnectionRef* first = NativeCaller.Slot<ConnectionRef>(null);
+		ConnectionRef* second = NativeCaller.Slot<ConnectionRef>(null);
 		Module1.GetAdapterRemovalBaseConnections(manager, NativeCaller.Strings("Port 1", "Thru"), parameters, 0, first, second);
-		Assert.Equal("Port 1", Module1.a(first).Name);
-		Assert.Equal("Thru", Module1.a(second).Name);
-		Assert.True(Module1.pf(manager));
-		Assert.Equal("Port 1", Module1.a(first).SelectedStandard);
-		Module1.a(manager, 0);
-		Assert.Null(Module1.a(first).SelectedStandard);
+		Assert.Equal("Port 1", Module1.GetConnection(first).Name);
+		Assert.Equal("Thru", Module1.GetConnection(second).Name);
+		Assert.True(Module1.UpdateConnectionListStandardsFromCalKits(manager));
+		Assert.Equal("Port 1", Module1.GetConnection(first).SelectedStandard);
+		Module1.RemoveCalStandardSelections(manager, 0);
+		Assert.Null(Module1.GetConnection(first).SelectedStandard);
 		Assert.False(Module1.IsSwitchCorrectionAvailable(manager, 1, 2, 3));
 		Module1.ComputeSwitchMatchCorrection(manager, 0, 1, 1, 2, 3);
 		Assert.True(Module1.IsSwitchCorrectionAvailable(manager, 1, 2, 3));
@@ -252,32 +252,32 @@ public unsafe class ErrorCorrectionManagerTests
 	[Fact]
 	public void StartSlotHoldingAnotherObjectLeavesTheListAndLogs()
 	{
-		@do* manager = NewManager("Port 1", "Port 2");
-		at* path = NativeCaller.Strings("kept");
-		Assert.False(Module1.GetValidatedListOfCalMethods(manager, Params(2), NativeCaller.Strings("Port 2"), NativeCaller.Slot<dd>("not a connection"), 2, false, path));
+		ErrorCorrectionManagerRef* manager = NewManager("Port 1", "Port 2");
+		StringVector* path = NativeCaller.Strings("kept");
+		Assert.False(Module1.GetValidatedListOfCalMethods(manager, Params(2), NativeCaller.Strings("Port 2"), NativeCaller.Slot<ConnectionRef>("not a connection"), 2, false, path));
 		Assert.Equal(new[] { "kept" }, Module1.ToManagedArray(path));
-		AssertLogged(Module1.c(manager).ErrorReporter, 1, "GetValidatedListOfCalMethods");
+		AssertLogged(Module1.GetManager(manager).ErrorReporter, 1, "GetValidatedListOfCalMethods");
 	}
 
 	[Fact]
 	public void AppendsCopyOnlyWhenAsked()
 	{
-		@do* other = NewManager("Thru");
+		ErrorCorrectionManagerRef* other = NewManager("Thru");
 		Connection original = Listed(other, "Thru");
-		@do* copying = NewManager("Port 1");
+		ErrorCorrectionManagerRef* copying = NewManager("Port 1");
 		Assert.True(Module1.AppendConnection(copying, other, 0, true));
 		Connection copy = Listed(copying, "Thru");
 		Assert.NotSame(original, copy);
 		Assert.Equal("Thru", copy.Name);
-		@do* sharing = NewManager("Port 1");
+		ErrorCorrectionManagerRef* sharing = NewManager("Port 1");
 		Assert.True(Module1.AppendConnection(sharing, other, 0, false));
 		Assert.Same(original, Listed(sharing, "Thru"));
 		Assert.False(Module1.AppendConnection(sharing, other, 0, false));
 		Assert.Equal(2, Module1.GetConnectionListSize(sharing));
-		@do* listCopying = NewManager("Port 1");
+		ErrorCorrectionManagerRef* listCopying = NewManager("Port 1");
 		Module1.AppendConnectionList(listCopying, other, true);
 		Assert.NotSame(original, Listed(listCopying, "Thru"));
-		@do* listSharing = NewManager("Port 1");
+		ErrorCorrectionManagerRef* listSharing = NewManager("Port 1");
 		Module1.AppendConnectionList(listSharing, other, false);
 		Assert.Same(original, Listed(listSharing, "Thru"));
 	}

@@ -74,19 +74,19 @@ public unsafe class HandleSlotTests
 		}
 	}
 
-	private static f* EmptySlot()
+	private static ObjectRef* EmptySlot()
 	{
-		return Module1.Construct(NativeCaller.Alloc<f>(4u));
+		return Module1.Construct(NativeCaller.Alloc<ObjectRef>(4u));
 	}
 
 	[Fact]
 	public void CopiesByConstructorThenCloneThenSharing()
 	{
 		object[] values = { new WithCopyConstructor("original"), new CloneOnly(), new object() };
-		f*[] copies = new f*[values.Length];
+		ObjectRef*[] copies = new ObjectRef*[values.Length];
 		for (int index = 0; index < values.Length; index++)
 		{
-			f* source = NativeCaller.Slot<f>(values[index]);
+			ObjectRef* source = NativeCaller.Slot<ObjectRef>(values[index]);
 			copies[index] = EmptySlot();
 			Assert.True(Module1.IsNull(copies[index]));
 			Module1.CopyFrom(copies[index], source);
@@ -96,7 +96,7 @@ public unsafe class HandleSlotTests
 		Assert.Equal("constructor", ((WithCopyConstructor)NativeCaller.Target(copies[0])).MadeBy);
 		Assert.NotSame(values[1], NativeCaller.Target(copies[1]));
 		Assert.Same(values[2], NativeCaller.Target(copies[2]));
-		f* emptied = NativeCaller.Slot<f>(new CloneOnly());
+		ObjectRef* emptied = NativeCaller.Slot<ObjectRef>(new CloneOnly());
 		Module1.CopyFrom(emptied, EmptySlot());
 		Assert.True(Module1.IsNull(emptied));
 		Assert.True(Module1.AreEqual(emptied, EmptySlot()));
@@ -111,25 +111,25 @@ public unsafe class HandleSlotTests
 	public void AFailingCopyConstructorFallsBackToCloneButAFailingCloneReachesTheCaller()
 	{
 		FailingCopyConstructor value = new FailingCopyConstructor();
-		f* copy = EmptySlot();
-		Module1.CopyFrom(copy, NativeCaller.Slot<f>(value));
+		ObjectRef* copy = EmptySlot();
+		Module1.CopyFrom(copy, NativeCaller.Slot<ObjectRef>(value));
 		Assert.IsType<FailingCopyConstructor>(NativeCaller.Target(copy));
 		Assert.NotSame(value, NativeCaller.Target(copy));
 		IntPtr target = (IntPtr)EmptySlot();
-		IntPtr source = (IntPtr)NativeCaller.Slot<f>(new CloneOnly { Fails = true });
-		Assert.Throws<InvalidOperationException>(() => Module1.CopyFrom((f*)target, (f*)source));
+		IntPtr source = (IntPtr)NativeCaller.Slot<ObjectRef>(new CloneOnly { Fails = true });
+		Assert.Throws<InvalidOperationException>(() => Module1.CopyFrom((ObjectRef*)target, (ObjectRef*)source));
 	}
 
 	[Fact]
 	public void AssignmentCopiesTheHandleAtItsOffsetAndSelfAssignmentKeepsTheObject()
 	{
 		WithCopyConstructor value = new WithCopyConstructor("original");
-		f* slot = NativeCaller.Slot<f>(value);
+		ObjectRef* slot = NativeCaller.Slot<ObjectRef>(value);
 		Assert.True(Module1.Assign(slot, slot) == slot);
 		Assert.Same(value, NativeCaller.Target(slot));
 
 		byte* gHolder = NativeCaller.Holder<byte>(value);
-		Assert.True(Module1.Assign((g*)gHolder, (g*)gHolder) == (g*)gHolder);
+		Assert.True(Module1.Assign((ObjectRefHolder*)gHolder, (ObjectRefHolder*)gHolder) == (ObjectRefHolder*)gHolder);
 		Assert.Same(value, NativeCaller.Target(gHolder + 4));
 		byte* hHolder = NativeCaller.Holder<byte>(value);
 		Assert.True(Module1.Assign((h*)hHolder, (h*)hHolder) == (h*)hHolder);
@@ -139,7 +139,7 @@ public unsafe class HandleSlotTests
 		byte* hTarget = NativeCaller.Holder<byte>(null);
 		*(int*)gTarget = 0x1234;
 		*(int*)hTarget = 0x1234;
-		Module1.Assign((g*)gTarget, (g*)gHolder);
+		Module1.Assign((ObjectRefHolder*)gTarget, (ObjectRefHolder*)gHolder);
 		Module1.Assign((h*)hTarget, (h*)hHolder);
 		foreach (byte* target in new[] { gTarget, hTarget })
 		{
@@ -152,12 +152,12 @@ public unsafe class HandleSlotTests
 	[Fact]
 	public void DestroyFreesTheHandleAndZeroesItsWord()
 	{
-		f* slot = NativeCaller.Slot<f>(new object());
+		ObjectRef* slot = NativeCaller.Slot<ObjectRef>(new object());
 		Module1.Destroy(slot);
 		Assert.Equal(0, *(int*)slot);
 		byte* holder = NativeCaller.Holder<byte>(new object());
 		*(int*)holder = 0x1234;
-		Module1.Destroy((g*)holder);
+		Module1.Destroy((ObjectRefHolder*)holder);
 		Assert.Equal(new[] { 0x1234, 0 }, new[] { *(int*)holder, *(int*)(holder + 4) });
 	}
 }

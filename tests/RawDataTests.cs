@@ -45,8 +45,8 @@ public unsafe class RawDataTests
 		{
 			f[channel] = 1e9 * (channel + 1);
 		}
-		return Module1.GetRawData(null, Points, (an*)v[0], (an*)v[1], (an*)v[2], (an*)v[3], (an*)v[4], (an*)v[5], (an*)v[6], (an*)v[7],
-			f, (an*)outputs[0], (an*)outputs[1], (an*)outputs[2]);
+		return Module1.GetRawData(null, Points, (NativeComplex*)v[0], (NativeComplex*)v[1], (NativeComplex*)v[2], (NativeComplex*)v[3], (NativeComplex*)v[4], (NativeComplex*)v[5], (NativeComplex*)v[6], (NativeComplex*)v[7],
+			f, (NativeComplex*)outputs[0], (NativeComplex*)outputs[1], (NativeComplex*)outputs[2]);
 	}
 
 	[Fact]

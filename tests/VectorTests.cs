@@ -19,40 +19,40 @@ public unsafe class VectorTests
 		return (Word(vector, 12) - Word(vector, 4)) / size;
 	}
 
-	private static int[] Ints(az* vector)
+	private static int[] Ints(IntVector* vector)
 	{
 		int* first = (int*)Word(vector, 4);
 		return Enumerable.Range(0, (Word(vector, 8) - Word(vector, 4)) / 4).Select(index => first[index]).ToArray();
 	}
 
-	private static double[][] DoubleRows(ax* rows)
+	private static double[][] DoubleRows(DoubleMatrix* rows)
 	{
-		return Enumerable.Range(0, (int)Module1.Size(rows)).Select(row => Module1.mu(Module1.nl(rows, (uint)row))).ToArray();
+		return Enumerable.Range(0, (int)Module1.Size(rows)).Select(row => Module1.ToManagedArray(Module1.ConstAt(rows, (uint)row))).ToArray();
 	}
 
-	private static az* IntVector(params int[] values)
+	private static IntVector* IntVector(params int[] values)
 	{
-		az* vector = NativeCaller.Vector<az>();
-		Module1.a((IEnumerable<int>)values, vector);
+		IntVector* vector = NativeCaller.Vector<IntVector>();
+		Module1.AppendRange((IEnumerable<int>)values, vector);
 		return vector;
 	}
 
 	[Fact]
 	public void ManagedArraysAppendToNativeVectors()
 	{
-		at* strings = NativeCaller.Vector<at>();
-		db* rows = NativeCaller.Vector<db>();
-		du* ints = NativeCaller.Vector<du>();
-		ax* doubles = NativeCaller.Vector<ax>();
+		StringVector* strings = NativeCaller.Vector<StringVector>();
+		StringMatrix* rows = NativeCaller.Vector<StringMatrix>();
+		IntMatrix* ints = NativeCaller.Vector<IntMatrix>();
+		DoubleMatrix* doubles = NativeCaller.Vector<DoubleMatrix>();
 		for (int batch = 0; batch < 2; batch++)
 		{
-			Module1.a(new[] { "x" + batch, "y" + batch }, strings);
-			Module1.a(new[] { new[] { "r" + batch, "s" + batch }, new string[0] }, rows);
-			Module1.a(new[] { new[] { batch, batch + 1 }, null }, ints);
-			Module1.a(new[] { new[] { batch + 0.5, batch + 0.25 } }, doubles);
+			Module1.ToNativeVector(new[] { "x" + batch, "y" + batch }, strings);
+			Module1.ToNativeVector(new[] { new[] { "r" + batch, "s" + batch }, new string[0] }, rows);
+			Module1.ToNativeVector(new[] { new[] { batch, batch + 1 }, null }, ints);
+			Module1.ToNativeVector(new[] { new[] { batch + 0.5, batch + 0.25 } }, doubles);
 		}
 		Assert.Equal(new[] { "x0", "y0", "x1", "y1" }, Module1.ToManagedArray(strings));
-		Assert.Equal(new[] { new[] { "r0", "s0" }, new string[0], new[] { "r1", "s1" }, new string[0] }, Module1.pr(rows));
+		Assert.Equal(new[] { new[] { "r0", "s0" }, new string[0], new[] { "r1", "s1" }, new string[0] }, Module1.ToManagedArray(rows));
 		Assert.Equal(new[] { new[] { 0, 1 }, new int[0], new[] { 1, 2 }, new int[0] }, NativeCaller.IntRows(ints));
 		Assert.Equal(new[] { new[] { 0.5, 0.25 }, new[] { 1.5, 1.25 } }, DoubleRows(doubles));
 	}
@@ -62,9 +62,9 @@ public unsafe class VectorTests
 	{
 		Assert.Equal(new[] { "port 1", "port 10", "port 2" }, Module1.AccessDevicePortConfigSet(NativeCaller.Set("port 2", "port 10", "port 1")));
 		Assert.Empty(Module1.AccessDevicePortConfigSet(NativeCaller.Set()));
-		dq* bits = NativeCaller.Alloc<dq>(28u);
+		BoolVector* bits = NativeCaller.Alloc<BoolVector>(28u);
 		bool[] values = Enumerable.Range(0, 40).Select(index => index % 3 == 0).ToArray();
-		Module1.a(values, bits);
+		Module1.AppendRange(values, bits);
 		Assert.Equal(40, Word(bits, 24));
 		Assert.Equal(2, (Word(bits, 12) - Word(bits, 8)) / 4);
 		uint* words = (uint*)Word(bits, 8);
@@ -74,24 +74,24 @@ public unsafe class VectorTests
 	[Fact]
 	public void PushBackOfItsOwnElementWhenFull()
 	{
-		at* strings = NativeCaller.Strings("a", "b", "c");
+		StringVector* strings = NativeCaller.Strings("a", "b", "c");
 		Assert.Equal(Word(strings, 12), Word(strings, 8));
-		Module1.PushBack(strings, Module1.b(strings, 1u));
+		Module1.PushBack(strings, Module1.At(strings, 1u));
 		Assert.Equal(new[] { "a", "b", "c", "b" }, Module1.ToManagedArray(strings));
-		au* doubles = NativeCaller.Doubles(1.5, 2.5, 3.5);
+		DoubleVector* doubles = NativeCaller.Doubles(1.5, 2.5, 3.5);
 		Assert.Equal(Word(doubles, 12), Word(doubles, 8));
-		Module1.a(doubles, Module1.nk(doubles, 1u));
-		Assert.Equal(new[] { 1.5, 2.5, 3.5, 2.5 }, Module1.mu(doubles));
-		az* ints = IntVector(4, 5, 6);
+		Module1.PushBack(doubles, Module1.At(doubles, 1u));
+		Assert.Equal(new[] { 1.5, 2.5, 3.5, 2.5 }, Module1.ToManagedArray(doubles));
+		IntVector* ints = IntVector(4, 5, 6);
 		Assert.Equal(Word(ints, 12), Word(ints, 8));
-		Module1.a(ints, (int*)Word(ints, 4) + 1);
+		Module1.PushBack(ints, (int*)Word(ints, 4) + 1);
 		Assert.Equal(new[] { 4, 5, 6, 5 }, Ints(ints));
 	}
 
 	[Fact]
 	public void GrowthByHalfKeepsEarlierElements()
 	{
-		at* strings = NativeCaller.Strings("a", "b", "c", "d");
+		StringVector* strings = NativeCaller.Strings("a", "b", "c", "d");
 		Assert.Equal(4, Capacity(strings, 4));
 		Assert.Equal(6u, Module1.CalculateGrowth(strings, 5u));
 		Assert.Equal(9u, Module1.CalculateGrowth(strings, 9u));
@@ -99,25 +99,25 @@ public unsafe class VectorTests
 		Assert.Equal(6, Capacity(strings, 4));
 		Assert.Equal(new[] { "a", "b", "c", "d", "e" }, Module1.ToManagedArray(strings));
 
-		au* doubles = NativeCaller.Doubles(1, 2, 3, 4);
+		DoubleVector* doubles = NativeCaller.Doubles(1, 2, 3, 4);
 		Assert.Equal(4, Capacity(doubles, 8));
 		Assert.Equal(6u, Module1.CalculateGrowth(doubles, 5u));
-		Module1.a((IEnumerable<double>)new double[] { 5 }, doubles);
+		Module1.AppendRange((IEnumerable<double>)new double[] { 5 }, doubles);
 		Assert.Equal(6, Capacity(doubles, 8));
-		Assert.Equal(new double[] { 1, 2, 3, 4, 5 }, Module1.mu(doubles));
+		Assert.Equal(new double[] { 1, 2, 3, 4, 5 }, Module1.ToManagedArray(doubles));
 
-		az* ints = IntVector(1, 2, 3, 4);
+		IntVector* ints = IntVector(1, 2, 3, 4);
 		Assert.Equal(4, Capacity(ints, 4));
 		Assert.Equal(6u, Module1.CalculateGrowth(ints, 5u));
-		Module1.a((IEnumerable<int>)new[] { 5 }, ints);
+		Module1.AppendRange((IEnumerable<int>)new[] { 5 }, ints);
 		Assert.Equal(6, Capacity(ints, 4));
 		Assert.Equal(new[] { 1, 2, 3, 4, 5 }, Ints(ints));
 
-		ax* rows = NativeCaller.Vector<ax>();
-		Module1.a(new[] { new double[] { 1 }, new double[] { 2 }, new double[] { 3 }, new double[] { 4 } }, rows);
+		DoubleMatrix* rows = NativeCaller.Vector<DoubleMatrix>();
+		Module1.ToNativeVector(new[] { new double[] { 1 }, new double[] { 2 }, new double[] { 3 }, new double[] { 4 } }, rows);
 		Assert.Equal(4, Capacity(rows, 20));
 		Assert.Equal(6u, Module1.CalculateGrowth(rows, 5u));
-		Module1.a(rows, NativeCaller.Doubles(5, 6));
+		Module1.PushBack(rows, NativeCaller.Doubles(5, 6));
 		Assert.Equal(6, Capacity(rows, 20));
 		Assert.Equal(new[] { new double[] { 1 }, new double[] { 2 }, new double[] { 3 }, new double[] { 4 }, new double[] { 5, 6 } }, DoubleRows(rows));
 	}
@@ -125,25 +125,25 @@ public unsafe class VectorTests
 	[Fact]
 	public void AssignmentInEachCaseThenMoveAndTidy()
 	{
-		at* target = NativeCaller.Strings("a", "b", "c", "d");
+		StringVector* target = NativeCaller.Strings("a", "b", "c", "d");
 		int block = Word(target, 4);
-		Module1.nw(target, NativeCaller.Strings("x"));
+		Module1.CopyAssign(target, NativeCaller.Strings("x"));
 		Assert.Equal(new[] { "x" }, Module1.ToManagedArray(target));
 		Assert.Equal(block, Word(target, 4));
 		Assert.Equal(new[] { 0, 0, 0 }, Words((void*)Word(target, 8), 12));
-		Module1.nw(target, NativeCaller.Strings("p", "q", "r"));
+		Module1.CopyAssign(target, NativeCaller.Strings("p", "q", "r"));
 		Assert.Equal(new[] { "p", "q", "r" }, Module1.ToManagedArray(target));
 		Assert.Equal(block, Word(target, 4));
 		Assert.Equal(4, Capacity(target, 4));
-		Module1.nw(target, NativeCaller.Strings("1", "2", "3", "4", "5"));
+		Module1.CopyAssign(target, NativeCaller.Strings("1", "2", "3", "4", "5"));
 		Assert.Equal(new[] { "1", "2", "3", "4", "5" }, Module1.ToManagedArray(target));
 		Assert.Equal(5, Capacity(target, 4));
-		Module1.nw(target, target);
+		Module1.CopyAssign(target, target);
 		Assert.Equal(new[] { "1", "2", "3", "4", "5" }, Module1.ToManagedArray(target));
-		Module1.nw(target, NativeCaller.Vector<at>());
+		Module1.CopyAssign(target, NativeCaller.Vector<StringVector>());
 		Assert.Empty(Module1.ToManagedArray(target));
 
-		at* source = NativeCaller.Strings("m", "n");
+		StringVector* source = NativeCaller.Strings("m", "n");
 		int sourceWords = Word(source, 4);
 		Module1.Assign(target, source);
 		Assert.Equal(new[] { "m", "n" }, Module1.ToManagedArray(target));
@@ -156,43 +156,43 @@ public unsafe class VectorTests
 	[Fact]
 	public void NullArraysLeaveTheVectorsAsTheyWere()
 	{
-		at* strings = NativeCaller.Strings("a");
-		db* rows = NativeCaller.Vector<db>();
-		Module1.a(new[] { new[] { "b" } }, rows);
-		du* ints = NativeCaller.Vector<du>();
-		Module1.a(new[] { new[] { 1 } }, ints);
-		ax* doubles = NativeCaller.Vector<ax>();
-		Module1.a(new[] { new[] { 1.0 } }, doubles);
-		dq* bits = NativeCaller.Alloc<dq>(28u);
-		Module1.a(new[] { true }, bits);
+		StringVector* strings = NativeCaller.Strings("a");
+		StringMatrix* rows = NativeCaller.Vector<StringMatrix>();
+		Module1.ToNativeVector(new[] { new[] { "b" } }, rows);
+		IntMatrix* ints = NativeCaller.Vector<IntMatrix>();
+		Module1.ToNativeVector(new[] { new[] { 1 } }, ints);
+		DoubleMatrix* doubles = NativeCaller.Vector<DoubleMatrix>();
+		Module1.ToNativeVector(new[] { new[] { 1.0 } }, doubles);
+		BoolVector* bits = NativeCaller.Alloc<BoolVector>(28u);
+		Module1.AppendRange(new[] { true }, bits);
 		int[][] before = { Words(strings, 20), Words(rows, 20), Words(ints, 20), Words(doubles, 20), Words(bits, 28) };
-		Module1.a((string[])null, strings);
-		Module1.a((string[][])null, rows);
-		Module1.a((int[][])null, ints);
-		Module1.a((double[][])null, doubles);
-		Module1.a((IEnumerable<bool>)null, bits);
+		Module1.ToNativeVector((string[])null, strings);
+		Module1.ToNativeVector((string[][])null, rows);
+		Module1.ToNativeVector((int[][])null, ints);
+		Module1.ToNativeVector((double[][])null, doubles);
+		Module1.AppendRange((IEnumerable<bool>)null, bits);
 		Assert.Equal(before, new[] { Words(strings, 20), Words(rows, 20), Words(ints, 20), Words(doubles, 20), Words(bits, 28) });
 	}
 
 	[Fact]
 	public void NullRowsLeaveEmptyRowsInTheirPlace()
 	{
-		du* ints = NativeCaller.Vector<du>();
-		Module1.a(new[] { new[] { 1 }, null, new[] { 2, 3 } }, ints);
+		IntMatrix* ints = NativeCaller.Vector<IntMatrix>();
+		Module1.ToNativeVector(new[] { new[] { 1 }, null, new[] { 2, 3 } }, ints);
 		Assert.Equal(new[] { new[] { 1 }, new int[0], new[] { 2, 3 } }, NativeCaller.IntRows(ints));
-		ax* doubles = NativeCaller.Vector<ax>();
-		Module1.a(new[] { new[] { 1.5 }, null, new[] { 2.5, 3.5 } }, doubles);
+		DoubleMatrix* doubles = NativeCaller.Vector<DoubleMatrix>();
+		Module1.ToNativeVector(new[] { new[] { 1.5 }, null, new[] { 2.5, 3.5 } }, doubles);
 		Assert.Equal(new[] { new[] { 1.5 }, new double[0], new[] { 2.5, 3.5 } }, DoubleRows(doubles));
 	}
 
 	[Fact]
 	public void AccessPastTheEndCallsTheInvalidIndexHandler()
 	{
-		at* strings = NativeCaller.Strings("a", "b");
+		StringVector* strings = NativeCaller.Strings("a", "b");
 		int before = NativeCaller.InvalidIndexCount();
-		Assert.Equal("b", NativeCaller.Text(Module1.b(strings, 1u)));
+		Assert.Equal("b", NativeCaller.Text(Module1.At(strings, 1u)));
 		Assert.Equal(before, NativeCaller.InvalidIndexCount());
-		Module1.b(strings, 2u);
+		Module1.At(strings, 2u);
 		Assert.Equal(before + 1, NativeCaller.InvalidIndexCount());
 	}
 }
