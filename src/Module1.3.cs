@@ -83,13 +83,13 @@ internal partial class Module1
             // here checks the length.
             double*[] vSources = { (double*)v0, (double*)v1, (double*)v2, (double*)v3 };
             double*[] wSources = { (double*)w0, (double*)w1, (double*)w2, (double*)w3 };
-            // Exactly four channels are always read from v, w and f. The caller must supply all four
+            // Exactly four channels are always read from v, w and frequencies. The caller must supply all four
             // of each, even if fewer are in use.
             for (int channel = 0; channel < 4; channel++)
             {
                 rawV[channel] = new Complex[numPoints];
                 rawW[channel] = new Complex[numPoints];
-                // Only the first four entries of f are read, one per channel. They are copied so that
+                // Only the first four entries of frequencies are read, one per channel. They are copied so that
                 // the engine gets a managed array.
                 _f[channel] = frequencies[channel];
                 double* vSource = vSources[channel];

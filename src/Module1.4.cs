@@ -309,7 +309,7 @@ if ((IntPtr)self != (IntPtr)other) {
 OrphanAll((ContainerBase*)self);
 ErrorCorrectionManagerRef.Record* otherLast = ((ErrorCorrectionManagerRef.Record*)*(int*)((IntPtr)other + 8));
 ErrorCorrectionManagerRef.Record* otherFirst = ((ErrorCorrectionManagerRef.Record*)*(int*)((IntPtr)other + 4));
-// Same algorithm as the 4-byte vector, but RecordVector holds 80-byte @do.b elements. A span of 240 bytes is
+// Same algorithm as the 4-byte vector, but RecordVector holds 80-byte Record elements. A span of 240 bytes is
 // 3 elements.
 int newSize = ((int)otherLast - (int)otherFirst) / 80;
 if (newSize == 0) {
@@ -449,7 +449,7 @@ unsafe internal static void PushBack(ComplexMatrix* self, ComplexVector* value) 
 uint end = (uint)(*(int*)((IntPtr)self + 8));
 bool inside = !((uint)value >= end) && !((uint)(*(int*)((IntPtr)self + 4)) > (uint)value);
 if (inside) {
-// Same self-aliasing push-back with 20-byte av elements. Growth goes through a(self, 1).
+// Same self-aliasing push-back with 20-byte ComplexVector elements. Growth goes through ReserveAdditional(self, 1).
 int index = ((int)value - *(int*)((IntPtr)self + 4)) / 20;
 if ((int)end == *(int*)((IntPtr)self + 12)) {
 ReserveAdditional(self, 1u);
@@ -758,7 +758,7 @@ unsafe internal static void DestroyIterator(ev* self) {
 unsafe internal static void Destroy(ey* self) {
 }
 unsafe internal static void Destroy(KeyedIntSet* self) {
-// The d4 embedded at offset 4 is passed on.
+// The IntSet embedded at offset 4 is passed on.
 IntSet* inner = (IntSet*)((IntPtr)self + 4);
 DestroyTree((IntTree*)inner);
 }

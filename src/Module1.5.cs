@@ -33,7 +33,7 @@ internal partial class Module1
                 // Begin is reloaded on every pass rather than cached, so each slot address uses
                 // the current storage.
                 int first = *(int*)((nint)target + 4);
-                // Bounds check against the live size. If it fails, h() is called and the copy
+                // Bounds check against the live size. If it fails, HandleInvalidIndex() is called and the copy
                 // stops.
                 if (index + startCount >= (uint)((*(int*)((nint)target + 8) - first) / 20))
                 {
@@ -838,7 +838,7 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Lazily creates one shared wrapper in a8 on first call. It holds a GCHandle to RefreshService.a(), and
+    /// Lazily creates one shared wrapper in RefreshServiceSlot on first call. It holds a GCHandle to RefreshService.GetInstance(), and
     /// the same pointer is returned on every later call.
     /// </summary>
     internal unsafe static RefreshServiceRef* GetRefreshServiceInstance()
@@ -850,7 +850,7 @@ internal partial class Module1
             RefreshServiceRef* value;
             try
             {
-                // If the 4-byte allocation returned null, a8 is set to null, so the next call
+                // If the 4-byte allocation returned null, RefreshServiceSlot is set to null, so the next call
                 // tries again.
                 if (ptr != null)
                 {
@@ -879,7 +879,7 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Any exception thrown by b() is caught and discarded here, so it never reaches native code.
+    /// Any exception thrown by Refresh() is caught and discarded here, so it never reaches native code.
     /// </summary>
     internal unsafe static void Refresh(RefreshServiceRef* self)
     {
@@ -1185,7 +1185,7 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Copy-constructs self. A null source gives a null self; otherwise self receives the j()
+    /// Copy-constructs self. A null source gives a null self; otherwise self receives the Clone()
     /// result of the other segment, not the same object.
     /// </summary>
     internal unsafe static void CopyConstruct(FrequencySegmentRef* self, FrequencySegmentRef* other)

@@ -307,7 +307,7 @@ internal partial class Module1
 	internal static extern void a();
 
 	/// <summary>
-	/// The handle of a g sits 4 bytes in, after a 4-byte leading field; Destroy(ObjectRefHolder*) and Assign(ObjectRefHolder*,
+	/// The handle of an ObjectRefHolder sits 4 bytes in, after a 4-byte leading field; Destroy(ObjectRefHolder*) and Assign(ObjectRefHolder*,
 	/// ObjectRefHolder*) rely on that same offset.
 	/// </summary>
 	internal static unsafe void Destroy(ObjectRefHolder* holder)
@@ -398,7 +398,7 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Works like Assign(ObjectRef*, ObjectRef*), but on the handle 4 bytes into each g. A null source gives a null
+	/// Works like Assign(ObjectRef*, ObjectRef*), but on the handle 4 bytes into each ObjectRefHolder. A null source gives a null
 	/// handle pointer, which CopyFrom then reads.
 	/// </summary>
 	internal static unsafe ObjectRefHolder* Assign(ObjectRefHolder* target, ObjectRefHolder* source)
@@ -407,7 +407,7 @@ internal partial class Module1
 		{
 			return target;
 		}
-		// For example, a g at 0x1000 has its handle slot at 0x1004.
+		// For example, an ObjectRefHolder at 0x1000 has its handle slot at 0x1004.
 		ObjectRefHolder* ptr = ((source != null) ? ((ObjectRefHolder*)((nint)source + 4)) : null);
 		ObjectRef* ptr2 = (ObjectRef*)((nint)target + 4);
 		// When both embedded handle addresses match, the objects are the same and the copy is
@@ -420,7 +420,7 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Same layout and rules as the g overload: the handle sits at offset 4.
+	/// Same layout and rules as the ObjectRefHolder overload: the handle sits at offset 4.
 	/// </summary>
 	internal static unsafe h* Assign(h* target, h* source)
 	{
@@ -564,7 +564,7 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// ReportErrorRef holds its handle at offset 0, so the f handle release applies directly.
+	/// ReportErrorRef holds its handle at offset 0, so the ObjectRef handle release applies directly.
 	/// </summary>
 	internal static unsafe void Destroy(ReportErrorRef* self)
 	{

@@ -1,8 +1,9 @@
-// Stand-in for the engine's shared cal-kit manager (CalKitManager), written for this bridge from its call
-// sites. Rules:
+// Stand-in for the engine's shared cal-kit manager (CalKitManager), written for this bridge from
+// its call sites. Rules:
 // - GetInstance() makes one shared manager on first use and returns that same one on every call.
 // - ErrorReporter starts as a new ReportError and can be replaced.
-// - j() reads and d(value) sets ErrorsReportShorthandConnectorGenders (false at first).
+// - GetErrorsReportShorthandConnectorGenders() reads and
+//   SetErrorsReportShorthandConnectorGenders(value) sets that setting (false at first).
 // - AllowXMLSaveOfECalKits and CalKitsKeyedWithVersionNumber are plain settings (false at first).
 // - MaximumIDNumberForStandards starts at DefaultMaximumIDNumberForStandards (30); a value below 1
 //   throws ArgumentOutOfRangeException and keeps the old one.

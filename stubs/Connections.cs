@@ -3,12 +3,12 @@
 // - Connector: made from a name such as "3.5 mm male", "3.5 mm female" or "APC-7". When the last
 //   word of the name is "male" or "female" (any case), that word is its gender and the words before
 //   it are its family; otherwise it is sexless and the whole name is its family. Families compare
-//   without regard to case or to repeated spaces. m(other) tells whether this connector mates with
-//   other: same family and opposite genders (male with female); a sexless connector mates only
-//   with a sexless one of the same family. Nothing mates with null.
-// - CompositeDevice: a device with connectors. o(names) replaces its connectors with one Connector
-//   per name (null gives none); o(index) gives the connector at index, or null when there is none
-//   (negative or past the end); ConnectorCount counts them.
+//   without regard to case or to repeated spaces. MatesWith(other) tells whether this connector
+//   mates with other: same family and opposite genders (male with female); a sexless connector
+//   mates only with a sexless one of the same family. Nothing mates with null.
+// - CompositeDevice: a device with connectors. SetConnectors(names) replaces its connectors with
+//   one Connector per name (null gives none); GetConnector(index) gives the connector at index, or
+//   null when there is none (negative or past the end); ConnectorCount counts them.
 // - Connection: a composite device with a Name (null is kept as "") and the per-connection state
 //   the error-correction manager keeps (TriggersCompleted, MeasurementsComplete, PreMeasureState,
 //   StandardOriented, SelectedStandard, ValidatedCalMethods). A connection whose name contains

@@ -1,28 +1,29 @@
 // Stand-in for the engine's calibration (error-correction) manager, written for this bridge from
-// its call sites, with the two small inputs it takes, CalInfo and ProgressHandler. It keeps what
-// it is told and answers from that; it computes no real error terms. Rules:
-// - Connection list: InitializeCalibration(bufferID, names, calInfo) replaces the list with one
-//   new Connection per name (pre-measure state = InitConnectionsWithPreMeasure) and remembers
-//   bufferID and calInfo; it returns false, changing nothing, for a null or empty name list.
-//   ComputeCalibrationSequence(bufferID) is false unless
-//   the manager was initialised with that bufferID and the list is not empty; the sequence it
-//   records (CalibrationSequence) is the connection names in list order.
+// its call sites, with the two small inputs it takes, CalInfo and ProgressHandler. It keeps what it
+// is told and answers from that; it computes no real error terms. Rules:
+// - Connection list: InitializeCalibration(bufferID, names, calInfo) replaces the list with one new
+//   Connection per name (pre-measure state = InitConnectionsWithPreMeasure) and remembers bufferID
+//   and calInfo; it returns false, changing nothing, for a null or empty name list.
+//   ComputeCalibrationSequence(bufferID) is false unless the manager was initialised with that
+//   bufferID and the list is not empty; the sequence it records (CalibrationSequence) is the
+//   connection names in list order.
 // - Any connection index that is negative or past the list throws ArgumentOutOfRangeException.
 // - Multistate and triggers: see Connection (a name containing "ECal" is multistate and needs 2
 //   triggers, any other needs 1). SetMeasurementTriggersComplete counts one trigger and reports
 //   progress. SetMeasurementsComplete is false while the connection's triggers are below its
-//   minimum, else marks it complete. A complete connection is locked: SetMeasurementTriggersComplete,
-//   SetConnectionPreMeasureState and SetStandardOrientationFromConnection return false for it,
-//   changing nothing, until ResetConnectionMeasurements sets its triggers to 0 and its completion
-//   to false. q() (AreMeasurementsComplete) is true when the list is not empty and every
-//   connection is complete; q(index) is that connection's completion.
+//   minimum, else marks it complete. A complete connection is locked:
+//   SetMeasurementTriggersComplete, SetConnectionPreMeasureState and
+//   SetStandardOrientationFromConnection return false for it, changing nothing, until
+//   ResetConnectionMeasurements sets its triggers to 0 and its completion to false.
+//   AreMeasurementsComplete() is true when the list is not empty and every connection is complete;
+//   AreMeasurementsComplete(index) is that connection's completion.
 // - ComputeErrorTerms(bufferID) is true only for the bufferID of the last InitializeCalibration and
-//   when q() is true; it then sets ErrorTermsComputed, reports progress, and releases the MMS4Lib
-//   object (sets it to null) when ReleaseMMS4LibCalibratorAfterCal is on.
-// - r() (ClearConnList) empties the list and is true when it held anything.
-// - UpdateConnectionListStandardsFromCalKits() (UpdateConnectionListStandardsFromCalKits) selects for each connection the standard named
-//   like the connection (this stand-in has no kits) and is true when the list is not empty;
-//   al(index) (RemoveCalStandardSelections) clears that connection's selection.
+//   when AreMeasurementsComplete() is true; it then sets ErrorTermsComputed, reports progress, and
+//   releases the MMS4Lib object (sets it to null) when ReleaseMMS4LibCalibratorAfterCal is on.
+// - ClearConnList() empties the list and is true when it held anything.
+// - UpdateConnectionListStandardsFromCalKits() selects for each connection the standard named like
+//   the connection (this stand-in has no kits) and is true when the list is not empty;
+//   RemoveCalStandardSelections(index) clears that connection's selection.
 // - Strategy lists start as: one-port {"OSL"}, two-port {"SOLT", "SOLR", "TRL"}, two-port
 //   multistate {"Multistate SOLT", "Multistate SOLR"}; TwoPortCalsDualReflectometerOnly starts
 //   empty. A null list or set is kept as an empty one.
@@ -31,11 +32,11 @@
 //   else the two-port list; other counts, or fewer ports in calInfo than connections, give no
 //   methods. A two-port method in TwoPortCalsDualReflectometerOnly is kept only when calInfo has at
 //   least DualReflectometerMinPorts (4) ports. descriptiveName != 0 gives "<method> (<connections
-//   joined by ", ">)". result is always set (an empty array when nothing fits); true when it is
-//   not empty. The overload with a start connection validates the path start.Name followed by the
-//   connections, cut to pathLength names (pathLength outside 1..that count gives false), with
-//   plain names; it records the result in start.ValidatedCalMethods when makeCopy is false, and on
-//   a copy of start (leaving start untouched) when makeCopy is true.
+//   joined by ", ">)". result is always set (an empty array when nothing fits); true when it is not
+//   empty. The overload with a start connection validates the path start.Name followed by the
+//   connections, cut to pathLength names (pathLength outside 1..that count gives false), with plain
+//   names; it records the result in start.ValidatedCalMethods when makeCopy is false, and on a copy
+//   of start (leaving start untouched) when makeCopy is true.
 // - RemoveCalStrategies(n): n = 1 empties the one-port list, n = 2 empties both two-port lists,
 //   true for those; any other n changes nothing and is false. RemoveAllCalStrategies empties all
 //   three.
@@ -44,22 +45,23 @@
 //   AppendConnectionList(other, makeCopy) does the same for each of other's connections, skipping
 //   objects already in the list when not copying.
 // - GetAdapterRemovalBaseConnections(names, calInfo, descriptiveName, ref first, ref second): needs
-//   two names. Each of the first two names gives the first listed connection of that name, or else a new
-//   connection (not added to the list) named by it, "Adapter removal base N: <name>" when
+//   two names. Each of the first two names gives the first listed connection of that name, or else
+//   a new connection (not added to the list) named by it, "Adapter removal base N: <name>" when
 //   descriptiveName != 0.
 // - ComputeSwitchMatchCorrection(cal1, cal2, vna, switch, testset) records a correction for that
-//   port triple. IsSwitchCorrectionAvailable(vna, sw, ts) is true once one was recorded
-//   for that triple.
-// - q(first, second, ref z0) (GetPortZ0): the ports known are 1..N, N being the VnaSystem's
-//   connector count when it has connectors, else the port count of the last CalInfo (0 before
-//   any). For two known ports z0 = SystemZ0 (50 at first) and the answer is true;
-//   otherwise false with z0 untouched.
-// - ErrorReporter starts as a new ReportError. DeltaAverageFactor starts at 1. The other settings (r/GetUsingUncertainties
-//   UsingUncertainties, s/GetIncludeSingleEndedMeas IncludeSingleEndedMeas, t/al ReleaseMMS4LibCalibratorAfterCal,
-//   q/GetMMS4LibObject MMS4LibObject, InitConnectionsWithPreMeasure, VnaSystem, InitializeCallback ->
-//   ProgressHandler, InitializeTestsetInterface -> TestsetInterface) are kept as given, null
-//   clearing the object ones.
-// CalInfo: the port and point counts of a calibration. ProgressHandler: counts the progress reports it is given.
+//   port triple. IsSwitchCorrectionAvailable(vna, sw, ts) is true once one was recorded for that
+//   triple.
+// - GetPortZ0(first, second, ref z0): the ports known are 1..N, N being the VnaSystem's connector
+//   count when it has connectors, else the port count of the last CalInfo (0 before any). For two
+//   known ports z0 = SystemZ0 (50 at first) and the answer is true; otherwise false with z0
+//   untouched.
+// - ErrorReporter starts as a new ReportError. DeltaAverageFactor starts at 1. The other settings
+//   (UsingUncertainties, IncludeSingleEndedMeas, ReleaseMMS4LibCalibratorAfterCal and
+//   MMS4LibObject, each with its Set and Get method, InitConnectionsWithPreMeasure, VnaSystem,
+//   InitializeCallback -> ProgressHandler, InitializeTestsetInterface -> TestsetInterface) are kept
+//   as given, null clearing the object ones.
+// CalInfo: the port and point counts of a calibration. ProgressHandler: counts the progress reports
+// it is given.
 using System;
 using System.Collections.Generic;
 using Agilent.CTD.Calibration.ConnectionList;

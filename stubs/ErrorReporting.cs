@@ -2,8 +2,8 @@
 // - ErrorEnumeration: NoError, Warning, RuntimeError, in the order of the native
 //   ErrorConditionRef.EMErrorEnumeration, so the two convert into each other by value.
 // - ErrorCondition: an exception that carries its message, its kind (Enumeration) and the place it
-//   came from (Exception.Source). a() reads the kind as the native enumeration, a(value) sets it
-//   from the native enumeration.
+//   came from (Exception.Source). GetEnumeration() reads the kind as the native enumeration,
+//   SetEnumeration(value) sets it from the native enumeration.
 // - ReportError: an error reporter. Each one owns its own queue of errors, Errors, made when the
 //   reporter is made; the queue keeps the newest LimitedQueue.DefaultLimit entries unless its limit
 //   is changed.

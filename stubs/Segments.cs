@@ -1,27 +1,33 @@
-// Stand-ins for the engine's frequency segment (FrequencySegment) and segment list (FrequencySegmentList), written for this bridge
-// from its call sites. Both compare absolute frequency differences, and comparing with null gives
-// false.
+// Stand-ins for the engine's frequency segment (FrequencySegment) and segment list
+// (FrequencySegmentList), written for this bridge from its call sites. Both compare absolute
+// frequency differences, and comparing with null gives false.
 // FrequencySegment, a segment listing points frequencies:
-// - FrequencySegment(start, stop, points[, type]): Linear spaces the points evenly from start to stop, both
-//   included; Logarithmic spaces them geometrically; with one point the only frequency is start.
-//   The type defaults to Linear.
-// - FrequencySegment(frequencies): lists exactly those frequencies; start = the first,
-//   stop = the last, points = the count, and it reports the type Linear.
-// - e() the type; f() the points; g() the start edge; h() the stop edge; e(ref min, ref max) the
-//   lowest and highest frequency it lists; e(index) the frequency at index (ArgumentOutOfRange-
-//   Exception outside 0..points-1); j() a new, equal segment.
-// - f(other): exactly equal, i.e. the same type, the same points and the same frequency at every
-//   index; e(other, tolerance): the same type and points, every frequency within tolerance.
-// FrequencySegmentList, an ordered list of segments (segments never change, so lists may share them):
-// - FrequencySegmentList() empty; FrequencySegmentList(first) holding first; Clone() a new list holding clones of the segments.
-// - i() the number of segments; j() the total points; o() true when the list has no segments.
-// - g(segment) adds at the end; h(index) removes at index; h(index, segment) inserts at index
-//   (0..count); a bad index throws ArgumentOutOfRangeException.
-// - g(ref min, ref max): the lowest and highest frequency over all segments (0 and 0 when empty).
-// - j(index): the frequency at index counting through the segments in order.
-// - h(other): the same number of segments, each exactly equal (FrequencySegment.f); g(other, tolerance): each
-//   equal within tolerance (FrequencySegment.e); g(other, tolerance, ref exact) is g(other, tolerance) and sets
-//   exact to h(other), i.e. whether the two lists are also exactly equal.
+// - FrequencySegment(start, stop, points[, type]): Linear spaces the points evenly from start to
+//   stop, both included; Logarithmic spaces them geometrically; with one point the only frequency
+//   is start. The type defaults to Linear.
+// - FrequencySegment(frequencies): lists exactly those frequencies; start = the first, stop = the
+//   last, points = the count, and it reports the type Linear.
+// - GetSegmentType(); GetNumberOfPoints(); GetStartFrequency() the start edge; GetStopFrequency()
+//   the stop edge; GetFrequencyRange(ref min, ref max) the lowest and highest frequency it lists;
+//   GetFrequency(index) the frequency at index (ArgumentOutOfRangeException outside 0..points-1);
+//   Clone() a new, equal segment.
+// - IsEqual(other): exactly equal, i.e. the same type, the same points and the same frequency at
+//   every index; IsEqual(other, tolerance): the same type and points, every frequency within
+//   tolerance.
+// FrequencySegmentList, an ordered list of segments (segments never change, so lists may share
+// them):
+// - FrequencySegmentList() empty; FrequencySegmentList(first) holding first; Clone() a new list
+//   holding clones of the segments.
+// - GetNumberOfSegments(); GetNumberOfPoints() the total points; IsEmpty() true when the list has
+//   no segments.
+// - Add(segment) adds at the end; RemoveAt(index) removes at index; Insert(index, segment) inserts
+//   at index (0..count); a bad index throws ArgumentOutOfRangeException.
+// - GetFrequencyRange(ref min, ref max): the lowest and highest frequency over all segments (0 and
+//   0 when empty).
+// - GetFrequency(index): the frequency at index counting through the segments in order.
+// - IsEqual(other): the same number of segments, each exactly equal; IsEqual(other, tolerance):
+//   each equal within tolerance; IsEqual(other, tolerance, ref exact) is IsEqual(other, tolerance)
+//   and sets exact to IsEqual(other), i.e. whether the two lists are also exactly equal.
 using System;
 using System.Collections.Generic;
 

@@ -1,10 +1,11 @@
-// Stand-ins for three cached engine services (RefreshService, NameListService, SecondRefreshService), written for this bridge from its call
-// sites. Each is one shared instance, made on first use and returned by its static accessor on
-// every call. Rules:
-// - RefreshService (RefreshService.a()): b() refreshes the service; RefreshCount counts the refreshes.
-// - NameListService (NameListService.GetInstance()): a(names), e(names) and f(names) each replace their own list of names with a copy
-//   of the given ones (null gives an empty list), read back as NamesA, NamesE and NamesF.
-// - SecondRefreshService (SecondRefreshService.a()): c() refreshes the service; RefreshCount counts the refreshes.
+// Stand-ins for three cached engine services (RefreshService, NameListService,
+// SecondRefreshService), written for this bridge from its call sites. Each is one shared instance,
+// made on first use and returned by its GetInstance() on every call. Rules:
+// - RefreshService: Refresh() refreshes the service; RefreshCount counts the refreshes.
+// - NameListService: SetNamesA(names), SetNamesE(names) and SetNamesF(names) each replace their own
+//   list of names with a copy of the given ones (null gives an empty list), read back as NamesA,
+//   NamesE and NamesF.
+// - SecondRefreshService: Refresh() refreshes the service; RefreshCount counts the refreshes.
 using System.Collections.Generic;
 
 namespace Agilent.CTD.Calibration

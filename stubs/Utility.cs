@@ -1,8 +1,8 @@
 // Stand-ins for the engine's small utility types, written for this bridge from its call sites.
-// - LimitedQueue<T>: a Queue<T> with a limit (DefaultLimit = 100 at first). a() reads the limit,
-//   a(limit) sets it and drops the oldest
-//   entries while the queue holds more than the new limit. AddError(item) enqueues the item and then
-//   drops the oldest entries while Count exceeds the limit, so only the newest a() entries stay.
+// - LimitedQueue<T>: a Queue<T> with a limit (DefaultLimit = 100 at first). GetLimit() reads the
+//   limit, SetLimit(limit) sets it and drops the oldest entries while the queue holds more than the
+//   new limit. AddError(item) enqueues the item and then drops the oldest entries while Count
+//   exceeds the limit, so only the newest GetLimit() entries stay.
 // - Complex: a plain pair of doubles, Real and Imaginary.
 // - Set<T>: the distinct items of the sequence it is built from, in the order they first appear
 //   there. It can be counted, asked whether it holds an item and enumerated.

@@ -64,7 +64,7 @@ using CalStandard = Agilent.CTD.Calibration.CalStandard;
             // Vector layout used throughout: begin pointer at +4, end pointer at +8, capacity end
             // at +12. Size is (end - begin) divided by the element size.
             int begin = *((int*) ((byte*) vector + 4));
-            // Indexes at or past the element count go to h() before any address is formed.
+            // Indexes at or past the element count go to HandleInvalidIndex() before any address is formed.
             if (index >= (uint) ((*((int*) ((byte*) vector + 8)) - begin) >> 3)) {
                 HandleInvalidIndex();
             }
