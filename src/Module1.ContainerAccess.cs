@@ -8,9 +8,6 @@ using System.Security.AccessControl;
 using System.Security.Permissions;
 using System.Timers;
 
-
-// Module1
-
 internal partial class Module1
 {
 	[return: MarshalAs(UnmanagedType.U1)]

@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using Agilent.CTD.Calibration;
 
 /// <summary>
-/// The members that the other pieces call and that none of them holds: the cached singleton slots,
-/// vector growth, reserve, resize and copy, iterator equality and adoption, tree copy, search and
-/// destruction, and the readers that turn native containers and parameters into managed values.
+/// The cached singleton slots, vector growth, reserve, resize and copy, iterator equality and
+/// adoption, tree copy, search and destruction, and the readers that turn native containers and
+/// parameters into managed values.
 /// Vectors keep the layout the pieces use: +4 first, +8 last, +12 end of capacity.
 /// </summary>
 internal partial class Module1
