@@ -35,13 +35,13 @@ internal static unsafe class Program
 		foreach (bool value in new[] { true, false })
 		{
 			Module1.SetErrorsReportShorthandConnectorGenders(manager, value);
-			Module1.set_AllowXMLSaveOfECalKits_CalKitManager_bool(manager, value);
-			Module1.set_CalKitsKeyedWithVersionNumber_CalKitManager_bool(manager, value);
-			Module1.set_MaximumIDNumberForStandards_CalKitManager_int(manager, value ? 40 : 60);
+			Module1.SetAllowXMLSaveOfECalKits(manager, value);
+			Module1.SetCalKitsKeyedWithVersionNumber(manager, value);
+			Module1.SetMaximumIDNumberForStandards(manager, value ? 40 : 60);
 			Console.WriteLine("genders {0}, XML save {1}, keyed by version {2}, max ID {3}",
 				Module1.GetErrorsReportShorthandConnectorGenders(manager), Module1.GetAllowXMLSaveOfECalKits(manager),
-				Module1.get_CalKitsKeyedWithVersionNumber_CalKitManager_bool(manager),
-				Module1.get_MaximumIDNumberForStandards_CalKitManager_int(manager));
+				Module1.GetCalKitsKeyedWithVersionNumber(manager),
+				Module1.GetMaximumIDNumberForStandards(manager));
 		}
 	}
 
@@ -105,27 +105,27 @@ internal static unsafe class Program
 		foreach (bool value in new[] { true, false })
 		{
 			Module1.EnableInitConnectionsWithPreMeasure(manager, value);
-			Module1.DeltaAverageFactor__Setter(manager, value ? 4 : 8);
+			Module1.SetDeltaAverageFactor(manager, value ? 4 : 8);
 			Module1.SetUsingUncertainties(manager, value);
 			Module1.SetIncludeSingleEndedMeas(manager, value);
 			Module1.SetReleaseMMS4LibCalibratorAfterCal(manager, value);
 			Console.WriteLine("pre-measure {0}, delta average {1}, uncertainties {2}, single-ended {3}, release {4}",
-				Module1.IsInitConnectionsWithPreMeasureEnabled(manager), Module1.DeltaAverageFactor__Getter(manager),
+				Module1.IsInitConnectionsWithPreMeasureEnabled(manager), Module1.GetDeltaAverageFactor(manager),
 				Module1.GetUsingUncertainties(manager), Module1.GetIncludeSingleEndedMeas(manager), Module1.GetReleaseMMS4LibCalibratorAfterCal(manager));
 		}
-		Module1.OnePortCalStrategyPriority__Setter(manager, NativeCaller.Strings("OSL", "QSOLT"));
-		Module1.TwoPortCalStrategyPriority__Setter(manager, NativeCaller.Strings("TRL", "SOLT"));
-		Module1.TwoPortECalStrategyPriority__Setter(manager, NativeCaller.Strings("Multistate SOLR"));
-		Module1.TwoPortCalsDualReflectometerOnly__Setter(manager, NativeCaller.Set("TRL", "SOLR"));
+		Module1.SetOnePortCalStrategyPriority(manager, NativeCaller.Strings("OSL", "QSOLT"));
+		Module1.SetTwoPortCalStrategyPriority(manager, NativeCaller.Strings("TRL", "SOLT"));
+		Module1.SetTwoPortECalStrategyPriority(manager, NativeCaller.Strings("Multistate SOLR"));
+		Module1.SetTwoPortCalsDualReflectometerOnly(manager, NativeCaller.Set("TRL", "SOLR"));
 		Console.WriteLine("priorities: [{0}] [{1}] [{2}], dual reflectometer only: [{3}]",
 			string.Join(", ", engine.OnePortCalStrategyPriority), string.Join(", ", engine.TwoPortCalStrategyPriority),
 			string.Join(", ", engine.TwoPortECalStrategyPriority), string.Join(", ", engine.TwoPortCalsDualReflectometerOnly));
 		Connection vna = new Connection { Name = "VNA" };
-		Module1.VnaSystem__Setter(manager, NativeCaller.Slot<ConnectionRef>(vna));
-		Module1.VnaSystem__Setter(manager, NativeCaller.Slot<ConnectionRef>("not a connection"));
+		Module1.SetVnaSystem(manager, NativeCaller.Slot<ConnectionRef>(vna));
+		Module1.SetVnaSystem(manager, NativeCaller.Slot<ConnectionRef>("not a connection"));
 		Console.WriteLine("VNA system: {0}, logged: {1}", engine.VnaSystem.Name, engine.ErrorReporter.Errors.Last().Source);
 		ReportErrorRef* reporter = Module1.Construct(NativeCaller.Alloc<ReportErrorRef>(4u));
-		Module1.ErrorReporter__Setter(manager, reporter);
+		Module1.SetErrorReporter(manager, reporter);
 		Module1.AreMeasurementsComplete(manager, 9);
 		Console.WriteLine("new reporter got: " + Module1.GetReporter(reporter).Errors.Last().Message);
 		ProgressHandler progress = new ProgressHandler();

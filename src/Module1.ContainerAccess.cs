@@ -11,7 +11,7 @@ using System.Timers;
 internal partial class Module1
 {
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool set_AllowXMLSaveOfECalKits_CalKitManager_bool(CalKitManagerRef* manager, [MarshalAs(UnmanagedType.U1)] bool value)
+	internal unsafe static bool SetAllowXMLSaveOfECalKits(CalKitManagerRef* manager, [MarshalAs(UnmanagedType.U1)] bool value)
 	{
 		bool result;
 		try
@@ -38,7 +38,7 @@ internal partial class Module1
 		{
 			// The manager wrapper is created once on first use and then cached, and every later
 			// call returns the same pointer.
-			if (instancePtr == null)
+			if (CalKitManagerSlot == null)
 			{
 				// Four bytes are allocated to hold a single handle to the managed singleton.
 				CalKitManagerRef* memory = (CalKitManagerRef*)AllocateMemory(4u);
@@ -67,9 +67,9 @@ internal partial class Module1
 						FreeMemory((void*)memory);
 					}
 				}
-				instancePtr = created;
+				CalKitManagerSlot = created;
 			}
-			return instancePtr;
+			return CalKitManagerSlot;
 		}
 		catch (Exception)
 		{
@@ -95,7 +95,7 @@ internal partial class Module1
 	{
 	}
 
-	internal unsafe static int get_MaximumIDNumberForStandards_CalKitManager_int(CalKitManagerRef* manager)
+	internal unsafe static int GetMaximumIDNumberForStandards(CalKitManagerRef* manager)
 	{
 		int result;
 		try
@@ -116,7 +116,7 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool set_MaximumIDNumberForStandards_CalKitManager_int(CalKitManagerRef* manager, int value)
+	internal unsafe static bool SetMaximumIDNumberForStandards(CalKitManagerRef* manager, int value)
 	{
 		bool result;
 		try
@@ -167,7 +167,7 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool get_CalKitsKeyedWithVersionNumber_CalKitManager_bool(CalKitManagerRef* manager)
+	internal unsafe static bool GetCalKitsKeyedWithVersionNumber(CalKitManagerRef* manager)
 	{
 		bool flag;
 		try
@@ -188,7 +188,7 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool set_CalKitsKeyedWithVersionNumber_CalKitManager_bool(CalKitManagerRef* manager, [MarshalAs(UnmanagedType.U1)] bool value)
+	internal unsafe static bool SetCalKitsKeyedWithVersionNumber(CalKitManagerRef* manager, [MarshalAs(UnmanagedType.U1)] bool value)
 	{
 		bool flag;
 		try

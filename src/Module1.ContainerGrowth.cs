@@ -10,7 +10,7 @@ using Agilent.CTD.Calibration;
 /// </summary>
 internal partial class Module1
 {
-	internal static unsafe CalKitManagerRef* instancePtr;
+	internal static unsafe CalKitManagerRef* CalKitManagerSlot;
 
 	/// <summary>
 	/// Node links are 32-bit words: they are read and written as such, never as native pointers.

@@ -10,7 +10,7 @@ using Agilent.CTD.Calibration.ConnectionList;
 internal partial class Module1
 {
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool ComputeCalibrationSequence(ErrorCorrectionManagerRef* pThis, int bufferID)
+    internal static unsafe bool ComputeCalibrationSequence(ErrorCorrectionManagerRef* self, int bufferID)
     {
         // Exceptions must not cross back into native code. Every failure ends here, and the caller
         // gets false.
@@ -18,7 +18,7 @@ internal partial class Module1
         {
             // The native pointer is treated as a GC root that holds the managed manager. The same
             // lookup is repeated in the catch block to reach its error reporter.
-            return ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ComputeCalibrationSequence(bufferID);
+            return ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).ComputeCalibrationSequence(bufferID);
 
         }
         catch (Exception ex)
@@ -30,7 +30,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.ComputeCalibrationSequence"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.ComputeCalibrationSequence"));
             }
 
             // False tells the native caller only that the call failed. The details are in
@@ -40,11 +40,11 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool ComputeErrorTerms(ErrorCorrectionManagerRef* pThis, int bufferID)
+    internal static unsafe bool ComputeErrorTerms(ErrorCorrectionManagerRef* self, int bufferID)
     {
         try
         {
-            return ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ComputeErrorTerms(bufferID);
+            return ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).ComputeErrorTerms(bufferID);
         }
         catch (Exception ex)
         {
@@ -53,7 +53,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.ComputeErrorTerms"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.ComputeErrorTerms"));
             }
 
             return (bool)(false);
@@ -61,7 +61,7 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool GetRawData(ErrorCorrectionManagerRef* pThis, int numPoints, NativeComplex* v0, NativeComplex* v1, NativeComplex* v2, NativeComplex* v3, NativeComplex* w0, NativeComplex* w1, NativeComplex* w2, NativeComplex* w3, double* frequencies, NativeComplex* uncalAData, NativeComplex* uncalBData, NativeComplex* uncalCData)
+    internal static unsafe bool GetRawData(ErrorCorrectionManagerRef* self, int numPoints, NativeComplex* v0, NativeComplex* v1, NativeComplex* v2, NativeComplex* v3, NativeComplex* w0, NativeComplex* w1, NativeComplex* w2, NativeComplex* w3, double* frequencies, NativeComplex* uncalAData, NativeComplex* uncalBData, NativeComplex* uncalCData)
     {
         try
         {
@@ -141,18 +141,18 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetRawData"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetRawData"));
             }
 
             return (bool)(false);
         }
     }
 
-    internal static unsafe int GetConnectionListSize(ErrorCorrectionManagerRef* pThis)
+    internal static unsafe int GetConnectionListSize(ErrorCorrectionManagerRef* self)
     {
         try
         {
-            return ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).GetConnectionListSize();
+            return ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).GetConnectionListSize();
 
         }
         catch (Exception ex)
@@ -162,7 +162,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetConnectionListSize"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetConnectionListSize"));
             }
 
             // Zero on failure cannot be told apart from an empty connection list. Callers must
@@ -171,22 +171,22 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void FinalizeNativeObject(CallbackHolder* pThis)
+    internal static unsafe void FinalizeNativeObject(CallbackHolder* self)
     {
         // The callback holder is released through its base type, so the shared release logic
         // handles it.
-        Destroy((CallbackHolderBase*)pThis);
+        Destroy((CallbackHolderBase*)self);
     }
 
-    internal static unsafe void FinalizeNativeObject(ProgressCallbackHolder* pThis)
+    internal static unsafe void FinalizeNativeObject(ProgressCallbackHolder* self)
     {
         // This holder keeps its GC handle slot 4 bytes past its start. Only that slot is freed,
         // and the native memory itself is left to its owner.
-        FreeHandle((GcHandleSlot*)((byte*)pThis + 4));
+        FreeHandle((GcHandleSlot*)((byte*)self + 4));
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool InitializeCalibration(ErrorCorrectionManagerRef* pThis, int bufferID, StringVector* connectionNames, CalibrationParameters_t* calParams)
+    internal static unsafe bool InitializeCalibration(ErrorCorrectionManagerRef* self, int bufferID, StringVector* connectionNames, CalibrationParameters_t* calParams)
     {
         try
         {
@@ -195,7 +195,7 @@ internal partial class Module1
             var connectionList = ToManagedArray(connectionNames);
             var calIfo = CalInfoInAccessor(calParams);
 
-            return ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).InitializeCalibration(bufferID, connectionList, calIfo);
+            return ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).InitializeCalibration(bufferID, connectionList, calIfo);
 
         }
         catch (Exception ex)
@@ -205,14 +205,14 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.InitializeCalibration"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.InitializeCalibration"));
             }
 
             return (bool)(false);
         }
     }
 
-    internal static unsafe void InitializeCallback(ErrorCorrectionManagerRef* pThis, CallbackHolderBase* cbackInfo)
+    internal static unsafe void InitializeCallback(ErrorCorrectionManagerRef* self, CallbackHolderBase* cbackInfo)
     {
         // A null callback pointer is ignored, and the manager's current callback stays in place.
         if (cbackInfo != null)
@@ -223,7 +223,7 @@ internal partial class Module1
                 // native callback struct. This is the same offset the progress holder finalizer
                 // frees.
                 ProgressHandler target = (ProgressHandler)GetTarget((GcHandleSlot*)((byte*)cbackInfo + 4));
-                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).InitializeCallback(target);
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).InitializeCallback(target);
             }
             catch (Exception ex)
             {
@@ -232,7 +232,7 @@ internal partial class Module1
                     ;// we just let it ride at this point, and we are finished!
                 else
                 {
-                    ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.InitializeCallback"));
+                    ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.InitializeCallback"));
                 }
 
 
@@ -241,11 +241,11 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void ResetConnectionMeasurements(ErrorCorrectionManagerRef* pThis, int index)
+    internal static unsafe void ResetConnectionMeasurements(ErrorCorrectionManagerRef* self, int index)
     {
         try
         {
-            ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ResetConnectionMeasurements(index);
+            ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).ResetConnectionMeasurements(index);
         }
         catch (Exception ex)//Unexpected exception
         { 
@@ -253,17 +253,17 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.ResetConnectionMeasurements"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.ResetConnectionMeasurements"));
             }
         }
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool SetMeasurementsComplete(ErrorCorrectionManagerRef* pThis, int index)
+    internal static unsafe bool SetMeasurementsComplete(ErrorCorrectionManagerRef* self, int index)
     {
         try
         {
-            return ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).SetMeasurementsComplete(index);
+            return ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).SetMeasurementsComplete(index);
 
         }
         catch (Exception ex)
@@ -273,7 +273,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.SetMeasurementsComplete"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.SetMeasurementsComplete"));
             }
 
             return (bool)(false);
@@ -281,11 +281,11 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool IsConnectionMultistate(ErrorCorrectionManagerRef* pThis, int index)
+    internal static unsafe bool IsConnectionMultistate(ErrorCorrectionManagerRef* self, int index)
     {
         try
         {
-            return ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).IsConnectionMultistate(index);
+            return ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).IsConnectionMultistate(index);
 
         }
         catch (Exception ex)
@@ -294,18 +294,18 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.IsConnectionMultistate"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.IsConnectionMultistate"));
             }
 
             return (bool)(false);
         }
     }
 
-    internal static unsafe int GetMinNumberOfTriggersRequiredForConnection(ErrorCorrectionManagerRef* pThis, int index)
+    internal static unsafe int GetMinNumberOfTriggersRequiredForConnection(ErrorCorrectionManagerRef* self, int index)
     {
         try
         {
-            return ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).GetMinNumberOfTriggersRequiredForConnection(index);
+            return ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).GetMinNumberOfTriggersRequiredForConnection(index);
         }
         catch (Exception ex)
         {
@@ -314,7 +314,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetMinNumberOfTriggersRequiredForConnection"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetMinNumberOfTriggersRequiredForConnection"));
             }
 
             // Zero is returned on failure, the same value as a connection that needs no triggers.
@@ -322,12 +322,12 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe int GetNumberOfTriggersCompletedForConnection(ErrorCorrectionManagerRef* pThis, int index)
+    internal static unsafe int GetNumberOfTriggersCompletedForConnection(ErrorCorrectionManagerRef* self, int index)
     {
         try
         {
            
-            return ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).GetNumberOfTriggersCompletedForConnection(index);
+            return ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).GetNumberOfTriggersCompletedForConnection(index);
   
         }
         catch (Exception ex)
@@ -337,7 +337,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetNumberOfTriggersCompletedForConnection"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetNumberOfTriggersCompletedForConnection"));
             }
 
             // Zero is returned on failure, the same value as a connection with no triggers
@@ -346,11 +346,11 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void OnePortCalStrategyPriority__Setter(ErrorCorrectionManagerRef* pThis, StringVector* __value)
+    internal static unsafe void SetOnePortCalStrategyPriority(ErrorCorrectionManagerRef* self, StringVector* value)
     {
         try
         {
-            ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).OnePortCalStrategyPriority = new List<string>(ToManagedArray(__value));
+            ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).OnePortCalStrategyPriority = new List<string>(ToManagedArray(value));
 
 
         }
@@ -361,18 +361,18 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.OnePortCalStrategyPriority.set"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.OnePortCalStrategyPriority.set"));
             }
 
         }
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool IsInitConnectionsWithPreMeasureEnabled(ErrorCorrectionManagerRef* pThis)
+    internal static unsafe bool IsInitConnectionsWithPreMeasureEnabled(ErrorCorrectionManagerRef* self)
     {
         try
         {
-            return ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).InitConnectionsWithPreMeasure;
+            return ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).InitConnectionsWithPreMeasure;
         }
         catch (Exception ex)
         {
@@ -381,7 +381,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.InitConnectionsWithPreMeasure.get"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.InitConnectionsWithPreMeasure.get"));
             }
             // False is also what a disabled setting returns, so a failure looks the same as a
             // disabled setting.
@@ -389,12 +389,12 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void EnableInitConnectionsWithPreMeasure(ErrorCorrectionManagerRef* pThis, [MarshalAs(UnmanagedType.U1)] bool __value)
+    internal static unsafe void EnableInitConnectionsWithPreMeasure(ErrorCorrectionManagerRef* self, [MarshalAs(UnmanagedType.U1)] bool value)
     {
         try
         {
 
-            ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).InitConnectionsWithPreMeasure = __value;
+            ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).InitConnectionsWithPreMeasure = value;
         }
         catch (Exception ex)
         {
@@ -403,7 +403,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.InitConnectionsWithPreMeasure.set"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.InitConnectionsWithPreMeasure.set"));
             }
 
         }
@@ -412,25 +412,25 @@ internal partial class Module1
     /// <summary>
     /// This holder owns no managed handle, so there is nothing to release.
     /// </summary>
-    internal static unsafe void FinalizeNativeObject(SystemAccessor* pThis)
+    internal static unsafe void FinalizeNativeObject(SystemAccessor* self)
     {
     }
 
-    internal static unsafe void FinalizeNativeObject(ConnectionRef* pThis)
+    internal static unsafe void FinalizeNativeObject(ConnectionRef* self)
     {
         // The connection pointer is released through its base type, just as the other holders are.
-        Destroy((ObjectRef*)pThis);
+        Destroy((ObjectRef*)self);
     }
 
-    internal static unsafe void VnaSystem__Setter(ErrorCorrectionManagerRef* pThis, ConnectionRef* __value)
+    internal static unsafe void SetVnaSystem(ErrorCorrectionManagerRef* self, ConnectionRef* value)
     {
 
         try
         {
             // The connection is looked up before the manager is touched. If that lookup fails,
             // VnaSystem keeps its previous value.
-            Connection vnaSystem = (Connection)GetTarget((GcHandleSlot*)__value);
-            ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).VnaSystem = vnaSystem;
+            Connection vnaSystem = (Connection)GetTarget((GcHandleSlot*)value);
+            ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).VnaSystem = vnaSystem;
 
         }
         catch (Exception ex)
@@ -440,20 +440,20 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.VnaSystem.set"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.VnaSystem.set"));
             }
 
         }
     }
 
-    internal static unsafe void ErrorReporter__Setter(ErrorCorrectionManagerRef* pThis, ReportErrorRef* __value)
+    internal static unsafe void SetErrorReporter(ErrorCorrectionManagerRef* self, ReportErrorRef* value)
     {
         try
         {
             // The reporter is resolved first. If this fails, the catch logs through the old
             // reporter that is still in place.
-            Agilent.CTD.Calibration.ReportError reporter = (Agilent.CTD.Calibration.ReportError)GetTarget((GcHandleSlot*)__value);
-            ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter = reporter;
+            Agilent.CTD.Calibration.ReportError reporter = (Agilent.CTD.Calibration.ReportError)GetTarget((GcHandleSlot*)value);
+            ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).ErrorReporter = reporter;
 
 
 
@@ -465,17 +465,17 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.ErrorReporter.set"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.ErrorReporter.set"));
             }
 
         }
     }
 
-    internal static unsafe int DeltaAverageFactor__Getter(ErrorCorrectionManagerRef* pThis)
+    internal static unsafe int GetDeltaAverageFactor(ErrorCorrectionManagerRef* self)
     {
         try
         {
-            return ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).DeltaAverageFactor;
+            return ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).DeltaAverageFactor;
 
         }
         catch (Exception ex)
@@ -484,7 +484,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.DeltaAverageFactor.get"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.DeltaAverageFactor.get"));
             }
 
             // Zero is returned on failure, a value that can also be a real factor.
@@ -492,12 +492,12 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void DeltaAverageFactor__Setter(ErrorCorrectionManagerRef* pThis, int __value)
+    internal static unsafe void SetDeltaAverageFactor(ErrorCorrectionManagerRef* self, int value)
     {
         try
         {
 
-            ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).DeltaAverageFactor = __value;
+            ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).DeltaAverageFactor = value;
 
         }
         catch (Exception ex)
@@ -507,17 +507,17 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.DeltaAverageFactor.set"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.DeltaAverageFactor.set"));
             }
 
         }
     }
 
-    internal static unsafe void TwoPortCalStrategyPriority__Setter(ErrorCorrectionManagerRef* pThis, StringVector* __value)
+    internal static unsafe void SetTwoPortCalStrategyPriority(ErrorCorrectionManagerRef* self, StringVector* value)
     {
         try
         {
-            ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).TwoPortCalStrategyPriority = new List<string>(ToManagedArray(__value));
+            ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).TwoPortCalStrategyPriority = new List<string>(ToManagedArray(value));
         }
         catch (Exception ex)
         {
@@ -526,18 +526,18 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.TwoPortCalStrategyPriority.set"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.TwoPortCalStrategyPriority.set"));
             }
 
         }
     }
 
-    internal static unsafe void TwoPortECalStrategyPriority__Setter(ErrorCorrectionManagerRef* pThis, StringVector* __value)
+    internal static unsafe void SetTwoPortECalStrategyPriority(ErrorCorrectionManagerRef* self, StringVector* value)
     {
         try
         {
 
-            ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).TwoPortECalStrategyPriority = new List<string>(ToManagedArray(__value));
+            ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).TwoPortECalStrategyPriority = new List<string>(ToManagedArray(value));
         }
         catch (Exception ex)
         {
@@ -546,17 +546,17 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.TwoPortECalStrategyPriority.set"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.TwoPortECalStrategyPriority.set"));
             }
  
         }
     }
 
-    internal static unsafe void TwoPortCalsDualReflectometerOnly__Setter(ErrorCorrectionManagerRef* pThis, StringTree* __value)
+    internal static unsafe void SetTwoPortCalsDualReflectometerOnly(ErrorCorrectionManagerRef* self, StringTree* value)
     {
         try
         {
-            ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).TwoPortCalsDualReflectometerOnly = new Set<string>(AccessDevicePortConfigSet(__value));
+            ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).TwoPortCalsDualReflectometerOnly = new Set<string>(AccessDevicePortConfigSet(value));
         }
         catch (Exception ex)
         {
@@ -564,20 +564,20 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.TwoPortCalsDualReflectometerOnly.set"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.TwoPortCalsDualReflectometerOnly.set"));
             }
 
         }
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool SetConnectionPreMeasureState(ErrorCorrectionManagerRef* pThis, int index, [MarshalAs(UnmanagedType.U1)] bool state)
+    internal static unsafe bool SetConnectionPreMeasureState(ErrorCorrectionManagerRef* self, int index, [MarshalAs(UnmanagedType.U1)] bool state)
     {
         try
         {
             // The bool is marshalled as a single byte, the same as the return values of the other
             // bool exports.
-            return ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).SetConnectionPreMeasureState(index, state);
+            return ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).SetConnectionPreMeasureState(index, state);
            
         }
         catch (Exception ex)
@@ -587,7 +587,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.SetConnectionPreMeasureState"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.SetConnectionPreMeasureState"));
             }
 
             return (bool)(false);
@@ -595,11 +595,11 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool SetStandardOrientationFromConnection(ErrorCorrectionManagerRef* pThis, int index)
+    internal static unsafe bool SetStandardOrientationFromConnection(ErrorCorrectionManagerRef* self, int index)
     {
         try
         {
-            return ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).SetStandardOrientationFromConnection(index);
+            return ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).SetStandardOrientationFromConnection(index);
         }
         catch (Exception ex)
         {
@@ -608,7 +608,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.SetStandardOrientationFromConnection"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.SetStandardOrientationFromConnection"));
             }
 
             return (bool)(false);
@@ -616,11 +616,11 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool SetMeasurementTriggersComplete(ErrorCorrectionManagerRef* pThis, int index)
+    internal static unsafe bool SetMeasurementTriggersComplete(ErrorCorrectionManagerRef* self, int index)
     {
         try
         {
-            return ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).SetMeasurementTriggersComplete(index);
+            return ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).SetMeasurementTriggersComplete(index);
         }
         catch (Exception ex)
         {
@@ -629,14 +629,14 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.SetMeasurementTriggersComplete"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.SetMeasurementTriggersComplete"));
             }
 
             return (bool)(false);
         }
     }
 
-    internal static unsafe void InitializeTestsetInterface(ErrorCorrectionManagerRef* pThis, TestsetCallbackInterface* tsIntrf)
+    internal static unsafe void InitializeTestsetInterface(ErrorCorrectionManagerRef* self, TestsetCallbackInterface* tsIntrf)
     {
         try
         {
@@ -651,7 +651,7 @@ internal partial class Module1
             {
                  target = null;
             }
-            ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).InitializeTestsetInterface(target);
+            ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).InitializeTestsetInterface(target);
         }
         catch (Exception ex)
         {
@@ -660,16 +660,16 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.InitializeTestsetInterface"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.InitializeTestsetInterface"));
             }
         }
     }
 
-    internal static unsafe void ComputeSwitchMatchCorrection(ErrorCorrectionManagerRef* pThis, int cal1, int cal2, int vnaPort, int switchPort, int testsetPort)
+    internal static unsafe void ComputeSwitchMatchCorrection(ErrorCorrectionManagerRef* self, int cal1, int cal2, int vnaPort, int switchPort, int testsetPort)
     {
         try
         {
-            ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ComputeSwitchMatchCorrection(cal1, cal2, vnaPort, switchPort, testsetPort);
+            ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).ComputeSwitchMatchCorrection(cal1, cal2, vnaPort, switchPort, testsetPort);
         }
         catch (Exception ex)
         {
@@ -678,20 +678,20 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.ComputeSwitchMatchCorrection"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.ComputeSwitchMatchCorrection"));
             }
         }
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool AppendConnection(ErrorCorrectionManagerRef* pThis, ErrorCorrectionManagerRef* manager, int itsOwnNextPort, [MarshalAs(UnmanagedType.U1)] bool makeCopy)
+    internal static unsafe bool AppendConnection(ErrorCorrectionManagerRef* self, ErrorCorrectionManagerRef* manager, int itsOwnNextPort, [MarshalAs(UnmanagedType.U1)] bool makeCopy)
     {
         try
         {
             // The other manager comes from a second native object. The makeCopy argument is passed
             // through unchanged.
             ErrorCorrectionManager other = (ErrorCorrectionManager)GetTarget((GcHandleSlot*)manager);
-            return ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).AppendConnection(other, itsOwnNextPort, makeCopy);
+            return ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).AppendConnection(other, itsOwnNextPort, makeCopy);
 
         }
         catch (Exception ex)
@@ -701,21 +701,21 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.AppendConnection"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.AppendConnection"));
             }
 
             return (bool)(false);
         }
     }
 
-    internal static unsafe void AppendConnectionList(ErrorCorrectionManagerRef* pThis, ErrorCorrectionManagerRef* manager, [MarshalAs(UnmanagedType.U1)] bool makeCopy)
+    internal static unsafe void AppendConnectionList(ErrorCorrectionManagerRef* self, ErrorCorrectionManagerRef* manager, [MarshalAs(UnmanagedType.U1)] bool makeCopy)
     {
         try
         {
             // The source manager is resolved from its own native root, and makeCopy is passed
             // through unchanged.
             ErrorCorrectionManager other = (ErrorCorrectionManager)GetTarget((GcHandleSlot*)manager);
-            ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).AppendConnectionList(other, makeCopy);
+            ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).AppendConnectionList(other, makeCopy);
         }
         catch (Exception ex)
         {
@@ -724,7 +724,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.AppendConnectionList"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.AppendConnectionList"));
             }
 
 
@@ -732,11 +732,11 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool IsSwitchCorrectionAvailable(ErrorCorrectionManagerRef* pThis, int vna, int sw, int ts)
+    internal static unsafe bool IsSwitchCorrectionAvailable(ErrorCorrectionManagerRef* self, int vna, int sw, int ts)
     {
         try
         {
-            return ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).IsSwitchCorrectionAvailable(vna, sw, ts);
+            return ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).IsSwitchCorrectionAvailable(vna, sw, ts);
         }
        
         catch (Exception ex)
@@ -746,7 +746,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.IsSwitchCorrectionAvailable"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.IsSwitchCorrectionAvailable"));
             }
 
             // False on failure reads the same as correction not being available.
@@ -755,14 +755,14 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool GetValidatedListOfCalMethods(ErrorCorrectionManagerRef* pThis, CalibrationParameters_t* calParams, StringVector* connections, int descriptiveName, StringVector* returnedList)
+    internal static unsafe bool GetValidatedListOfCalMethods(ErrorCorrectionManagerRef* self, CalibrationParameters_t* calParams, StringVector* connections, int descriptiveName, StringVector* returnedList)
     {
         // This is declared outside the try block so the manager can fill it through ref. The
         // result is copied to the native list only after a call that does not throw.
         string[] split = null;
         try
         {
-            bool result = ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).GetValidatedListOfCalMethods(CalInfoInAccessor(calParams), ToManagedArray(connections), descriptiveName, ref split);
+            bool result = ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).GetValidatedListOfCalMethods(CalInfoInAccessor(calParams), ToManagedArray(connections), descriptiveName, ref split);
             // The native list is written before the result is returned. If the call throws,
             // returnedList is left untouched.
             ToNativeVector(split, returnedList);
@@ -774,14 +774,14 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetValidatedListOfCalMethods"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetValidatedListOfCalMethods"));
             }
             return (bool)(false);
         }
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool GetValidatedListOfCalMethods(ErrorCorrectionManagerRef* pThis, CalibrationParameters_t* calParams, StringVector* connections, ConnectionRef* start, int pathLength, [MarshalAs(UnmanagedType.U1)] bool makeCopy, StringVector* returnedList)
+    internal static unsafe bool GetValidatedListOfCalMethods(ErrorCorrectionManagerRef* self, CalibrationParameters_t* calParams, StringVector* connections, ConnectionRef* start, int pathLength, [MarshalAs(UnmanagedType.U1)] bool makeCopy, StringVector* returnedList)
     {
         string[] split = null;
         try
@@ -789,7 +789,7 @@ internal partial class Module1
             // The start connection is taken from its own native root and passed to the manager
             // together with the path length and the copy flag.
             Connection startConnection = (Connection)GetTarget((GcHandleSlot*)start);
-            bool result = ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).GetValidatedListOfCalMethods(CalInfoInAccessor(calParams), ToManagedArray(connections), startConnection, pathLength, makeCopy, ref split);
+            bool result = ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).GetValidatedListOfCalMethods(CalInfoInAccessor(calParams), ToManagedArray(connections), startConnection, pathLength, makeCopy, ref split);
             // The native list is written only when the manager call completes without throwing.
             ToNativeVector(split, returnedList);
             return result;
@@ -800,32 +800,32 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetValidatedListOfCalMethods"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetValidatedListOfCalMethods"));
             }
             return (bool)(false);
         }
     }
 
-    internal static unsafe void FinalizeNativeObject(ErrorCorrectionManagerRef.PriorityListAccess* pThis)
+    internal static unsafe void FinalizeNativeObject(ErrorCorrectionManagerRef.PriorityListAccess* self)
     {
         // The priority list accessor keeps its GC handle slot 8 bytes past its start. This offset
         // must follow any change to the native struct layout.
-        FreeHandle((GcHandleSlot*)((byte*)pThis + 8));
+        FreeHandle((GcHandleSlot*)((byte*)self + 8));
 
     }
 
-    internal static unsafe void FinalizeNativeObject(TestsetCallbackInterface* pThis)
+    internal static unsafe void FinalizeNativeObject(TestsetCallbackInterface* self)
     {
         // The test-set callback holder is released through its base type.
-        Destroy((CallbackHolderBase*)pThis);
+        Destroy((CallbackHolderBase*)self);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool RemoveCalStrategies(ErrorCorrectionManagerRef* pThis, int numberOfConnections)
+    internal static unsafe bool RemoveCalStrategies(ErrorCorrectionManagerRef* self, int numberOfConnections)
     {
         try
         {
-            return ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).RemoveCalStrategies(numberOfConnections);
+            return ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).RemoveCalStrategies(numberOfConnections);
         }
         catch (Exception ex)
         {
@@ -834,7 +834,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.RemoveCalStrategies"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.RemoveCalStrategies"));
             }
 
             // False covers both a refusal by the manager and an exception thrown by it.
@@ -842,11 +842,11 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void RemoveAllCalStrategies(ErrorCorrectionManagerRef* pThis)
+    internal static unsafe void RemoveAllCalStrategies(ErrorCorrectionManagerRef* self)
     {
         try
         {
-            ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).RemoveAllCalStrategies();
+            ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).RemoveAllCalStrategies();
         }
         catch (Exception ex)
         {
@@ -855,19 +855,19 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.RemoveAllCalStrategies"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.RemoveAllCalStrategies"));
             }
         }
     }
 
-    internal static unsafe void GetAdapterRemovalBaseConnections(ErrorCorrectionManagerRef* pThis, StringVector* baseConnectionNames, CalibrationParameters_t* calParams, int descriptiveName, ConnectionRef* firstOut, ConnectionRef* secondOut)
+    internal static unsafe void GetAdapterRemovalBaseConnections(ErrorCorrectionManagerRef* self, StringVector* baseConnectionNames, CalibrationParameters_t* calParams, int descriptiveName, ConnectionRef* firstOut, ConnectionRef* secondOut)
     {
         // Both outputs start as null, so the manager may leave either one unset.
         Connection first = null;
         Connection second = null;
         try
         {
-           ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).GetAdapterRemovalBaseConnections(ToManagedArray(baseConnectionNames), CalInfoInAccessor(calParams), descriptiveName, ref first, ref second);
+           ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).GetAdapterRemovalBaseConnections(ToManagedArray(baseConnectionNames), CalInfoInAccessor(calParams), descriptiveName, ref first, ref second);
 
             // The outputs are stored only after the manager returns. On an exception, neither
             // native root is changed.
@@ -881,7 +881,7 @@ internal partial class Module1
                 ;// we just let it ride at this point, and we are finished!
             else
             {
-                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)pThis)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetAdapterRemovalBaseConnections"));
+                ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetAdapterRemovalBaseConnections"));
             }
         }
     }

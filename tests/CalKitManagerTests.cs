@@ -17,13 +17,13 @@ public unsafe class CalKitManagerTests
 		foreach (bool value in new[] { true, false })
 		{
 			Assert.True(Module1.SetErrorsReportShorthandConnectorGenders(manager, value));
-			Assert.True(Module1.set_AllowXMLSaveOfECalKits_CalKitManager_bool(manager, value));
-			Assert.True(Module1.set_CalKitsKeyedWithVersionNumber_CalKitManager_bool(manager, value));
-			Assert.True(Module1.set_MaximumIDNumberForStandards_CalKitManager_int(manager, value ? 40 : 60));
+			Assert.True(Module1.SetAllowXMLSaveOfECalKits(manager, value));
+			Assert.True(Module1.SetCalKitsKeyedWithVersionNumber(manager, value));
+			Assert.True(Module1.SetMaximumIDNumberForStandards(manager, value ? 40 : 60));
 			Assert.Equal(value, Module1.GetErrorsReportShorthandConnectorGenders(manager));
 			Assert.Equal(value, Module1.GetAllowXMLSaveOfECalKits(manager));
-			Assert.Equal(value, Module1.get_CalKitsKeyedWithVersionNumber_CalKitManager_bool(manager));
-			Assert.Equal(value ? 40 : 60, Module1.get_MaximumIDNumberForStandards_CalKitManager_int(manager));
+			Assert.Equal(value, Module1.GetCalKitsKeyedWithVersionNumber(manager));
+			Assert.Equal(value ? 40 : 60, Module1.GetMaximumIDNumberForStandards(manager));
 			Assert.Equal(value, engine.GetErrorsReportShorthandConnectorGenders());
 			Assert.Equal(value ? 40 : 60, engine.MaximumIDNumberForStandards);
 		}
@@ -45,9 +45,9 @@ public unsafe class CalKitManagerTests
 		Assert.StartsWith("Unexpected error: ", logged.Message);
 		Assert.Equal("CalKitManager.ErrorReporter.set", logged.Source);
 
-		Assert.True(Module1.set_MaximumIDNumberForStandards_CalKitManager_int(manager, 45));
-		Assert.False(Module1.set_MaximumIDNumberForStandards_CalKitManager_int(manager, 0));
-		Assert.Equal(45, Module1.get_MaximumIDNumberForStandards_CalKitManager_int(manager));
+		Assert.True(Module1.SetMaximumIDNumberForStandards(manager, 45));
+		Assert.False(Module1.SetMaximumIDNumberForStandards(manager, 0));
+		Assert.Equal(45, Module1.GetMaximumIDNumberForStandards(manager));
 		Assert.Equal(2, report.Errors.Count);
 		logged = report.Errors.Last();
 		Assert.StartsWith("Unexpected error: ", logged.Message);

@@ -131,27 +131,27 @@ public unsafe class ErrorCorrectionManagerTests
 		foreach (bool value in new[] { true, false })
 		{
 			Module1.EnableInitConnectionsWithPreMeasure(manager, value);
-			Module1.DeltaAverageFactor__Setter(manager, value ? 4 : 8);
+			Module1.SetDeltaAverageFactor(manager, value ? 4 : 8);
 			Module1.SetUsingUncertainties(manager, value);
 			Module1.SetIncludeSingleEndedMeas(manager, value);
 			Module1.SetReleaseMMS4LibCalibratorAfterCal(manager, value);
 			Assert.Equal(value, Module1.IsInitConnectionsWithPreMeasureEnabled(manager));
-			Assert.Equal(value ? 4 : 8, Module1.DeltaAverageFactor__Getter(manager));
+			Assert.Equal(value ? 4 : 8, Module1.GetDeltaAverageFactor(manager));
 			Assert.Equal(value ? 4 : 8, engine.DeltaAverageFactor);
 			Assert.Equal(value, Module1.GetUsingUncertainties(manager));
 			Assert.Equal(value, Module1.GetIncludeSingleEndedMeas(manager));
 			Assert.Equal(value, Module1.GetReleaseMMS4LibCalibratorAfterCal(manager));
 		}
-		Module1.OnePortCalStrategyPriority__Setter(manager, NativeCaller.Strings("OSL", "QSOLT"));
-		Module1.TwoPortCalStrategyPriority__Setter(manager, NativeCaller.Strings("TRL", "SOLT"));
-		Module1.TwoPortECalStrategyPriority__Setter(manager, NativeCaller.Strings("Multistate SOLR"));
-		Module1.TwoPortCalsDualReflectometerOnly__Setter(manager, NativeCaller.Set("TRL", "SOLR"));
+		Module1.SetOnePortCalStrategyPriority(manager, NativeCaller.Strings("OSL", "QSOLT"));
+		Module1.SetTwoPortCalStrategyPriority(manager, NativeCaller.Strings("TRL", "SOLT"));
+		Module1.SetTwoPortECalStrategyPriority(manager, NativeCaller.Strings("Multistate SOLR"));
+		Module1.SetTwoPortCalsDualReflectometerOnly(manager, NativeCaller.Set("TRL", "SOLR"));
 		Assert.Equal(new[] { "OSL", "QSOLT" }, engine.OnePortCalStrategyPriority);
 		Assert.Equal(new[] { "TRL", "SOLT" }, engine.TwoPortCalStrategyPriority);
 		Assert.Equal(new[] { "Multistate SOLR" }, engine.TwoPortECalStrategyPriority);
 		Assert.Equal(new[] { "SOLR", "TRL" }, engine.TwoPortCalsDualReflectometerOnly);
 		Connection vna = new Connection { Name = "VNA" };
-		Module1.VnaSystem__Setter(manager, NativeCaller.Slot<ConnectionRef>(vna));
+		Module1.SetVnaSystem(manager, NativeCaller.Slot<ConnectionRef>(vna));
 		Assert.Same(vna, engine.VnaSystem);
 		double z0 = 0;
 		Assert.True(Module1.GetPortZ0(manager, 1, 2, &z0));
@@ -167,7 +167,7 @@ public unsafe class ErrorCorrectionManagerTests
 		Assert.False(engine.TestsetInterface.OwnsCallbacks);
 		Assert.Empty(engine.ErrorReporter.Errors);
 		ReportErrorRef* reporter = Module1.Construct(NativeCaller.Alloc<ReportErrorRef>(4u));
-		Module1.ErrorReporter__Setter(manager, reporter);
+		Module1.SetErrorReporter(manager, reporter);
 		Assert.Same(Module1.GetReporter(reporter), engine.ErrorReporter);
 		Assert.False(Module1.AreMeasurementsComplete(manager, 9));
 		AssertLogged(Module1.GetReporter(reporter), 1, "AreMeasurementsComplete");
@@ -179,8 +179,8 @@ public unsafe class ErrorCorrectionManagerTests
 		ErrorCorrectionManagerRef* manager = NewManager("Port 1");
 		ErrorCorrectionManager engine = Module1.GetManager(manager);
 		Connection vna = new Connection { Name = "VNA" };
-		Module1.VnaSystem__Setter(manager, NativeCaller.Slot<ConnectionRef>(vna));
-		Module1.VnaSystem__Setter(manager, NativeCaller.Slot<ConnectionRef>("not a connection"));
+		Module1.SetVnaSystem(manager, NativeCaller.Slot<ConnectionRef>(vna));
+		Module1.SetVnaSystem(manager, NativeCaller.Slot<ConnectionRef>("not a connection"));
 		Assert.Same(vna, engine.VnaSystem);
 		AssertLogged(engine.ErrorReporter, 1, "VnaSystem.set");
 	}
