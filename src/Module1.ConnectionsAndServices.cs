@@ -18,7 +18,7 @@ internal partial class Module1
         // These are byte elements, so the pointer difference is already the byte count. An
         // empty range copies nothing and returns the destination unchanged.
         uint count = (uint) (int) (last - first);
-        return (byte*) MoveMemory((void*) destination, (void*) first, count) + (int) count;
+        return (byte*) MoveMemory(destination, first, count) + (int) count;
     }
 
     internal unsafe static ByteVector* UninitializedCopy(ByteVectorList* vector, ByteVector* first, ByteVector* last, ByteVector* destination) {
@@ -45,7 +45,7 @@ internal partial class Module1
         // Doubles are 8 bytes each, so 3 elements give a 24-byte block copy. The result is the
         // address just past the last copied element.
         uint count = (uint) (int) ((last - first) * 8);
-        return (double*) ((byte*) MoveMemory((void*) destination, (void*) first, count) + (int) count);
+        return (double*) ((byte*) MoveMemory(destination, first, count) + (int) count);
     }
 
     internal unsafe static DoubleVector* UninitializedCopy(DoubleMatrix* vector, DoubleVector* first, DoubleVector* last, DoubleVector* destination) {
@@ -56,7 +56,7 @@ internal partial class Module1
     internal unsafe static int* UninitializedCopy(IntVector* vector, int* first, int* last, int* destination) {
         // Ints are 4 bytes each, so 5 elements copy 20 bytes.
         uint count = (uint) (int) ((last - first) * 4);
-        return (int*) ((byte*) MoveMemory((void*) destination, (void*) first, count) + (int) count);
+        return (int*) ((byte*) MoveMemory(destination, first, count) + (int) count);
     }
 
     internal unsafe static double* At(DoubleVector* vector, uint index) {
@@ -106,7 +106,7 @@ internal partial class Module1
             // appending does not reallocate per item. A null array leaves the vector
             // untouched.
             Reserve(vector, (uint) (values.Length + ((*((int*) ((byte*) vector + 8)) - *((int*) ((byte*) vector + 4))) >> 2)));
-            AppendRange((IEnumerable<string>) values, vector);
+            AppendRange(values, vector);
         }
     }
 
@@ -136,7 +136,7 @@ internal partial class Module1
                 // Reserves for the row's current length plus the new values before appending
                 // them.
                 Reserve(row, (uint) (values.Length + ((*((int*) ((byte*) row + 8)) - *((int*) ((byte*) row + 4))) >> 3)));
-                AppendRange((IEnumerable<double>) values, row);
+                AppendRange(values, row);
             }
         }
     }
@@ -216,7 +216,7 @@ internal partial class Module1
         }
         finally {
             if (!constructed) {
-                FreePlacement((void*) target, (void*) target);
+                FreePlacement(target, target);
             }
         }
     }
@@ -288,7 +288,7 @@ internal partial class Module1
             }
             finally {
                 if (!constructed) {
-                    FreePlacement((void*) slot, (void*) slot);
+                    FreePlacement(slot, slot);
                 }
             }
             *((int*) ((byte*) vector + 8)) = *((int*) ((byte*) vector + 8)) + 8;
@@ -308,7 +308,7 @@ internal partial class Module1
             }
             finally {
                 if (!constructed) {
-                    FreePlacement((void*) slot, (void*) slot);
+                    FreePlacement(slot, slot);
                 }
             }
             *((int*) ((byte*) vector + 8)) = *((int*) ((byte*) vector + 8)) + 8;
@@ -339,7 +339,7 @@ internal partial class Module1
             }
             finally {
                 if (!constructed) {
-                    FreePlacement((void*) slot, (void*) slot);
+                    FreePlacement(slot, slot);
                 }
             }
             *((int*) ((byte*) vector + 8)) = *((int*) ((byte*) vector + 8)) + 4;
@@ -358,7 +358,7 @@ internal partial class Module1
             }
             finally {
                 if (!constructed) {
-                    FreePlacement((void*) slot, (void*) slot);
+                    FreePlacement(slot, slot);
                 }
             }
             *((int*) ((byte*) vector + 8)) = *((int*) ((byte*) vector + 8)) + 4;
@@ -375,7 +375,7 @@ internal partial class Module1
         }
         finally {
             if (!constructed) {
-                FreePlacement((void*) target, (void*) target);
+                FreePlacement(target, target);
             }
         }
     }
@@ -390,7 +390,7 @@ internal partial class Module1
         }
         finally {
             if (!constructed) {
-                FreePlacement((void*) target, (void*) target);
+                FreePlacement(target, target);
             }
         }
     }
@@ -405,7 +405,7 @@ internal partial class Module1
         }
         finally {
             if (!constructed) {
-                FreePlacement((void*) target, (void*) target);
+                FreePlacement(target, target);
             }
         }
     }
@@ -577,7 +577,7 @@ internal partial class Module1
     }
 
     internal unsafe static void Deallocate(ComplexMatrixAllocator* allocator, ComplexMatrix* memory, uint count) {
-        FreeMemory((void*) memory);
+        FreeMemory(memory);
     }
 
     /// <summary>
@@ -600,7 +600,7 @@ internal partial class Module1
     }
 
     internal unsafe static void Deallocate(ComplexVectorAllocator* allocator, ComplexVector* memory, uint count) {
-        FreeMemory((void*) memory);
+        FreeMemory(memory);
     }
 
     /// <summary>
@@ -627,7 +627,7 @@ internal partial class Module1
                 // If storing the handle throws, the raw block is freed and the cached pointer
                 // is never set.
                 if (!constructed) {
-                    FreeMemory((void*) memory);
+                    FreeMemory(memory);
                 }
             }
             NameListServiceSlot = instance;
@@ -728,7 +728,7 @@ internal partial class Module1
         }
         finally {
             if (!constructed) {
-                FreePlacement((void*) target, (void*) target);
+                FreePlacement(target, target);
             }
         }
     }
@@ -804,7 +804,7 @@ internal partial class Module1
             }
             finally {
                 if (!constructed) {
-                    FreeMemory((void*) memory);
+                    FreeMemory(memory);
                 }
             }
             SecondRefreshServiceSlot = instance;
@@ -893,7 +893,7 @@ internal partial class Module1
     }
 
     internal unsafe static void Deallocate(StringPairAllocator* allocator, StringPair* memory, uint count) {
-        FreeMemory((void*) memory);
+        FreeMemory(memory);
     }
 
     /// <summary>

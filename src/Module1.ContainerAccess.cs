@@ -64,7 +64,7 @@ internal partial class Module1
 					// pointer then stays null and the next call tries again.
 					if (!success)
 					{
-						FreeMemory((void*)memory);
+						FreeMemory(memory);
 					}
 				}
 				CalKitManagerSlot = created;
@@ -280,7 +280,7 @@ internal partial class Module1
 				// advanced over a half-built string.
 				if (!success)
 				{
-					FreePlacement((void*)target, (void*)target);
+					FreePlacement(target, target);
 				}
 			}
 			*(int*)((byte*)vector + 8) = *(int*)((byte*)vector + 8) + 4;
@@ -305,7 +305,7 @@ internal partial class Module1
 			{
 				if (!success)
 				{
-					FreePlacement((void*)target, (void*)target);
+					FreePlacement(target, target);
 				}
 			}
 			*(int*)((byte*)vector + 8) = *(int*)((byte*)vector + 8) + 4;
@@ -799,7 +799,7 @@ internal partial class Module1
 	{
 		// Strings are ordered by a plain comparison of the left string against the right string's
 		// buffer.
-		return Compare(left, GetBuffer((NativeString*)right)) < 0;
+		return Compare(left, GetBuffer(right)) < 0;
 	}
 
 	internal unsafe static StringSetBase.Node* GetNode(StringSetConstIterator* iterator)
@@ -850,7 +850,7 @@ internal partial class Module1
 
 	internal unsafe static void Deallocate(StringAllocator* allocator, NativeString* memory, uint count)
 	{
-		FreeMemory((void*)memory);
+		FreeMemory(memory);
 	}
 
 	internal unsafe static uint CalculateGrowth(ComplexVector* vector, uint requested)
@@ -864,17 +864,17 @@ internal partial class Module1
 
 	internal unsafe static void Deallocate(DoubleAllocator* allocator, double* memory, uint count)
 	{
-		FreeMemory((void*)memory);
+		FreeMemory(memory);
 	}
 
 	internal unsafe static void Deallocate(DoubleVectorAllocator* allocator, DoubleVector* memory, uint count)
 	{
-		FreeMemory((void*)memory);
+		FreeMemory(memory);
 	}
 
 	internal unsafe static void Deallocate(IntAllocator* allocator, int* memory, uint count)
 	{
-		FreeMemory((void*)memory);
+		FreeMemory(memory);
 	}
 
 	internal unsafe static StringSetBase.Node** Left(StringSetBase.Node* node)
@@ -894,7 +894,7 @@ internal partial class Module1
 
 	internal unsafe static void Deallocate(StringSetNodeAllocator* allocator, StringSetBase.Node* memory, uint count)
 	{
-		FreeMemory((void*)memory);
+		FreeMemory(memory);
 	}
 
 	internal unsafe static uint CalculateGrowth(ByteVectorList* list, uint requested)
@@ -922,7 +922,7 @@ internal partial class Module1
 
 	internal unsafe static void Deallocate(StringSetEntryAllocator* allocator, StringSetEntry* memory, uint count)
 	{
-		FreeMemory((void*)memory);
+		FreeMemory(memory);
 	}
 
 	internal unsafe static StringTreeIterator* End(StringTree* tree, StringTreeIterator* result)
@@ -936,7 +936,7 @@ internal partial class Module1
 
 	internal unsafe static void Deallocate(StringTreeNodeAllocator* allocator, StringTreeBase.Node* memory, uint count)
 	{
-		FreeMemory((void*)memory);
+		FreeMemory(memory);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -958,17 +958,17 @@ internal partial class Module1
 
 	internal unsafe static void Deallocate(ComplexAllocator* allocator, NativeComplex* memory, uint count)
 	{
-		FreeMemory((void*)memory);
+		FreeMemory(memory);
 	}
 
 	internal unsafe static void Deallocate(ByteAllocator* allocator, byte* memory, uint count)
 	{
-		FreeMemory((void*)memory);
+		FreeMemory(memory);
 	}
 
 	internal unsafe static void Deallocate(ByteVectorAllocator* allocator, ByteVector* memory, uint count)
 	{
-		FreeMemory((void*)memory);
+		FreeMemory(memory);
 	}
 
 	internal unsafe static StringTreeBase.Node** Root(StringTree* tree)
@@ -1036,7 +1036,7 @@ internal partial class Module1
 			EraseSubtree(tree, (StringTreeBase.Node*)*(int*)((byte*)next + 8));
 			next = (StringTreeBase.Node*)*(int*)next;
 			Destroy((NativeString*)((byte*)node + 12));
-			FreeMemory((void*)node);
+			FreeMemory(node);
 			node = next;
 		}
 	}
@@ -1057,7 +1057,7 @@ internal partial class Module1
 		while (index < (uint)count)
 		{
 			NativeString* element = (NativeString*)((int)(index * 4u) + first);
-			result[(int)index] = new string(GetBuffer((NativeString*)element));
+			result[(int)index] = new string(GetBuffer(element));
 			index++;
 			// The bounds are read again on every pass instead of being cached, so the loop always
 			// checks the index against the vector's current count.
@@ -1090,7 +1090,7 @@ internal partial class Module1
 			{
 				// If the copy throws, the placement slot is released. A null target is passed
 				// through without being constructed.
-				FreePlacement((void*)memory, (void*)target);
+				FreePlacement(memory, target);
 			}
 		}
 	}

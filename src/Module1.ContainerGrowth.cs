@@ -42,7 +42,7 @@ internal partial class Module1
 		byte* block = (byte*)AllocateMemory(capacity * size);
 		if (first != 0)
 		{
-			MoveMemory((void*)block, (void*)first, used);
+			MoveMemory(block, (void*)first, used);
 			OrphanAll((ContainerBase*)vector);
 			FreeMemory((void*)first);
 		}
@@ -257,7 +257,7 @@ internal partial class Module1
 		}
 		finally
 		{
-			FreeMemory((void*)value);
+			FreeMemory(value);
 		}
 	}
 
@@ -274,7 +274,7 @@ internal partial class Module1
 		}
 		finally
 		{
-			FreeMemory((void*)value);
+			FreeMemory(value);
 		}
 	}
 
@@ -291,7 +291,7 @@ internal partial class Module1
 		}
 		finally
 		{
-			FreeMemory((void*)value);
+			FreeMemory(value);
 		}
 	}
 
@@ -614,7 +614,7 @@ internal partial class Module1
 		*(int*)result = *(int*)tree;
 		*(int*)((byte*)result + 4) = 0;
 		*(int*)((byte*)result + 8) = (int)node;
-		*(byte*)((byte*)result + 12) = flag ? (byte)1 : (byte)0;
+		*((byte*)result + 12) = flag ? (byte)1 : (byte)0;
 		return result;
 	}
 
@@ -624,7 +624,7 @@ internal partial class Module1
 		if (head != null)
 		{
 			EraseSubtree(tree, Read(Root(tree)));
-			FreeMemory((void*)head);
+			FreeMemory(head);
 		}
 		*(int*)((byte*)tree + 8) = 0;
 		*(int*)((byte*)tree + 12) = 0;
@@ -810,7 +810,7 @@ internal partial class Module1
 		{
 			int* zero = (int*)AllocateMemory(4u);
 			PushBack(words, zero);
-			FreeMemory((void*)zero);
+			FreeMemory(zero);
 		}
 		uint* word = (uint*)(*(int*)((byte*)words + 4)) + count / 32;
 		*word = value ? (*word | (1u << (int)(count % 32))) : (*word & ~(1u << (int)(count % 32)));
@@ -848,7 +848,7 @@ internal partial class Module1
 		{
 			EraseInts(((byte*)*(int*)(node + 8)));
 			EraseInts(((byte*)*(int*)node));
-			FreeMemory((void*)node);
+			FreeMemory(node);
 		}
 	}
 
@@ -894,7 +894,7 @@ internal partial class Module1
 			return head;
 		}
 		byte* copy = (byte*)AllocateMemory(20u);
-		MoveMemory((void*)copy, (void*)node, 20u);
+		MoveMemory(copy, node, 20u);
 		*(int*)(copy + 4) = (int)parent;
 		*(int*)copy = (int)CopyInts(((byte*)*(int*)node), copy, head);
 		*(int*)(copy + 8) = (int)CopyInts(((byte*)*(int*)(node + 8)), copy, head);
@@ -911,7 +911,7 @@ internal partial class Module1
 		if (head != null)
 		{
 			EraseValues(Read(Parent(head)));
-			FreeMemory((void*)head);
+			FreeMemory(head);
 		}
 		*(int*)((byte*)tree + 8) = 0;
 		*(int*)((byte*)tree + 12) = 0;
@@ -925,7 +925,7 @@ internal partial class Module1
 			EraseValues(Read(Right(node)));
 			EraseValues(Read(Left(node)));
 			Destroy(Value(node));
-			FreeMemory((void*)node);
+			FreeMemory(node);
 		}
 	}
 
@@ -953,17 +953,17 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void CopyConstruct(fq* place, fq* value)
 	{
-		MoveMemory((void*)place, (void*)value, 8u);
+		MoveMemory(place, value, 8u);
 	}
 
 	internal static unsafe void CopyConstruct(fq* place, eu* value)
 	{
-		MoveMemory((void*)place, (void*)value, 8u);
+		MoveMemory(place, value, 8u);
 	}
 
 	internal static unsafe void CopyConstruct(fp* place, er* value)
 	{
-		MoveMemory((void*)place, (void*)value, 8u);
+		MoveMemory(place, value, 8u);
 	}
 
 	/// <summary>
@@ -971,13 +971,13 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void CopyConstruct(ErrorCorrectionManagerRef.c* place, ErrorCorrectionManagerRef.c* value)
 	{
-		MoveMemory((void*)place, (void*)value, 360u);
+		MoveMemory(place, value, 360u);
 	}
 
 	internal static unsafe NativeComplex* UninitializedCopy(NativeComplex* first, NativeComplex* last, NativeComplex* destination, ComplexAllocator* allocator, int unused, IteratorTag tag)
 	{
 		uint bytes = (uint)((byte*)last - (byte*)first);
-		MoveMemory((void*)destination, (void*)first, bytes);
+		MoveMemory(destination, first, bytes);
 		return (NativeComplex*)((byte*)destination + bytes);
 	}
 

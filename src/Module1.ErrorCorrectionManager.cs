@@ -35,7 +35,7 @@ internal partial class Module1
 
             // False tells the native caller only that the call failed. The details are in
             // ErrorReporter.Errors.
-            return (bool)(false);
+            return false;
         }
     }
 
@@ -56,7 +56,7 @@ internal partial class Module1
                 ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.ComputeErrorTerms"));
             }
 
-            return (bool)(false);
+            return false;
         }
     }
 
@@ -144,7 +144,7 @@ internal partial class Module1
                 ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetRawData"));
             }
 
-            return (bool)(false);
+            return false;
         }
     }
 
@@ -167,7 +167,7 @@ internal partial class Module1
 
             // Zero on failure cannot be told apart from an empty connection list. Callers must
             // check the error log to tell the two cases apart.
-            return (int)(0);
+            return 0;
         }
     }
 
@@ -208,7 +208,7 @@ internal partial class Module1
                 ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.InitializeCalibration"));
             }
 
-            return (bool)(false);
+            return false;
         }
     }
 
@@ -276,7 +276,7 @@ internal partial class Module1
                 ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.SetMeasurementsComplete"));
             }
 
-            return (bool)(false);
+            return false;
         }
     }
 
@@ -297,7 +297,7 @@ internal partial class Module1
                 ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.IsConnectionMultistate"));
             }
 
-            return (bool)(false);
+            return false;
         }
     }
 
@@ -385,7 +385,7 @@ internal partial class Module1
             }
             // False is also what a disabled setting returns, so a failure looks the same as a
             // disabled setting.
-            return (bool)(false);
+            return false;
         }
     }
 
@@ -590,7 +590,7 @@ internal partial class Module1
                 ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.SetConnectionPreMeasureState"));
             }
 
-            return (bool)(false);
+            return false;
         }
     }
 
@@ -611,7 +611,7 @@ internal partial class Module1
                 ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.SetStandardOrientationFromConnection"));
             }
 
-            return (bool)(false);
+            return false;
         }
     }
 
@@ -632,7 +632,7 @@ internal partial class Module1
                 ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.SetMeasurementTriggersComplete"));
             }
 
-            return (bool)(false);
+            return false;
         }
     }
 
@@ -704,7 +704,7 @@ internal partial class Module1
                 ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.AppendConnection"));
             }
 
-            return (bool)(false);
+            return false;
         }
     }
 
@@ -750,7 +750,7 @@ internal partial class Module1
             }
 
             // False on failure reads the same as correction not being available.
-            return (bool)(false);
+            return false;
         }
     }
 
@@ -776,7 +776,7 @@ internal partial class Module1
             {
                 ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetValidatedListOfCalMethods"));
             }
-            return (bool)(false);
+            return false;
         }
     }
 
@@ -802,7 +802,7 @@ internal partial class Module1
             {
                 ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetValidatedListOfCalMethods"));
             }
-            return (bool)(false);
+            return false;
         }
     }
 
@@ -838,7 +838,7 @@ internal partial class Module1
             }
 
             // False covers both a refusal by the manager and an exception thrown by it.
-            return (bool)(false);
+            return false;
         }
     }
 

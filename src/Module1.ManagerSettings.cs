@@ -276,7 +276,7 @@ internal partial class Module1 {
 				// If the copy throws, b is called on the slot before the exception leaves. last is not advanced in
 				// that case.
 				if (!constructed) {
-					FreePlacement((void*)slot, (void*)slot);
+					FreePlacement(slot, slot);
 				}
 			}
 			*(int*)((IntPtr)self + 8) = *(int*)((IntPtr)self + 8) + 80;
@@ -298,7 +298,7 @@ internal partial class Module1 {
 			}
 			finally {
 				if (!constructed) {
-					FreePlacement((void*)slot, (void*)slot);
+					FreePlacement(slot, slot);
 				}
 			}
 			*(int*)((IntPtr)self + 8) = *(int*)((IntPtr)self + 8) + 80;
@@ -403,7 +403,7 @@ internal partial class Module1 {
 			}
 			finally {
 				if (!constructed) {
-					FreePlacement((void*)slot, (void*)slot);
+					FreePlacement(slot, slot);
 				}
 			}
 			*(int*)((IntPtr)self + 8) = *(int*)((IntPtr)self + 8) + 20;
@@ -425,7 +425,7 @@ internal partial class Module1 {
 			}
 			finally {
 				if (!constructed) {
-					FreePlacement((void*)slot, (void*)slot);
+					FreePlacement(slot, slot);
 				}
 			}
 			*(int*)((IntPtr)self + 8) = *(int*)((IntPtr)self + 8) + 20;
@@ -468,7 +468,7 @@ internal partial class Module1 {
 			}
 			finally {
 				if (!constructed) {
-					FreePlacement((void*)slot, (void*)slot);
+					FreePlacement(slot, slot);
 				}
 			}
 			*(int*)((IntPtr)self + 8) = *(int*)((IntPtr)self + 8) + 20;
@@ -490,7 +490,7 @@ internal partial class Module1 {
 			}
 			finally {
 				if (!constructed) {
-					FreePlacement((void*)slot, (void*)slot);
+					FreePlacement(slot, slot);
 				}
 			}
 			*(int*)((IntPtr)self + 8) = *(int*)((IntPtr)self + 8) + 20;
@@ -599,7 +599,7 @@ internal partial class Module1 {
 			}
 			finally {
 				if (!constructed) {
-					FreePlacement((void*)slot, (void*)slot);
+					FreePlacement(slot, slot);
 				}
 			}
 			*(int*)((IntPtr)self + 8) = *(int*)((IntPtr)self + 8) + 24;
@@ -621,7 +621,7 @@ internal partial class Module1 {
 			}
 			finally {
 				if (!constructed) {
-					FreePlacement((void*)slot, (void*)slot);
+					FreePlacement(slot, slot);
 				}
 			}
 			*(int*)((IntPtr)self + 8) = *(int*)((IntPtr)self + 8) + 24;
@@ -711,7 +711,7 @@ internal partial class Module1 {
 			}
 			finally {
 				if (!constructed) {
-					FreePlacement((void*)slot, (void*)slot);
+					FreePlacement(slot, slot);
 				}
 			}
 			*(int*)((IntPtr)self + 8) = *(int*)((IntPtr)self + 8) + 360;
@@ -733,7 +733,7 @@ internal partial class Module1 {
 			}
 			finally {
 				if (!constructed) {
-					FreePlacement((void*)slot, (void*)slot);
+					FreePlacement(slot, slot);
 				}
 			}
 			*(int*)((IntPtr)self + 8) = *(int*)((IntPtr)self + 8) + 360;
@@ -818,7 +818,7 @@ internal partial class Module1 {
 	/// count is not used; the block is freed through c alone.
 	/// </summary>
 	unsafe internal static void Deallocate(RecordAllocator* self, ErrorCorrectionManagerRef.Record* block, uint count) {
-		FreeMemory((void*)block);
+		FreeMemory(block);
 	}
 	unsafe internal static DoubleMatrixVectorIterator* Begin(DoubleMatrixVector* self, DoubleMatrixVectorIterator* result) {
 		DoubleMatrix* first = ((DoubleMatrix*)*(int*)((IntPtr)self + 4));

@@ -90,7 +90,7 @@ internal partial class Module1
                     // ints are 4 bytes, plus the row length, so the append below does not
                     // reallocate midway.
                     Reserve(ptr, (uint)(array.Length + (*(int*)((nint)ptr + 8) - *(int*)((nint)ptr + 4) >> 2)));
-                    AppendRange((IEnumerable<int>)array, ptr);
+                    AppendRange(array, ptr);
                 }
                 index++;
                 offset += 20;
@@ -291,7 +291,7 @@ internal partial class Module1
         {
             if (!flag)
             {
-                FreePlacement((void*)ptr, (void*)place);
+                FreePlacement(ptr, place);
             }
         }
     }
@@ -372,7 +372,7 @@ internal partial class Module1
         {
             if (!flag)
             {
-                FreePlacement((void*)ptr, (void*)place);
+                FreePlacement(ptr, place);
             }
         }
     }
@@ -453,7 +453,7 @@ internal partial class Module1
         {
             if (!flag)
             {
-                FreePlacement((void*)ptr, (void*)place);
+                FreePlacement(ptr, place);
             }
         }
     }
@@ -477,7 +477,7 @@ internal partial class Module1
         {
             if (!flag)
             {
-                FreePlacement((void*)ptr, (void*)place);
+                FreePlacement(ptr, place);
             }
         }
     }
@@ -501,7 +501,7 @@ internal partial class Module1
         {
             if (!flag)
             {
-                FreePlacement((void*)ptr, (void*)place);
+                FreePlacement(ptr, place);
             }
         }
     }
@@ -525,7 +525,7 @@ internal partial class Module1
         {
             if (!flag)
             {
-                FreePlacement((void*)ptr, (void*)place);
+                FreePlacement(ptr, place);
             }
         }
     }
@@ -554,7 +554,7 @@ internal partial class Module1
         {
             if (!flag)
             {
-                FreePlacement((void*)ptr, (void*)place);
+                FreePlacement(ptr, place);
             }
         }
     }
@@ -609,7 +609,7 @@ internal partial class Module1
         {
             if (!flag)
             {
-                FreePlacement((void*)ptr, original);
+                FreePlacement(ptr, original);
             }
         }
     }
@@ -633,7 +633,7 @@ internal partial class Module1
         {
             if (!flag)
             {
-                FreePlacement((void*)ptr, (void*)place);
+                FreePlacement(ptr, place);
             }
         }
     }
@@ -657,7 +657,7 @@ internal partial class Module1
         uint* ptr;
         uint byteCount = (uint)(int)(((nint)last - (nint)first >> 2) * 4);
         ptr = (uint*)((nint)destEnd - (int)byteCount);
-        MoveMemory((void*)ptr, (void*)first, byteCount);
+        MoveMemory(ptr, first, byteCount);
         return ptr;
     }
 
@@ -681,7 +681,7 @@ internal partial class Module1
         {
             if (!flag)
             {
-                FreePlacement((void*)ptr, original);
+                FreePlacement(ptr, original);
             }
         }
     }
@@ -760,7 +760,7 @@ internal partial class Module1
 
     internal unsafe static void Deallocate(StringVectorMapNodeAllocator* allocator, StringVectorMapNodeBase.Node* node, uint count)
     {
-        FreeMemory((void*)node);
+        FreeMemory(node);
     }
 
     internal unsafe static void DestroyProxy(ContainerHolder* self)
@@ -870,7 +870,7 @@ internal partial class Module1
                 // leaves this method.
                 if (!flag)
                 {
-                    FreeMemory((void*)ptr);
+                    FreeMemory(ptr);
                 }
             }
             RefreshServiceSlot = value;
@@ -928,7 +928,7 @@ internal partial class Module1
         int count;
         int first;
         LimitedQueue<ErrorCondition> limitedQueue = ((ReportError)GetTarget((GcHandleSlot*)self)).Errors;
-        ((Queue<ErrorCondition>)limitedQueue).Clear();
+        limitedQueue.Clear();
         ErrorConditionRef* entry;
         uint requested = (uint)(*(int*)((nint)errors + 8) - *(int*)((nint)errors + 4) >> 3);
         // The queue limit is raised only when it is smaller than the incoming count, so existing
@@ -1009,7 +1009,7 @@ internal partial class Module1
 
     internal unsafe static void Deallocate(ErrorConditionRefAllocator* allocator, ErrorConditionRef* item, uint count)
     {
-        FreeMemory((void*)item);
+        FreeMemory(item);
     }
 
     /// <summary>
@@ -1057,7 +1057,7 @@ internal partial class Module1
             {
                 if (!flag)
                 {
-                    FreePlacement((void*)slotCopy, (void*)slot);
+                    FreePlacement(slotCopy, slot);
                 }
             }
             *(int*)((nint)self + 8) = *(int*)((nint)self + 8) + 8;
@@ -1083,7 +1083,7 @@ internal partial class Module1
             {
                 if (!flag2)
                 {
-                    FreePlacement((void*)slotCopy, (void*)slot);
+                    FreePlacement(slotCopy, slot);
                 }
             }
             *(int*)((nint)self + 8) = *(int*)((nint)self + 8) + 8;
@@ -1136,7 +1136,7 @@ internal partial class Module1
         {
             if (!flag)
             {
-                FreePlacement((void*)ptr, (void*)place);
+                FreePlacement(ptr, place);
             }
         }
     }
@@ -1192,11 +1192,11 @@ internal partial class Module1
     {
         if (GetTarget((GcHandleSlot*)other) == null)
         {
-            SetTarget((GcHandleSlot*)self, (object)null);
+            SetTarget((GcHandleSlot*)self, null);
             return;
         }
         FrequencySegment segment = (FrequencySegment)GetTarget((GcHandleSlot*)other);
-        SetTarget((GcHandleSlot*)self, (object)segment.Clone());
+        SetTarget((GcHandleSlot*)self, segment.Clone());
     }
 
     internal unsafe static FrequencySegmentRef* Assign(FrequencySegmentRef* self, FrequencySegmentRef* other)
@@ -1208,11 +1208,11 @@ internal partial class Module1
         }
         if (GetTarget((GcHandleSlot*)other) == null)
         {
-            SetTarget((GcHandleSlot*)self, (object)null);
+            SetTarget((GcHandleSlot*)self, null);
             return self;
         }
         FrequencySegment segment = (FrequencySegment)GetTarget((GcHandleSlot*)other);
-        SetTarget((GcHandleSlot*)self, (object)segment.Clone());
+        SetTarget((GcHandleSlot*)self, segment.Clone());
         return self;
     }
 
@@ -1297,11 +1297,11 @@ internal partial class Module1
     {
         if (GetTarget((GcHandleSlot*)other) == null)
         {
-            SetTarget((GcHandleSlot*)self, (object)null);
+            SetTarget((GcHandleSlot*)self, null);
             return;
         }
         FrequencySegmentList segmentList = (FrequencySegmentList)GetTarget((GcHandleSlot*)other);
-        SetTarget((GcHandleSlot*)self, (object)segmentList.Clone());
+        SetTarget((GcHandleSlot*)self, segmentList.Clone());
     }
 
     internal unsafe static FrequencySegmentListRef* Assign(FrequencySegmentListRef* self, FrequencySegmentListRef* other)
@@ -1312,11 +1312,11 @@ internal partial class Module1
         }
         if (GetTarget((GcHandleSlot*)other) == null)
         {
-            SetTarget((GcHandleSlot*)self, (object)null);
+            SetTarget((GcHandleSlot*)self, null);
             return self;
         }
         FrequencySegmentList segmentList = (FrequencySegmentList)GetTarget((GcHandleSlot*)other);
-        SetTarget((GcHandleSlot*)self, (object)segmentList.Clone());
+        SetTarget((GcHandleSlot*)self, segmentList.Clone());
         return self;
     }
 
