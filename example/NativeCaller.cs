@@ -53,7 +53,7 @@ internal static unsafe class NativeCaller
 	internal static DoubleVector* Doubles(params double[] values)
 	{
 		DoubleVector* vector = Vector<DoubleVector>();
-		Module1.AppendRange((IEnumerable<double>)values, vector);
+		Module1.AppendRange(values, vector);
 		return vector;
 	}
 

@@ -182,7 +182,7 @@ internal partial class Module1 {
 	unsafe internal static StringVector* CopyAssign(StringVector* self, StringVector* other) {
 		// Guards self-assignment. Otherwise the elements would be destroyed before they were copied from
 		// themselves.
-		if ((IntPtr)self != (IntPtr)other) {
+		if (self != other) {
 			OrphanAll((ContainerBase*)self);
 			NativeString* otherLast = ((NativeString*)*(int*)((IntPtr)other + 8));
 			NativeString* otherFirst = ((NativeString*)*(int*)((IntPtr)other + 4));
@@ -305,7 +305,7 @@ internal partial class Module1 {
 		}
 	}
 	unsafe internal static RecordVector* CopyAssign(RecordVector* self, RecordVector* other) {
-		if ((IntPtr)self != (IntPtr)other) {
+		if (self != other) {
 			OrphanAll((ContainerBase*)self);
 			ErrorCorrectionManagerRef.Record* otherLast = ((ErrorCorrectionManagerRef.Record*)*(int*)((IntPtr)other + 8));
 			ErrorCorrectionManagerRef.Record* otherFirst = ((ErrorCorrectionManagerRef.Record*)*(int*)((IntPtr)other + 4));
@@ -508,7 +508,7 @@ internal partial class Module1 {
 	/// other and zeroed there so that only one object owns it.
 	/// </summary>
 	unsafe internal static BoolVector* Assign(BoolVector* self, BoolVector* other) {
-		if ((IntPtr)self != (IntPtr)other) {
+		if (self != other) {
 			Tidy(self);
 			SwapContainerProxy((ContainerBase*)self, (ContainerBase*)other);
 			*(int*)((IntPtr)self + 24) = *(int*)((IntPtr)other + 24);
@@ -527,7 +527,7 @@ internal partial class Module1 {
 	/// a valid empty vector that owns no block.
 	/// </summary>
 	unsafe internal static IntMatrix* Assign(IntMatrix* self, IntMatrix* other) {
-		if ((IntPtr)self != (IntPtr)other) {
+		if (self != other) {
 			Tidy(self);
 			SwapContainerProxy((ContainerBase*)self, (ContainerBase*)other);
 			*(int*)((IntPtr)self + 4) = *(int*)((IntPtr)other + 4);
@@ -675,7 +675,7 @@ internal partial class Module1 {
 	/// is released with it.
 	/// </summary>
 	unsafe internal static IntSet* Assign(IntSet* self, IntSet* other) {
-		if ((IntPtr)self != (IntPtr)other) {
+		if (self != other) {
 			Clear((IntTree*)self);
 			SwapContainerProxy((ContainerBase*)self, (ContainerBase*)other);
 			uint count;

@@ -104,7 +104,7 @@ internal partial class Module1
 
     internal unsafe static DoubleMatrix* MoveRange(DoubleMatrix* first, DoubleMatrix* last, DoubleMatrix* dest, IteratorTag tag)
     {
-        if ((nint)first != (nint)last)
+        if (first != last)
         {
             // ptr points 8 bytes into the current source element, so ptr - 8 is the element start
             // and ptr - 4, ptr and ptr + 4 are its begin, end and capacity words.
@@ -138,7 +138,7 @@ internal partial class Module1
 
     internal unsafe static ComplexVector* MoveRange(ComplexVector* first, ComplexVector* last, ComplexVector* dest, IteratorTag tag)
     {
-        if ((nint)first != (nint)last)
+        if (first != last)
         {
             ComplexVector* ptr = (ComplexVector*)((nint)first + 8);
             do
@@ -176,7 +176,7 @@ internal partial class Module1
 
     internal unsafe static ComplexMatrix* MoveRange(ComplexMatrix* first, ComplexMatrix* last, ComplexMatrix* dest, IteratorTag tag)
     {
-        if ((nint)first != (nint)last)
+        if (first != last)
         {
             ComplexMatrix* ptr = (ComplexMatrix*)((nint)first + 8);
             do
@@ -216,7 +216,7 @@ internal partial class Module1
 
     internal unsafe static NamedDoublesMatrix* MoveRange(NamedDoublesMatrix* first, NamedDoublesMatrix* last, NamedDoublesMatrix* dest, IteratorTag tag)
     {
-        if ((nint)first != (nint)last)
+        if (first != last)
         {
             NamedDoublesMatrix* ptr = (NamedDoublesMatrix*)((nint)first + 8);
             do
@@ -242,7 +242,7 @@ internal partial class Module1
 
     internal unsafe static StringVector* MoveRange(StringVector* first, StringVector* last, StringVector* dest, IteratorTag tag)
     {
-        if ((nint)first != (nint)last)
+        if (first != last)
         {
             StringVector* ptr = (StringVector*)((nint)first + 8);
             do
@@ -298,7 +298,7 @@ internal partial class Module1
 
     internal unsafe static IntVector* MoveRange(IntVector* first, IntVector* last, IntVector* dest, IteratorTag tag)
     {
-        if ((nint)first != (nint)last)
+        if (first != last)
         {
             IntVector* ptr = (IntVector*)((nint)first + 8);
             do
@@ -561,7 +561,7 @@ internal partial class Module1
 
     internal unsafe static NamedDoublesVector* MoveRange(NamedDoublesVector* first, NamedDoublesVector* last, NamedDoublesVector* dest, IteratorTag tag)
     {
-        if ((nint)first != (nint)last)
+        if (first != last)
         {
             NamedDoublesVector* ptr = (NamedDoublesVector*)((nint)first + 8);
             do
@@ -894,7 +894,7 @@ internal partial class Module1
 
     internal unsafe static ReportErrorRef* Assign(ReportErrorRef* self, ReportErrorRef* other)
     {
-        if ((nint)other == (nint)self)
+        if (other == self)
         {
             return self;
         }
@@ -1202,7 +1202,7 @@ internal partial class Module1
     internal unsafe static FrequencySegmentRef* Assign(FrequencySegmentRef* self, FrequencySegmentRef* other)
     {
         // Self-assignment returns early and leaves the stored object as it is.
-        if ((nint)other == (nint)self)
+        if (other == self)
         {
             return self;
         }
@@ -1306,7 +1306,7 @@ internal partial class Module1
 
     internal unsafe static FrequencySegmentListRef* Assign(FrequencySegmentListRef* self, FrequencySegmentListRef* other)
     {
-        if ((nint)other == (nint)self)
+        if (other == self)
         {
             return self;
         }

@@ -376,7 +376,7 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe ObjectRef* Assign(ObjectRef* target, ObjectRef* source)
 	{
-		if ((nint)source == (nint)target)
+		if (source == target)
 		{
 			return target;
 		}
@@ -403,7 +403,7 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe ObjectRefHolder* Assign(ObjectRefHolder* target, ObjectRefHolder* source)
 	{
-		if ((nint)source == (nint)target)
+		if (source == target)
 		{
 			return target;
 		}
@@ -412,7 +412,7 @@ internal partial class Module1
 		ObjectRef* ptr2 = (ObjectRef*)((nint)target + 4);
 		// When both embedded handle addresses match, the objects are the same and the copy is
 		// skipped.
-		if ((nint)ptr != (nint)ptr2)
+		if (ptr != ptr2)
 		{
 			CopyFrom(ptr2, (ObjectRef*)ptr);
 		}
@@ -424,13 +424,13 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe h* Assign(h* target, h* source)
 	{
-		if ((nint)source == (nint)target)
+		if (source == target)
 		{
 			return target;
 		}
 		h* ptr = ((source != null) ? ((h*)((nint)source + 4)) : null);
 		ObjectRef* ptr2 = (ObjectRef*)((nint)target + 4);
-		if ((nint)ptr != (nint)ptr2)
+		if (ptr != ptr2)
 		{
 			CopyFrom(ptr2, (ObjectRef*)ptr);
 		}

@@ -9,7 +9,7 @@ public unsafe class SegmentTests
 
 	private static T* EmptySlot<T>() where T : unmanaged
 	{
-		return (T*)Module1.Construct((ObjectRef*)NativeCaller.Alloc<ObjectRef>(4u));
+		return (T*)Module1.Construct(NativeCaller.Alloc<ObjectRef>(4u));
 	}
 
 	[Fact]

@@ -33,7 +33,7 @@ public unsafe class VectorTests
 	private static IntVector* IntVector(params int[] values)
 	{
 		IntVector* vector = NativeCaller.Vector<IntVector>();
-		Module1.AppendRange((IEnumerable<int>)values, vector);
+		Module1.AppendRange(values, vector);
 		return vector;
 	}
 
@@ -102,14 +102,14 @@ public unsafe class VectorTests
 		DoubleVector* doubles = NativeCaller.Doubles(1, 2, 3, 4);
 		Assert.Equal(4, Capacity(doubles, 8));
 		Assert.Equal(6u, Module1.CalculateGrowth(doubles, 5u));
-		Module1.AppendRange((IEnumerable<double>)new double[] { 5 }, doubles);
+		Module1.AppendRange(new double[] { 5 }, doubles);
 		Assert.Equal(6, Capacity(doubles, 8));
 		Assert.Equal(new double[] { 1, 2, 3, 4, 5 }, Module1.ToManagedArray(doubles));
 
 		IntVector* ints = IntVector(1, 2, 3, 4);
 		Assert.Equal(4, Capacity(ints, 4));
 		Assert.Equal(6u, Module1.CalculateGrowth(ints, 5u));
-		Module1.AppendRange((IEnumerable<int>)new[] { 5 }, ints);
+		Module1.AppendRange(new[] { 5 }, ints);
 		Assert.Equal(6, Capacity(ints, 4));
 		Assert.Equal(new[] { 1, 2, 3, 4, 5 }, Ints(ints));
 
@@ -166,11 +166,11 @@ public unsafe class VectorTests
 		BoolVector* bits = NativeCaller.Alloc<BoolVector>(28u);
 		Module1.AppendRange(new[] { true }, bits);
 		int[][] before = { Words(strings, 20), Words(rows, 20), Words(ints, 20), Words(doubles, 20), Words(bits, 28) };
-		Module1.ToNativeVector((string[])null, strings);
-		Module1.ToNativeVector((string[][])null, rows);
-		Module1.ToNativeVector((int[][])null, ints);
-		Module1.ToNativeVector((double[][])null, doubles);
-		Module1.AppendRange((IEnumerable<bool>)null, bits);
+		Module1.ToNativeVector(null, strings);
+		Module1.ToNativeVector(null, rows);
+		Module1.ToNativeVector(null, ints);
+		Module1.ToNativeVector(null, doubles);
+		Module1.AppendRange(null, bits);
 		Assert.Equal(before, new[] { Words(strings, 20), Words(rows, 20), Words(ints, 20), Words(doubles, 20), Words(bits, 28) });
 	}
 
