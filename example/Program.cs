@@ -5,7 +5,7 @@ using Agilent.CTD.Calibration;
 using Agilent.CTD.Calibration.ConnectionList;
 
 /// <summary>
-/// Does the native caller's part for each job of the bridge and prints what came back.
+/// Does the native caller's part for each feature of the bridge and prints what came back.
 /// </summary>
 internal static unsafe class Program
 {

@@ -203,7 +203,7 @@ VN_EXPORT void vn_str_destroy(void *s)
     str_set(s, 0);
 }
 
-/* -------------------------------------------- checked-container proxy (bw) */
+/* ------------------------------------- checked-container proxy (ContainerBase) */
 /* container: +0 proxy address.  proxy: +0 owner, +4 first iterator.
    iterator: +0 proxy address, +4 next iterator. */
 
