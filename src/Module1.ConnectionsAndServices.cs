@@ -96,7 +96,7 @@ internal partial class Module1
         return target;
     }
 
-    internal unsafe static sbyte* Color(StringSetNodeBase.Node* node) {
+    internal unsafe static sbyte* Color(StringSetBase.Node* node) {
         return (sbyte*) ((byte*) node + 20);
     }
 

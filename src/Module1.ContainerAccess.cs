@@ -323,7 +323,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static EntryIterator* Begin(ComplexVector* vector, EntryIterator* result)
+	internal unsafe static ComplexVectorIterator* Begin(ComplexVector* vector, ComplexVectorIterator* result)
 	{
 		int first = *(int*)((byte*)vector + 4);
 		*(int*)((byte*)result + 4) = 0;
@@ -332,7 +332,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static EntryIterator* End(ComplexVector* vector, EntryIterator* result)
+	internal unsafe static ComplexVectorIterator* End(ComplexVector* vector, ComplexVectorIterator* result)
 	{
 		int last = *(int*)((byte*)vector + 8);
 		*(int*)((byte*)result + 4) = 0;
@@ -349,7 +349,7 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool NotEqual(EntryIterator* left, EntryIterator* right)
+	internal unsafe static bool NotEqual(ComplexVectorIterator* left, ComplexVectorIterator* right)
 	{
 		return !Equal(left, right);
 	}
@@ -565,7 +565,7 @@ internal partial class Module1
 		*(int*)((byte*)vector + 12) = 0;
 	}
 
-	internal unsafe static EntryConstIterator* Begin(ComplexVector* vector, EntryConstIterator* result)
+	internal unsafe static ComplexVectorConstIterator* Begin(ComplexVector* vector, ComplexVectorConstIterator* result)
 	{
 		int first = *(int*)((byte*)vector + 4);
 		*(int*)((byte*)result + 4) = 0;
@@ -574,7 +574,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static EntryConstIterator* End(ComplexVector* vector, EntryConstIterator* result)
+	internal unsafe static ComplexVectorConstIterator* End(ComplexVector* vector, ComplexVectorConstIterator* result)
 	{
 		int last = *(int*)((byte*)vector + 8);
 		*(int*)((byte*)result + 4) = 0;

@@ -628,7 +628,7 @@ internal partial class Module1 {
 		}
 	}
 	unsafe internal static StringSetIterator* ConstEnd(StringSet* self, StringSetIterator* result) {
-		StringSetNodeBase.Node* last = ((StringSetNodeBase.Node*)*(int*)((IntPtr)self + 8));
+		StringSetBase.Node* last = ((StringSetBase.Node*)*(int*)((IntPtr)self + 8));
 		*(int*)((IntPtr)result + 4) = 0;
 		*(int*)((IntPtr)result + 8) = (int)last;
 		*(int*)result = *(int*)self;

@@ -148,8 +148,8 @@ internal struct DoubleConstIterator { }
 internal struct DoubleIterator { }
 internal struct DoubleMatrixConstIterator { }
 internal struct DoubleMatrixIterator { }
-internal struct EntryConstIterator { }
-internal struct EntryIterator { }
+internal struct ComplexVectorConstIterator { }
+internal struct ComplexVectorIterator { }
 internal struct ProgressCallbackHolder { }
 internal struct StringLess { }
 internal struct StringSetConstIterator { }
@@ -168,7 +168,6 @@ internal struct ErrorCorrectionManagerRef
 	internal struct PriorityListAccess { }
 }
 internal struct StringVectorMapNodeBase { internal struct Node { } }
-internal struct StringSetNodeBase { internal struct Node { } }
 internal struct IntTreeNodeBase { internal struct Node { } }
 internal struct StringSetBase { internal struct Node { } }
 internal struct ik { internal enum State { Uninitialized, Initializing, Initialized } }
