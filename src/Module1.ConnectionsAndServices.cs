@@ -73,7 +73,7 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Builds an end iterator: the container at +0, zero at +4, and the tree's +8 pointer as
+    /// Builds an end iterator: the container's proxy word at +0, zero at +4, and the tree's +8 pointer as
     /// the position.
     /// </summary>
     internal unsafe static StringTreeIterator* ConstEnd(StringTree* source, StringTreeIterator* iterator) {
@@ -651,7 +651,7 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Begin iterator: the container at +0, zero at +4, and the first-element pointer at +8.
+    /// Begin iterator: the container's proxy word at +0, zero at +4, and the first-element pointer at +8.
     /// The end variants store +8 instead.
     /// </summary>
     internal unsafe static NamedDoublesVectorIterator* Begin(NamedDoublesVector* vector, NamedDoublesVectorIterator* iterator) {
@@ -940,8 +940,8 @@ internal partial class Module1
         return (ErrorCorrectionManager) GetTarget((GcHandleSlot*) instance);
     }
 
-    internal unsafe static ErrorCorrectionManager GetManager(ErrorCorrectionManagerRef* instance) {
-        return (ErrorCorrectionManager) GetTarget((GcHandleSlot*) instance);
+    internal unsafe static ErrorCorrectionManager GetManager(ErrorCorrectionManagerRef* self) {
+        return (ErrorCorrectionManager) GetTarget((GcHandleSlot*) self);
     }
 
     /// <summary>
@@ -977,7 +977,7 @@ internal partial class Module1
         }
         catch (Exception exception) {
             // An ErrorCondition is treated as already reported and is not logged again. Other
-            // exceptions are wrapped as an Error and logged before returning false.
+            // exceptions are wrapped as a RuntimeError and logged before returning false.
             if (!typeof(ErrorCondition).IsAssignableFrom(exception.GetType())) {
                 ((ErrorCorrectionManager) GetTarget((GcHandleSlot*) manager)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + exception.Message, ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.AreMeasurementsComplete"));
             }

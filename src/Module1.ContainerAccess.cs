@@ -32,7 +32,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static CalKitManagerRef* GetManagerInstance()
+	internal unsafe static CalKitManagerRef* GetCalKitManagerInstance()
 	{
 		try
 		{

@@ -191,8 +191,8 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void Resize(StringMatrix* vector, uint count)
 	{
-		int size = (*(int*)((byte*)vector + 8) - *(int*)((byte*)vector + 4)) / 20;
-		for (int index = size - 1; index >= (int)count; index--)
+		int oldCount = (*(int*)((byte*)vector + 8) - *(int*)((byte*)vector + 4)) / 20;
+		for (int index = oldCount - 1; index >= (int)count; index--)
 		{
 			Tidy((StringVector*)(*(int*)((byte*)vector + 4) + index * 20));
 		}
@@ -201,8 +201,8 @@ internal partial class Module1
 
 	internal static unsafe void Resize(IntMatrix* vector, uint count)
 	{
-		int size = (*(int*)((byte*)vector + 8) - *(int*)((byte*)vector + 4)) / 20;
-		for (int index = size - 1; index >= (int)count; index--)
+		int oldCount = (*(int*)((byte*)vector + 8) - *(int*)((byte*)vector + 4)) / 20;
+		for (int index = oldCount - 1; index >= (int)count; index--)
 		{
 			Tidy((IntVector*)(*(int*)((byte*)vector + 4) + index * 20));
 		}
@@ -211,8 +211,8 @@ internal partial class Module1
 
 	internal static unsafe void Resize(DoubleMatrix* vector, uint count)
 	{
-		int size = (*(int*)((byte*)vector + 8) - *(int*)((byte*)vector + 4)) / 20;
-		for (int index = size - 1; index >= (int)count; index--)
+		int oldCount = (*(int*)((byte*)vector + 8) - *(int*)((byte*)vector + 4)) / 20;
+		for (int index = oldCount - 1; index >= (int)count; index--)
 		{
 			Tidy((DoubleVector*)(*(int*)((byte*)vector + 4) + index * 20));
 		}
@@ -519,7 +519,7 @@ internal partial class Module1
 	/// <summary>
 	/// Reads a native set of strings in its order, from the leftmost node on.
 	/// </summary>
-	internal static unsafe string[] AccessDevicePortConfigSet(StringTree* set)
+	internal static unsafe string[] ToManagedArray(StringTree* set)
 	{
 		List<string> result = new List<string>();
 		StringTreeBase.Node* head = (StringTreeBase.Node*)*(int*)((byte*)set + 8);

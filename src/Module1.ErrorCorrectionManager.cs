@@ -65,7 +65,7 @@ internal partial class Module1
     {
         try
         {
-            // Construct the input array ot Complex
+            // Construct the input arrays of Complex
             Complex[][] rawW, rawV;
             // The engine fills these through ref parameters. They start as null, so only its output
             // decides their shape.
@@ -76,7 +76,7 @@ internal partial class Module1
             uncalA = null;
             rawV = new Complex[4][];
             rawW = new Complex[4][];
-            double[] _f = new double[4];
+            double[] channelFrequencies = new double[4];
 
             // The four native complex buffers are read as flat doubles, with the real and imaginary
             // parts interleaved. Each one must hold at least 2 * numPoints doubles, because nothing
@@ -91,7 +91,7 @@ internal partial class Module1
                 rawW[channel] = new Complex[numPoints];
                 // Only the first four entries of frequencies are read, one per channel. They are copied so that
                 // the engine gets a managed array.
-                _f[channel] = frequencies[channel];
+                channelFrequencies[channel] = frequencies[channel];
                 double* vSource = vSources[channel];
                 double* wSource = wSources[channel];
                 // Point j takes its real part from double 2j and its imaginary part from 2j+1. For
@@ -107,7 +107,7 @@ internal partial class Module1
 
             // A new engine object is created on every call, so no state carries over between calls. On
             // a false return the output buffers are left untouched.
-            if (!new TwochannelLSB().uncalData(rawV, rawW, _f, ref uncalA, ref uncalB, ref uncalC))
+            if (!new TwochannelLSB().uncalData(rawV, rawW, channelFrequencies, ref uncalA, ref uncalB, ref uncalC))
             {
                 return false;
             }
@@ -171,14 +171,14 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void FinalizeNativeObject(CallbackHolder* self)
+    internal static unsafe void Destroy(CallbackHolder* self)
     {
         // The callback holder is released through its base type, so the shared release logic
         // handles it.
         Destroy((CallbackHolderBase*)self);
     }
 
-    internal static unsafe void FinalizeNativeObject(ProgressCallbackHolder* self)
+    internal static unsafe void Destroy(ProgressCallbackHolder* self)
     {
         // This holder keeps its GC handle slot 4 bytes past its start. Only that slot is freed,
         // and the native memory itself is left to its owner.
@@ -193,9 +193,9 @@ internal partial class Module1
             // Both native inputs are converted before the manager is called. A fault in either
             // conversion is caught below, and the calibration is not initialised.
             var connectionList = ToManagedArray(connectionNames);
-            var calIfo = CalInfoInAccessor(calParams);
+            var calInfo = CalInfoInAccessor(calParams);
 
-            return ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).InitializeCalibration(bufferID, connectionList, calIfo);
+            return ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).InitializeCalibration(bufferID, connectionList, calInfo);
 
         }
         catch (Exception ex)
@@ -368,7 +368,7 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool IsInitConnectionsWithPreMeasureEnabled(ErrorCorrectionManagerRef* self)
+    internal static unsafe bool GetInitConnectionsWithPreMeasure(ErrorCorrectionManagerRef* self)
     {
         try
         {
@@ -389,7 +389,7 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void EnableInitConnectionsWithPreMeasure(ErrorCorrectionManagerRef* self, [MarshalAs(UnmanagedType.U1)] bool value)
+    internal static unsafe void SetInitConnectionsWithPreMeasure(ErrorCorrectionManagerRef* self, [MarshalAs(UnmanagedType.U1)] bool value)
     {
         try
         {
@@ -412,11 +412,11 @@ internal partial class Module1
     /// <summary>
     /// This holder owns no managed handle, so there is nothing to release.
     /// </summary>
-    internal static unsafe void FinalizeNativeObject(SystemAccessor* self)
+    internal static unsafe void Destroy(SystemAccessor* self)
     {
     }
 
-    internal static unsafe void FinalizeNativeObject(ConnectionRef* self)
+    internal static unsafe void Destroy(ConnectionRef* self)
     {
         // The connection pointer is released through its base type, just as the other holders are.
         Destroy((ObjectRef*)self);
@@ -556,7 +556,7 @@ internal partial class Module1
     {
         try
         {
-            ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).TwoPortCalsDualReflectometerOnly = new Set<string>(AccessDevicePortConfigSet(value));
+            ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).TwoPortCalsDualReflectometerOnly = new Set<string>(ToManagedArray(value));
         }
         catch (Exception ex)
         {
@@ -759,13 +759,13 @@ internal partial class Module1
     {
         // This is declared outside the try block so the manager can fill it through ref. The
         // result is copied to the native list only after a call that does not throw.
-        string[] split = null;
+        string[] calMethods = null;
         try
         {
-            bool result = ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).GetValidatedListOfCalMethods(CalInfoInAccessor(calParams), ToManagedArray(connections), descriptiveName, ref split);
+            bool result = ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).GetValidatedListOfCalMethods(CalInfoInAccessor(calParams), ToManagedArray(connections), descriptiveName, ref calMethods);
             // The native list is written before the result is returned. If the call throws,
             // returnedList is left untouched.
-            ToNativeVector(split, returnedList);
+            ToNativeVector(calMethods, returnedList);
             return result;
         }
         catch (Exception ex)
@@ -783,15 +783,15 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool GetValidatedListOfCalMethods(ErrorCorrectionManagerRef* self, CalibrationParameters_t* calParams, StringVector* connections, ConnectionRef* start, int pathLength, [MarshalAs(UnmanagedType.U1)] bool makeCopy, StringVector* returnedList)
     {
-        string[] split = null;
+        string[] calMethods = null;
         try
         {
             // The start connection is taken from its own native root and passed to the manager
             // together with the path length and the copy flag.
             Connection startConnection = (Connection)GetTarget((GcHandleSlot*)start);
-            bool result = ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).GetValidatedListOfCalMethods(CalInfoInAccessor(calParams), ToManagedArray(connections), startConnection, pathLength, makeCopy, ref split);
+            bool result = ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).GetValidatedListOfCalMethods(CalInfoInAccessor(calParams), ToManagedArray(connections), startConnection, pathLength, makeCopy, ref calMethods);
             // The native list is written only when the manager call completes without throwing.
-            ToNativeVector(split, returnedList);
+            ToNativeVector(calMethods, returnedList);
             return result;
         }
         catch (Exception ex)
@@ -806,7 +806,7 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void FinalizeNativeObject(ErrorCorrectionManagerRef.PriorityListAccess* self)
+    internal static unsafe void Destroy(ErrorCorrectionManagerRef.PriorityListAccess* self)
     {
         // The priority list accessor keeps its GC handle slot 8 bytes past its start. This offset
         // must follow any change to the native struct layout.
@@ -814,7 +814,7 @@ internal partial class Module1
 
     }
 
-    internal static unsafe void FinalizeNativeObject(TestsetCallbackInterface* self)
+    internal static unsafe void Destroy(TestsetCallbackInterface* self)
     {
         // The test-set callback holder is released through its base type.
         Destroy((CallbackHolderBase*)self);

@@ -12,7 +12,7 @@ internal partial class Module1 {
 		catch (System.Exception ex) {
 			{
 				// Exceptions that are already ErrorCondition are swallowed here without being logged. Any other
-				// exception is logged as Unhandled and tagged with the member name, and is not rethrown to the
+				// exception is logged as RuntimeError and tagged with the member name, and is not rethrown to the
 				// native caller.
 				if (!(typeof(Agilent.CTD.Calibration.ErrorCondition)).IsAssignableFrom(ex.GetType())) {
 					((ErrorCorrectionManager) GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new Agilent.CTD.Calibration.ErrorCondition(("Unexpected error: " + ex.Message), Agilent.CTD.Calibration.ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.RemoveCalStandardSelections"));
@@ -163,7 +163,7 @@ internal partial class Module1 {
 	[return: MarshalAs(UnmanagedType.U1)]
 	unsafe internal static bool GetPortZ0(ErrorCorrectionManagerRef* self, int first, int second, double* result) {
 		try {
-			// z0 is passed by ref, so it is initialised first. If q throws, *result is never written and the
+			// z0 is passed by ref, so it is initialised first. If GetPortZ0 throws, *result is never written and the
 			// method returns false.
 			double z0 = 0;
 			bool found = ((ErrorCorrectionManager) GetTarget((GcHandleSlot*)self)).GetPortZ0(first, second, ref z0);
@@ -225,7 +225,7 @@ internal partial class Module1 {
 						FreeMemory(((void*)*(int*)((IntPtr)self + 4)));
 					}
 					uint count = (uint)((*(int*)((IntPtr)other + 8) - *(int*)((IntPtr)other + 4)) >> 2);
-					// Elements are copied only when c reports that the new storage was obtained.
+					// Elements are copied only when Buy reports that the new storage was obtained.
 					if (Buy(self, count)) {
 						*(int*)((IntPtr)self + 8) = (int)(UninitializedCopy(self, ((NativeString*)*(int*)((IntPtr)other + 4)), ((NativeString*)*(int*)((IntPtr)other + 8)), ((NativeString*)*(int*)((IntPtr)self + 4))));
 					}
@@ -236,7 +236,7 @@ internal partial class Module1 {
 	}
 	/// <summary>
 	/// Checked element access. index is unsigned, so a negative value converted to uint also fails the
-	/// check. Out-of-range indexes call h.
+	/// check. Out-of-range indexes call HandleInvalidIndex.
 	/// </summary>
 	unsafe internal static NativeString* At(StringVector* self, uint index) {
 		int first = *(int*)((IntPtr)self + 4);
@@ -247,15 +247,15 @@ internal partial class Module1 {
 		return (NativeString*)((int)(index * 4u) + first);
 	}
 	unsafe internal static void PushBack(RecordVector* self, ErrorCorrectionManagerRef.Record* value) {
-		uint end = (uint)(*(int*)((IntPtr)self + 8));
+		uint last = (uint)(*(int*)((IntPtr)self + 8));
 		// Detects whether value points into this vector's own storage. Growing could move or free that
 		// storage, so the element is remembered by index rather than by pointer.
-		bool inside = !((uint)value >= end) && !((uint)(*(int*)((IntPtr)self + 4)) > (uint)value);
+		bool inside = !((uint)value >= last) && !((uint)(*(int*)((IntPtr)self + 4)) > (uint)value);
 		if (inside) {
 			// The index is taken before any growth. For example, value at first+160 gives index 2.
 			int index = ((int)value - *(int*)((IntPtr)self + 4)) / 80;
 			// last equal to capacity end means the vector is full, so room for one more element is made first.
-			if ((int)end == *(int*)((IntPtr)self + 12)) {
+			if ((int)last == *(int*)((IntPtr)self + 12)) {
 				ReserveAdditional(self, 1u);
 			}
 			// The source is recomputed from the possibly new first pointer after growth.
@@ -273,7 +273,7 @@ internal partial class Module1 {
 				}
 			}
 			finally {
-				// If the copy throws, b is called on the slot before the exception leaves. last is not advanced in
+				// If the copy throws, FreePlacement is called on the slot before the exception leaves. last is not advanced in
 				// that case.
 				if (!constructed) {
 					FreePlacement(slot, slot);
@@ -282,7 +282,7 @@ internal partial class Module1 {
 			*(int*)((IntPtr)self + 8) = *(int*)((IntPtr)self + 8) + 80;
 		}
 		else {
-			if ((int)end == *(int*)((IntPtr)self + 12)) {
+			if ((int)last == *(int*)((IntPtr)self + 12)) {
 				ReserveAdditional(self, 1u);
 			}
 			ErrorCorrectionManagerRef.Record* slot = ((ErrorCorrectionManagerRef.Record*)*(int*)((IntPtr)self + 8));
@@ -381,12 +381,12 @@ internal partial class Module1 {
 		return (DoubleVector*)((int)(index * 20u) + first);
 	}
 	unsafe internal static void PushBack(DoubleMatrix* self, DoubleVector* value) {
-		uint end = (uint)(*(int*)((IntPtr)self + 8));
-		bool inside = !((uint)value >= end) && !((uint)(*(int*)((IntPtr)self + 4)) > (uint)value);
+		uint last = (uint)(*(int*)((IntPtr)self + 8));
+		bool inside = !((uint)value >= last) && !((uint)(*(int*)((IntPtr)self + 4)) > (uint)value);
 		if (inside) {
-			// Same self-aliasing push-back as above, with 20-byte elements. Growth goes through e.
+			// Same self-aliasing push-back as above, with 20-byte elements. Growth goes through ReserveAdditional(self, 1).
 			int index = ((int)value - *(int*)((IntPtr)self + 4)) / 20;
-			if ((int)end == *(int*)((IntPtr)self + 12)) {
+			if ((int)last == *(int*)((IntPtr)self + 12)) {
 				ReserveAdditional(self, 1u);
 			}
 			DoubleVector* source = (DoubleVector*)(index * 20 + *(int*)((IntPtr)self + 4));
@@ -409,7 +409,7 @@ internal partial class Module1 {
 			*(int*)((IntPtr)self + 8) = *(int*)((IntPtr)self + 8) + 20;
 		}
 		else {
-			if ((int)end == *(int*)((IntPtr)self + 12)) {
+			if ((int)last == *(int*)((IntPtr)self + 12)) {
 				ReserveAdditional(self, 1u);
 			}
 			DoubleVector* slot = ((DoubleVector*)*(int*)((IntPtr)self + 8));
@@ -446,12 +446,12 @@ internal partial class Module1 {
 		return (ComplexVector*)((int)(index * 20u) + first);
 	}
 	unsafe internal static void PushBack(ComplexMatrix* self, ComplexVector* value) {
-		uint end = (uint)(*(int*)((IntPtr)self + 8));
-		bool inside = !((uint)value >= end) && !((uint)(*(int*)((IntPtr)self + 4)) > (uint)value);
+		uint last = (uint)(*(int*)((IntPtr)self + 8));
+		bool inside = !((uint)value >= last) && !((uint)(*(int*)((IntPtr)self + 4)) > (uint)value);
 		if (inside) {
 			// Same self-aliasing push-back with 20-byte ComplexVector elements. Growth goes through ReserveAdditional(self, 1).
 			int index = ((int)value - *(int*)((IntPtr)self + 4)) / 20;
-			if ((int)end == *(int*)((IntPtr)self + 12)) {
+			if ((int)last == *(int*)((IntPtr)self + 12)) {
 				ReserveAdditional(self, 1u);
 			}
 			ComplexVector* source = (ComplexVector*)(index * 20 + *(int*)((IntPtr)self + 4));
@@ -474,7 +474,7 @@ internal partial class Module1 {
 			*(int*)((IntPtr)self + 8) = *(int*)((IntPtr)self + 8) + 20;
 		}
 		else {
-			if ((int)end == *(int*)((IntPtr)self + 12)) {
+			if ((int)last == *(int*)((IntPtr)self + 12)) {
 				ReserveAdditional(self, 1u);
 			}
 			ComplexVector* slot = ((ComplexVector*)*(int*)((IntPtr)self + 8));
@@ -541,7 +541,7 @@ internal partial class Module1 {
 	}
 	/// <summary>
 	/// Builds an iterator whose offset 0 copies self's first word, whose offset 4 is zero and whose
-	/// offset 8 holds the first element pointer. The a overload builds the same iterator at last.
+	/// offset 8 holds the first element pointer. End builds the same iterator at last.
 	/// </summary>
 	unsafe internal static IntMatrixIterator* Begin(IntMatrix* self, IntMatrixIterator* result) {
 		IntVector* first = ((IntVector*)*(int*)((IntPtr)self + 4));
@@ -559,7 +559,7 @@ internal partial class Module1 {
 	}
 	[return: MarshalAs(UnmanagedType.U1)]
 	unsafe internal static bool NotEqual(IntMatrixIterator* self, IntMatrixIterator* other) {
-		// Inequality is defined as the negation of a, so the two stay consistent.
+		// Inequality is defined as the negation of AreEqual, so the two stay consistent.
 		return !AreEqual(self, other);
 	}
 	unsafe internal static NamedDoublesMatrix* At(NamedDoublesMatrixVector* self, uint index) {
@@ -577,12 +577,12 @@ internal partial class Module1 {
 		return (NamedDoublesVector*)((int)(index * 20u) + first);
 	}
 	unsafe internal static void PushBack(NamedDoublesVector* self, NamedDoubles* value) {
-		uint end = (uint)(*(int*)((IntPtr)self + 8));
-		bool inside = !((uint)value >= end) && !((uint)(*(int*)((IntPtr)self + 4)) > (uint)value);
+		uint last = (uint)(*(int*)((IntPtr)self + 8));
+		bool inside = !((uint)value >= last) && !((uint)(*(int*)((IntPtr)self + 4)) > (uint)value);
 		if (inside) {
 			// Same pattern with 24-byte elements. An offset of 48 gives index 2.
 			int index = ((int)value - *(int*)((IntPtr)self + 4)) / 24;
-			if ((int)end == *(int*)((IntPtr)self + 12)) {
+			if ((int)last == *(int*)((IntPtr)self + 12)) {
 				ReserveAdditional(self, 1u);
 			}
 			NamedDoubles* source = (NamedDoubles*)(index * 24 + *(int*)((IntPtr)self + 4));
@@ -605,7 +605,7 @@ internal partial class Module1 {
 			*(int*)((IntPtr)self + 8) = *(int*)((IntPtr)self + 8) + 24;
 		}
 		else {
-			if ((int)end == *(int*)((IntPtr)self + 12)) {
+			if ((int)last == *(int*)((IntPtr)self + 12)) {
 				ReserveAdditional(self, 1u);
 			}
 			NamedDoubles* slot = ((NamedDoubles*)*(int*)((IntPtr)self + 8));
@@ -671,17 +671,17 @@ internal partial class Module1 {
 		return !AreEqual(self, other);
 	}
 	/// <summary>
-	/// Swaps the members at 8 and 12 with other instead of copying. What self held moves to other and
-	/// is released with it.
+	/// Clears self, then swaps the members at 8 and 12 with other instead of copying: what other held
+	/// moves to self, and other is left empty.
 	/// </summary>
 	unsafe internal static IntSet* Assign(IntSet* self, IntSet* other) {
 		if (self != other) {
 			Clear((IntTree*)self);
 			SwapContainerProxy((ContainerBase*)self, (ContainerBase*)other);
 			uint count;
-			IntTreeNodeBase.Node* first = ((IntTreeNodeBase.Node*)*(int*)((IntPtr)self + 8));
+			IntTreeNodeBase.Node* head = ((IntTreeNodeBase.Node*)*(int*)((IntPtr)self + 8));
 			*(int*)((IntPtr)self + 8) = *(int*)((IntPtr)other + 8);
-			*(int*)((IntPtr)other + 8) = (int)first;
+			*(int*)((IntPtr)other + 8) = (int)head;
 			count = (uint)(*(int*)((IntPtr)self + 12));
 			*(int*)((IntPtr)self + 12) = *(int*)((IntPtr)other + 12);
 			*(int*)((IntPtr)other + 12) = (int)count;
@@ -689,12 +689,12 @@ internal partial class Module1 {
 		return self;
 	}
 	unsafe internal static void PushBack(d6* self, ErrorCorrectionManagerRef.c* value) {
-		uint end = (uint)(*(int*)((IntPtr)self + 8));
-		bool inside = !((uint)value >= end) && !((uint)(*(int*)((IntPtr)self + 4)) > (uint)value);
+		uint last = (uint)(*(int*)((IntPtr)self + 8));
+		bool inside = !((uint)value >= last) && !((uint)(*(int*)((IntPtr)self + 4)) > (uint)value);
 		if (inside) {
 			// Same pattern with 360-byte elements. An offset of 720 gives index 2.
 			int index = ((int)value - *(int*)((IntPtr)self + 4)) / 360;
-			if ((int)end == *(int*)((IntPtr)self + 12)) {
+			if ((int)last == *(int*)((IntPtr)self + 12)) {
 				ReserveAdditional(self, 1u);
 			}
 			ErrorCorrectionManagerRef.c* source = (ErrorCorrectionManagerRef.c*)(index * 360 + *(int*)((IntPtr)self + 4));
@@ -717,7 +717,7 @@ internal partial class Module1 {
 			*(int*)((IntPtr)self + 8) = *(int*)((IntPtr)self + 8) + 360;
 		}
 		else {
-			if ((int)end == *(int*)((IntPtr)self + 12)) {
+			if ((int)last == *(int*)((IntPtr)self + 12)) {
 				ReserveAdditional(self, 1u);
 			}
 			ErrorCorrectionManagerRef.c* slot = ((ErrorCorrectionManagerRef.c*)*(int*)((IntPtr)self + 8));
@@ -797,7 +797,7 @@ internal partial class Module1 {
 		return result;
 	}
 	/// <summary>
-	/// Tears down the RecordVector vector. Each 80-byte element is destroyed, then the block is freed. An empty
+	/// Tears down a RecordVector. Each 80-byte element is destroyed, then the block is freed. An empty
 	/// vector (first 0) skips both steps. All three pointers are zeroed either way, so a second call
 	/// does nothing.
 	/// </summary>
@@ -815,7 +815,7 @@ internal partial class Module1 {
 		*(int*)((IntPtr)self + 12) = 0;
 	}
 	/// <summary>
-	/// count is not used; the block is freed through c alone.
+	/// count is not used; the block is freed through FreeMemory alone.
 	/// </summary>
 	unsafe internal static void Deallocate(RecordAllocator* self, ErrorCorrectionManagerRef.Record* block, uint count) {
 		FreeMemory(block);
@@ -838,7 +838,7 @@ internal partial class Module1 {
 		if (*(int*)((IntPtr)self + 4) != 0) {
 			OrphanAll((ContainerBase*)self);
 			IteratorTag tag = new IteratorTag();
-			// Elements are destroyed as one range, using the helper at offset 16 and an am tag, before the
+			// Elements are destroyed as one range, using the allocator at offset 16 and an IteratorTag, before the
 			// block is freed.
 			DestroyRange(((DoubleMatrix*)*(int*)((IntPtr)self + 4)), ((DoubleMatrix*)*(int*)((IntPtr)self + 8)), (DoubleMatrixAllocator*)((IntPtr)self + 16), tag);
 			FreeMemory(((void*)*(int*)((IntPtr)self + 4)));

@@ -717,7 +717,7 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Builds an iterator-like result holding the container at word 0 and, at +8, the node pointer
+    /// Builds an iterator-like result holding the container's proxy word at word 0 and, at +8, the node pointer
     /// read from the container's +8.
     /// </summary>
     internal unsafe static StringVectorMapIterator* End(StringVectorMapTree* self, StringVectorMapIterator* result)
@@ -1188,7 +1188,7 @@ internal partial class Module1
     /// Copy-constructs self. A null source gives a null self; otherwise self receives the Clone()
     /// result of the other segment, not the same object.
     /// </summary>
-    internal unsafe static void CopyConstruct(FrequencySegmentRef* self, FrequencySegmentRef* other)
+    internal unsafe static void CopyFrom(FrequencySegmentRef* self, FrequencySegmentRef* other)
     {
         if (GetTarget((GcHandleSlot*)other) == null)
         {
@@ -1293,7 +1293,7 @@ internal partial class Module1
     /// Copy-constructs from another list with the same null rule as the segment copy: a null source
     /// gives a null self.
     /// </summary>
-    internal unsafe static void CopyConstruct(FrequencySegmentListRef* self, FrequencySegmentListRef* other)
+    internal unsafe static void CopyFrom(FrequencySegmentListRef* self, FrequencySegmentListRef* other)
     {
         if (GetTarget((GcHandleSlot*)other) == null)
         {
@@ -1397,7 +1397,7 @@ internal partial class Module1
 
     /// <summary>
     /// Builds an iterator from the word at +4 of self, and the next method builds one from the word
-    /// at +8. Both keep self in word 0.
+    /// at +8. Both copy self's proxy word into word 0.
     /// </summary>
     internal unsafe static FrequencySegmentRefVectorIterator* Begin(FrequencySegmentRefVector* self, FrequencySegmentRefVectorIterator* result)
     {

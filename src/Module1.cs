@@ -530,9 +530,9 @@ internal partial class Module1
 		return self;
 	}
 
-	internal static unsafe CalKitManager GetManager(CalKitManagerRef* manager)
+	internal static unsafe CalKitManager GetManager(CalKitManagerRef* self)
 	{
-		return (CalKitManager)GetTarget((GcHandleSlot*)manager);
+		return (CalKitManager)GetTarget((GcHandleSlot*)self);
 	}
 
 	/// <summary>
@@ -545,9 +545,9 @@ internal partial class Module1
 		return self;
 	}
 
-	internal static unsafe ReportError GetReporter(ReportErrorRef* reporter)
+	internal static unsafe ReportError GetReporter(ReportErrorRef* self)
 	{
-		return (ReportError)GetTarget((GcHandleSlot*)reporter);
+		return (ReportError)GetTarget((GcHandleSlot*)self);
 	}
 
 	internal static unsafe void Destroy(aw* self)
@@ -587,7 +587,7 @@ internal partial class Module1
 		catch (Exception ex2)
 		{
 			// An ErrorCondition is not reported again here. Any other exception is reported
-			// through the manager as ERROR_RUNTIME, with a source naming the property and
+			// through the manager as RuntimeError, with a source naming the property and
 			// accessor.
 			if (!typeof(ErrorCondition).IsAssignableFrom(ex2.GetType()))
 			{

@@ -1,6 +1,6 @@
 // Native types of the bridge in their plainest form. Each is only ever reached through a pointer,
 // with its fields read and written at the byte offsets that the methods of Module1 name, so none
-// declares fields of its own.
+// but CalibrationParameters_t declares fields of its own.
 
 internal struct a0 { }
 internal struct a1 { }
