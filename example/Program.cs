@@ -28,8 +28,8 @@ internal static unsafe class Program
 	private static void CalKitManager()
 	{
 		Console.WriteLine("== shared cal-kit manager");
-		CalKitManagerRef* manager = Module1.GetManagerInstance();
-		Console.WriteLine("same pointer twice: " + (manager == Module1.GetManagerInstance()));
+		CalKitManagerRef* manager = Module1.GetCalKitManagerInstance();
+		Console.WriteLine("same pointer twice: " + (manager == Module1.GetCalKitManagerInstance()));
 		ReportErrorRef* reporter = Module1.Construct(NativeCaller.Alloc<ReportErrorRef>(4u));
 		Console.WriteLine("reporter set: " + Module1.SetErrorReporter(manager, reporter));
 		foreach (bool value in new[] { true, false })
@@ -104,13 +104,13 @@ internal static unsafe class Program
 		ErrorCorrectionManager engine = Module1.GetManager(manager);
 		foreach (bool value in new[] { true, false })
 		{
-			Module1.EnableInitConnectionsWithPreMeasure(manager, value);
+			Module1.SetInitConnectionsWithPreMeasure(manager, value);
 			Module1.SetDeltaAverageFactor(manager, value ? 4 : 8);
 			Module1.SetUsingUncertainties(manager, value);
 			Module1.SetIncludeSingleEndedMeas(manager, value);
 			Module1.SetReleaseMMS4LibCalibratorAfterCal(manager, value);
 			Console.WriteLine("pre-measure {0}, delta average {1}, uncertainties {2}, single-ended {3}, release {4}",
-				Module1.IsInitConnectionsWithPreMeasureEnabled(manager), Module1.GetDeltaAverageFactor(manager),
+				Module1.GetInitConnectionsWithPreMeasure(manager), Module1.GetDeltaAverageFactor(manager),
 				Module1.GetUsingUncertainties(manager), Module1.GetIncludeSingleEndedMeas(manager), Module1.GetReleaseMMS4LibCalibratorAfterCal(manager));
 		}
 		Module1.SetOnePortCalStrategyPriority(manager, NativeCaller.Strings("OSL", "QSOLT"));
@@ -211,7 +211,7 @@ internal static unsafe class Program
 		Console.WriteLine("equal to the listed one: {0}, within 1 Hz: {1}", Module1.IsEqual(segment, listed), Module1.IsEqual(segment, listed, 1.0));
 		FrequencySegmentRef* copy = NativeCaller.Alloc<FrequencySegmentRef>(4u);
 		Module1.Construct((ObjectRef*)copy);
-		Module1.CopyConstruct(copy, segment);
+		Module1.CopyFrom(copy, segment);
 		Console.WriteLine("copy equal: {0}, distinct: {1}", Module1.IsEqual(copy, segment), NativeCaller.Target(copy) != NativeCaller.Target(segment));
 		FrequencySegmentListRef* list = Module1.Construct(NativeCaller.Alloc<FrequencySegmentListRef>(4u), segment);
 		Module1.AddSegment(list, Module1.Construct(NativeCaller.Alloc<FrequencySegmentRef>(4u), 4e9, 6e9, 5, FrequencySegmentRef.EMSegmentType.Logarithmic));
@@ -240,18 +240,18 @@ internal static unsafe class Program
 	private static void Services()
 	{
 		Console.WriteLine("== cached engine services");
-		RefreshServiceRef* x4 = Module1.GetRefreshServiceInstance();
-		NameListServiceRef* wh = Module1.GetNameListServiceInstance();
-		SecondRefreshServiceRef* w5 = Module1.GetSecondRefreshServiceInstance();
-		Console.WriteLine("same pointers: {0} {1} {2}", x4 == Module1.GetRefreshServiceInstance(), wh == Module1.GetNameListServiceInstance(), w5 == Module1.GetSecondRefreshServiceInstance());
-		Module1.SetNamesA(wh, NativeCaller.Strings("a1", "a2"));
-		Module1.SetNamesE(wh, NativeCaller.Strings("e1"));
-		Module1.SetNamesF(wh, NativeCaller.Strings("f1", "f2", "f3"));
-		Module1.Refresh(x4);
-		Module1.Refresh(w5);
-		NameListService names = (NameListService)NativeCaller.Target(wh);
-		Console.WriteLine("wh holds [{0}] [{1}] [{2}]; x4 refreshed {3}, w5 refreshed {4}", string.Join(", ", names.NamesA),
-			string.Join(", ", names.NamesE), string.Join(", ", names.NamesF), Module1.GetRefreshService(x4).RefreshCount, ((SecondRefreshService)NativeCaller.Target(w5)).RefreshCount);
+		RefreshServiceRef* refresh = Module1.GetRefreshServiceInstance();
+		NameListServiceRef* nameList = Module1.GetNameListServiceInstance();
+		SecondRefreshServiceRef* secondRefresh = Module1.GetSecondRefreshServiceInstance();
+		Console.WriteLine("same pointers: {0} {1} {2}", refresh == Module1.GetRefreshServiceInstance(), nameList == Module1.GetNameListServiceInstance(), secondRefresh == Module1.GetSecondRefreshServiceInstance());
+		Module1.SetNamesA(nameList, NativeCaller.Strings("a1", "a2"));
+		Module1.SetNamesE(nameList, NativeCaller.Strings("e1"));
+		Module1.SetNamesF(nameList, NativeCaller.Strings("f1", "f2", "f3"));
+		Module1.Refresh(refresh);
+		Module1.Refresh(secondRefresh);
+		NameListService names = (NameListService)NativeCaller.Target(nameList);
+		Console.WriteLine("name lists [{0}] [{1}] [{2}]; refresh service refreshed {3}, second refresh service refreshed {4}", string.Join(", ", names.NamesA),
+			string.Join(", ", names.NamesE), string.Join(", ", names.NamesF), Module1.GetRefreshService(refresh).RefreshCount, ((SecondRefreshService)NativeCaller.Target(secondRefresh)).RefreshCount);
 	}
 
 	private static void Vectors()

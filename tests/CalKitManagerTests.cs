@@ -7,9 +7,9 @@ public unsafe class CalKitManagerTests
 	[Fact]
 	public void SharedManagerTakesReporterAndKeepsSettings()
 	{
-		CalKitManagerRef* manager = Module1.GetManagerInstance();
+		CalKitManagerRef* manager = Module1.GetCalKitManagerInstance();
 		Assert.True(manager != null);
-		Assert.True(manager == Module1.GetManagerInstance());
+		Assert.True(manager == Module1.GetCalKitManagerInstance());
 		CalKitManager engine = Module1.GetManager(manager);
 		ReportErrorRef* reporter = Module1.Construct(NativeCaller.Alloc<ReportErrorRef>(4u));
 		Assert.True(Module1.SetErrorReporter(manager, reporter));
@@ -33,7 +33,7 @@ public unsafe class CalKitManagerTests
 	[Fact]
 	public void RefusedSettersReturnFalseKeepOldValueAndLogOnce()
 	{
-		CalKitManagerRef* manager = Module1.GetManagerInstance();
+		CalKitManagerRef* manager = Module1.GetCalKitManagerInstance();
 		CalKitManager engine = Module1.GetManager(manager);
 		ReportErrorRef* reporter = Module1.Construct(NativeCaller.Alloc<ReportErrorRef>(4u));
 		Assert.True(Module1.SetErrorReporter(manager, reporter));

@@ -19,7 +19,7 @@ public unsafe class ConnectionTests
 		Assert.True(mates);
 		Assert.True(Module1.ConnectorsMate(connection, 0, 2, &mates));
 		Assert.False(mates);
-		// The Connection's copy constructor is internal and it is not cloneable: the handle is shared.
+		// The Connection's copy constructor is internal and it is not cloneable: the connection is shared.
 		ConnectionRef* assigned = NativeCaller.Slot<ConnectionRef>(null);
 		Module1.Assign(assigned, connection);
 		Assert.Same(Module1.GetConnection(connection), Module1.GetConnection(assigned));

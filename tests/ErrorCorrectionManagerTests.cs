@@ -130,12 +130,12 @@ public unsafe class ErrorCorrectionManagerTests
 		ErrorCorrectionManager engine = Module1.GetManager(manager);
 		foreach (bool value in new[] { true, false })
 		{
-			Module1.EnableInitConnectionsWithPreMeasure(manager, value);
+			Module1.SetInitConnectionsWithPreMeasure(manager, value);
 			Module1.SetDeltaAverageFactor(manager, value ? 4 : 8);
 			Module1.SetUsingUncertainties(manager, value);
 			Module1.SetIncludeSingleEndedMeas(manager, value);
 			Module1.SetReleaseMMS4LibCalibratorAfterCal(manager, value);
-			Assert.Equal(value, Module1.IsInitConnectionsWithPreMeasureEnabled(manager));
+			Assert.Equal(value, Module1.GetInitConnectionsWithPreMeasure(manager));
 			Assert.Equal(value ? 4 : 8, Module1.GetDeltaAverageFactor(manager));
 			Assert.Equal(value ? 4 : 8, engine.DeltaAverageFactor);
 			Assert.Equal(value, Module1.GetUsingUncertainties(manager));

@@ -10,7 +10,7 @@ public unsafe class ErrorReportingTests
 	}
 
 	[Fact]
-	public void ReporterTakesErrorsAndReplacesItsQueue()
+	public void ReporterTakesErrorsAndReplacesTheQueueContents()
 	{
 		ReportErrorRef* reporter = Module1.Construct(NativeCaller.Alloc<ReportErrorRef>(4u));
 		ReportError report = Module1.GetReporter(reporter);

@@ -121,32 +121,32 @@ public unsafe class HandleSlotTests
 	}
 
 	[Fact]
-	public void AssignmentCopiesTheHandleAtItsOffsetAndSelfAssignmentKeepsTheObject()
+	public void AssignmentCopiesTheObjectIntoTheSlotAtItsOffsetAndSelfAssignmentKeepsIt()
 	{
 		WithCopyConstructor value = new WithCopyConstructor("original");
 		ObjectRef* slot = NativeCaller.Slot<ObjectRef>(value);
 		Assert.True(Module1.Assign(slot, slot) == slot);
 		Assert.Same(value, NativeCaller.Target(slot));
 
-		byte* gHolder = NativeCaller.Holder<byte>(value);
-		Assert.True(Module1.Assign((ObjectRefHolder*)gHolder, (ObjectRefHolder*)gHolder) == (ObjectRefHolder*)gHolder);
-		Assert.Same(value, NativeCaller.Target(gHolder + 4));
+		byte* refHolder = NativeCaller.Holder<byte>(value);
+		Assert.True(Module1.Assign((ObjectRefHolder*)refHolder, (ObjectRefHolder*)refHolder) == (ObjectRefHolder*)refHolder);
+		Assert.Same(value, NativeCaller.Target(refHolder + 4));
 		byte* hHolder = NativeCaller.Holder<byte>(value);
 		Assert.True(Module1.Assign((h*)hHolder, (h*)hHolder) == (h*)hHolder);
 		Assert.Same(value, NativeCaller.Target(hHolder + 4));
 
-		byte* gTarget = NativeCaller.Holder<byte>(null);
+		byte* refTarget = NativeCaller.Holder<byte>(null);
 		byte* hTarget = NativeCaller.Holder<byte>(null);
-		*(int*)gTarget = 0x1234;
+		*(int*)refTarget = 0x1234;
 		*(int*)hTarget = 0x1234;
-		Module1.Assign((ObjectRefHolder*)gTarget, (ObjectRefHolder*)gHolder);
+		Module1.Assign((ObjectRefHolder*)refTarget, (ObjectRefHolder*)refHolder);
 		Module1.Assign((h*)hTarget, (h*)hHolder);
-		foreach (byte* target in new[] { gTarget, hTarget })
+		foreach (byte* target in new[] { refTarget, hTarget })
 		{
 			Assert.Equal(0x1234, *(int*)target);
 			Assert.Equal("constructor", ((WithCopyConstructor)NativeCaller.Target(target + 4)).MadeBy);
 		}
-		Assert.Same(value, NativeCaller.Target(gHolder + 4));
+		Assert.Same(value, NativeCaller.Target(refHolder + 4));
 	}
 
 	[Fact]

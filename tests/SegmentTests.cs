@@ -28,7 +28,7 @@ public unsafe class SegmentTests
 		Assert.True(Module1.IsEqual(segment, listed, 1.0));
 
 		FrequencySegmentRef* copy = EmptySlot<FrequencySegmentRef>();
-		Module1.CopyConstruct(copy, segment);
+		Module1.CopyFrom(copy, segment);
 		FrequencySegmentRef* assigned = Module1.Construct(NativeCaller.Alloc<FrequencySegmentRef>(4u), 5e9, 6e9, 2, FrequencySegmentRef.EMSegmentType.Logarithmic);
 		Module1.Assign(assigned, segment);
 		foreach (FrequencySegmentRef* other in new[] { copy, assigned })
@@ -45,7 +45,7 @@ public unsafe class SegmentTests
 		Assert.Equal(6, Module1.GetNumberOfPoints(list));
 		Assert.Equal(1e10, Module1.GetFrequency(list, 4));
 		FrequencySegmentListRef* listCopy = EmptySlot<FrequencySegmentListRef>();
-		Module1.CopyConstruct(listCopy, list);
+		Module1.CopyFrom(listCopy, list);
 		FrequencySegmentListRef* listAssigned = Module1.Construct(NativeCaller.Alloc<FrequencySegmentListRef>(4u));
 		Module1.Assign(listAssigned, list);
 		foreach (FrequencySegmentListRef* other in new[] { listCopy, listAssigned })
@@ -80,11 +80,11 @@ public unsafe class SegmentTests
 	public void CopyOrAssignmentOfANullSlotGivesNull()
 	{
 		FrequencySegmentRef* copy = EmptySlot<FrequencySegmentRef>();
-		Module1.CopyConstruct(copy, NativeCaller.Slot<FrequencySegmentRef>(null));
+		Module1.CopyFrom(copy, NativeCaller.Slot<FrequencySegmentRef>(null));
 		FrequencySegmentRef* assigned = Segment(1e9, 2e9, 2);
 		Module1.Assign(assigned, NativeCaller.Slot<FrequencySegmentRef>(null));
 		FrequencySegmentListRef* listCopy = EmptySlot<FrequencySegmentListRef>();
-		Module1.CopyConstruct(listCopy, NativeCaller.Slot<FrequencySegmentListRef>(null));
+		Module1.CopyFrom(listCopy, NativeCaller.Slot<FrequencySegmentListRef>(null));
 		FrequencySegmentListRef* listAssigned = Module1.Construct(NativeCaller.Alloc<FrequencySegmentListRef>(4u), Segment(1e9, 2e9, 2));
 		Module1.Assign(listAssigned, NativeCaller.Slot<FrequencySegmentListRef>(null));
 		Assert.True(Module1.IsNull((ObjectRef*)copy));

@@ -60,8 +60,8 @@ public unsafe class VectorTests
 	[Fact]
 	public void SetsAndBitsReadBackInOrder()
 	{
-		Assert.Equal(new[] { "port 1", "port 10", "port 2" }, Module1.AccessDevicePortConfigSet(NativeCaller.Set("port 2", "port 10", "port 1")));
-		Assert.Empty(Module1.AccessDevicePortConfigSet(NativeCaller.Set()));
+		Assert.Equal(new[] { "port 1", "port 10", "port 2" }, Module1.ToManagedArray(NativeCaller.Set("port 2", "port 10", "port 1")));
+		Assert.Empty(Module1.ToManagedArray(NativeCaller.Set()));
 		BoolVector* bits = NativeCaller.Alloc<BoolVector>(28u);
 		bool[] values = Enumerable.Range(0, 40).Select(index => index % 3 == 0).ToArray();
 		Module1.AppendRange(values, bits);
