@@ -13,7 +13,6 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool SetAllowXMLSaveOfECalKits(CalKitManagerRef* manager, [MarshalAs(UnmanagedType.U1)] bool value)
 	{
-		bool result;
 		try
 		{
 			((CalKitManager)GetTarget((GcHandleSlot*)manager)).AllowXMLSaveOfECalKits = value;
@@ -27,9 +26,8 @@ internal partial class Module1
 			{
 				((CalKitManager)GetTarget((GcHandleSlot*)manager)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "CalKitManager.AllowXMLSaveOfECalKits.set"));
 			}
-			result = false;
+			return false;
 		}
-		return result;
 	}
 
 	internal unsafe static CalKitManagerRef* GetCalKitManagerInstance()
@@ -97,7 +95,6 @@ internal partial class Module1
 
 	internal unsafe static int GetMaximumIDNumberForStandards(CalKitManagerRef* manager)
 	{
-		int result;
 		try
 		{
 			return ((CalKitManager)GetTarget((GcHandleSlot*)manager)).MaximumIDNumberForStandards;
@@ -110,15 +107,13 @@ internal partial class Module1
 			{
 				((CalKitManager)GetTarget((GcHandleSlot*)manager)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "CalKitManager.MaximumIDNumberForStandards.get"));
 			}
-			result = 0;
+			return 0;
 		}
-		return result;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool SetMaximumIDNumberForStandards(CalKitManagerRef* manager, int value)
 	{
-		bool result;
 		try
 		{
 			((CalKitManager)GetTarget((GcHandleSlot*)manager)).MaximumIDNumberForStandards = value;
@@ -133,9 +128,8 @@ internal partial class Module1
 				ErrorCondition errorCondition = new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "CalKitManager.MaximumIDNumberForStandards.set");
 				((CalKitManager)GetTarget((GcHandleSlot*)manager)).ErrorReporter.Errors.AddError(errorCondition);
 			}
-			result = false;
+			return false;
 		}
-		return result;
 	}
 
 	[System.Runtime.CompilerServices.SpecialName]
@@ -169,7 +163,6 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool GetCalKitsKeyedWithVersionNumber(CalKitManagerRef* manager)
 	{
-		bool flag;
 		try
 		{
 			return ((CalKitManager)GetTarget((GcHandleSlot*)manager)).CalKitsKeyedWithVersionNumber;
@@ -182,15 +175,13 @@ internal partial class Module1
 			{
 				((CalKitManager)GetTarget((GcHandleSlot*)manager)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "CalKitManager.CalKitsKeyedWithVersionNumber.get"));
 			}
-			flag = false;
+			return false;
 		}
-		return flag;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool SetCalKitsKeyedWithVersionNumber(CalKitManagerRef* manager, [MarshalAs(UnmanagedType.U1)] bool value)
 	{
-		bool flag;
 		try
 		{
 			((CalKitManager)GetTarget((GcHandleSlot*)manager)).CalKitsKeyedWithVersionNumber = value;
@@ -202,9 +193,8 @@ internal partial class Module1
 			{
 				((CalKitManager)GetTarget((GcHandleSlot*)manager)).ErrorReporter.Errors.AddError(new ErrorCondition("Unexpected error: " + ex.Message, ErrorEnumeration.RuntimeError, "CalKitManager.CalKitsKeyedWithVersionNumber.set"));
 			}
-			flag = false;
+			return false;
 		}
-		return flag;
 	}
 
 	internal unsafe static void Destroy(StringSetEntry* entry)

@@ -272,7 +272,6 @@ internal partial class Module1
     /// </summary>
     internal unsafe static void Construct(fe* allocator, fq* place, fq* value)
     {
-        fq* ptr = place;
         bool flag = false;
         try
         {
@@ -291,7 +290,7 @@ internal partial class Module1
         {
             if (!flag)
             {
-                FreePlacement(ptr, place);
+                FreePlacement(place, place);
             }
         }
     }
@@ -348,14 +347,12 @@ internal partial class Module1
     /// </summary>
     internal unsafe static NamedDoublesVector* UninitializedCopy(NamedDoublesMatrix* owner, NamedDoublesVector* first, NamedDoublesVector* last, NamedDoublesVector* dest)
     {
-        IteratorTag tag;
-        tag = default(IteratorTag);
+        IteratorTag tag = default(IteratorTag);
         return UninitializedCopy(first, last, dest, (NamedDoublesVectorAllocator*)((nint)owner + 16), 0, tag);
     }
 
     internal unsafe static void Construct(NamedDoublesVectorAllocator* allocator, NamedDoublesVector* place, NamedDoublesVector* value)
     {
-        NamedDoublesVector* ptr = place;
         bool flag = false;
         try
         {
@@ -372,7 +369,7 @@ internal partial class Module1
         {
             if (!flag)
             {
-                FreePlacement(ptr, place);
+                FreePlacement(place, place);
             }
         }
     }
@@ -386,8 +383,7 @@ internal partial class Module1
         if (*(int*)((nint)self + 4) != 0)
         {
             OrphanAll((ContainerBase*)self);
-            IteratorTag tag;
-            tag = default(IteratorTag);
+            IteratorTag tag = default(IteratorTag);
             DestroyRange((NamedDoubles*)*(int*)((nint)self + 4), (NamedDoubles*)*(int*)((nint)self + 8), (NamedDoublesAllocator*)((nint)self + 16), tag);
             FreeMemory((void*)*(int*)((nint)self + 4));
         }
@@ -436,7 +432,6 @@ internal partial class Module1
 
     internal unsafe static void Construct(DoubleMatrixAllocator* allocator, DoubleMatrix* place, DoubleMatrix* value)
     {
-        DoubleMatrix* ptr = place;
         bool flag = false;
         try
         {
@@ -453,14 +448,13 @@ internal partial class Module1
         {
             if (!flag)
             {
-                FreePlacement(ptr, place);
+                FreePlacement(place, place);
             }
         }
     }
 
     internal unsafe static void Construct(ComplexMatrixAllocator* allocator, ComplexMatrix* place, ComplexMatrix* value)
     {
-        ComplexMatrix* ptr = place;
         bool flag = false;
         try
         {
@@ -477,14 +471,13 @@ internal partial class Module1
         {
             if (!flag)
             {
-                FreePlacement(ptr, place);
+                FreePlacement(place, place);
             }
         }
     }
 
     internal unsafe static void Construct(ga* allocator, fp* place, er* value)
     {
-        fp* ptr = place;
         bool flag = false;
         try
         {
@@ -501,14 +494,13 @@ internal partial class Module1
         {
             if (!flag)
             {
-                FreePlacement(ptr, place);
+                FreePlacement(place, place);
             }
         }
     }
 
     internal unsafe static void Construct(fe* allocator, fq* place, eu* value)
     {
-        fq* ptr = place;
         bool flag = false;
         try
         {
@@ -525,7 +517,7 @@ internal partial class Module1
         {
             if (!flag)
             {
-                FreePlacement(ptr, place);
+                FreePlacement(place, place);
             }
         }
     }
@@ -536,7 +528,6 @@ internal partial class Module1
     /// </summary>
     internal unsafe static void Construct(KeyedIntSetAllocator* allocator, KeyedIntSetStorage* place, KeyedIntSet* value)
     {
-        KeyedIntSetStorage* ptr = place;
         bool flag = false;
         try
         {
@@ -554,7 +545,7 @@ internal partial class Module1
         {
             if (!flag)
             {
-                FreePlacement(ptr, place);
+                FreePlacement(place, place);
             }
         }
     }
@@ -616,7 +607,6 @@ internal partial class Module1
 
     internal unsafe static void Construct(RecordAllocator* allocator, ErrorCorrectionManagerRef.Record* place, ErrorCorrectionManagerRef.Record* value)
     {
-        ErrorCorrectionManagerRef.Record* ptr = place;
         bool flag = false;
         try
         {
@@ -633,7 +623,7 @@ internal partial class Module1
         {
             if (!flag)
             {
-                FreePlacement(ptr, place);
+                FreePlacement(place, place);
             }
         }
     }
@@ -697,8 +687,7 @@ internal partial class Module1
         if (*(int*)((nint)self + 4) != 0)
         {
             OrphanAll((ContainerBase*)self);
-            IteratorTag tag;
-            tag = default(IteratorTag);
+            IteratorTag tag = default(IteratorTag);
             DestroyRange((StringPair*)*(int*)((nint)self + 4), (StringPair*)*(int*)((nint)self + 8), (StringPairAllocator*)((nint)self + 16), tag);
             FreeMemory((void*)*(int*)((nint)self + 4));
         }
@@ -1119,7 +1108,6 @@ internal partial class Module1
 
     internal unsafe static void Construct(ErrorConditionRefAllocator* allocator, ErrorConditionRef* place, ErrorConditionRef* value)
     {
-        ErrorConditionRef* ptr = place;
         bool flag = false;
         try
         {
@@ -1136,15 +1124,14 @@ internal partial class Module1
         {
             if (!flag)
             {
-                FreePlacement(ptr, place);
+                FreePlacement(place, place);
             }
         }
     }
 
     internal unsafe static ErrorConditionRef* UninitializedCopy(ErrorConditionRefVector* self, ErrorConditionRef* first, ErrorConditionRef* last, ErrorConditionRef* dest)
     {
-        IteratorTag tag;
-        tag = default(IteratorTag);
+        IteratorTag tag = default(IteratorTag);
         // Moves the range using the allocator at offset 16 of self.
         return UninitializedCopy(first, last, dest, (ErrorConditionRefAllocator*)((nint)self + 16), 0, tag);
     }
