@@ -452,7 +452,7 @@ internal partial class Module1
         {
             // The reporter is resolved first. If this fails, the catch logs through the old
             // reporter that is still in place.
-            Agilent.CTD.Calibration.ReportError reporter = (Agilent.CTD.Calibration.ReportError)GetTarget((GcHandleSlot*)value);
+            ReportError reporter = (ReportError)GetTarget((GcHandleSlot*)value);
             ((ErrorCorrectionManager)GetTarget((GcHandleSlot*)self)).ErrorReporter = reporter;
 
 

@@ -14,8 +14,8 @@ internal partial class Module1 {
 				// Exceptions that are already ErrorCondition are swallowed here without being logged. Any other
 				// exception is logged as RuntimeError and tagged with the member name, and is not rethrown to the
 				// native caller.
-				if (!(typeof(Agilent.CTD.Calibration.ErrorCondition)).IsAssignableFrom(ex.GetType())) {
-					((ErrorCorrectionManager) GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new Agilent.CTD.Calibration.ErrorCondition(("Unexpected error: " + ex.Message), Agilent.CTD.Calibration.ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.RemoveCalStandardSelections"));
+				if (!(typeof(ErrorCondition)).IsAssignableFrom(ex.GetType())) {
+					((ErrorCorrectionManager) GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition(("Unexpected error: " + ex.Message), ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.RemoveCalStandardSelections"));
 				}
 			}
 		}
@@ -44,8 +44,8 @@ internal partial class Module1 {
 		}
 		catch (System.Exception ex) {
 			{
-				if (!(typeof(Agilent.CTD.Calibration.ErrorCondition)).IsAssignableFrom(ex.GetType())) {
-					((ErrorCorrectionManager) GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new Agilent.CTD.Calibration.ErrorCondition(("Unexpected error: " + ex.Message), Agilent.CTD.Calibration.ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.MMS4LibObject.get"));
+				if (!(typeof(ErrorCondition)).IsAssignableFrom(ex.GetType())) {
+					((ErrorCorrectionManager) GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition(("Unexpected error: " + ex.Message), ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.MMS4LibObject.get"));
 				}
 			}
 		}
@@ -61,8 +61,8 @@ internal partial class Module1 {
 		}
 		catch (System.Exception ex) {
 			{
-				if (!(typeof(Agilent.CTD.Calibration.ErrorCondition)).IsAssignableFrom(ex.GetType())) {
-					((ErrorCorrectionManager) GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new Agilent.CTD.Calibration.ErrorCondition(("Unexpected error: " + ex.Message), Agilent.CTD.Calibration.ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.MMS4LibObject.set"));
+				if (!(typeof(ErrorCondition)).IsAssignableFrom(ex.GetType())) {
+					((ErrorCorrectionManager) GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition(("Unexpected error: " + ex.Message), ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.MMS4LibObject.set"));
 				}
 			}
 		}
@@ -73,8 +73,8 @@ internal partial class Module1 {
 		}
 		catch (System.Exception ex) {
 			{
-				if (!(typeof(Agilent.CTD.Calibration.ErrorCondition)).IsAssignableFrom(ex.GetType())) {
-					((ErrorCorrectionManager) GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new Agilent.CTD.Calibration.ErrorCondition(("Unexpected error: " + ex.Message), Agilent.CTD.Calibration.ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.UsingUncertainties.set"));
+				if (!(typeof(ErrorCondition)).IsAssignableFrom(ex.GetType())) {
+					((ErrorCorrectionManager) GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition(("Unexpected error: " + ex.Message), ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.UsingUncertainties.set"));
 				}
 			}
 		}
@@ -86,8 +86,8 @@ internal partial class Module1 {
 		}
 		catch (System.Exception ex) {
 			{
-				if (!(typeof(Agilent.CTD.Calibration.ErrorCondition)).IsAssignableFrom(ex.GetType())) {
-					((ErrorCorrectionManager) GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new Agilent.CTD.Calibration.ErrorCondition(("Unexpected error: " + ex.Message), Agilent.CTD.Calibration.ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.UsingUncertainties.get"));
+				if (!(typeof(ErrorCondition)).IsAssignableFrom(ex.GetType())) {
+					((ErrorCorrectionManager) GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition(("Unexpected error: " + ex.Message), ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.UsingUncertainties.get"));
 				}
 			}
 		}
@@ -100,8 +100,8 @@ internal partial class Module1 {
 		}
 		catch (System.Exception ex) {
 			{
-				if (!(typeof(Agilent.CTD.Calibration.ErrorCondition)).IsAssignableFrom(ex.GetType())) {
-					((ErrorCorrectionManager) GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new Agilent.CTD.Calibration.ErrorCondition(("Unexpected error: " + ex.Message), Agilent.CTD.Calibration.ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.IncludeSingleEndedMeas.set"));
+				if (!(typeof(ErrorCondition)).IsAssignableFrom(ex.GetType())) {
+					((ErrorCorrectionManager) GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition(("Unexpected error: " + ex.Message), ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.IncludeSingleEndedMeas.set"));
 				}
 			}
 		}
@@ -113,8 +113,8 @@ internal partial class Module1 {
 		}
 		catch (System.Exception ex) {
 			{
-				if (!(typeof(Agilent.CTD.Calibration.ErrorCondition)).IsAssignableFrom(ex.GetType())) {
-					((ErrorCorrectionManager) GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new Agilent.CTD.Calibration.ErrorCondition(("Unexpected error: " + ex.Message), Agilent.CTD.Calibration.ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetIncludeSingleEndedMeas.get"));
+				if (!(typeof(ErrorCondition)).IsAssignableFrom(ex.GetType())) {
+					((ErrorCorrectionManager) GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition(("Unexpected error: " + ex.Message), ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetIncludeSingleEndedMeas.get"));
 				}
 			}
 		}
@@ -126,8 +126,8 @@ internal partial class Module1 {
 		}
 		catch (System.Exception ex) {
 			{
-				if (!(typeof(Agilent.CTD.Calibration.ErrorCondition)).IsAssignableFrom(ex.GetType())) {
-					((ErrorCorrectionManager) GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new Agilent.CTD.Calibration.ErrorCondition(("Unexpected error: " + ex.Message), Agilent.CTD.Calibration.ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.ReleaseMMS4LibCalibratorAfterCal.set"));
+				if (!(typeof(ErrorCondition)).IsAssignableFrom(ex.GetType())) {
+					((ErrorCorrectionManager) GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition(("Unexpected error: " + ex.Message), ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.ReleaseMMS4LibCalibratorAfterCal.set"));
 				}
 			}
 		}
@@ -139,8 +139,8 @@ internal partial class Module1 {
 		}
 		catch (System.Exception ex) {
 			{
-				if (!(typeof(Agilent.CTD.Calibration.ErrorCondition)).IsAssignableFrom(ex.GetType())) {
-					((ErrorCorrectionManager) GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new Agilent.CTD.Calibration.ErrorCondition(("Unexpected error: " + ex.Message), Agilent.CTD.Calibration.ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.ReleaseMMS4LibCalibratorAfterCal.get"));
+				if (!(typeof(ErrorCondition)).IsAssignableFrom(ex.GetType())) {
+					((ErrorCorrectionManager) GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition(("Unexpected error: " + ex.Message), ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.ReleaseMMS4LibCalibratorAfterCal.get"));
 				}
 			}
 		}
@@ -153,8 +153,8 @@ internal partial class Module1 {
 		}
 		catch (System.Exception ex) {
 			{
-				if (!(typeof(Agilent.CTD.Calibration.ErrorCondition)).IsAssignableFrom(ex.GetType())) {
-					((ErrorCorrectionManager) GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new Agilent.CTD.Calibration.ErrorCondition(("Unexpected error: " + ex.Message), Agilent.CTD.Calibration.ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.UpdateConnectionListStandardsFromCalKits"));
+				if (!(typeof(ErrorCondition)).IsAssignableFrom(ex.GetType())) {
+					((ErrorCorrectionManager) GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition(("Unexpected error: " + ex.Message), ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.UpdateConnectionListStandardsFromCalKits"));
 				}
 			}
 		}
@@ -172,8 +172,8 @@ internal partial class Module1 {
 		}
 		catch (System.Exception ex) {
 			{
-				if (!(typeof(Agilent.CTD.Calibration.ErrorCondition)).IsAssignableFrom(ex.GetType())) {
-					((ErrorCorrectionManager) GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new Agilent.CTD.Calibration.ErrorCondition(("Unexpected error: " + ex.Message), Agilent.CTD.Calibration.ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetPortZ0"));
+				if (!(typeof(ErrorCondition)).IsAssignableFrom(ex.GetType())) {
+					((ErrorCorrectionManager) GetTarget((GcHandleSlot*)self)).ErrorReporter.Errors.AddError(new ErrorCondition(("Unexpected error: " + ex.Message), ErrorEnumeration.RuntimeError, "ErrorCorrectionManager.GetPortZ0"));
 				}
 			}
 		}
